@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Forms;
+using Midavik.Framework.BusinessObjects;
+using Midavik.Framework.BusinessObjects.Actions;
+
+namespace Midavik.Plugins.DML.DataMediatorLib
+{
+    /// <summary>
+    /// Menu action that opens the database admin module.
+    /// </summary>
+    public class DataActionDataBaseAdmin : UserAction
+    {
+        public DataActionDataBaseAdmin()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Unlike the import actions this leaves the map selection untouched and takes no owner
+        /// window.
+        /// </summary>
+        public override void Execute(Form frm)
+        {
+            try
+            {
+                DataMediator dataMediator = DataMediator.Instance;
+                dataMediator.LaunchDatabaseAdmin();
+            }
+            catch (Exception ex)
+            {
+                // Errors are shown to the user and not rethrown.
+                DevExpress.XtraEditors.XtraMessageBox.Show(ex.Message, ex.Source);
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace PribeTia.ExpressionHandlerLib.TokensHandlers.Functions
+{
+    /// <summary>
+    /// Smallest element; an empty array gives 0, which is not a real minimum.
+    /// </summary>
+    class OperationMin : IOperation
+    {
+        void IOperation.Eval(OperationsStack os, PribeTia.ExpressionDataLib.OperationContext context)
+        {
+            var ops = os.Pop();
+
+            double[] res = new double[1] { 0 };
+            if (ops.Length > 0)
+            {
+                res[0] = ops[0];
+                for (int i = 1; i < ops.Length; i++)
+                {
+                    res[0] = Math.Min(res[0], ops[i]);
+                }
+            }
+            
+            os.Push(res);
+        }
+
+        void IOperation.Validate(OperationValidationStack ovs)
+        {
+            ovs.Pop();
+            ovs.Push(new OperationValidationOperand());
+        }
+    }
+}

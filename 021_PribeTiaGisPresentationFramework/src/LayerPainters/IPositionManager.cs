@@ -1,0 +1,43 @@
+using TatukGIS.NDK;
+
+using PribeTia.Framework.BusinessObjects.Entities;
+using PribeTia.Framework.Common;
+using PribeTia.Framework.DataLib;
+using PribeTia.Framework.DataLib.Entities;
+using PribeTia.Framework.DataManager;
+using PribeTia.Framework.ExpressionHandler;
+using PribeTia.Framework.ExpressionManager;
+using PribeTia.Framework.GisGraphicsInterfaces.Base;
+using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArg;
+using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArgs;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events.Args;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis.Rendering;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology;
+using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology.ThematicMap;
+using PribeTia.Framework.GisGraphicsLib;
+using PribeTia.Framework.GisGraphicsLib.Gis;
+using PribeTia.Framework.GisGraphicsLib.Gis.Events.Args;
+using PribeTia.Framework.GisGraphicsLib.Gis.Rendering;
+using PribeTia.Framework.LayerDataLib;
+using PribeTia.Framework.LayerDataLib.Entities.Layer;
+using PribeTia.Framework.LayerDataLib.XsdImpl;
+
+namespace PribeTia.GisPresentationFramework.LayerPainters
+{
+    /// <summary>
+    /// Links map positions to statistical units for the thematic layers.
+    /// </summary>
+    internal interface IPositionManager
+    {
+        /// <summary>
+        /// Returns the unit ID under the given map point, or null when that point has no unit.
+        /// </summary>
+        int? GetUnitIdByPosition(AnalystLayerBase alb, IGisLayer gisLayer, PointDouble mapPoint);
+        /// <summary>
+        /// Flashes the shape for the given unit, optionally zooming to it first.
+        /// </summary>
+        void FlashAtPoint(IGisLayer gisLayer, int unitId, bool setZoom);
+    }
+}

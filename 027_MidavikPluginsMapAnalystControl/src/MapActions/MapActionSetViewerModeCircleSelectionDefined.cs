@@ -1,0 +1,49 @@
+using System.Windows.Forms;
+using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.BusinessObjects.Interfaces;
+using Midavik.Framework.Gui.GuiHelper;
+using PribeTia.Framework.LayerDataLib;
+using TatukGIS.NDK.WinForms;
+using TatukGIS.NDK;
+
+
+namespace Midavik.Plugins.MapAnalystControl.MapActions
+{
+    /// <summary>
+    /// Action that switches the map to circle selection.
+    /// </summary>
+    public class MapActionSetViewerModeCircleSelectionDefined : UserAction
+    {
+        #region  Constructor
+
+        public MapActionSetViewerModeCircleSelectionDefined() 
+        {
+              
+        }
+
+        #endregion Constructor
+
+
+        #region OverrideMethods
+
+        /// <summary>
+        /// Executes the specified frm.
+        /// </summary>
+        /// <param name="frm">The frm.</param>
+        public override void Execute(Form frm)
+        {
+            // The selection is cleared, the viewer is set to Select, and the circle shape is set.
+            // Both controls must exist, since neither lookup is null-checked.
+            AllLayersManager.Instance.ClearSelectionLayer();
+
+            var viewer = MidavikControlHelper.FindControlOfType(typeof(TGIS_ViewerWnd), frm) as TGIS_ViewerWnd;
+
+            viewer.Mode = TGIS_ViewerMode.Select;
+
+            var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.Circle;
+        }
+
+        #endregion override Methods
+    }
+}

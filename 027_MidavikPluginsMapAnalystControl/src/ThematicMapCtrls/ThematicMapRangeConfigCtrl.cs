@@ -1,0 +1,424 @@
+using Midavik.Framework.BusinessObjects.Access;
+using Midavik.Framework.LangTransRes;
+using PribeTia.Framework.LayerDataLib.XsdImpl;
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
+{
+    public partial class ThematicMapRangeConfigCtrl : DevExpress.XtraEditors.XtraUserControl
+    {
+        private BoDataSetManager _boDataSetManager = null;
+
+        /// <summary>
+        /// Designer label texts are always replaced by translations here, each with a trailing
+        /// colon added.
+        /// </summary>
+        public ThematicMapRangeConfigCtrl()
+        {
+            InitializeComponent();
+
+            _lblSourceLayer.Text = LangTransManager.GetLangTrans(LangTransIds.Level) + ":";
+            _lblThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.Thematic_10) + ":";
+            _lblScaleType.Text = LangTransManager.GetLangTrans(LangTransIds.Range10) + ":";
+            _lblMapName.Text = LangTransManager.GetLangTrans(LangTransIds.Map_name) + ":";
+        }
+
+        /// <summary>
+        /// This path never fills cbScaleType and leaves thematicMapBaseType as it was (null unless
+        /// InititializeByThematicMapInfo ran first), so picking a scheme here only raises
+        /// RangeSchemeChanged.
+        /// </summary>
+        public void InititializeByTemplate(
+            BoDataSetManager boDataSetManager,
+            BoThematicMapTemplate boThematicMapTemplate)
+        {
+            _boDataSetManager = boDataSetManager;
+
+            // Items.Clear drops any earlier selection, so the selection below starts from -1.
+            FillRangeTypes();
+
+            switch (boThematicMapTemplate)
+            {
+                case BoThematicMapTemplate.RangeEqualInterval:
+                    SelectRangeType(RangeColorSchemeType.Standard);
+                    break;
+                case BoThematicMapTemplate.RangeQuantiles:
+                    SelectRangeType(RangeColorSchemeType.Grayscale);
+                    break;
+                case BoThematicMapTemplate.RangeStandardDeviations:
+                    SelectRangeType(RangeColorSchemeType.HeatColors);
+                    break;
+                case BoThematicMapTemplate.RangeHotColdSpots:
+                    SelectRangeType(RangeColorSchemeType.ColdColors);
+                    break;
+                case BoThematicMapTemplate.RangeMostVarianceInFirstClass:
+                    SelectRangeType(RangeColorSchemeType.EarthTones);
+                    break;
+                case BoThematicMapTemplate.RangeMiddleVarianceInFirstClass:
+                    SelectRangeType(RangeColorSchemeType.PeakRed);
+                    break;
+                case BoThematicMapTemplate.RangeLeastVarianceInFirstClass:
+                    SelectRangeType(RangeColorSchemeType.PeakGreen);
+                    break;
+                case BoThematicMapTemplate.RangeThickTailed:
+                    SelectRangeType(RangeColorSchemeType.PeakBlue);
+                    break;
+                case BoThematicMapTemplate.RangeFlatTailed:
+                    SelectRangeType(RangeColorSchemeType.PeakYellow);
+                    break;
+                default:
+                    // Debug.Fail only acts in debug builds; otherwise no scheme is selected and
+                    // the name below starts with empty text.
+                    System.Diagnostics.Debug.Fail("Unhandled BoThematicMapTemplate enum value: " + boThematicMapTemplate.ToString());
+                    break;
+            }
+
+            // SelectRangeType must run first because the name is built from the selected scheme's
+            // text. layerSuffix is static, so each control built increments it, e.g. "<scheme> 1",
+            // then "<scheme> 2".
+            _txtMapName.Text = cbRangeType.Text + " " + (layerSuffix++).ToString(CultureInfo.InvariantCulture);
+
+            // FillLayers always adds at least the active-layer item, so Count - 1 is never -1.
+            FillLayers();
+            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1; // the last one, i.e. "<current map layer>"
+        }
+
+        /// <summary>
+        /// Matches by enum value and stops at the first match; an unmatched value leaves the
+        /// selection unchanged. Setting SelectedIndex fires cbRangeType_SelectedIndexChanged.
+        /// </summary>
+        private void SelectRangeType(
+            RangeColorSchemeType rangeColorType)
+        {
+            if (cbRangeType.Items.Count == 0)
+                return;// for template only case
+
+            for (int i = 0; i < cbRangeType.Items.Count; i++)
+            {
+                RangeTypeWrapper wrapper = (RangeTypeWrapper)cbRangeType.Items[i];
+                if (wrapper.RangeColorScheme == rangeColorType)
+                {
+                    cbRangeType.SelectedIndex = i;
+                    return;
+                }
+            }
+        }
+
+        private void FillRangeTypes()
+        {
+            cbRangeType.BeginUpdate();
+
+            cbRangeType.Items.Clear();
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.Standard,
+                LangTransManager.GetLangTrans(LangTransIds.Range_1)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.Grayscale,
+                LangTransManager.GetLangTrans(LangTransIds.Range_2)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.HeatColors,
+                LangTransManager.GetLangTrans(LangTransIds.Range_3)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.ColdColors,
+                LangTransManager.GetLangTrans(LangTransIds.Range_4)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.EarthTones,
+                LangTransManager.GetLangTrans(LangTransIds.Range_5)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.PeakRed,
+                LangTransManager.GetLangTrans(LangTransIds.Range_6)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.PeakGreen,
+                LangTransManager.GetLangTrans(LangTransIds.Range_7)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.PeakBlue,
+                LangTransManager.GetLangTrans(LangTransIds.Range_8)));
+
+            cbRangeType.Items.Add(
+                new RangeTypeWrapper(
+                RangeColorSchemeType.PeakYellow,
+                LangTransManager.GetLangTrans(LangTransIds.Range_9)));
+
+            cbRangeType.EndUpdate();
+        }
+
+        private void SelectRangeScaleType(
+           RangeValueScaleSplitType rangeValueScaleSplit)
+        {
+            if (cbScaleType.Items.Count == 0)
+                return;// for template only case
+
+            for (int i = 0; i < cbScaleType.Items.Count; i++)
+            {
+                RangeScaleWrapper wrapper = (RangeScaleWrapper)cbScaleType.Items[i];
+                if (wrapper.RangeValueScaleSplit == rangeValueScaleSplit)
+                {
+                    cbScaleType.SelectedIndex = i;
+                    return;
+                }
+            }
+        }
+
+        private void FillRangeScales()
+        {
+            cbScaleType.BeginUpdate();
+
+            cbScaleType.Items.Clear();
+            cbScaleType.Items.Add(
+                new RangeScaleWrapper(
+                RangeValueScaleSplitType.Borders,
+                LangTransManager.GetLangTrans(LangTransIds.RangeScale_1)));
+
+            cbScaleType.Items.Add(
+                new RangeScaleWrapper(
+                RangeValueScaleSplitType.Zero,
+                 LangTransManager.GetLangTrans(LangTransIds.RangeScale_2)));
+
+            cbScaleType.Items.Add(
+                new RangeScaleWrapper(
+                RangeValueScaleSplitType.Average,
+                LangTransManager.GetLangTrans(LangTransIds.RangeScale_3)));
+
+            cbScaleType.EndUpdate();
+        }
+
+        private void FillLayers()
+        {
+            _cbLayers.BeginUpdate();
+
+            _cbLayers.Items.Clear();
+            // Item 0 is always the active map layer, with its name passed as both arguments; the
+            // levels follow in NamesOfLevels order.
+            _cbLayers.Items.Add(
+                new LayerPresenter(new LevelLayerInfo(MapControl.MapCommonControl.ActiveLayerName, MapControl.MapCommonControl.ActiveLayerName)));
+
+            // Needs a non-null _boDataSetManager, so FillLayers may only run after an Initialize
+            // method has stored it.
+            foreach(LevelLayerInfo levelLayerInfo in _boDataSetManager.BoData.NamesOfLevels)
+            {
+                _cbLayers.Items.Add(
+                    new LayerPresenter(levelLayerInfo));
+            }
+
+            _cbLayers.EndUpdate();
+        }
+
+        public string NewMapName
+        {
+            get { return _txtMapName.Text; }
+        }
+
+        public string SourceMapName
+        {
+            get
+            {
+                // Throws if no layer is selected, so read this only after an Initialize method has
+                // set a selection.
+                return ((LayerPresenter)_cbLayers.SelectedItem).LayerInfo.LevelKey;
+            }
+        }
+
+        private void _cbLayers_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // This also fires for the selections made while initializing, so subscribers hear
+            // about it before the user picks anything.
+            if (_sourceNameChanged != null)
+                _sourceNameChanged(this, e);
+        }
+
+        private event EventHandler _sourceNameChanged;
+
+        [Browsable(true)]
+        public event EventHandler SourceNameChanged
+        {
+            add { _sourceNameChanged += value; }
+            remove { _sourceNameChanged -= value; }
+        }
+
+        private void cbRangeType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The -1 check guards the cast, because SelectedItem is null when there is no
+            // selection. The event is raised either way.
+            if (cbRangeType.SelectedIndex != -1)
+            {
+                // The choice is written back to the edited map only when it is a RangeLayerType;
+                // otherwise only the event fires.
+                var rangeLayerType = thematicMapBaseType as RangeLayerType;
+                if (rangeLayerType != null)
+                    rangeLayerType.ColorScheme = ((RangeTypeWrapper)cbRangeType.SelectedItem).RangeColorScheme;
+            }
+
+            if (rangeSchemeChanged != null)
+                rangeSchemeChanged(this, e);
+        }
+
+        private event EventHandler rangeSchemeChanged;
+
+        [Browsable(true)]
+        public event EventHandler RangeSchemeChanged
+        {
+            add { rangeSchemeChanged += value; }
+            remove { rangeSchemeChanged -= value; }
+        }
+
+        private void cbScaleType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The same pattern as the scheme handler: write back to a RangeLayerType if there is
+            // one, then always raise the event.
+            if (cbScaleType.SelectedIndex != -1)
+            {
+                var rangeLayerType = thematicMapBaseType as RangeLayerType;
+                if (rangeLayerType != null)
+                    rangeLayerType.ValueScaleSplit = ((RangeScaleWrapper)cbScaleType.SelectedItem).RangeValueScaleSplit;
+            }
+
+            if (rangeScaleChanged != null)
+                rangeScaleChanged(this, e);
+        }
+
+        private event EventHandler rangeScaleChanged;
+
+        [Browsable(true)]
+        public event EventHandler RangeScaleChanged
+        {
+            add { rangeScaleChanged += value; }
+            remove { rangeScaleChanged -= value; }
+        }
+
+        /// <summary>
+        /// Shared by all instances and both init paths and never reset; it increments once per
+        /// generated name.
+        /// </summary>
+        private static int layerSuffix = 1;
+
+        /// <summary>
+        /// ToString provides the combo's display text; selection compares the enum value, not this
+        /// text.
+        /// </summary>
+        private class RangeScaleWrapper
+        {
+            private RangeValueScaleSplitType rangeValueScaleSplit;
+            private string userFriendlyName;
+
+            public RangeScaleWrapper(
+                RangeValueScaleSplitType rangeValueScaleSplit,
+                string userFriendlyName)
+            {
+                this.rangeValueScaleSplit = rangeValueScaleSplit;
+                this.userFriendlyName = userFriendlyName;
+            }
+
+            public RangeValueScaleSplitType RangeValueScaleSplit
+            {
+                get { return rangeValueScaleSplit; }
+            }
+
+            public override string ToString()
+            {
+                return userFriendlyName;
+            }
+        }
+        private class RangeTypeWrapper
+        {
+            private RangeColorSchemeType rangeColorScheme;
+            private string userFriendlyName;
+
+            public RangeTypeWrapper(
+                RangeColorSchemeType rangeColorScheme,
+                string userFriendlyName)
+            {
+                this.rangeColorScheme = rangeColorScheme;
+                this.userFriendlyName = userFriendlyName;
+            }
+
+            public RangeColorSchemeType RangeColorScheme
+            {
+                get { return rangeColorScheme; }
+            }
+
+            public override string ToString()
+            {
+                return userFriendlyName;
+            }
+        }
+
+        /// <summary>
+        /// The combo shows LevelCaption, while SourceMapName returns LevelKey.
+        /// </summary>
+        private class LayerPresenter
+        {
+            private LevelLayerInfo layerInfo;
+
+            public LayerPresenter(LevelLayerInfo layerInfo)
+            {
+                this.layerInfo = layerInfo;
+            }
+
+            public LevelLayerInfo LayerInfo
+            {
+                get { return layerInfo; }
+            }
+
+            public override string ToString()
+            {
+                return layerInfo.LevelCaption;
+            }
+        }
+
+        private ThematicMapBaseType thematicMapBaseType;
+
+        internal void InititializeByThematicMapInfo(
+            BoDataSetManager boDataSetManager,
+            ThematicMapBaseType thematicMapBaseType)
+        {
+            _boDataSetManager = boDataSetManager;
+            // Set before the selections below, so their change handlers write the same values back
+            // into this object.
+            this.thematicMapBaseType = thematicMapBaseType;
+            
+            FillRangeTypes();
+            FillRangeScales();
+            var rangeLayerType = thematicMapBaseType as RangeLayerType;
+            if (rangeLayerType != null)
+            {
+                SelectRangeType(rangeLayerType.ColorScheme);
+                SelectRangeScaleType(rangeLayerType.ValueScaleSplit);
+            }
+
+            // An existing caption is kept and does not use up a suffix; a generated one uses two
+            // spaces, e.g. "<text>  3".
+            if (string.IsNullOrEmpty(thematicMapBaseType.Caption))
+                thematicMapBaseType.Caption = LangTransManager.GetLangTrans(LangTransIds.Range_10) + "  " + (layerSuffix++).ToString();
+            _txtMapName.Text = thematicMapBaseType.Caption;
+
+            FillLayers();
+            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1; // the last one, i.e. "<current map layer>"
+            // Keys are compared case-insensitively and the first match wins. Without a match, the
+            // last item selected above stays selected.
+            for (int i = 0; i < _cbLayers.Items.Count; i++)
+                if (string.Compare(thematicMapBaseType.SourceLayerKey, ((LayerPresenter)_cbLayers.Items[i]).LayerInfo.LevelKey, true) == 0)
+                {
+                    _cbLayers.SelectedIndex = i;
+                    break;
+                }
+        }
+    }
+}

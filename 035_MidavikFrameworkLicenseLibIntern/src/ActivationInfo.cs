@@ -1,0 +1,7 @@
+namespace Midavik.Framework.LicenseLibInternal
+{
+	class ActivationInfo
+	{
+		public ActivationInfo(LicenseInfo parentLicenceInfo, byte[] machineId, byte[] activationCode) {}
+	}
+}
