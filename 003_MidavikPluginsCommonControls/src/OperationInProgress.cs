@@ -13,7 +13,7 @@ namespace Midavik.Plugins.CommonControls
         protected override void OnLoad(EventArgs e)
         {
             //Starting Operation
-            labelOperationInProgress.Text = LangTransManager.GetLangTrans(LangTransIds.OperationInProgress);
+            labelOperationInProgress.Text = LangTransManager.GetLangTrans(LangTransIds.OperationInProgressDot);
 
             base.OnLoad(e);
             // The work starts from the message loop, after the dialog appears.

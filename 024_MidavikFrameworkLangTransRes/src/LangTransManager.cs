@@ -23,7 +23,7 @@ namespace Midavik.Framework.LangTransRes {
 
             // createIfNotExists and tryParents are true, so entries can come from the parent or
             // neutral culture when the exact culture has none.
-            ResourceSet resourceSet = manager.GetResourceSet(CultureInfo.CurrentCulture, true, true);
+            ResourceSet resourceSet = manager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
             foreach (System.Collections.DictionaryEntry entry in resourceSet) {
                 list.Add((string)entry.Key);
             }

@@ -258,14 +258,14 @@ namespace Midavik.Framework.BusinessObjects.Access
 
         /// <summary>
         /// Builds a fresh tree: an unassigned node holding every geo unit group, then one level per
-        /// entry (caption, node count), with only the last level of MAP type.
+        /// entry (caption, node count), with only the last level of LEAF type.
         /// </summary>
         public void CreateNewProjectTree(List<KeyValuePair<string,int>> newLevels)
         {
             _geoTreeNodeRoot.Clear();
             _namesOfLevels.Clear();
             GeoTreeNode gtn = new GeoTreeNode(TreeNodeType.UNASSIGNED,
-                LangTransManager.GetLangTrans(LangTransIds.Unassigned),
+                LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Unassigned),
                 Color.FromArgb(220, 220, 220));
             _geoTreeNodeRoot.AppendChild(gtn);
             _unassignedTreeNode = gtn;
@@ -278,8 +278,8 @@ namespace Midavik.Framework.BusinessObjects.Access
             {
                 _namesOfLevels.Add(new LevelLayerInfo(level, newLevels[level].Key));
                 newParentLayers = new List<GeoTreeNode>();
-                // Only the deepest level holds MAP nodes; all levels above are SOFTWARE nodes.
-                TreeNodeType tnt = level + 1 == newLevels.Count ? TreeNodeType.MAP : TreeNodeType.SOFTWARE;
+                // Only the deepest level holds LEAF nodes; all levels above are NOLEAF nodes.
+                TreeNodeType tnt = level + 1 == newLevels.Count ? TreeNodeType.LEAF : TreeNodeType.NOLEAF;
                 KeyValuePair<string, int> kvp = newLevels[level];
                 int j = 0;
                 int i = 0;

@@ -5,7 +5,6 @@ using Midavik.Framework.BusinessObjects.Access;
 using Midavik.Framework.BusinessObjects.Geo;
 using System.Globalization;
 using Midavik.Framework.Common.HelpLib;
-using Midavik.Framework.Resources;
 
 namespace Midavik.Framework.BusinessObjects.Collections
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.Drawing.Design;
-using Midavik.Framework.Common.Resources;
-using Annot = Midavik.Framework.Common.ResourceInfoAttribute;
 using Midavik.Framework.Common.HelpLib;
 using Midavik.Framework.Common.Templates;
 

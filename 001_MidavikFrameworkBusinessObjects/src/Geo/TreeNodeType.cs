@@ -1,6 +1,4 @@
 using System.Xml.Serialization;
-using Midavik.Framework.Common.Resources;
-using Annot = Midavik.Framework.Common.ResourceInfoAttribute;
 
 namespace Midavik.Framework.BusinessObjects.Geo
 {

@@ -11,17 +11,17 @@ namespace Midavik.Framework.Common.Enums
     /// <summary>
     /// Пока не задано явно
     /// </summary>
-    [Description("Not set"), EnumTranslation(LangTransIds.DataType_NotSet)]
+    [Description("Not set"), EnumTranslation(LangTransIds.DML_DATA_TYPES_NOTSET)]
     NOTSET = 1,
     /// <summary>
     /// Обычная строка/текст
     /// </summary>
-    [Description("Text"), EnumTranslation(LangTransIds.DataType_Text)]
+    [Description("Text"), EnumTranslation(LangTransIds.DML_DATA_TYPES_TEXT)]
     TEXT,
     /// <summary>
     /// Имя страны
     /// </summary>
-    [Description("Country"), EnumTranslation(LangTransIds.DataType_Country)]
+    [Description("Country"), EnumTranslation(LangTransIds.DML_DATA_TYPES_COUNTRY)]
     COUNTRY,
     /// <summary>
     /// Имя региона
@@ -31,27 +31,27 @@ namespace Midavik.Framework.Common.Enums
     /// <summary>
     /// Имя города
     /// </summary>
-    [Description("City"), EnumTranslation(LangTransIds.DataType_City)]
+    [Description("City"), EnumTranslation(LangTransIds.DML_DATA_TYPES_CITY)]
     CITY,
     /// <summary>
     /// Имя улицы
     /// </summary>
-    [Description("Street"), EnumTranslation(LangTransIds.DataType_Street)]
+    [Description("Street"), EnumTranslation(LangTransIds.DML_DATA_TYPES_STREET)]
     STREET,
     /// <summary>
     /// Почтовый индекс
     /// </summary>
-    [Description("Post_Code"), EnumTranslation(LangTransIds.DataType_PostCode)]
+    [Description("Post_Code"), EnumTranslation(LangTransIds.DML_DATA_TYPES_POST_CODE)]
     POST_CODE,
     /// <summary>
     /// Целое число
     /// </summary>
-    [Description("Value 12"), EnumTranslation(LangTransIds.DataType_Value_12)]
+    [Description("Value 12"), EnumTranslation(LangTransIds.DML_DATA_TYPES_VALUE_12)]
     VALUE_12,
     /// <summary>
     /// Значение с 2 знаками после запятой
     /// </summary>
-    [Description("Value 12.05"), EnumTranslation(LangTransIds.DataType_Value_12_05)]
+    [Description("Value 12.05"), EnumTranslation(LangTransIds.DML_DATA_TYPES_VALUE_12_05)]
     VALUE_12_05,
     /// <summary>
     /// Процент
@@ -61,32 +61,32 @@ namespace Midavik.Framework.Common.Enums
     /// <summary>
     /// Дата
     /// </summary>
-    [Description("Date"), EnumTranslation(LangTransIds.DataType_Date)]
+    [Description("Date"), EnumTranslation(LangTransIds.DML_DATA_TYPES_DATE)]
     DATE,
     /// <summary>
     /// Неделя
     /// </summary>
-    [Description("Week"), EnumTranslation(LangTransIds.DataType_Week)]
+    [Description("Week"), EnumTranslation(LangTransIds.DML_DATA_TYPES_WEEK)]
     WEEK,
     /// <summary>
     /// Месяц
     /// </summary>
-    [Description("Month"), EnumTranslation(LangTransIds.DataType_Month)]
+    [Description("Month"), EnumTranslation(LangTransIds.DML_DATA_TYPES_MONTH)]
     MONTH,
     /// <summary>
     /// Квартал
     /// </summary>
-    [Description("Quarter"), EnumTranslation(LangTransIds.DataType_Quarter)]
+    [Description("Quarter"), EnumTranslation(LangTransIds.DML_DATA_TYPES_QUARTER)]
     QUARTER,
     /// <summary>
     /// Год
     /// </summary>
-    [Description("Year"), EnumTranslation(LangTransIds.DataType_Year)]
+    [Description("Year"), EnumTranslation(LangTransIds.DML_DATA_TYPES_YEAR)]
     YEAR,
     /// <summary>
     /// Entries without EnumTranslation, such as ADMIN_REGION, have only the Description text.
     /// </summary>
-    [Description("Unit Code"), EnumTranslation(LangTransIds.DataType_Unit_Code)]
+    [Description("Unit Code"), EnumTranslation(LangTransIds.DML_DATA_TYPES_UNIT_CODE)]
     UNIT_CODE,
     /// <summary>
     /// Долгота в WGS84

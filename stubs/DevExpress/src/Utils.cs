@@ -1,0 +1,78 @@
+// Stand-in for DevExpress.Utils (DevExpress WinForms is not served): appearance objects applied
+// to plain Windows Forms controls.
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public enum HorzAlignment { Default, Near, Center, Far }
+    public enum VertAlignment { Default, Top, Center, Bottom }
+    public enum WordWrap { Default, Wrap, NoWrap }
+    public enum DefaultBoolean { True, False, Default }
+
+    public class TextOptions
+    {
+        private readonly AppearanceObject _owner;
+        private HorzAlignment _hAlignment;
+        private VertAlignment _vAlignment;
+        internal TextOptions(AppearanceObject owner) { _owner = owner; }
+        public HorzAlignment HAlignment { get { return _hAlignment; } set { _hAlignment = value; _owner.Apply(); } }
+        public VertAlignment VAlignment { get { return _vAlignment; } set { _vAlignment = value; _owner.Apply(); } }
+        public WordWrap WordWrap { get; set; }
+
+        internal ContentAlignment Alignment
+        {
+            get
+            {
+                int row = _vAlignment == VertAlignment.Top ? 0 : _vAlignment == VertAlignment.Bottom ? 2 : 1;
+                int col = _hAlignment == HorzAlignment.Center ? 1 : _hAlignment == HorzAlignment.Far ? 2 : 0;
+                return (ContentAlignment)(1 << (row * 4 + col));
+            }
+        }
+    }
+
+    public class AppearanceOptions
+    {
+        public bool UseFont { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseBackColor { get; set; }
+        public bool UseTextOptions { get; set; }
+        public bool UseBorderColor { get; set; }
+        public bool UseImage { get; set; }
+    }
+
+    /// <summary>Colours, font and alignment, passed on to the control that owns them.</summary>
+    public class AppearanceObject
+    {
+        private readonly Control _owner;
+        private Color _backColor = Color.Empty, _foreColor = Color.Empty;
+        private Font _font;
+        public AppearanceObject() : this(null) { }
+        public AppearanceObject(Control owner)
+        {
+            _owner = owner;
+            TextOptions = new TextOptions(this);
+            Options = new AppearanceOptions();
+        }
+        public TextOptions TextOptions { get; private set; }
+        public AppearanceOptions Options { get; private set; }
+        public Color BackColor { get { return _backColor; } set { _backColor = value; Options.UseBackColor = true; Apply(); } }
+        public Color BackColor2 { get; set; }
+        public Color ForeColor { get { return _foreColor; } set { _foreColor = value; Options.UseForeColor = true; Apply(); } }
+        public Color BorderColor { get; set; }
+        public Font Font { get { return _font; } set { _font = value; Options.UseFont = true; Apply(); } }
+        public Image Image { get; set; }
+
+        internal void Apply()
+        {
+            if (_owner == null)
+                return;
+            if (!_backColor.IsEmpty) _owner.BackColor = _backColor;
+            if (!_foreColor.IsEmpty) _owner.ForeColor = _foreColor;
+            if (_font != null) _owner.Font = _font;
+            var label = _owner as Label;
+            if (label != null) label.TextAlign = TextOptions.Alignment;
+        }
+    }
+}
