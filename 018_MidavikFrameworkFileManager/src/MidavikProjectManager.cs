@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using Midavik.Framework.Common.Templates;
 using Midavik.Framework.BusinessObjects.Geo;
 using Midavik.Framework.FileManager.XsdImpl;
+using PribeTia.Framework.LayerDataLib.XsdImpl;
 using Midavik.Framework.BusinessObjects.Collections;
 using System.Linq;
 using Converter = System.Converter<object, decimal>;
@@ -168,7 +169,7 @@ namespace Midavik.Framework.FileManager
                         GeoUnit geoUnit = boDataSet.GeoUnitByUniqueId(unit.UniqueId);
                         // The unit's whole parent group is assigned to the node, not the single
                         // unit.
-                        treeNodeRoot.Value.AssignGeoUnitGroup(geoUnit.Parent);
+                        treeNodeRoot.Value.AssignGeoUnitGroup(geoUnit.Parent as GeoUnitGroup);
                         if (unit.UnitDataValues != null)
                         {
                             List<object> lstUnitData = new List<object>();

@@ -222,7 +222,7 @@ namespace PribeTia.Framework.LayerDataLib
         {
             get
             {
-                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.Designer)
+                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode)
                     return layers4DesignerCollection;
                 else
                     return layers4AnalystCollection;
@@ -897,7 +897,7 @@ namespace PribeTia.Framework.LayerDataLib
             this.serieKey2DataSerie.Clear();
             foreach (IDataSerie a in geoSeries)
             {
-                if (a.SerieKind == DataSerieKind.GeoSerie)
+                if (a.SerieKind == DataSerieKind.GeocodeLocation)
                     this.serieKey2DataSerie.Add(a.Name, a);
             }
             List<string> stringList1 = new List<string>();
