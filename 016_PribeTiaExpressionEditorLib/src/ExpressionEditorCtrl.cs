@@ -478,9 +478,9 @@ namespace PribeTia.ExpressionEditorLib
                                     case "gname":
                                     case "fname":
                                         this.richTextBoxHiddenEdit.SelectionColor = Color.Brown;
-                                        // The continue skips the AppendText below, so an operator
-                                        // token of these types adds no text to the rebuilt box.
-                                        if (token.TokenKind == TokenKind.Operator)
+                                        // The continue skips the AppendText below, so a field token
+                                        // already merged into its series token adds no text again.
+                                        if (token.TokenKind == TokenKind.FieldNameMerged)
                                         {
                                             continue;
                                         }

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using PribeTia.ExpressionDataLib;
 using PribeTia.ExpressionHandlerLib.ExpressionExceptions;
 using PribeTia.ExpressionHandlerLib.TokensHandlers;
-using PribeTia.LangTransRes;
 
 namespace PribeTia.ExpressionHandlerLib
 {
@@ -135,9 +134,12 @@ namespace PribeTia.ExpressionHandlerLib
             input = mergedInput;
 
             // A sign is unary when an operand is expected: at the start, after an operator or
-            // after "(". For "-2*3", the "-" gets priority 2 and one operand.
+            // after "(". For "-2*3", the "-" gets priority 2 and one operand. Whitespace changes
+            // nothing, so " -2" and "( -2)" keep the sign unary.
             foreach (var token in input)
             {
+                if (token.TokenType == "ws")
+                    continue;
                 switch (token.TokenValue)
                 {
                     case "+":

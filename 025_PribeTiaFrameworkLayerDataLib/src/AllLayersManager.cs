@@ -153,10 +153,10 @@ namespace PribeTia.Framework.LayerDataLib
 
         private void ApplicationStateChanged(object sender, EventArgs e)
         {
-            // Runs only when MapEditionMode differs from oldMapEditionMode. oldMapEditionMode is
-            // never updated here, so in practice it runs on every change whose mode is not -1.
+            // Runs only when MapEditionMode differs from the mode seen at the last change.
             if (this.oldMapEditionMode.Equals((int)ApplicationState.Instance.MapEditionMode))
                 return;
+            this.oldMapEditionMode = (int)ApplicationState.Instance.MapEditionMode;
             this.ClearSelectionLayer();
         }
 

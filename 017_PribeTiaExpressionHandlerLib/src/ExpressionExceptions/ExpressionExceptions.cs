@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using PribeTia.ExpressionHandlerLib.TokensHandlers;
-using PribeTia.LangTransRes;
 
 namespace PribeTia.ExpressionHandlerLib.ExpressionExceptions
 {

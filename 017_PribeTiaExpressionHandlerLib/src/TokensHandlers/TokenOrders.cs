@@ -130,7 +130,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers
 					{
 						if (!TokenOrders.startingTokens.Contains(current.TokenKind))
 						{
-							current.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.LT6292377A509144958394AFC72B185E23);
+							current.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_CannotBePlacedAtBegin);
 							if (raiseException)
 							{
 								throw new ExpressionExceptions.ExpressionBaseException(current);
@@ -146,7 +146,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers
 							// overwritten.
 							if (tokenInfo.IsValid)
 							{
-								tokenInfo.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.LTBD4CBE56A1554ECF80F770F43CE2E80A);
+								tokenInfo.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_CannotBePlacedHere);
 							}
 							if (raiseException)
 							{
@@ -158,7 +158,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers
 							// Only the first error found on a token is recorded.
 							if (current.IsValid)
 							{
-								current.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.LTFFA836EAFEDE4C0BAB3C1BE47F208D2F) + current.TokenValue + LangTransManager.GetLangTrans(LangTransIds.LT7F381380270B4095976CFBA77F00ACB5) + tokenInfo.TokenValue + "'";
+								current.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_Unexpected) + current.TokenValue + LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_After) + tokenInfo.TokenValue + "'";
 							}
 							if (raiseException)
 							{
@@ -180,7 +180,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers
 			// A bad last token always throws, whatever raiseException is.
 			if (tokenInfo != null && !TokenOrders.terminalTokens.Contains(tokenInfo.TokenKind))
 			{
-				tokenInfo.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.LT87A682E08E51446A93F024A3122B9898) + tokenInfo.TokenValue + LangTransManager.GetLangTrans(LangTransIds.LT85DF1B76D05D4412BA58305C2463DD4E);
+				tokenInfo.ErrorMessage = LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_Invalid) + tokenInfo.TokenValue + LangTransManager.GetLangTrans(LangTransIds.ExpressionEditor_AtTheEnd);
 				throw new ExpressionExceptions.ExpressionBaseException(tokenInfo);
 			}
 		}

@@ -54,7 +54,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers.Operators
                     }
                     else
                     {
-                        res[0] = 0;
+                        res[i] = 0;
                     }
                 }
             }
