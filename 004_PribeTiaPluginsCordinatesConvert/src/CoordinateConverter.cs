@@ -43,11 +43,11 @@ namespace PribeTia.Plugins.CordinatesConverters
         {
             if (src < -Math.PI)
             {
-                return src + Math.PI;
+                return src + 2 * Math.PI;
             }
             if (src > Math.PI)
             {
-                return src - Math.PI;
+                return src - 2 * Math.PI;
             }
             return src;
         }

@@ -23,14 +23,14 @@ namespace Midavik.Plugins.DesignerStartup
         public WizardData()
         {
             // Order runs from broadest to finest level, which FinalName2UnitCount relies on. Only
-            // Zip starts at 1, so by default only Zip is used.
+            // Territory starts at 1, so by default only Territory is used.
             _name2unitCount =
             new List<KeyValuePair<String, int>>
             {
-                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.Country), 0),
-                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.State), 0),
-                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.County), 0),
-                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.Zip), 1),
+                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.WizardData_HierarchyArea), 0),
+                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.WizardData_HierarchyRegion), 0),
+                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.WizardData_HierarchyDistrict), 0),
+                new KeyValuePair<String, int>(LangTransManager.GetLangTrans(LangTransIds.WizardData_HierarchyTerritory), 1),
             };
 
             var iFo = new FileInfo(Path.Combine(FolderHelper.Instance.GetMidavikSstsFolder(), "midavik.ssts"));
@@ -85,7 +85,7 @@ namespace Midavik.Plugins.DesignerStartup
         }
 
         /// <summary>
-        /// name2unitCount with unused name removed, example: if zip count == 1 then the state and county wont show
+        /// name2unitCount with unused name removed, example: if territory count == 1 then the region and district wont show
         /// </summary>
         public List<KeyValuePair<String, int>> FinalName2UnitCount
         {
@@ -93,7 +93,7 @@ namespace Midavik.Plugins.DesignerStartup
             {
                 var IntOptChosenRes = new List<KeyValuePair<String, int>>(); //Output
                 // Walks from the finest level upward and stops at the first count of zero or less.
-                // Counts {0,2,0,1} give only Zip; {0,2,3,1} give State, County, Zip.
+                // Counts {0,2,0,1} give only Territory; {0,2,3,1} give Region, District, Territory.
                 for (int i = _name2unitCount.Count - 1; i >= 0; --i)
                 {
                     if (_name2unitCount[i].Value <= 0) break;

@@ -83,7 +83,7 @@ namespace PribeTia.GisPresentationFramework
             set
             {
                 _shapePoint = (TGIS_ShapePoint)_shapePoint.MakeEditable();
-                _shapePoint.Params.Labels.Position = (TGIS_LabelPosition)value;
+                _shapePoint.Params.Labels.Position = (TGIS_LabelPositions)value;
             }
         }
 

@@ -58,7 +58,7 @@ namespace PribeTia.GisPresentationFramework
             }
 
             /* The size of the marker is calculated from the calculation method and attribute value */
-            if (geoSerieLayerType.GroupObjects || geoSerieLayerType.CalculationMethod == GsCalculationMethodType.CodeValue)
+            if (geoSerieLayerType.GroupObjects || geoSerieLayerType.CalculationMethod == GsCalculationMethodType.ByValue)
             {
                 // Scaling needs a value, a max size above the min size and a non-empty value
                 // range. This also rules out dividing by zero.

@@ -115,7 +115,7 @@ namespace PribeTia.GisPresentationFramework
             // one press never produces two moves.
             try
             {
-                if (this.mapAnalystGuiControl.ShapeSelectionMode != ShapeSelectionModeEnum.MoveUnit)
+                if (this.mapAnalystGuiControl.ShapeSelectionMode != ShapeSelectionModeEnum.MOVE_GEOPOINT)
                 {
                     unitSelectedEventArgs = null;
                     return;
@@ -235,7 +235,7 @@ namespace PribeTia.GisPresentationFramework
 
                     var temp = new UnitSelectedEventArgs(albase.LayerKey, elementId);
                     // Recorded before the handler runs so a later mouse up can raise UnitMoved.
-                    if (mapAnalystGuiControl != null && this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MoveUnit)
+                    if (mapAnalystGuiControl != null && this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MOVE_GEOPOINT)
                     {
                         unitSelectedEventArgs = temp;
                     }
@@ -243,7 +243,7 @@ namespace PribeTia.GisPresentationFramework
 
                     if (mapAnalystGuiControl != null)
                     {
-                        if (this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MultiSelection || this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MoveUnit)
+                        if (this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.SELECT_GEOPOINT || this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MOVE_GEOPOINT)
                         {
                             eh(this, temp);
 
@@ -251,7 +251,7 @@ namespace PribeTia.GisPresentationFramework
 
                             // Only multi-selection moves the highlight; in MoveUnit mode the
                             // selection layer stays as it was.
-                            if (this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.MultiSelection)
+                            if (this.mapAnalystGuiControl.ShapeSelectionMode == ShapeSelectionModeEnum.SELECT_GEOPOINT)
                             {
                                 if (dataId != null)
                                 {
@@ -337,7 +337,7 @@ namespace PribeTia.GisPresentationFramework
                     {
                         break;
                     }
-                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}\r\n", LangTransManager.GetLangTrans(LangTransIds.GeoObjectFound), serieLayer.SerieKey);
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}\r\n", LangTransManager.GetLangTrans(LangTransIds.Geopoint_SeriesName), serieLayer.SerieKey);
 
                     var sb2 = new StringBuilder();
                     foreach (IDataRow dataRow in dataSerie.DataRows)
@@ -356,7 +356,7 @@ namespace PribeTia.GisPresentationFramework
                         break;
                     }
 
-                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0}\r\n", ids.Count == 1 ? LangTransManager.GetLangTrans(LangTransIds.Entity) : LangTransManager.GetLangTrans(LangTransIds.Entities));
+                    sb.AppendFormat(CultureInfo.InvariantCulture, "{0}\r\n", ids.Count == 1 ? LangTransManager.GetLangTrans(LangTransIds.Geopoint_Point) : LangTransManager.GetLangTrans(LangTransIds.Geopoint_Points));
                     sb.Append(sb2.ToString());
 
                     break; //a geo object/entities set has been found by the click

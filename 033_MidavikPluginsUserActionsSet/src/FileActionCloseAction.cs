@@ -1,12 +1,14 @@
 using System.Windows.Forms;
 
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 
 namespace Midavik.Plugins.UserActionsSet
 {
     /// <summary>
     /// Закрытие карты
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionCloseTitle, LangTransIds.FileActionCloseTooltip, Order = 9)]
     public class FileActionCloseAction : FileActionSaveAction
     {
         /// <summary>

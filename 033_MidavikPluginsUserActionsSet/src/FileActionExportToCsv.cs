@@ -6,6 +6,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.BusinessObjects.Geo;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.HelpLib;
@@ -20,6 +21,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// <summary>
     /// Класс выгрузки данных в CSV
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.HierarchyPageGroup, LangTransIds.FileActionExportToCsvTitle, LangTransIds.FileActionExportToCsvTooltip)]
     public class FileActionExportToCsv : UserAction
     {
         /// <summary>
@@ -32,10 +34,10 @@ namespace Midavik.Plugins.UserActionsSet
             //Если в dataManager есть серия sqlcommand'ов для базы данных
             IDataSerie dataSerieData = null;
             #region получение серии для работы с БД
-            // Only the first SQL data series is used; any further SQL series are ignored.
+            // Only the first unit-data series is used; any further ones are ignored.
             foreach (IDataSerie sr in PribeTia.Framework.DataManagerLib.Common.DataManager.Instance.DataSeriesManager.Series)
             {
-                if (sr.SerieKind != PribeTia.Framework.DataManagerLib.Common.DataSerieKind.SqlSerie)
+                if (sr.SerieKind != PribeTia.Framework.DataManagerLib.Common.DataSerieKind.DataToUnits)
                 {
                     continue;
                 }
@@ -162,8 +164,8 @@ namespace Midavik.Plugins.UserActionsSet
                 #endregion
                 #region уровни
                 Int32 levelCount = 0;
-                // When the parent is a leaf, every level column gets that same leaf name.
-                if (group.Parent.NodeType == TreeNodeType.LEAF)
+                // When the parent is the unassigned node, every level column gets its name.
+                if (group.Parent.NodeType == TreeNodeType.UNASSIGNED)
                 {
                     while (levelCount < boDataSetManager.BoData.NamesOfLevels.Count)
                     {

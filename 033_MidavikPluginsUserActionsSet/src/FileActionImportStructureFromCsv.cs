@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using TatukGIS.NDK.WinForms;
 
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Gui.GuiHelper;
 
@@ -16,6 +17,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// <summary>
     /// класс для импорта геообъектов в формате Csv.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.HierarchyPageGroup, LangTransIds.FileActionImportStructureFromCsvTitle, LangTransIds.FileActionImportStructureFromCsvTooltip)]
     public class FileActionImportStructureFromCsv : UserAction
     {
         public override void Execute(Form frm)

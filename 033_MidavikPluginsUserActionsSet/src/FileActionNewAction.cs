@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using TatukGIS.NDK.WinForms;
 using Midavik.Framework.Common.HelpLib;
 using Midavik.Framework.Common.Interfaces;
@@ -17,6 +18,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// Menu action for "New": shows the startup wizard, stores the show-next-startup choice, then
     /// replaces the current project with a map built from the chosen template.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionNewTitle, LangTransIds.FileActionNewTooltip, Order = 1)]
     public class FileActionNewAction : UserAction
 	{
 		public override void Execute(Form frm)

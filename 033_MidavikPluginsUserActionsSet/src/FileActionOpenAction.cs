@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.HelpLib;
@@ -21,6 +22,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// <summary>
     /// Класс действия для открытия проекта
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionOpenTitle, LangTransIds.FileActionOpenTooltip, Order = 2)]
     public class FileActionOpenAction : UserAction
     {
         #region Класс для сравнения описания связок геообъектов
@@ -204,10 +206,6 @@ namespace Midavik.Plugins.UserActionsSet
                     //Открыли
                     LoadFile(frm, fileDlg.FileName);
                 }
-
-                // This runs even when the dialog is cancelled; then FileName is empty, which makes
-                // the next Save ask for a folder.
-                FileActionSaveAction.SelectedFilePath = fileDlg.FileName;
             }
             #endregion
         }

@@ -4,6 +4,7 @@ using PribeTia.Framework.GisGraphicsLib.Gis;
 using PribeTia.Framework.LayerDataLib;
 
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.HelpLib;
 using Midavik.Framework.Gui.GuiHelper;
@@ -16,6 +17,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// <summary>
     /// Класс дейстия для сохранения проекта в файл
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionSaveTitle, LangTransIds.FileActionSaveTooltip, Order = 3)]
     public class FileActionSaveAction : UserAction
     {
         /// <summary>

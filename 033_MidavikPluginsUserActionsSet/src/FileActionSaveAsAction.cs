@@ -1,5 +1,7 @@
 using System.Windows.Forms;
 
+using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Gui.GuiHelper;
 
@@ -12,6 +14,7 @@ namespace Midavik.Plugins.UserActionsSet
     /// <summary>
     /// Класс дейстия для сохранения проекта в файл
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionSaveAsTitle, LangTransIds.FileActionSaveAsTooltip, Order = 4)]
     public class FileActionSaveAsAction : FileActionSaveAction
     {
         /// <summary>

@@ -58,7 +58,7 @@ namespace Midavik.Plugins.UserActionsSet
 					// Any other start option does nothing beyond storing the startup choice.
 					switch (data.StartupOpt)
 					{
-						case WizardData.StartOption.NewProject:
+						case WizardData.StartOption.CreateNewTerritory:
 							using (MapGuiAutoLock locker = new MapGuiAutoLock())
 							{
 								mFrm.SetProjectName(string.Empty);
@@ -86,14 +86,14 @@ namespace Midavik.Plugins.UserActionsSet
 
 							}
 							break;
-						case WizardData.StartOption.GetExisting:
+						case WizardData.StartOption.OpenExistingTerritory:
 							UserAction openAction = new FileActionOpenAction();
 							openAction.Execute(frm);
 							// Cleared after the open action runs, so a freshly opened project is
 							// not reported as modified.
 							gFormWithDatasets.GetBoDataSetManager().BoData.IsModified = false;
 							break;
-						case WizardData.StartOption.LastOpened:
+						case WizardData.StartOption.RestorePreviousSession:
 							// With no recent path chosen, nothing is loaded and the current
 							// project stays open.
 							if (!string.IsNullOrEmpty(data.RecentFilePath))

@@ -25,12 +25,11 @@ namespace Midavik.Plugins.UserActionsSet
         }
 
         /// <summary>
-        /// Opens the file for read and write, since no FileAccess is given, so a read-only or
-        /// locked file fails here.
+        /// Opens the file for reading only, so a read-only file can be read too.
         /// </summary>
         public XslxManagerForRead(string filePath)
         {
-            _package = Package.Open(filePath, FileMode.Open);
+            _package = Package.Open(filePath, FileMode.Open, FileAccess.Read);
         }
 
         /// <summary>

@@ -67,9 +67,10 @@ namespace Midavik.Plugins.UserActionsSet
                         {
                             var element = sheetDoc.CreateElement(@"c", @"http://schemas.openxmlformats.org/spreadsheetml/2006/main");
                             var elementId = sheetDoc.CreateAttribute(@"r");
-                            // Column letters come from a single-letter table, so a row with more
-                            // than 26 cells throws an IndexOutOfRangeException.
-                            elementId.Value = _columnsChars[j] + i.ToString(CultureInfo.InvariantCulture);
+                            // Column letters run A..Z, then AA, AB and so on.
+                            string columnName = string.Empty;
+                            for (int k = j + 1; k > 0; k = (k - 1) / 26) columnName = _columnsChars[(k - 1) % 26] + columnName;
+                            elementId.Value = columnName + i.ToString(CultureInfo.InvariantCulture);
                             element.Attributes.Append(elementId);
 
                             var valueElement = sheetDoc.CreateElement(@"v", @"http://schemas.openxmlformats.org/spreadsheetml/2006/main");

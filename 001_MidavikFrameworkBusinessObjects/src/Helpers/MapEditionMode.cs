@@ -22,6 +22,11 @@ namespace Midavik.Framework.BusinessObjects.Helpers
         /// <summary>
         /// Should be visible only if the Analyzer is used
         /// </summary>
-        AnalisisMode = 0x2
+        AnalisisMode = 0x2,
+
+        /// <summary>
+        /// Editing of geo assets; no panel sets it
+        /// </summary>
+        GeoAssets = 0x4
     }
 }

@@ -53,6 +53,18 @@ namespace Midavik.Framework.BusinessObjects.Interfaces
         /// <summary>
         /// User is moving a label
         /// </summary>
-        MOVE_LABEL
+        MOVE_LABEL,
+
+        /// <summary>
+        /// No tool: the viewer zooms with its own mouse handling
+        /// </summary>
+        Null,
+
+        /// <summary>
+        /// Tools that show a unit's value, identity or quantity
+        /// </summary>
+        Value,
+        Identify,
+        Quantity
     }
 }

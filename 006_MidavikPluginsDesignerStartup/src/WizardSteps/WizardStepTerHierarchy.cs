@@ -24,13 +24,13 @@ namespace Midavik.Plugins.DesignerStartup.WizardSteps
 
             DisableEnableTextBoxes();
 
-            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.Name);
-            _lblCount.Text = LangTransManager.GetLangTrans(LangTransIds.Count);
+            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepHierarchy_LabelLevelName);
+            _lblCount.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepHierarchy_LabelLevelCount);
         }
 
         public override string StepDescription
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.TerHierarchyStepDescription); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.WizardStepDescription_StepTerHierarchy); }
         }
 
         public override void AssignWizardData(WizardData wizardData)

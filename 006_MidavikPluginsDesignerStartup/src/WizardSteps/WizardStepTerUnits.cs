@@ -46,7 +46,7 @@ namespace Midavik.Plugins.DesignerStartup.WizardSteps
         {
             get
             {
-                return LangTransManager.GetLangTrans(LangTransIds.TeritoryCountStepDescription);
+                return LangTransManager.GetLangTrans(LangTransIds.WizardStepDescription_StepTerUnits);
             }
         }
 

@@ -12,10 +12,10 @@ namespace Midavik.Plugins.DesignerStartup.WizardSteps
         {
             InitializeComponent();
 
-            _rbCreateNewDocument.Text = LangTransManager.GetLangTrans(LangTransIds.CreateNewFile);
-            _rbOpenExistingDocument.Text = LangTransManager.GetLangTrans(LangTransIds.OpenExisting);
-            _rbRestoreSession.Text = LangTransManager.GetLangTrans(LangTransIds.RestorePreviousSession);
-            _showDialogAtStartup.Text = LangTransManager.GetLangTrans(LangTransIds.ShowDialogOnStartup);
+            _rbCreateNewDocument.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepZero_RadioCreateNewDocument);
+            _rbOpenExistingDocument.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepZero_RadioOpenExistingDocument);
+            _rbRestoreSession.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepZero_RadioRestoreSession);
+            _showDialogAtStartup.Text = LangTransManager.GetLangTrans(LangTransIds.WizardStepZero_CheckboxShowDialogAtStartup);
 
             // Hooks every radio button in the panel, so any change of choice updates the buttons
             // and the validity.
@@ -62,7 +62,7 @@ namespace Midavik.Plugins.DesignerStartup.WizardSteps
 
         public override string StepDescription
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.SartupMidavikDesigner); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.WizardStepDescription_StepZero); }
         }
 
         public override void DeactivateStep()

@@ -26,8 +26,7 @@ namespace PribeTia.GisPresentationFramework.CalculationHelper
         /// </summary>
         private List<decimal> min;
         /// <summary>
-        /// Maximum per column index; it starts at 0 rather than decimal.MinValue, so a column whose
-        /// values are all negative reports a maximum of 0.
+        /// Maximum per column index.
         /// </summary>
         private List<decimal> max;
         private List<List<decimal>> columns2values;
@@ -151,13 +150,13 @@ namespace PribeTia.GisPresentationFramework.CalculationHelper
                     }
                     if (min.Count <= column)
                     {
-                        // Seeded with MaxValue so the first value always replaces it; with no
-                        // shapes no column entry is ever added.
+                        // Seeded with MaxValue (and max with MinValue) so the first value always
+                        // replaces it; with no shapes no column entry is ever added.
                         min.Add(decimal.MaxValue);
                     }
                     if (max.Count <= column)
                     {
-                        max.Add(new decimal(0));
+                        max.Add(decimal.MinValue);
                     }
 
                     max[column] = Math.Max(max[column], values[column]);

@@ -26,7 +26,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
 
             // While hierarchy layers are being edited in designer mode on the Layers tab, they are
             // drawn at transparency 70, a dimmed state compared with the usual 100.
-            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.Designer
+            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode
                 && ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Layers
                 && alb.LayerKey.StartsWith("__layer"))
             {

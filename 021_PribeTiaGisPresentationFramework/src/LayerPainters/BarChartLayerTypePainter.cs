@@ -87,8 +87,8 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             {
                 if (t != -1)
                 {
-                    maxVal = Math.Max(maxVal, uid2V.GetMax(t));
-                    minVal = Math.Min(minVal, uid2V.GetMin(t));
+                    maxVal = Math.Max(maxVal, (double)uid2V.GetMax(t));
+                    minVal = Math.Min(minVal, (double)uid2V.GetMin(t));
                 }
             }
 
@@ -131,7 +131,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                                 // Bar height is the value over the value range, times the chart
                                 // height. For example, a value of 50 with min 0, max 100 and
                                 // height 20 gives 10. Values are capped at maxVal.
-                                ysc = Math.Min(uid2V.GetValue(shp.ShapeId, targertFields[j]), maxVal) / (maxVal - minVal) * barCharChartHeight - 0.0;
+                                ysc = Math.Min((double)uid2V.GetValue(shp.ShapeId, targertFields[j]), maxVal) / (maxVal - minVal) * barCharChartHeight - 0.0;
                             }
 
                             // The bars are centred on the unit's centroid. For example, with width
@@ -161,7 +161,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                                     alb.LabelDefinition);
 
                                 label1.LabelText = yUpperPointValue.ToString("N2", CultureInfo.InvariantCulture);
-                                label1.LabelPosition = GisLabelPositions.MiddleCenter;
+                                label1.LabelPosition = GisLabelPositions.gisLabelPositionMiddleCenter;
                                 // A rotation of 3π/2 radians turns the value labels vertical so
                                 // they fit above narrow bars.
                                 label1.Rotate = 3 * Math.PI / 2;

@@ -36,12 +36,12 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             bool forcedShow = false;
 
 
-            // In analyst mode with the Deltabase tab, hierarchy layers show only the active level
+            // In analyst mode with the Other tab, hierarchy layers show only the active level
             // and the one below it, regardless of their Visible flag; thematic and range layers
             // are always hidden in analyst mode.
-            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.MapAnalyst)
+            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.AnalisisMode)
             {
-                if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Deltabase)
+                if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Other)
                 {
                     int activeLevel = ApplicationState.Instance.ActiveLevel;
                     // For active level 2 the visible keys are "__layer2" and "__layer3".

@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Midavik.Framework.BusinessObjects.BusinessObjects;
 using PribeTia.Framework.DataManagerLib.DataMediator;
-using PribeTia.Framework.DataManagerLib.QueryDefinition;
-using PribeTia.Framework.DataManagerLib.XsdImpl;
-using PribeTia.Framework.ExpressionHandlerLib.ExpressionFilter;
 using PribeTia.Framework.GisGraphicsInterfaces.Base;
 using PribeTia.Framework.GisGraphicsInterfaces.Gis;
 using PribeTia.Framework.GisGraphicsLib;
@@ -92,7 +88,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                     // every row it covers.
                     gpdList.Add(new GeoPointData(
                         go.CentralPoint,
-                        gslt.CalculationMethod == GsCalculationMethodType.Average ? go.Sum : Convert.ToDouble(go.Count),
+                        gslt.CalculationMethod == GsCalculationMethodType.ByValue ? go.Sum : Convert.ToDouble(go.Count),
                         go.Label,
                         go.GetAssignedDataIds()
                         ));
@@ -100,7 +96,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             }
 
             // wyliczanie ekstremum dla wielkości sumy wszystkich obiektów
-            if (gslt.GroupObjects || gslt.CalculationMethod == GsCalculationMethodType.Average)
+            if (gslt.GroupObjects || gslt.CalculationMethod == GsCalculationMethodType.ByValue)
             {
                 // Without grouping and without Average the range stays infinite, so raw values are
                 // not used to scale colours.

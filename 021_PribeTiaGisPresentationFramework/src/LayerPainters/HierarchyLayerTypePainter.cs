@@ -1,7 +1,5 @@
-using Midavik.Framework.BusinessObjects.BusinessObjects;
 using Midavik.Framework.BusinessObjects.Helpers;
 using PribeTia.Framework.DataManagerLib.DataMediator;
-using PribeTia.Framework.DataManagerLib.QueryDefinition;
 using PribeTia.Framework.GisGraphicsLib;
 using PribeTia.Framework.LayerDataLib;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
@@ -23,7 +21,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             // The layer is dimmed to transparency 70 only when it is the active level while geo
             // assets are being edited in the geo-assets tab; its key is "__layer" followed by the
             // active level.
-            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.GeoAssets && ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.GeoAssets
+            if (ApplicationState.Instance.MapEditionMode == MapEditionMode.GeoAssets && ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Other
                 && string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}", "__layer", ApplicationState.Instance.ActiveLevel) == alb.LayerKey)
             {
                 gl.GetGisLayerVector().Transparency = 70;

@@ -1,27 +1,10 @@
 using TatukGIS.NDK;
 
-using PribeTia.Framework.BusinessObjects.Entities;
-using PribeTia.Framework.Common;
-using PribeTia.Framework.DataLib;
-using PribeTia.Framework.DataLib.Entities;
-using PribeTia.Framework.DataManager;
-using PribeTia.Framework.ExpressionHandler;
-using PribeTia.Framework.ExpressionManager;
 using PribeTia.Framework.GisGraphicsInterfaces.Base;
-using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArg;
-using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArgs;
 using PribeTia.Framework.GisGraphicsInterfaces.Gis;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events.Args;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Rendering;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology.ThematicMap;
 using PribeTia.Framework.GisGraphicsLib;
 using PribeTia.Framework.GisGraphicsLib.Gis;
-using PribeTia.Framework.GisGraphicsLib.Gis.Events.Args;
-using PribeTia.Framework.GisGraphicsLib.Gis.Rendering;
 using PribeTia.Framework.LayerDataLib;
-using PribeTia.Framework.LayerDataLib.Entities.Layer;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 
 namespace PribeTia.GisPresentationFramework.LayerPainters

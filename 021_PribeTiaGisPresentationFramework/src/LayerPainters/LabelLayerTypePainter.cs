@@ -51,7 +51,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                 // Designer mode looks up the source among designer layers and analyst mode among
                 // analyst layers. In any other mode no source is found and the label layer is
                 // hidden.
-                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.Designer)
+                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode)
                 {
                     var layerDefs = AllLayersManager.Instance.Layers4Designer.ToList();
                     // Layer keys are matched case-insensitively, and only the first match is used.
@@ -93,7 +93,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                     }
                 }
                 else
-                    if (ApplicationState.Instance.MapEditionMode == MapEditionMode.Analyst)
+                    if (ApplicationState.Instance.MapEditionMode == MapEditionMode.AnalisisMode)
                     {
                         var layerDefs = AllLayersManager.Instance.Layers4Analyst.ToList();
                         sourceLayer = layerDefs.Where(x => x.LayerKey.Equals(labelLayerType.SourceLayerKey,

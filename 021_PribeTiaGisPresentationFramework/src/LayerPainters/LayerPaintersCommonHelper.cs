@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Drawing;
 using TatukGIS.NDK;
-using PribeTia.Framework.DataManagerLib.XsdImpl;
 using PribeTia.Framework.LayerDataLib;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 
@@ -38,25 +37,20 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             // Any other background type keeps the clear pattern set above.
             switch (src.LabelBackground)
             {
-                case LabelBackgroundType.Brush:
-                    dest.FontColor = src.FontColor.GetColor();
-                    dest.Color = src.FontColor.GetColor();
-                    dest.Pattern = TGIS_BrushStyle.Solid;
-                    break;
-                case LabelBackgroundType.Outline:
+                case LabelBackgroundType.Halo:
                     dest.FontColor = src.FontColor.GetColor();
                     dest.Color = Color.White;
                     dest.Pattern = TGIS_BrushStyle.Clear;
                     break;
-                case LabelBackgroundType.BrushAndOutline:
+                case LabelBackgroundType.Box:
                     dest.FontColor = src.FontColor.GetColor();
                     dest.Color = Color.White;
                     dest.Pattern = TGIS_BrushStyle.Solid;
                     break;
             }
-            // Truncation always appends "..." even when the value is shorter than the limit.
+            // Truncation appends "..." only to a value longer than the limit.
             // Example: "Warsaw" with a limit of 3 gives "War...".
-            dest.Value = src.LabelShowStyle == LabelShowStyleType.WholeValue
+            dest.Value = src.LabelShowStyle == LabelShowStyleType.FullText || labelValue.Length <= src.LabelTruncLenght
                 ? labelValue
                 : string.Format("{0}...", labelValue.Substring(0, Math.Min(labelValue.Length, src.LabelTruncLenght)));
             dest.Visible = true;

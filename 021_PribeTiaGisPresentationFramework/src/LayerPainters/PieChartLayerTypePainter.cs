@@ -4,32 +4,12 @@ using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 
-using PribeTia.Framework.BusinessObjects.Entities;
-using PribeTia.Framework.Common;
-using PribeTia.Framework.DataLib;
-using PribeTia.Framework.DataLib.Entities;
-using PribeTia.Framework.DataManager;
-using PribeTia.Framework.ExpressionHandler;
-using PribeTia.Framework.ExpressionManager;
 using PribeTia.Framework.GisGraphicsInterfaces.Base;
-using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArg;
-using PribeTia.Framework.GisGraphicsInterfaces.Base.EventArgs;
 using PribeTia.Framework.GisGraphicsInterfaces.Gis;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Events.Args;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Rendering;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology;
-using PribeTia.Framework.GisGraphicsInterfaces.Gis.Symbology.ThematicMap;
 using PribeTia.Framework.GisGraphicsLib;
 using PribeTia.Framework.GisGraphicsLib.Gis;
 using PribeTia.Framework.LayerDataLib;
-using PribeTia.Framework.LayerDataLib.Entities.Layer;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
-using PribeTia.Framework.LocalizationLib.LangTransRes;
-using PribeTia.Midavik.Framework.BusinessObjects.Collections;
-using PribeTia.Midavik.Framework.BusinessObjects.Common;
-using PribeTia.Midavik.Framework.BusinessObjects.Enums.Common;
-using PribeTia.Midavik.Framework.GisGraphicsInterfaces.Scale;
 using TatukGIS.NDK;
 
 namespace PribeTia.GisPresentationFramework.LayerPainters
@@ -263,9 +243,9 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                             // Slices whose midpoint lies past half a turn sit on the west half of
                             // the pie, so their label is placed to the left.
                             if (_totalPoints * (startValue + (double)(decimal)uToValuesCollection.GetValue(sourceShape.ShapeId, valuesToGet[i]) / 2) / totalValue * Math.PI * 2 / _totalPoints > Math.PI)
-                                label.LabelPosition = GisLabelPositions.Left;
+                                label.LabelPosition = GisLabelPositions.gisLabelPositionMiddleLeft;
                             else
-                                label.LabelPosition = GisLabelPositions.Right;
+                                label.LabelPosition = GisLabelPositions.gisLabelPositionMiddleRight;
 
                             label.Rotate = 0;
 

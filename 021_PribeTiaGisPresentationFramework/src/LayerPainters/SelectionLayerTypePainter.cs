@@ -43,7 +43,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                 && selectionLayerType.UnitIdSpecified)
             {
                 var sourceLayer = GisViewFactory.Instance.Viewer.GetLayer(selectionLayerType.SourceLayerKey) as GisLayer;
-                var sourceShape = sourceLayer.GetShape(selectionLayerType.UnitId);
+                var sourceShape = sourceLayer != null ? sourceLayer.GetShape(selectionLayerType.UnitId) : null;
 
                 if (sourceShape != null)
                 {

@@ -40,11 +40,11 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
         {
             InitializeComponent();
 
-            Text = LangTransManager.GetLangTrans(LangTransIds.ImportStructureWizard);
-            _btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.Ok);
-            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.Cancel);
-            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.ColumnName);
-            _lblHierarchyLevel.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchyLevel);
+            Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_Form);
+            _btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
+            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_lblName);
+            _lblHierarchyLevel.Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_lblHierarchyLevel);
         }
 
         public ImportCsvStructureWizard(BoDataSetManager boDataSetManager, IMapAnalystGuiControl analystMapCtrl)
@@ -53,11 +53,11 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
             _boDataSetManager = boDataSetManager;
             this.analystMapCtrl = analystMapCtrl;          
             InitializeComponent();
-            Text = LangTransManager.GetLangTrans(LangTransIds.ImportStructureWizard);
-            _btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.Ok);
-            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.Cancel);
-            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.ColumnName);
-            _lblHierarchyLevel.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchyLevel);
+            Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_Form);
+            _btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
+            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+            _lblName.Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_lblName);
+            _lblHierarchyLevel.Text = LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_lblHierarchyLevel);
         }
 
         /// <summary>
@@ -281,8 +281,8 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
             // gives 2 < 3, a message and a return with the dialog still open. Extra columns pass.
             if (boData.NamesOfLevels.Count > levelsDescr.Count)
             {
-                XtraMessageBox.Show(this, LangTransManager.GetLangTrans(LangTransIds.ErrorWrongLevelDescrLength),
-                    LangTransManager.GetLangTrans(LangTransIds.ErrorWrongName), MessageBoxButtons.OK, 
+                XtraMessageBox.Show(this, LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_InvalidSelection_Body),
+                    LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_InvalidSelection_Title), MessageBoxButtons.OK, 
                     MessageBoxIcon.Exclamation);
                 return;
             }
@@ -291,8 +291,8 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
 
             List<GeoTreeNode> rootNodes = new List<GeoTreeNode>();
             // The first root starts with every geo unit group of the data set.
-            rootNodes.Add(new GeoTreeNode(TreeNodeType.MapObject, 
-                LangTransManager.GetLangTrans(LangTransIds.GroupUnitNotUsedInLevels), 
+            rootNodes.Add(new GeoTreeNode(TreeNodeType.UNASSIGNED, 
+                LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Unassigned), 
                 Color.FromArgb(220, 220, 220)));
             rootNodes[0].Value.AssignGeoUnitGroups(boData.AllGeoUnitGroups);
 
@@ -322,9 +322,9 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
                             continue;
                         }
                         if (!curNodesLevel.ContainsKey(levelValue))
-                            curNodesLevel[levelValue] = new GeoTreeNode(TreeNodeType.MapObjectGroup, levelValue);
+                            curNodesLevel[levelValue] = new GeoTreeNode(TreeNodeType.LEAF, levelValue);
                         // The node receives the unit's Parent group, not the unit itself.
-                        curNodesLevel[levelValue].Value.AssignGeoUnitGroup(geoUnit.Parent);
+                        curNodesLevel[levelValue].Value.AssignGeoUnitGroup(geoUnit.Parent as GeoUnitGroup);
                     }
                 }
                 else
@@ -349,7 +349,7 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
                         else
                         {
                             if (!curNodesLevel.ContainsKey(curLevelValue))
-                                curNodesLevel[curLevelValue] = new GeoTreeNode(TreeNodeType.MapObjectsCocktail, curLevelValue);                                
+                                curNodesLevel[curLevelValue] = new GeoTreeNode(TreeNodeType.NOLEAF, curLevelValue);                                
                             curNodesLevel[curLevelValue].AppendChild(validatedParentNodes[parentLevelValue]);
                         }
                     }
@@ -364,9 +364,9 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
             {
                 // The text shows the total count, then at most the first 10 codes. With 25 unknown
                 // codes it states 25 and lists 10.
-                XtraMessageBox.Show(string.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.GeoUnitNotFound) + "\r\n", notFoundGeoUnit.Count) +
+                XtraMessageBox.Show(string.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_MissedCodes_Body) + "\r\n", notFoundGeoUnit.Count) +
                     string.Join("\r\n", notFoundGeoUnit.ToArray(), 0, Math.Min(notFoundGeoUnit.Count, 10)),
-                    LangTransManager.GetLangTrans(LangTransIds.WarningsDuringImport),
+                    LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_MissedCodes_Title),
                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
 

@@ -58,7 +58,7 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
       _txtCoumnName.Text = dc.ColumnName;
 
       _cbHierarchyLevel.Items.Add(new LevelItem(-1, "------"));
-      _cbHierarchyLevel.Items.Add(new LevelItem(0, LangTransManager.GetLangTrans(LangTransIds.MapItem_GeoTypes_Subunit)));
+      _cbHierarchyLevel.Items.Add(new LevelItem(0, LangTransManager.GetLangTrans(LangTransIds.LevelItem_Code)));
 
       List<string> geoTypes = new List<string>();
       foreach (LevelLayerInfo llInfo in boDataSet.NamesOfLevels)
