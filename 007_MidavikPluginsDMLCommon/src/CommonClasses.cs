@@ -83,8 +83,9 @@ namespace Midavik.Plugins.DML.Common
             this.countryNameCode = Get(placemark, "address_component[./type[1]/text()='country']/short_name", manager);
             this.countryName = Get(placemark, "address_component[./type[1]/text()='country']/long_name", manager);
             this.addressLine = Get(placemark, "address_component[./type[1]/text()='administrative_area_level_3']/long_name", manager);
-            // AddressLine and LocalityName read the same path, so they always hold equal values.
-            this.localityName = Get(placemark, "address_component[./type[1]/text()='administrative_area_level_3']/long_name", manager);
+            this.administrativeAreaName = Get(placemark, "address_component[./type[1]/text()='administrative_area_level_1']/long_name", manager);
+            this.subAdministrativeAreaName = Get(placemark, "address_component[./type[1]/text()='administrative_area_level_2']/long_name", manager);
+            this.localityName = Get(placemark, "address_component[./type[1]/text()='locality']/long_name", manager);
             this.thoroughfareName = Get(placemark, "formatted_address", manager);
 
             // Viewport edges come from geometry/bounds; a reply without bounds leaves all four

@@ -103,6 +103,8 @@ namespace Midavik.Plugins.DML.Common
                     result = "Geocoding_"; break;
                 case DataTableTypes.GEOKEYS:
                     result = "GeoKeys_"; break;
+                case DataTableTypes.SECURITY:
+                    result = "Security_"; break;
             }
 
             return result;
@@ -133,6 +135,10 @@ namespace Midavik.Plugins.DML.Common
                 case "GeoKeys_":
                 case "GEOKEYS":
                     result = DataTableTypes.GEOKEYS;
+                    break;
+                case "Security_":
+                case "SECURITY":
+                    result = DataTableTypes.SECURITY;
                     break;
             }
 

@@ -30,6 +30,14 @@ namespace Midavik.Plugins.DML.Common
 		/// Uids полей
 		/// </summary>
 		GEOKEYS = 5,
+		/// <summary>
+		/// Kinds of which a database holds one table (DBManager.ReplaceTable replaces it);
+		/// SECURITY is the table of Google map keys.
+		/// </summary>
+		MAP = 6,
+		COMBOMBOBOX = 7,
+		REGULAR = 8,
+		SECURITY = 9,
 	}
 	#endregion
 

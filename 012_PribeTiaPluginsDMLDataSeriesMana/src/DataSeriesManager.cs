@@ -89,8 +89,8 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
             // their own cached data.
             _dataSeriesCollection = new DataSeriesCollection();
             // Map series are always listed before normal series.
-            string[] tableNamesMap = _dmlDataMediator.GetProjDataSeriesNamesByType(DataTableTypes.Map);
-            string[] tableNamesNormal = _dmlDataMediator.GetProjDataSeriesNamesByType(DataTableTypes.Normal);
+            string[] tableNamesMap = _dmlDataMediator.GetProjDataSeriesNamesByType(DataTableTypes.GEOCODING);
+            string[] tableNamesNormal = _dmlDataMediator.GetProjDataSeriesNamesByType(DataTableTypes.UNITS);
             // A null name array from the mediator is treated as no series of that type.
             if (tableNamesMap != null)
             {

@@ -105,19 +105,19 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
         bool IDataColumn.IsEvaluableColumn()
         {
             //  Data Column supports Derivation if it uses one of the following numeric types:
-            //      DML_DATA_TYPES.Decimal
-            //      DML_DATA_TYPES.Integer
-            //      DML_DATA_TYPES.Double
+            //      DML_DATA_TYPES.PRECENT
+            //      DML_DATA_TYPES.VALUE_12
+            //      DML_DATA_TYPES.VALUE_12_05
 
             List<DML_DATA_TYPES> supportedTypes = new List<DML_DATA_TYPES>()
                 {
-                    DML_DATA_TYPES.Double,
-                    DML_DATA_TYPES.Decimal,
-                    DML_DATA_TYPES.Integer
+                    DML_DATA_TYPES.VALUE_12_05,
+                    DML_DATA_TYPES.PRECENT,
+                    DML_DATA_TYPES.VALUE_12
                 };
 
             DML_DATA_TYPES? columnType = ((IDataColumn)this).GetDmlType();
-            // Only Double, Decimal and Integer columns count as evaluable; a missing type gives
+            // Only VALUE_12, VALUE_12_05 and PRECENT columns count as evaluable; a missing type gives
             // false.
             if (columnType.HasValue && supportedTypes.Contains(columnType.Value))
             {

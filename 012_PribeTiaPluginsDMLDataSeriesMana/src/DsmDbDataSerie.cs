@@ -59,7 +59,7 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                     {
                         switch (((IDataSerie)this).SerieKind)
                         {
-                            case DataSerieKind.Normal:
+                            case DataSerieKind.DataToUnits:
                                 // Key and unit bookkeeping columns are hidden from normal series.
                                 foreach (DataColumn dc in loadedSeries.Columns)
                                 {
@@ -72,7 +72,7 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                                     }
                                 }
                                 break;
-                            case DataSerieKind.WithMapPosition:
+                            case DataSerieKind.GeocodeLocation:
                                 foreach (DataColumn dc in loadedSeries.Columns)
                                 {
                                     // Internal MAP_ and GEO_ columns are hidden from map series;
@@ -138,14 +138,14 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                     DataTableTypes tableType = dmlDataMadiator.GetProjDataSeriesType(_name);
                     switch (tableType)
                     {
-                        case DataTableTypes.Map: return DataSerieKind.WithMapPosition;
-                        case DataTableTypes.Normal: return DataSerieKind.Normal;
-                        default: return DataSerieKind.WithMapPosition;
+                        case DataTableTypes.GEOCODING: return DataSerieKind.GeocodeLocation;
+                        case DataTableTypes.UNITS: return DataSerieKind.DataToUnits;
+                        default: return DataSerieKind.GeocodeLocation;
                     }
                 }
                 catch
                 {
-                    return DataSerieKind.WithMapPosition;
+                    return DataSerieKind.GeocodeLocation;
                 }
             }
         }

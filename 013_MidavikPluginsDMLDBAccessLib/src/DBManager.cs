@@ -162,9 +162,9 @@ namespace Midavik.Plugins.DML.DBAccessLib
                     if (dblTmpVerion > dblProgVersion)
                     {
                         DevExpress.XtraEditors.XtraMessageBox.Show(
-                            String.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.MapReportVersionOutOfDateMsg),
+                            String.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.Import_VersionControl_BodyDbNewer),
                             dbVersion, strProgVersion),
-                            LangTransManager.GetLangTrans(LangTransIds.MapReportUpdateWarningTitle),
+                            LangTransManager.GetLangTrans(LangTransIds.Import_VersionControl_Title),
                             System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 
                         // save the current file as a backup
@@ -181,9 +181,9 @@ namespace Midavik.Plugins.DML.DBAccessLib
                     else if (dblTmpVerion < dblProgVersion)
                     {
                         DevExpress.XtraEditors.XtraMessageBox.Show(
-                            String.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.MapReportVersionOutOfDateMsg),
+                            String.Format(CultureInfo.InvariantCulture, LangTransManager.GetLangTrans(LangTransIds.Import_VersionControl_BodyDbOlder),
                             dbVersion, strProgVersion),
-                            LangTransManager.GetLangTrans(LangTransIds.MapReportUpdateWarningTitle),
+                            LangTransManager.GetLangTrans(LangTransIds.Import_VersionControl_Title),
                             System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
                     }
                 }
@@ -241,11 +241,10 @@ namespace Midavik.Plugins.DML.DBAccessLib
 
             try
             {
-                // A fixed culture keeps the "." separator when parsing; with a comma-decimal
-                // current culture "2.1" would not parse as 2.1.
+                // Major and minor are parsed as whole numbers (a version part is at most 65535), so
+                // 1.10 orders after 1.9.
                 var culture = new CultureInfo("en-US", false);
-                string strMajorVer = values[0] + "." + values[1];
-                majorVal = double.Parse(strMajorVer, culture.NumberFormat);
+                majorVal = int.Parse(values[0], culture.NumberFormat) * 65536.0 + int.Parse(values[1], culture.NumberFormat);
             }
             catch
             {

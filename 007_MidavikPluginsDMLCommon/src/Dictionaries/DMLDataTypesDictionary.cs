@@ -125,11 +125,11 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 dr = _table.NewRow();
                 // The enum value is stored in the Int32 ID column, and all lookups below search by
                 // its integer value.
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.UNKNOWN;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.NOTSET;
                 dr["CATEGORY"] = "Unknown";
                 // TYPE comes from EnumUtils.stringValueOf, so it can be a translated text;
                 // GetIdByType must then be given the same translated text.
-                dr["TYPE"] =  EnumUtils.stringValueOf(DML_DATA_TYPES.UNKNOWN);
+                dr["TYPE"] =  EnumUtils.stringValueOf(DML_DATA_TYPES.NOTSET);
                 // TYPE_SHORT is a fixed label that does not go through translation, so
                 // GetIdByTypeShort matches it exactly as written here.
                 dr["TYPE_SHORT"] = "Not set";
@@ -141,9 +141,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_TEXT;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.TEXT;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_TEXT);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.TEXT);
                 dr["TYPE_SHORT"] = "Text";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -153,9 +153,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_COUNTRY;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.COUNTRY;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_COUNTRY);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.COUNTRY);
                 dr["TYPE_SHORT"] = "Country";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -165,9 +165,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_ADMIN_REGION;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.ADMIN_REGION;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_ADMIN_REGION);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.ADMIN_REGION);
                 dr["TYPE_SHORT"] = "Admin_Region";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -176,9 +176,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 dr["SCOPE"] = "visible"; _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_CITY;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.CITY;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_CITY);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.CITY);
                 dr["TYPE_SHORT"] = "City";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -188,9 +188,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_STREET;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.STREET;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_STREET);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.STREET);
                 dr["TYPE_SHORT"] = "Street";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -200,9 +200,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_POST_CODE;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.POST_CODE;
                 dr["CATEGORY"] = "Attribute";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_POST_CODE);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.POST_CODE);
                 dr["TYPE_SHORT"] = "Post_Code";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -212,9 +212,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_12;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
                 dr["CATEGORY"] = "Measure";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_VALUE_12);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.VALUE_12);
                 // TYPE_SHORT "12" marks whole-number measures; the Double row "12.05" with
                 // PRECISION 2 marks measures with two decimal digits.
                 dr["TYPE_SHORT"] = "12";
@@ -226,9 +226,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_1205;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
                 dr["CATEGORY"] = "Measure";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_VALUE_1205);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.VALUE_12_05);
                 dr["TYPE_SHORT"] = "12.05";
                 dr["TYPE_SYSTEM"] = "System.Double";
                 dr["FORMAT"] = "decimal digits";
@@ -238,9 +238,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_PERCENT;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.PRECENT;
                 dr["CATEGORY"] = "Measure";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_PERCENT);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.PRECENT);
                 dr["TYPE_SHORT"] = "%";
                 dr["TYPE_SYSTEM"] = "System.Double";
                 dr["FORMAT"] = "";
@@ -250,9 +250,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_DATE;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DATE;
                 dr["CATEGORY"] = "Time";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_DATE);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DATE);
                 dr["TYPE_SHORT"] = "Date";
                 dr["TYPE_SYSTEM"] = "System.DateTime";
                 dr["FORMAT"] = "...";
@@ -262,9 +262,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_WEEK;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.WEEK;
                 dr["CATEGORY"] = "Time";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_WEEK);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.WEEK);
                 dr["TYPE_SHORT"] = "Week";
                 dr["TYPE_SYSTEM"] = "System.Int32";
                 dr["FORMAT"] = "";
@@ -274,9 +274,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_MONTH;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.MONTH;
                 dr["CATEGORY"] = "Time";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_MONTH);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.MONTH);
                 dr["TYPE_SHORT"] = "Month";
                 dr["TYPE_SYSTEM"] = "System.Int32";
                 dr["FORMAT"] = "";
@@ -286,9 +286,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_QUARTER;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.QUARTER;
                 dr["CATEGORY"] = "Time";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_QUARTER);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.QUARTER);
                 dr["TYPE_SHORT"] = "Quarter";
                 dr["TYPE_SYSTEM"] = "System.Int32";
                 dr["FORMAT"] = "";
@@ -298,9 +298,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_YEAR;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.YEAR;
                 dr["CATEGORY"] = "Time";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_YEAR);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.YEAR);
                 dr["TYPE_SHORT"] = "Year";
                 dr["TYPE_SYSTEM"] = "System.Int32";
                 dr["FORMAT"] = "";
@@ -310,9 +310,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_UNIT_CODE;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
                 dr["CATEGORY"] = "Location";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_UNIT_CODE);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.UNIT_CODE);
                 dr["TYPE_SHORT"] = "Unit Code";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -322,9 +322,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_WGS84_LONG;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.WGS84_LONG;
                 dr["CATEGORY"] = "Location";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_WGS84_LONG);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.WGS84_LONG);
                 dr["TYPE_SHORT"] = "wgs84_long";
                 dr["TYPE_SYSTEM"] = "System.Double";
                 dr["FORMAT"] = "";
@@ -336,9 +336,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_WGS84_LAT;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.WGS84_LAT;
                 dr["CATEGORY"] = "Location";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_WGS84_LAT);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.WGS84_LAT);
                 dr["TYPE_SHORT"] = "wgs84_lat";
                 dr["TYPE_SYSTEM"] = "System.Double";
                 dr["FORMAT"] = "";
@@ -348,9 +348,9 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
                 _table.Rows.Add(dr);
 
                 dr = _table.NewRow();
-                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.DML_HIDDEN_STRING;
+                dr["ID"] = Framework.Common.Enums.DML_DATA_TYPES.HIDDEN_STRING;
                 dr["CATEGORY"] = "Hidden";
-                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.DML_HIDDEN_STRING);
+                dr["TYPE"] = EnumUtils.stringValueOf(DML_DATA_TYPES.HIDDEN_STRING);
                 dr["TYPE_SHORT"] = "HiddenString";
                 dr["TYPE_SYSTEM"] = "System.String";
                 dr["FORMAT"] = "";
@@ -519,67 +519,67 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
 
         public int GetColTypeId_NotSet()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.UNKNOWN;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.NOTSET;
         }
 
         public int GetColTypeId_Coutry()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_COUNTRY;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.COUNTRY;
         }
 
         public int GetColTypeId_AdminRegion()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_ADMIN_REGION;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.ADMIN_REGION;
         }
 
         public int GetColTypeId_City()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_CITY;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.CITY;
         }
 
         public int GetColTypeId_Text()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_TEXT;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.TEXT;
         }
 
         public int GetColTypeId_Value1205()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_1205;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
         }
 
         public int GetColTypeId_Value12()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_12;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
         }
 
         public int GetColTypeId_Percent()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_PERCENT;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.PRECENT;
         }
 
         public int GetColTypeId_Street()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_STREET;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.STREET;
         }
 
         public int GetColTypeId_PostCode()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_POST_CODE;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.POST_CODE;
         }
 
         public int GetColTypeId_HiddenString()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_HIDDEN_STRING;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.HIDDEN_STRING;
         }
 
         public int GetColTypeId_UnitCode()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_UNIT_CODE;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
         }
 
         public int GetColTypeId_Year()
         {
-            return (int)Framework.Common.Enums.DML_DATA_TYPES.DML_YEAR;
+            return (int)Framework.Common.Enums.DML_DATA_TYPES.YEAR;
         }
 
         /// <summary>
@@ -599,16 +599,16 @@ namespace Midavik.Plugins.DML.Common.Dictionaries
 
                 switch (id)
                 {
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.UNKNOWN:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_TEXT:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_COUNTRY:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_ADMIN_REGION:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_CITY:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_STREET:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_POST_CODE:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_12:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_VALUE_1205:
-                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DML_DATE:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.NOTSET:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.TEXT:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.COUNTRY:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.ADMIN_REGION:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.CITY:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.STREET:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.POST_CODE:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.VALUE_12:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05:
+                    case (int)Framework.Common.Enums.DML_DATA_TYPES.DATE:
                         type = GetTypeById(id);
                         // Add throws if an id appears twice, which the unique ID column prevents.
                         dict.Add(id, type);
