@@ -22,7 +22,7 @@ namespace Midavik.Framework.FileManager
             _xmlSerializer = new XmlSerializer(typeof(TemplCfg));
             // A file that is not a zip package makes the cast null and GetPart throws; a missing
             // config part also throws.
-            using (ZipPackage package = System.IO.Packaging.Package.Open(_templateFilePath, FileMode.Open) as System.IO.Packaging.ZipPackage)
+            using (ZipPackage package = System.IO.Packaging.Package.Open(_templateFilePath, FileMode.Open, FileAccess.Read) as System.IO.Packaging.ZipPackage)
             {
                 PackagePart part = package.GetPart(MidavikTemplateDefinition.TemplateConfigFile);
                 using (Stream stream = part.GetStream(FileMode.Open))
@@ -110,7 +110,7 @@ namespace Midavik.Framework.FileManager
             string subFolder = TemporaryFolderManager.Instance.CreateSubfolder();
             // A Symbols subfolder is always created even when the package has none.
             DirectoryInfo rootDirInfo = Directory.CreateDirectory(Path.Combine(subFolder, "Symbols"));
-            using (ZipPackage package = System.IO.Packaging.Package.Open(_templateFilePath, FileMode.Open) as System.IO.Packaging.ZipPackage)
+            using (ZipPackage package = System.IO.Packaging.Package.Open(_templateFilePath, FileMode.Open, FileAccess.Read) as System.IO.Packaging.ZipPackage)
             {
                 string baseFolder = MidavikTemplateDefinition.MapControlFolder.OriginalString;
                 foreach (ZipPackagePart part in package.GetParts())

@@ -25,8 +25,12 @@ namespace Midavik.Framework.BusinessObjects.Helpers
         AnalisisMode = 0x2,
 
         /// <summary>
-        /// Editing of geo assets; no panel sets it
+        /// Modes of panels that are not part of this program; no panel sets them
         /// </summary>
-        GeoAssets = 0x4
+        GeoAssets = 0x4,
+        Cartogram = 0x8,
+        QueryMode = 0x10,
+        Simple = 0x20,
+        MapWithCollectiveLegend = 0x40
     }
 }
