@@ -10,8 +10,6 @@ namespace Midavik.Apps.MidavikMain
     using System.Windows.Forms;
 
     using DevExpress.Utils;
-    using DevExpress.Utils.Drawing;
-    using DevExpress.Utils.Text;
     using DevExpress.XtraBars;
     using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors;
@@ -161,7 +159,7 @@ namespace Midavik.Apps.MidavikMain
         /// </summary>
         private void MakeVisible(RibbonBarItems items)
         {
-            var m = AllLayersManager.Instance;
+            IAllLayerManager m = AllLayersManager.Instance;
 
             var isLayerExist = m.LayersCount > 0 ;
             // Walks _ribbon.Items, so every button on every page is covered, the ones rebuilt by
@@ -189,11 +187,11 @@ namespace Midavik.Apps.MidavikMain
                     // Image actions depend on the layer registered under "__rasterLayer". Open
                     // actions need it absent, actions on an existing image need it present. Each
                     // test only narrows the result of the mode test above.
-                    if (tag.ActionTag.Contains(UserActionTagEnum.ForOpenImageTab))
+                    if (tag.ActionTag.Contains(UserActionTagEnum.NotRequireRasterLayer))
                     {
                         barItem.Enabled = barItem.Enabled && !m.ContainsLayer("__rasterLayer");
                     }
-                    if (tag.ActionTag.Contains(UserActionTagEnum.ForExistingImageTab))
+                    if (tag.ActionTag.Contains(UserActionTagEnum.RequireRasterLayer))
                     {
                         barItem.Enabled = barItem.Enabled &&  m.ContainsLayer("__rasterLayer");
                     }
@@ -203,13 +201,17 @@ namespace Midavik.Apps.MidavikMain
 
         /// <summary>
         /// Which actions pass the map provider filter depends on the raster provider. So the image
-        /// group is cleared and rebuilt, then enabling runs again because new buttons start
+        /// group's buttons are removed and rebuilt, with the group shown again (SetPageGroupItems
+        /// hides it if it stays empty), then enabling runs again because new buttons start
         /// enabled.
         /// </summary>
         private void Instance_RasterMapProviderChanged(object sender, EventArgs e)
         {
+            foreach (BarItemLink link in _rnLayersImageLayerPageGroup.ItemLinks)
+                _ribbon.Items.Remove(link.Item);
             _rnLayersImageLayerPageGroup.ItemLinks.Clear();
-            SetPageGroupItems(UserActionPageGroupEnum.ImageLayer, _rnLayersImageLayerPageGroup);
+            _rnLayersImageLayerPageGroup.Visible = true;
+            SetPageGroupItems(UserActionPageGroupEnum.LayersImageLayerPageGroup, _rnLayersImageLayerPageGroup);
             MakeVisible(_ribbon.Items);
 
         }
@@ -242,66 +244,66 @@ namespace Midavik.Apps.MidavikMain
             this.Text = this.Text + " " + exeAssembly.GetName().Version.ToString() + " ";
             AssignBoDataSetManager(Controls);
             SetBackstageItems();
-            _btbtnPrint.Caption = LangTransManager.GetLangTrans(LangTransIds.BtbPrint);
+            _btbtnPrint.Caption = LangTransManager.GetLangTrans(LangTransIds.FileActionPrintTitle);
             _btbtnPrint.SuperTip = new SuperToolTip();
-            _btbtnPrint.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.ToolTipPrint));
-            _btbtnRecentFiles.Caption = LangTransManager.GetLangTrans(LangTransIds.RecentProjects);
+            _btbtnPrint.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.FileActionPrintTooltip));
+            _btbtnRecentFiles.Caption = LangTransManager.GetLangTrans(LangTransIds.FileActionRecentTitle);
             _btbtnRecentFiles.SuperTip = new SuperToolTip();
-            _btbtnRecentFiles.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.ToolTipRecentProjects));
-            _btbtnHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.Help);
+            _btbtnRecentFiles.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.FileActionRecentTooltip));
+            _btbtnHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.HelpGroupTitle);
             _btbtnHelp.SuperTip = new SuperToolTip();
-            _btbtnHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.ToolTipHelp));
-            _btbtnSettings.Caption = LangTransManager.GetLangTrans(LangTransIds.Settings);
+            _btbtnHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.HelpGroupTooltip));
+            _btbtnSettings.Caption = LangTransManager.GetLangTrans(LangTransIds.SettingsGroupTitle);
             _btbtnSettings.SuperTip = new SuperToolTip();
-            _btbtnSettings.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.Settings));
+            _btbtnSettings.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.SettingsGroupTitle));
             AppendRecentFiles();
-            _rnHierarchyMapPage.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchyTab);
-            _rnHierarchyPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchyProject);
+            _rnHierarchyMapPage.Text = LangTransManager.GetLangTrans(LangTransIds.RnHierarchyMapPageTitle);
+            _rnHierarchyPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnHierarchyPageGroup);
             // The View actions are built three times, once per page. Each page therefore gets its
             // own button instances for the same actions.
-            SetPageGroupItems(UserActionPageGroupEnum.Hierarchy, _rnHierarchyPageGroup);
-            _rnViewMapPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.View);
-            SetPageGroupItems(UserActionPageGroupEnum.View, _rnViewMapPageGroup);
-            _rnTerriroriesPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchyMap);
-            SetPageGroupItems(UserActionPageGroupEnum.Territories, _rnTerriroriesPageGroup);
-            _rnHierarchyMapPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.HelpGroup);
-            _btnHierarchyHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.HierarchyPageGroup, _rnHierarchyPageGroup);
+            _rnViewMapPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnViewMapPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.ViewMapPageGroup, _rnViewMapPageGroup);
+            _rnTerriroriesPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnTerriroriesPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.TerriroriesPageGroup, _rnTerriroriesPageGroup);
+            _rnHierarchyMapPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnHelpPageGroup);
+            _btnHierarchyHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTitle);
             _btnHierarchyHelp.SuperTip = new SuperToolTip();
-            _btnHierarchyHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_Content));
+            _btnHierarchyHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTooltip));
             _btnHierarchyHelp.ItemClick += new ItemClickEventHandler(_miHelpGroup_Content_Click);
 
-            _rnLayersPage.Text = LangTransManager.GetLangTrans(LangTransIds.LayersTab);
-            _rnLayersManagementPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.LayersManagment);
-            SetPageGroupItems(UserActionPageGroupEnum.LayersManagment, _rnLayersManagementPageGroup);
-            _rnLayersPropertiesPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.LayersProperties);
-            SetPageGroupItems(UserActionPageGroupEnum.LayersProperties, _rnLayersPropertiesPageGroup);
-            _rnLayersImageLayerPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.ImageLayer);
-            SetPageGroupItems(UserActionPageGroupEnum.ImageLayer, _rnLayersImageLayerPageGroup);
-            _rnViewMapPageGroup1.Text = LangTransManager.GetLangTrans(LangTransIds.View);
-            SetPageGroupItems(UserActionPageGroupEnum.View, _rnViewMapPageGroup1);
-            _rnLayersPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.HelpGroup);
-            _btnFormattingHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup);
+            _rnLayersPage.Text = LangTransManager.GetLangTrans(LangTransIds.RnLayersPageTitle);
+            _rnLayersManagementPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnLayersManagementPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.LayersManagementPageGroup, _rnLayersManagementPageGroup);
+            _rnLayersPropertiesPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnLayersPropertiesPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.LayersPropertiesPageGroup, _rnLayersPropertiesPageGroup);
+            _rnLayersImageLayerPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnLayersImageLayerPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.LayersImageLayerPageGroup, _rnLayersImageLayerPageGroup);
+            _rnViewMapPageGroup1.Text = LangTransManager.GetLangTrans(LangTransIds.RnViewMapPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.ViewMapPageGroup, _rnViewMapPageGroup1);
+            _rnLayersPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnHelpPageGroup);
+            _btnFormattingHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTitle);
             _btnFormattingHelp.SuperTip = new SuperToolTip();
-            _btnFormattingHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_Content));
+            _btnFormattingHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTooltip));
             _btnFormattingHelp.ItemClick += new ItemClickEventHandler(_miHelpGroup_Content_Click);
 
-            _rnAnalysisPage.Text = LangTransManager.GetLangTrans(LangTransIds.AnalyticsTab);
-            _rnGraphsDiagramsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.GraphesDiagramsStatistics);
-            SetPageGroupItems(UserActionPageGroupEnum.GraphesDiagramsStatistics, _rnGraphsDiagramsPageGroup);
-            _rnDataOperationsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.DataOperation);
-            SetPageGroupItems(UserActionPageGroupEnum.DataOperation, _rnDataOperationsPageGroup);
-            _rnLocationsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.Locations);
-            SetPageGroupItems(UserActionPageGroupEnum.Locations, _rnLocationsPageGroup);
-            _rnViewMapPageGroup2.Text = LangTransManager.GetLangTrans(LangTransIds.View);
-            SetPageGroupItems(UserActionPageGroupEnum.View, _rnViewMapPageGroup2);
-            _rnAnalysisPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.HelpGroup);
-            _btnAnalysisHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup);
+            _rnAnalysisPage.Text = LangTransManager.GetLangTrans(LangTransIds.RnAnalysisPageTitle);
+            _rnGraphsDiagramsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnGraphsDiagramsPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.GraphsDiagramsPageGroup, _rnGraphsDiagramsPageGroup);
+            _rnDataOperationsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnDataOperationsPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.DataOperationsPageGroup, _rnDataOperationsPageGroup);
+            _rnLocationsPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnLocationsPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.LocationsPageGroup, _rnLocationsPageGroup);
+            _rnViewMapPageGroup2.Text = LangTransManager.GetLangTrans(LangTransIds.RnViewMapPageGroup);
+            SetPageGroupItems(UserActionPageGroupEnum.ViewMapPageGroup, _rnViewMapPageGroup2);
+            _rnAnalysisPageHelpPageGroup.Text = LangTransManager.GetLangTrans(LangTransIds.RnHelpPageGroup);
+            _btnAnalysisHelp.Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTitle);
             _btnAnalysisHelp.SuperTip = new SuperToolTip();
-            _btnAnalysisHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_Content));
+            _btnAnalysisHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTooltip));
             _btnAnalysisHelp.ItemClick += new ItemClickEventHandler(_miHelpGroup_Content_Click);
             // The edition mode must be set before MakeVisible, because enabling depends on it.
-            ApplicationState.Instance.MapEditionMode = MapEditionMode.Edit;
-            ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.LayerManager;
+            ApplicationState.Instance.MapEditionMode = MapEditionMode.DesignMode;
+            ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Layers;
             MakeVisible(_ribbon.Items);
 
             // On start, presses the first point-selection button found on the selected page. Pages
@@ -318,7 +320,7 @@ namespace Midavik.Apps.MidavikMain
                     action = (button.Tag) as UserActionInfo;
                     if (action != null && action.SelectionMode != null &&
                         action.SelectionMode.Length > 0 &&
-                        action.SelectionMode[0] == ShapeSelectionModeEnum.PointSelection)
+                        action.SelectionMode[0] == ShapeSelectionModeEnum.POINT)
                     {
                         button.Down = true;
                         b = true;
@@ -338,8 +340,21 @@ namespace Midavik.Apps.MidavikMain
             }
         }
 
+        /// <summary>
+        /// Opens the project chosen in the Recent tab, after closing the backstage view. Errors are
+        /// shown like those of the ribbon actions.
+        /// </summary>
         private void OpenRecentFile(object sender, EventArgs e)
         {
+            _backstageViewControl.Close();
+            try
+            {
+                FileActionOpenAction.LoadFile(this, recentItemsControl1.SelectedFile);
+            }
+            catch (Exception ex)
+            {
+                XtraMessageBox.Show(ex.Message, ex.Source);
+            }
         }
 
         /// <summary>
@@ -372,8 +387,8 @@ namespace Midavik.Apps.MidavikMain
                 {
                     // The default button is Cancel, so Enter keeps the form open. No closes
                     // without saving, and Yes runs the save action before closing.
-                    switch (XtraMessageBox.Show(this, LangTransManager.GetLangTrans(LangTransIds.SaveChanges),
-                        LangTransManager.GetLangTrans(LangTransIds.SaveProject),
+                    switch (XtraMessageBox.Show(this, LangTransManager.GetLangTrans(LangTransIds.Close_Warning_Body),
+                        LangTransManager.GetLangTrans(LangTransIds.Close_Warning_Title),
                         MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button3))
                     {
                         case DialogResult.Cancel:
@@ -398,8 +413,8 @@ namespace Midavik.Apps.MidavikMain
             {
                 Help.ShowHelp(this,
                               "file://" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Help\" + LangTransManager.GetLangTrans(((GetType().Name).Equals("MidavikAnalystForm"))
-                                             ? LangTransIds.AnalysisHelpHelpTopic
-                                             : LangTransIds.MapperHelpHelpTopic)),
+                                             ? LangTransIds.MenuHelpGroup_ContentFileNameAnalyst
+                                             : LangTransIds.MenuHelpGroup_ContentFileNameDesigner)),
                               HelpNavigator.Topic);
             }
             catch (Exception ex)
@@ -496,9 +511,9 @@ namespace Midavik.Apps.MidavikMain
                 // Keeps an action only when both hold: an action tagged for Google maps needs
                 // UseGoogleMap on, and an action tagged for OSM maps needs it off. Untagged
                 // actions always pass. An action tagged for both can never pass.
-                if (!((!uai.ActionTag.Contains(UserActionTagEnum.UseWithGMaps)
+                if (!((!uai.ActionTag.Contains(UserActionTagEnum.GoogleLayer)
                      || ApplicationState.Instance.UseGoogleMap)
-                    && (!uai.ActionTag.Contains(UserActionTagEnum.UseWithOsmMaps)
+                    && (!uai.ActionTag.Contains(UserActionTagEnum.OSMLayer)
                      || !ApplicationState.Instance.UseGoogleMap)))
                 {
                     continue;
@@ -543,7 +558,7 @@ namespace Midavik.Apps.MidavikMain
         {
             int pos = 0;
             List<UserActionInfo> uaiInfoList =
-                GuiPluginsMediator.Singleton().GetUserActionInfoForPageGroup(UserActionPageGroupEnum.BackstagePageGroup);
+                GuiPluginsMediator.Singleton().GetUserActionInfoForPageGroup(UserActionPageGroupEnum.Backstage);
             foreach (UserActionInfo uai in uaiInfoList)
             {
                 var bEdit = new BackstageViewButtonItem();
@@ -848,6 +863,7 @@ namespace Midavik.Apps.MidavikMain
             this.recentItemsControl1.Name = "recentItemsControl1";
             this.recentItemsControl1.Size = new System.Drawing.Size(271, 398);
             this.recentItemsControl1.TabIndex = 0;
+            this.recentItemsControl1.RecentFileSelected += new System.EventHandler(this.OpenRecentFile);
             // 
             // backstageViewClientControl4
             // 
@@ -881,6 +897,7 @@ namespace Midavik.Apps.MidavikMain
             this.helpControl1.Name = "helpControl1";
             this.helpControl1.Size = new System.Drawing.Size(271, 398);
             this.helpControl1.TabIndex = 0;
+            this.helpControl1.HelpContentClick += new System.EventHandler(this._miHelpGroup_Content_Click);
             // 
             // backstageViewItemSeparator2
             // 

@@ -38,12 +38,12 @@ namespace Midavik.Apps.MidavikMain
         public RasterMapSettingsDlg()
         {
             InitializeComponent();
-            Text = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlgTitle);
-            cbMapProvider.Text = LangTransManager.GetLangTrans(LangTransIds.CBMapProvider);
-            lblGoogleKey.Text = LangTransManager.GetLangTrans(LangTransIds.TxtGoogleKey);
-            lblGoogleExclaimer.Text = LangTransManager.GetLangTrans(LangTransIds.LblGoogleExclaimer);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.BtnCancel);
-            btnOk.Text = LangTransManager.GetLangTrans(LangTransIds.BtnOk);
+            Text = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_Title);
+            cbMapProvider.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_MapProvider);
+            lblGoogleKey.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_GoogleKey);
+            lblGoogleExclaimer.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_GoogleKeyExclaimer);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+            btnOk.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
 
             rbOpenStreetMap.Checked = !ApplicationState.Instance.UseGoogleMap;
             rbGoogleMap.Checked = ApplicationState.Instance.UseGoogleMap;
@@ -62,8 +62,8 @@ namespace Midavik.Apps.MidavikMain
         {
             if (rbGoogleMap.Checked && string.IsNullOrEmpty(txtGoogleKey.Text))
             {
-                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.GoogleKeyCannotBeEmpty),
-                    LangTransManager.GetLangTrans(LangTransIds.ErrorMenu), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_Validation_GoogleKeyEmpty),
+                    LangTransManager.GetLangTrans(LangTransIds.RasterMapSettingsDlg_Title), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
             ApplicationState.Instance.UseGoogleMap = rbGoogleMap.Checked;

@@ -28,14 +28,14 @@ namespace Midavik.Apps.MidavikMain
         public SettingsControl()
         {
             InitializeComponent();
-            _backstageViewLabelSettings.Text = LangTransManager.GetLangTrans(LangTransIds.Settings);
+            _backstageViewLabelSettings.Text = LangTransManager.GetLangTrans(LangTransIds.SettingsGroupTitle);
             // Items are reached by position: 0 is License and 1 is Raster map settings, in the
             // order InitializeComponent adds them. Reordering the items breaks these bindings.
-            galleryControl1.Gallery.Groups[0].Items[0].Caption = LangTransManager.GetLangTrans(LangTransIds.License);
-            galleryControl1.Gallery.Groups[0].Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.LicenseDescription);
+            galleryControl1.Gallery.Groups[0].Items[0].Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_LicenseManagerTitle);
+            galleryControl1.Gallery.Groups[0].Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_LicenseManagerTooltip);
             galleryControl1.Gallery.Groups[0].Items[0].ItemClick += LicenseItem_ItemClick;
-            galleryControl1.Gallery.Groups[0].Items[1].Caption = LangTransManager.GetLangTrans(LangTransIds.RasterMapSettings);
-            galleryControl1.Gallery.Groups[0].Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.RasterMapDescription);
+            galleryControl1.Gallery.Groups[0].Items[1].Caption = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_RasterMapTitle);
+            galleryControl1.Gallery.Groups[0].Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_RasterMapTooltip);
             galleryControl1.Gallery.Groups[0].Items[1].ItemClick += RasterMapSettingsItem_ItemClick;
         }
 
@@ -48,7 +48,7 @@ namespace Midavik.Apps.MidavikMain
                 var lastState = LicenseMan.Instance.IsRegistered();
                 licenseManager.ShowDialog();
                 if (lastState != LicenseMan.Instance.IsRegistered())
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.LicenseRestartWill), LangTransManager.GetLangTrans(LangTransIds.LicenseCaption),
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.Warnings_LicenseNote), LangTransManager.GetLangTrans(LangTransIds.Warnings_LicenseNoteHeader),
                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }

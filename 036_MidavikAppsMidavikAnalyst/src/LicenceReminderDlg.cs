@@ -16,10 +16,10 @@ namespace Midavik.Apps.MidavikAnalyst
         public LicenceReminderDlg()
         {
             InitializeComponent();
-            this.btnRegister.Text = LangTransManager.GetLangTrans(LangTransIds.REGISTER_LATER_REGISTER);
-            this.btnRegisterLater.Text = LangTransManager.GetLangTrans(LangTransIds.LICENCE_REMINDER_COUNTDOWN);
-            lblUnregistered.Text = LangTransManager.GetLangTrans(LangTransIds.UNREGISTERED_VERSION);
-            lblHelp.Text = LangTransManager.GetLangTrans(LangTransIds.PLEASE_REFER_TO_HELP);
+            this.btnRegister.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonRegister);
+            this.btnRegisterLater.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonRegisterLater);
+            lblUnregistered.Text = LangTransManager.GetLangTrans(LangTransIds.LicenceReminderDlg_UnregisteredText);
+            lblHelp.Text = LangTransManager.GetLangTrans(LangTransIds.LicenceReminderDlg_HelpText);
         }
 
         private void btnRegisterLater_Click(object sender, EventArgs e)
@@ -41,8 +41,8 @@ namespace Midavik.Apps.MidavikAnalyst
                 // message and calls Application.Exit.
                 if (state != LicenseMan.Instance.IsRegistered())
                 {
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.LICENSE_FILE_UPDATED),
-                        LangTransManager.GetLangTrans(LangTransIds.LICENSE_FILE_INFO),
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.Warnings_LicenseNote),
+                        LangTransManager.GetLangTrans(LangTransIds.Warnings_LicenseNoteHeader),
                         MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     Application.Exit();
                 }
@@ -56,7 +56,7 @@ namespace Midavik.Apps.MidavikAnalyst
         {
             // The help file name comes from the language resources, so each language opens its own
             // help file.
-            string helpPath = "file://" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help\\" + LangTransManager.GetLangTrans(LangTransIds.HELP_FILE_TOC));
+            string helpPath = "file://" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help\\" + LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentFileNameAnalyst));
             Help.ShowHelp(this, helpPath, HelpNavigator.Topic, "/evaluation_version.htm");
         }
     }

@@ -45,15 +45,19 @@ namespace Midavik.Apps.MidavikAnalyst
             UserLookAndFeel.Default.SetSkinStyle("Office 2013 Delta");
 
             // The splash screen runs its own message loop on a second thread, so it keeps painting
-            // while this thread loads settings and licences.
+            // while this thread loads settings and licences. This thread waits until the splash
+            // form exists, so the callbacks that close it always find it.
+            var splashCreated = new ManualResetEvent(false);
             var displayThread = new Thread(() =>
             {
                 splashForm = new MidavikAnalystSplashScreen();
+                splashCreated.Set();
                 Application.Run(splashForm);
             });
             // Windows Forms needs an STA thread.
             displayThread.SetApartmentState(ApartmentState.STA);
             displayThread.Start();
+            splashCreated.WaitOne();
 
             try
             {

@@ -332,6 +332,7 @@ namespace DevExpress.XtraBars.Ribbon
             _menu.Width = 170;
             _menu.FlowDirection = FlowDirection.TopDown;
             _menu.WrapContents = false;
+            _menu.AutoScroll = true;
             _menu.BackColor = SystemColors.ControlDark;
             Controls.Add(_menu);
             Items = new BackstageViewItemCollection(this);

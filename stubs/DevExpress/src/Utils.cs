@@ -10,6 +10,24 @@ namespace DevExpress.Utils
     public enum VertAlignment { Default, Top, Center, Bottom }
     public enum WordWrap { Default, Wrap, NoWrap }
     public enum DefaultBoolean { True, False, Default }
+    public enum FormatType { None, Numeric, DateTime, Custom }
+
+    public class FormatInfo
+    {
+        public FormatType FormatType { get; set; }
+        public string FormatString { get; set; }
+    }
+
+    public struct PointFloat
+    {
+        public PointFloat(float x, float y) : this()
+        {
+            X = x;
+            Y = y;
+        }
+        public float X { get; set; }
+        public float Y { get; set; }
+    }
 
     public class TextOptions
     {
@@ -63,6 +81,7 @@ namespace DevExpress.Utils
         public Color BorderColor { get; set; }
         public Font Font { get { return _font; } set { _font = value; Options.UseFont = true; Apply(); } }
         public Image Image { get; set; }
+        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
 
         internal void Apply()
         {

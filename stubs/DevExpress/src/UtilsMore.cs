@@ -12,17 +12,149 @@ namespace DevExpress.Utils
 {
     public enum Locations { Default, Left, Top, Right, Bottom }
 
-    /// <summary>A tooltip made of text lines.</summary>
-    public class SuperToolTip
+    public enum ToolTipIconType { None, Application, Asterisk, Error, Exclamation, Hand, Information, Question, Warning, WindLogo }
+
+    public class BaseToolTipItem
+    {
+        public BaseToolTipItem()
+        {
+            Appearance = new AppearanceObject();
+        }
+        public AppearanceObject Appearance { get; private set; }
+        public string Text { get; set; }
+    }
+
+    public class ToolTipItem : BaseToolTipItem
+    {
+    }
+
+    public class ToolTipTitleItem : ToolTipItem
+    {
+    }
+
+    public class ToolTipSeparatorItem : BaseToolTipItem
+    {
+    }
+
+    public class ToolTipItemCollection : List<BaseToolTipItem>
+    {
+        public ToolTipItem Add(string text)
+        {
+            var item = new ToolTipItem { Text = text };
+            Add(item);
+            return item;
+        }
+        public ToolTipTitleItem AddTitle(string text)
+        {
+            var item = new ToolTipTitleItem { Text = text };
+            Add(item);
+            return item;
+        }
+        public ToolTipSeparatorItem AddSeparator()
+        {
+            var item = new ToolTipSeparatorItem();
+            Add(item);
+            return item;
+        }
+    }
+
+    /// <summary>A tooltip made of text lines (title, separators and items).</summary>
+    public class SuperToolTip : IDisposable
     {
         public SuperToolTip()
         {
-            Items = new List<string>();
+            Items = new ToolTipItemCollection();
         }
-        public List<string> Items { get; private set; }
+        public ToolTipItemCollection Items { get; private set; }
+        public Padding Padding { get; set; }
+        public void Dispose() { }
         public override string ToString()
         {
-            return string.Join(Environment.NewLine, Items);
+            var lines = new List<string>();
+            foreach (var item in Items)
+                lines.Add(item is ToolTipSeparatorItem ? string.Empty : item.Text);
+            return string.Join(Environment.NewLine, lines);
+        }
+    }
+
+    public class ToolTipControlInfo
+    {
+        public ToolTipControlInfo(object obj, string text)
+        {
+            Object = obj;
+            Text = text;
+        }
+        public object Object { get; set; }
+        public string Text { get; set; }
+        public SuperToolTip SuperTip { get; set; }
+    }
+
+    /// <summary>Shows the super tips set for controls, as a Windows Forms ToolTip at the pointer.</summary>
+    public class ToolTipController
+    {
+        private readonly Dictionary<Control, SuperToolTip> _tips = new Dictionary<Control, SuperToolTip>();
+        private readonly ToolTip _toolTip = new ToolTip();
+        private Control _shownOn;
+        public ToolTipController()
+        {
+            AppearanceTitle = new AppearanceObject();
+            AutoPopDelay = 5000;
+        }
+        public AppearanceObject AppearanceTitle { get; private set; }
+        public int AutoPopDelay { get; set; }
+        public int InitialDelay { get; set; }
+        public int ReshowDelay { get; set; }
+        public bool Rounded { get; set; }
+        public DefaultBoolean CloseOnClick { get; set; }
+        public SuperToolTip GetSuperTip(Control control)
+        {
+            SuperToolTip tip;
+            return _tips.TryGetValue(control, out tip) ? tip : null;
+        }
+        public void SetSuperTip(Control control, SuperToolTip tip)
+        {
+            if (tip == null)
+                _tips.Remove(control);
+            else
+                _tips[control] = tip;
+        }
+        public void ShowHint(ToolTipControlInfo info)
+        {
+            var tip = info.SuperTip;
+            foreach (var pair in _tips)
+            {
+                if (pair.Value != tip)
+                    continue;
+                _shownOn = pair.Key;
+                var at = _shownOn.PointToClient(Control.MousePosition);
+                _toolTip.Show(tip.ToString(), _shownOn, at.X + 16, at.Y + 16, AutoPopDelay);
+                return;
+            }
+        }
+        public void HideHint()
+        {
+            if (_shownOn != null)
+                _toolTip.Hide(_shownOn);
+            _shownOn = null;
+        }
+    }
+
+    public class DefaultToolTipController : Component
+    {
+        public DefaultToolTipController()
+        {
+            DefaultController = new ToolTipController();
+        }
+        public DefaultToolTipController(IContainer container) : this()
+        {
+            container.Add(this);
+        }
+        public ToolTipController DefaultController { get; private set; }
+        public void SetAllowHtmlText(Control control, DefaultBoolean value) { }
+        public void SetToolTipIconType(Control control, ToolTipIconType value) { }
+        public void SetSuperTip(Control control, SuperToolTip tip)
+        {
+            DefaultController.SetSuperTip(control, tip);
         }
     }
 

@@ -39,6 +39,11 @@ namespace DevExpress.XtraEditors
 
     public class XtraUserControl : UserControl
     {
+        public XtraUserControl()
+        {
+            Appearance = new AppearanceObject(this);
+        }
+        public AppearanceObject Appearance { get; private set; }
     }
 
     /// <summary>A list box of ImageListBoxItems, found and sorted by their text.</summary>
@@ -100,6 +105,7 @@ namespace DevExpress.XtraEditors
         {
             Appearance = new AppearanceObject(this);
             AutoSize = true;
+            BackColor = Color.Transparent;
         }
         public AppearanceObject Appearance { get; private set; }
         public LabelAutoSizeMode AutoSizeMode
@@ -121,6 +127,13 @@ namespace DevExpress.XtraEditors
         public bool ShowLineShadow { get; set; }
         public bool AllowHtmlString { get; set; }
         public event HyperlinkClickEventHandler HyperlinkClick;
+        // A transparent text colour taken from the parent (the backstage pages set one) draws with
+        // the default text colour, as the skinned label does.
+        public override Color ForeColor
+        {
+            get { return base.ForeColor.A == 0 ? SystemColors.ControlText : base.ForeColor; }
+            set { base.ForeColor = value; }
+        }
         public override string Text
         {
             get { return AllowHtmlString && _htmlText != null ? _htmlText : base.Text; }
@@ -147,8 +160,193 @@ namespace DevExpress.XtraEditors
     {
     }
 
+    /// <summary>A text box whose EditValue keeps the value set until the user types.</summary>
     public class TextEdit : TextBox
     {
+        private object _editValue;
+        private bool _settingText;
+        public TextEdit() : this(new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit()) { }
+        protected TextEdit(DevExpress.XtraEditors.Repository.RepositoryItemTextEdit properties)
+        {
+            Properties = properties;
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemTextEdit Properties { get; private set; }
+        public object EditValue
+        {
+            get { return _editValue; }
+            set
+            {
+                _editValue = value;
+                _settingText = true;
+                Text = Convert.ToString(value);
+                _settingText = false;
+            }
+        }
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!_settingText)
+                _editValue = Text;
+            base.OnTextChanged(e);
+        }
+    }
+
+    /// <summary>A text box with a button at its right; a click raises ButtonPressed.</summary>
+    public class ButtonEdit : TextEdit
+    {
+        public ButtonEdit() : base(new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit())
+        {
+            var button = new Button { Text = "...", Dock = DockStyle.Right, Width = 22, Cursor = Cursors.Default };
+            button.Click += (s, e) =>
+            {
+                if (ButtonPressed != null)
+                    ButtonPressed(this, new DevExpress.XtraEditors.Controls.ButtonPressedEventArgs(Properties.Buttons.Count > 0 ? Properties.Buttons[0] : null));
+            };
+            Controls.Add(button);
+        }
+        public new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit Properties
+        {
+            get { return (DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit)base.Properties; }
+        }
+        public event DevExpress.XtraEditors.Controls.ButtonPressedEventHandler ButtonPressed;
+    }
+
+    public class ComboBoxEdit : ComboBox
+    {
+        public ComboBoxEdit()
+        {
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemComboBox(this);
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemComboBox Properties { get; private set; }
+        public object EditValue { get { return SelectedItem ?? Text; } set { SelectedItem = value; } }
+    }
+
+    public class CheckEdit : CheckBox
+    {
+        public CheckEdit()
+        {
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit { OwnerEdit = this };
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit Properties { get; private set; }
+        public object EditValue { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
+    }
+
+    /// <summary>A number box without limits; Properties.IsFloatValue false keeps it to integers.</summary>
+    public class SpinEdit : NumericUpDown
+    {
+        public SpinEdit()
+        {
+            Minimum = decimal.MinValue;
+            Maximum = decimal.MaxValue;
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemSpinEdit { OwnerEdit = this };
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemSpinEdit Properties { get; private set; }
+        public object EditValue { get { return Value; } set { Value = Convert.ToDecimal(value); } }
+    }
+
+    /// <summary>Radio buttons stacked over the height of the control, one per item.</summary>
+    public class RadioGroup : Panel
+    {
+        private int _selectedIndex = -1;
+        public RadioGroup()
+        {
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemRadioGroup();
+            Properties.Items.Changed += (s, e) => Rebuild();
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemRadioGroup Properties { get; private set; }
+        public event EventHandler SelectedIndexChanged;
+        public int SelectedIndex
+        {
+            get { return _selectedIndex; }
+            set
+            {
+                if (value == _selectedIndex)
+                    return;
+                _selectedIndex = value;
+                for (int i = 0; i < Properties.Items.Count; i++)
+                    Properties.Items[i].Button.Checked = i == value;
+                if (SelectedIndexChanged != null)
+                    SelectedIndexChanged(this, EventArgs.Empty);
+                Properties.RaiseSelectedIndexChanged(this);
+            }
+        }
+        public object EditValue
+        {
+            get { return _selectedIndex < 0 ? null : Properties.Items[_selectedIndex].Value; }
+            set
+            {
+                int index = -1;
+                for (int i = 0; i < Properties.Items.Count; i++)
+                    if (Equals(Properties.Items[i].Value, value))
+                        index = i;
+                SelectedIndex = index;
+            }
+        }
+        private void Rebuild()
+        {
+            Controls.Clear();
+            for (int i = 0; i < Properties.Items.Count; i++)
+            {
+                int index = i;
+                var button = new RadioButton { Text = Properties.Items[i].Description, AutoCheck = false, Checked = i == _selectedIndex };
+                button.Click += (s, e) => SelectedIndex = index;
+                Properties.Items[i].Button = button;
+                Controls.Add(button);
+            }
+            PerformLayout();
+        }
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            int h = ClientSize.Height / Math.Max(1, Controls.Count);
+            for (int i = 0; i < Controls.Count; i++)
+                Controls[i].SetBounds(2, i * h, ClientSize.Width - 4, h);
+        }
+    }
+
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
+    {
+        public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Simple; }
+            set { base.BorderStyle = value == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+        }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class GroupControl : GroupBox, System.ComponentModel.ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>Two panels; Horizontal puts them side by side, SplitterPosition sizes the first.</summary>
+    public class SplitContainerControl : SplitContainer, System.ComponentModel.ISupportInitialize
+    {
+        public bool Horizontal
+        {
+            get { return Orientation == Orientation.Vertical; }
+            set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        }
+        public int SplitterPosition
+        {
+            get { return SplitterDistance; }
+            set { SplitterDistance = Math.Max(0, Math.Min(value, (Horizontal ? Width : Height) - SplitterWidth - Panel2MinSize)); }
+        }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>A list box whose SelectedValue is the selected item when no data source is bound.</summary>
+    public class ListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
+    {
+        public new object SelectedValue
+        {
+            get { return DataSource == null ? SelectedItem : base.SelectedValue; }
+            set { if (DataSource == null) SelectedItem = value; else base.SelectedValue = value; }
+        }
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     /// <summary>Message boxes, shown by the Windows Forms MessageBox.</summary>

@@ -7,15 +7,99 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum ButtonPredefines { Glyph, Combo }
+    public enum ButtonPredefines { Glyph, Combo, Ellipsis }
 
     public class EditorButton
     {
+        public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind)
         {
             Kind = kind;
         }
         public ButtonPredefines Kind { get; set; }
+    }
+
+    public class ButtonPressedEventArgs : System.EventArgs
+    {
+        public ButtonPressedEventArgs(EditorButton button)
+        {
+            Button = button;
+        }
+        public EditorButton Button { get; private set; }
+    }
+
+    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+
+    public class ChangingEventArgs : CancelEventArgs
+    {
+        public ChangingEventArgs(object oldValue, object newValue)
+        {
+            OldValue = oldValue;
+            NewValue = newValue;
+        }
+        public object OldValue { get; private set; }
+        public object NewValue { get; set; }
+    }
+
+    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
+
+    public class RadioGroupItem
+    {
+        private string _description;
+        internal System.Windows.Forms.RadioButton Button;
+        public RadioGroupItem() { }
+        public RadioGroupItem(object value, string description)
+        {
+            Value = value;
+            Description = description;
+        }
+        public object Value { get; set; }
+        public string Description
+        {
+            get { return _description; }
+            set { _description = value; if (Button != null) Button.Text = value; }
+        }
+    }
+
+    public class RadioGroupItemCollection : System.Collections.ObjectModel.Collection<RadioGroupItem>
+    {
+        internal event System.EventHandler Changed;
+        public void AddRange(RadioGroupItem[] items)
+        {
+            foreach (var item in items)
+                Add(item);
+        }
+        protected override void InsertItem(int index, RadioGroupItem item)
+        {
+            base.InsertItem(index, item);
+            OnChanged();
+        }
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            OnChanged();
+        }
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            OnChanged();
+        }
+        private void OnChanged()
+        {
+            if (Changed != null)
+                Changed(this, System.EventArgs.Empty);
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Mask
+{
+    public enum MaskType { None, Numeric, DateTime, DateTimeAdvancingCaret, RegEx, Regular, Simple, Custom }
+
+    public class MaskProperties
+    {
+        public MaskType MaskType { get; set; }
+        public string EditMask { get; set; }
     }
 }
 
@@ -30,7 +114,82 @@ namespace DevExpress.XtraEditors.Repository
         public void EndInit() { }
     }
 
-    public class RepositoryItemButtonEdit : RepositoryItem
+    public class RepositoryItemTextEdit : RepositoryItem
+    {
+        public RepositoryItemTextEdit()
+        {
+            DisplayFormat = new DevExpress.Utils.FormatInfo();
+            EditFormat = new DevExpress.Utils.FormatInfo();
+            Mask = new DevExpress.XtraEditors.Mask.MaskProperties();
+        }
+        public DevExpress.Utils.FormatInfo DisplayFormat { get; private set; }
+        public DevExpress.Utils.FormatInfo EditFormat { get; private set; }
+        public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; private set; }
+    }
+
+    public class RepositoryItemCheckEdit : RepositoryItem
+    {
+        private string _caption;
+        internal System.Windows.Forms.Control OwnerEdit;
+        public string Caption
+        {
+            get { return _caption; }
+            set { _caption = value; if (OwnerEdit != null) OwnerEdit.Text = value; }
+        }
+        public event ChangingEventHandler EditValueChanging;
+        /// <summary>Raised by an editor before it takes a new value; false when a handler cancels it.</summary>
+        public bool RaiseEditValueChanging(object sender, object oldValue, object newValue)
+        {
+            var e = new ChangingEventArgs(oldValue, newValue);
+            if (EditValueChanging != null)
+                EditValueChanging(sender, e);
+            return !e.Cancel;
+        }
+    }
+
+    public class RepositoryItemRadioGroup : RepositoryItem
+    {
+        public RepositoryItemRadioGroup()
+        {
+            Items = new RadioGroupItemCollection();
+        }
+        public RadioGroupItemCollection Items { get; private set; }
+        public BorderStyles BorderStyle { get; set; }
+        public event System.EventHandler SelectedIndexChanged;
+        internal void RaiseSelectedIndexChanged(object sender)
+        {
+            if (SelectedIndexChanged != null)
+                SelectedIndexChanged(sender, System.EventArgs.Empty);
+        }
+    }
+
+    public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+    {
+        private bool _isFloatValue = true;
+        internal System.Windows.Forms.NumericUpDown OwnerEdit;
+        public bool IsFloatValue
+        {
+            get { return _isFloatValue; }
+            set { _isFloatValue = value; if (OwnerEdit != null) OwnerEdit.DecimalPlaces = value ? 2 : 0; }
+        }
+    }
+
+    public class RepositoryItemColorEdit : RepositoryItemButtonEdit
+    {
+    }
+
+    /// <summary>The items of a combo box editor: those of its own list, or of a list of its own.</summary>
+    public class RepositoryItemComboBox : RepositoryItemButtonEdit
+    {
+        public RepositoryItemComboBox() : this(new System.Windows.Forms.ComboBox()) { }
+        internal RepositoryItemComboBox(System.Windows.Forms.ComboBox owner)
+        {
+            Items = owner.Items;
+        }
+        public System.Windows.Forms.ComboBox.ObjectCollection Items { get; private set; }
+    }
+
+    public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         public RepositoryItemButtonEdit()
         {
