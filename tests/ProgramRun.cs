@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Tm.Tests
+{
+    /// <summary>
+    /// Starts tm.exe's own Main, with the given command line, in a new application domain, as the
+    /// program starts: tm.exe is the first program loaded there, so the plug-ins load. A timer on
+    /// its UI thread hands every open form to the test's step, which answers dialogs, notes what
+    /// it sees and at last closes the main window; the notes come back when Main has returned.
+    /// </summary>
+    internal class ProgramRun : MarshalByRefObject
+    {
+        private readonly List<string> _log = new List<string>();
+
+        public static List<string> Run(Func<Form, string> step, params string[] args)
+        {
+            var domain = AppDomain.CreateDomain("tm", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            try
+            {
+                var run = (ProgramRun)domain.CreateInstanceAndUnwrap(typeof(ProgramRun).Assembly.FullName, typeof(ProgramRun).FullName);
+                run.Install(step);
+                domain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tm.exe"), args);
+                return run.Log;
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        public List<string> Log
+        {
+            get { return _log; }
+        }
+
+        public void Install(Func<Form, string> step)
+        {
+            var timer = new Timer { Interval = 300 };
+            DateTime end = DateTime.Now.AddSeconds(60);
+            timer.Tick += (sender, e) =>
+            {
+                if (DateTime.Now > end)
+                {
+                    _log.Add("timeout");
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                        form.Close();
+                    return;
+                }
+                foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                {
+                    if (!form.Visible)
+                        continue;
+                    string note = step(form);
+                    if (note != null)
+                        _log.Add(note);
+                }
+            };
+            timer.Start();
+        }
+
+        public static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).FirstOrDefault();
+        }
+    }
+}
