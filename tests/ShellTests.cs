@@ -1,9 +1,15 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Midavik.Framework.BusinessObjects.Actions;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraBars.Ribbon.Gallery;
 using Midavik.Apps.MidavikMain;
+using Midavik.Framework.BusinessObjects.Helpers;
+using Midavik.Framework.FileManager;
+using Midavik.Framework.LicenseLib;
 using Midavik.Framework.Gui.GuiHelper;
 using Xunit;
 
@@ -33,6 +39,136 @@ namespace Tm.Tests
             Assert.Equal(2, log.Count);
             Assert.Equal("reminder", log[0]);
             Assert.Equal("Territory Manager 5.0.0.0 |Hierarchy map,Layers,Analysis|New,Open,Save,Save As,Close,Print,Recent,Settings,Help", log[1]);
+        }
+    
+        private static int _stage;
+
+        private static string LaterOnReminder(Form form)
+        {
+            if (form.GetType().Name != "LicenceReminderDlg")
+                return null;
+            ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+            return "reminder";
+        }
+
+        private static void Later(Form form, Action action)
+        {
+            _stage++;
+            form.BeginInvoke(action);
+        }
+
+        [Fact]
+        public void RegisteringTakesAKeyAndRefusesIt()
+        {
+            var log = ProgramRun.Run(form =>
+            {
+                if (form.GetType().Name == "LicenceReminderDlg" && _stage == 0)
+                {
+                    Later(form, () => ((Button)ProgramRun.Find(form, "btnRegister")).PerformClick());
+                    return "reminder";
+                }
+                if (form is LicenseManagerForm && _stage == 1)
+                {
+                    form.Controls.OfType<TextBox>().First().Text = "ABCD-EFGH-1234";
+                    Later(form, () => form.Controls.OfType<Button>().First(b => b.Text == "Activate Licence").PerformClick());
+                    return "licence manager";
+                }
+                if (form.GetType().Name.Contains("MessageBox") && _stage == 2)
+                {
+                    Later(form, form.Close);
+                    return "refused";
+                }
+                if (form is LicenseManagerForm && _stage == 3)
+                {
+                    Later(form, form.Close);
+                    return null;
+                }
+                if (form is MainApplicationForm)
+                {
+                    form.Close();
+                    return "registered: " + LicenseMan.Instance.IsRegistered();
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "reminder", "licence manager", "refused", "registered: False" }, log);
+        }
+
+        [Fact]
+        public void RasterMapSettingsRefuseAnEmptyGoogleKeyAndAreReadBackAtTheNextStart()
+        {
+            string keyFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "midavik.gkey");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    var main = form as MainApplicationForm;
+                    if (main != null && _stage == 0)
+                    {
+                        var gallery = main.Controls.Find("galleryControl1", true).OfType<GalleryControl>().First();
+                        var rasterItem = gallery.Gallery.Groups[0].Items[1];
+                        Later(form, () => typeof(GalleryItem).GetMethod("OnItemClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(rasterItem, null));
+                        return null;
+                    }
+                    if (form is RasterMapSettingsDlg && (_stage == 1 || _stage == 3))
+                    {
+                        ((RadioButton)ProgramRun.Find(form, "rbGoogleMap")).Checked = true;
+                        ProgramRun.Find(form, "txtGoogleKey").Text = _stage == 1 ? "" : "key-1";
+                        Later(form, ((Button)ProgramRun.Find(form, "btnOk")).PerformClick);
+                        return null;
+                    }
+                    if (form.GetType().Name.Contains("MessageBox") && _stage == 2)
+                    {
+                        Later(form, form.Close);
+                        return "refused";
+                    }
+                    if (main != null && _stage == 4 && !Application.OpenForms.OfType<RasterMapSettingsDlg>().Any())
+                    {
+                        _stage++;
+                        main.Close();
+                        return "google: " + ApplicationState.Instance.UseGoogleMap;
+                    }
+                    return LaterOnReminder(form);
+                });
+                Assert.Equal(new[] { "reminder", "refused", "google: True" }, log);
+                Assert.Equal(new[] { "google", "key-1" }, File.ReadAllLines(keyFile));
+
+                log = ProgramRun.Run(form =>
+                {
+                    if (!(form is MainApplicationForm))
+                        return LaterOnReminder(form);
+                    form.Close();
+                    return ApplicationState.Instance.UseGoogleMap + " " + ApplicationState.Instance.MapGoogleKey;
+                });
+                Assert.Equal("True key-1", log.Last());
+            }
+            finally
+            {
+                File.Delete(keyFile);
+            }
+        }
+
+        [Fact]
+        public void ALanguageFileSetsTheCultureAndExitClearsTheTemporaryFolders()
+        {
+            string langFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "midavik.lang");
+            File.WriteAllText(langFile, "de-DE");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (!(form is MainApplicationForm))
+                        return LaterOnReminder(form);
+                    form.Close();
+                    return Thread.CurrentThread.CurrentUICulture.Name + " " + TemporaryFolderManager.Instance.CreateSubfolder();
+                });
+                string[] note = log.Last().Split(' ');
+                Assert.Equal("de-DE", note[0]);
+                Assert.False(Directory.Exists(note[1]));
+            }
+            finally
+            {
+                File.Delete(langFile);
+            }
         }
     }
 }
