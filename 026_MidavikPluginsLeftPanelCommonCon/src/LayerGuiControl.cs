@@ -177,7 +177,7 @@ namespace Midavik.Plugins.LeftPanelCommonControls
         }
         string IGuiControl.Title
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.FORM_LAYER_TITLE); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.LeftTabs_Layers); }
         }
         #endregion
         #region IBoDataSetConnector implementation

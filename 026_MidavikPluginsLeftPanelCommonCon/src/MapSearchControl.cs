@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
@@ -21,7 +22,7 @@ using Midavik.Framework.Gui.GuiCtrl.Enums;
 
 namespace Midavik.Plugins.LeftPanelCommonControls
 {
-    [GuiTabUserControl(GuiPanelGroup.Left, 3)]
+    [GuiTabUserControl(GuiPanelGroup.GroupLeft, 3)]
     public partial class MapSearchControl : XtraUserControl, IGuiControl, IBoDataSetConnector
     {
         private GridControl _gCsearchResult;
@@ -93,13 +94,13 @@ namespace Midavik.Plugins.LeftPanelCommonControls
             gv.OptionsBehavior.Editable = false;
             GridColumn gc = gv.Columns.Add();
             gc.Name = "Name";
-            gc.Caption = LangTransManager.GetLangTrans(LangTransIds.GRID_CODE);
+            gc.Caption = LangTransManager.GetLangTrans(LangTransIds.Search_Code);
             gc.VisibleIndex = 1;
            gc.FieldName = "Name";
             _gridColumnNameOrCode = gc;
             gc = gv.Columns.Add();
             gc.Name = "Layer";
-            gc.Caption = LangTransManager.GetLangTrans(LangTransIds.GRID_LAYER_CAPTION);
+            gc.Caption = LangTransManager.GetLangTrans(LangTransIds.Search_Layer);
             gc.FieldName = "LayerName";
             gc.VisibleIndex = 2;
             _panelFill.Controls.Add(_gCsearchResult);
@@ -107,8 +108,8 @@ namespace Midavik.Plugins.LeftPanelCommonControls
             // refills it in place, never replaces it.
             _gCsearchResult.DataSource = _foundItems;
             gv.Click += GridView_Click;
-            this._rbCodeCecked.Text = LangTransManager.GetLangTrans(LangTransIds.GRID_CODE);
-            this._rbNameChecked.Text = LangTransManager.GetLangTrans(LangTransIds.GRID_NAME);
+            this._rbCodeCecked.Text = LangTransManager.GetLangTrans(LangTransIds.Search_Code);
+            this._rbNameChecked.Text = LangTransManager.GetLangTrans(LangTransIds.Search_Name);
         }
 
         private void GridView_Click(object sender, EventArgs e)
@@ -138,12 +139,12 @@ namespace Midavik.Plugins.LeftPanelCommonControls
         {
             // Only a change of tab mode does anything. A redraw of all layers follows only when
             // leaving the layer tab while editing.
-            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.MapSearch)
+            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Search)
             {
                 LeftActiveTabMode oldMode = ApplicationState.Instance.LeftActiveTabMode;
-                ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.MapSearch;
-                if (oldMode == LeftActiveTabMode.LayerTab &&
-                    ApplicationState.Instance.MapEditionMode == MapEditionMode.Editing)
+                ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Search;
+                if (oldMode == LeftActiveTabMode.Layers &&
+                    ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode)
                 {
                     GisViewFactory.Instance.Viewer.RefreshAllLayers();
                 }
@@ -155,7 +156,7 @@ namespace Midavik.Plugins.LeftPanelCommonControls
         }        
         string IGuiControl.Title
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.FORM_MAPSEARCH_TITLE); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.LeftTabs_Find); }
         }
 
         #endregion
@@ -191,7 +192,7 @@ namespace Midavik.Plugins.LeftPanelCommonControls
                     IEnumerable<Name2UnitCollection> result = _boDataSetManager.BoData.GetName2UnitCollection(_rbNameChecked.Checked ? MidavikSearchFieldKind.Name : MidavikSearchFieldKind.Code, _txtSearchFilter.Text, _searchStringComparer);
                     foreach (var item in result)
                     {
-                        IList<Layer2Unit> layer2UnitCollection = item.GetLayer2Unit();
+                        IList<Layer2Unit> layer2UnitCollection = item.GetLayer2Unit().ToList();
                         foreach (var value in layer2UnitCollection)
                         {
                             _foundItems.Add(new Name2LayerName2UnitId(item.Name, value.LayerName, value.UnitId));
@@ -200,7 +201,7 @@ namespace Midavik.Plugins.LeftPanelCommonControls
                 }
             }
             // The first column's caption follows the chosen search field.
-            _gridColumnNameOrCode.Caption = LangTransManager.GetLangTrans(_rbNameChecked.Checked ? LangTransIds.GRID_NAME : LangTransIds.GRID_CODE);
+            _gridColumnNameOrCode.Caption = LangTransManager.GetLangTrans(_rbNameChecked.Checked ? LangTransIds.Search_Name : LangTransIds.Search_Code);
             // List<T> raises no change notifications, so the grid must be told to reload.
             _gCsearchResult.RefreshDataSource();
         }

@@ -1,8 +1,5 @@
 using System;
 using DevExpress.Utils;
-using DevExpress.Utils.Drawing;
-using DevExpress.Utils.Menu;
-using DevExpress.Utils.Localization;
 using DevExpress.XtraEditors;
 using Midavik.Framework.BusinessObjects.Access;
 using Midavik.Framework.BusinessObjects.Geo;
@@ -30,7 +27,7 @@ using PribeTia.Framework.GisGraphicsLib.Gis;
 
 namespace Midavik.Plugins.OLAP
 {
-    [GuiTabUserControl(GuiPanelGroup.ClientAreaRightPanel, 2)]
+    [GuiTabUserControl(GuiPanelGroup.GroupMain, 2)]
     public class OLAP : XtraUserControl, IGuiControl, IBoDataSetConnector
     {
 
@@ -57,7 +54,7 @@ namespace Midavik.Plugins.OLAP
         {
             // Activating the tab schedules a rebuild instead of running it immediately.
             ReloadData();
-            ApplicationState.Instance.MapEditionMode = MapEditionMode.LayerControl;
+            ApplicationState.Instance.MapEditionMode = MapEditionMode.AnalisisMode;
             
         }
 
@@ -68,7 +65,7 @@ namespace Midavik.Plugins.OLAP
         string IGuiControl.Title
         {
             //Заголовок вкладки
-            get { return LangTransManager.GetLangTrans(LangTransIds.OLAP); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.RightTabs_DataTable); }
         }
 
         #endregion
@@ -151,11 +148,11 @@ namespace Midavik.Plugins.OLAP
             pivotGridControl1.Fields.Clear();
 
             PribeTia.Framework.DataManagerLib.DataMediator.IDataSerie selectionDataserie = null;
-            // Only the first series of kind Selection supplies columns; with none, only expression
+            // Only the first unit-data series supplies columns; with none, only expression
             // columns appear.
             foreach (IDataSerie dataserie in DataManager.Instance.DataSeriesManager.Series)
             {
-                if (dataserie.SerieKind == DataSerieKind.Selection)
+                if (dataserie.SerieKind == DataSerieKind.DataToUnits)
                 {
                     selectionDataserie = dataserie;
                     break;
@@ -295,9 +292,9 @@ namespace Midavik.Plugins.OLAP
                 // Only the first unit stands for the whole group, for name, values and Guid.
                 GeoUnit geoUnit = geoGroup[0];
 
-                // Built-in groups repeat the parent name on every level. Their __level1.. columns
+                // Unassigned groups repeat the parent name on every level. Their __level1.. columns
                 // stay DBNull, so level summaries show "--".
-                if (geoGroup.Parent.NodeType == TreeNodeType.BUILTIN)
+                if (geoGroup.Parent.NodeType == TreeNodeType.UNASSIGNED)
                 {
                     for (int i = 0; i < _boDataSetManager.BoData.NamesOfLevels.Count; i++)
                     {

@@ -33,7 +33,7 @@ namespace Midavik.Plugins.TreeControl
     /// <summary>
     /// Control with the map layers
     /// </summary>
-    [GuiTabUserControl(GuiPanelGroup.StartTab)]
+    [GuiTabUserControl(GuiPanelGroup.GroupLeft, 0)]
     public class TreeGuiControl : DevExpress.XtraEditors.XtraUserControl, IGuiControl, IBoDataSetConnector
     {
         private System.ComponentModel.IContainer components;
@@ -66,8 +66,8 @@ namespace Midavik.Plugins.TreeControl
             // until ReloadData replaces the table and grid columns with the current series and
             // layer columns.
             _geoUnitsToShowDt = new DataTable("Units");
-            _geoUnitsToShowDt.Columns.Add("Name").Caption = LangTransManager.GetLangTrans(LangTransIds.name_);
-            _geoUnitsToShowDt.Columns.Add("Code", typeof(string)).Caption = LangTransManager.GetLangTrans(LangTransIds.code_);
+            _geoUnitsToShowDt.Columns.Add("Name").Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_UnitName);
+            _geoUnitsToShowDt.Columns.Add("Code", typeof(string)).Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Code);
             _geoUnitsToShowDt.Columns.Add("Data01", typeof(decimal));
             _geoUnitsToShowDt.Columns.Add("Data02", typeof(decimal));
             _geoUnitsToShowDt.Columns.Add("__TAG", typeof(GeoUnit));
@@ -76,8 +76,8 @@ namespace Midavik.Plugins.TreeControl
             // into panelTreeAndGrid and cmUnits, which it creates.
             InitializeComponent();
             
-            btnExpandAll.Text = LangTransManager.GetLangTrans(LangTransIds.expand_all);
-            btnCollapseAll.Text = LangTransManager.GetLangTrans(LangTransIds.collapse_all);
+            btnExpandAll.Text = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_ExpandAll);
+            btnCollapseAll.Text = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_CollapseAll);
             _treeGridSplit = new SplitContainer();
             _treeList = new TreeList();
             _gridControl = new DevExpress.XtraGrid.GridControl();
@@ -100,12 +100,12 @@ namespace Midavik.Plugins.TreeControl
             gridView.Name = "Units";
             DevExpress.XtraGrid.Columns.GridColumn nameCol = gridView.Columns.Add();
             nameCol.Name = "Name";
-            nameCol.Caption = LangTransManager.GetLangTrans(LangTransIds.name);
+            nameCol.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_UnitName);
             nameCol.VisibleIndex = 1;
             nameCol.FieldName = "Name";
             DevExpress.XtraGrid.Columns.GridColumn codeCol = gridView.Columns.Add();
             codeCol.Name = "Code";
-            codeCol.Caption = LangTransManager.GetLangTrans(LangTransIds.code_);
+            codeCol.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Code);
             codeCol.FieldName = "Code";
             codeCol.VisibleIndex = 2;
             DevExpress.XtraGrid.Columns.GridColumn data01Col = gridView.Columns.Add();
@@ -154,7 +154,7 @@ namespace Midavik.Plugins.TreeControl
             treeColumnItem.EditValueChanged += RepItemTextEdit_EditValueChanged;
             treeColumnItem.Leave += RepItemTextEdit_Leave;
             tlc.ColumnEdit = treeColumnItem;
-            tlc.Caption = LangTransManager.GetLangTrans(LangTransIds.Name);
+            tlc.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Name);
             tlc.OptionsColumn.AllowSort = false;
 
             tlc = _treeList.Columns.Add();
@@ -167,7 +167,7 @@ namespace Midavik.Plugins.TreeControl
             nodeColorItem.AutoHeight = false;
             nodeColorItem.Name = "NodeColor";
             tlc.ColumnEdit = nodeColorItem;
-            tlc.Caption = LangTransManager.GetLangTrans(LangTransIds.Clr);
+            tlc.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Color);
             nodeColorItem.ColorChanged += RepItemColorEdit_ColorChanged;
 
             tlc = _treeList.Columns.Add();
@@ -218,13 +218,13 @@ namespace Midavik.Plugins.TreeControl
 
             DataManager.Instance.DataSeriesManager.DataSeriesCollectionModified += new EventHandler(DataSeriesCollectionModified);
 
-            AllLayersManager.Instance.LayersReloaded += new EventHandler(LayersReloaded);
-            AllLayersManager.Instance.LayerAdded+=new EventHandler(TreeGuiControl_LayerAdded);
-            AllLayersManager.Instance.LayerRemoved += new EventHandler(TreeGuiControl_LayerRemoved);
-            AllLayersManager.Instance.LayerPropertyChanged += new EventHandler(TreeGuiControl_LayerPropertyChanged);
+            ((IAllLayerManager)AllLayersManager.Instance).LayersReloaded += new EventHandler(LayersReloaded);
+            ((IAllLayerManager)AllLayersManager.Instance).LayerAdded+=new EventHandler(TreeGuiControl_LayerAdded);
+            ((IAllLayerManager)AllLayersManager.Instance).LayerRemoved += new EventHandler(TreeGuiControl_LayerRemoved);
+            ((IAllLayerManager)AllLayersManager.Instance).LayerPropertyChanged += new EventHandler(TreeGuiControl_LayerPropertyChanged);
 
             ToolStripMenuItem tsmi = new ToolStripMenuItem();
-            tsmi.Text = LangTransManager.GetLangTrans(LangTransIds.copy_to_clipboard);
+            tsmi.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCopy);
             tsmi.DisplayStyle = ToolStripItemDisplayStyle.Text;
             // The tag carries the grid view, so tsmi_Click knows which view's selected rows to
             // copy.
@@ -319,9 +319,9 @@ namespace Midavik.Plugins.TreeControl
             var expressionColumns = new List<KeyValuePair<string, bool>>();
             var expressionColumns2 = new List<string>();
 
-            // Only the first series of kind Units16 is used.
+            // Only the first unit-data series is used.
             foreach (IDataSerie ds in DataManager.Instance.DataSeriesManager.Series)
-                if (ds.SerieKind == DataSerieKind.Units16)
+                if (ds.SerieKind == DataSerieKind.DataToUnits)
                 {
                     unitDataSerie = ds;
                     break;
@@ -428,12 +428,12 @@ namespace Midavik.Plugins.TreeControl
             gridView.Columns.Clear();
             DevExpress.XtraGrid.Columns.GridColumn nameCol = gridView.Columns.Add();
             nameCol.Name = "Name";
-            nameCol.Caption = LangTransManager.GetLangTrans(LangTransIds.name_);
+            nameCol.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_UnitName);
             nameCol.VisibleIndex = 1;
             nameCol.FieldName = "Name";
             DevExpress.XtraGrid.Columns.GridColumn codeCol = gridView.Columns.Add();
             codeCol.Name = "Code";
-            codeCol.Caption = LangTransManager.GetLangTrans(LangTransIds.code_);
+            codeCol.Caption = LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Code);
             codeCol.FieldName = "Code";
             codeCol.VisibleIndex = 2;
 
@@ -531,7 +531,7 @@ namespace Midavik.Plugins.TreeControl
         {
             // Nodes can be dragged only in design edit mode. Unit drags from the grid do not check
             // this mode.
-            this._treeList.OptionsBehavior.DragNodes = ApplicationState.Instance.MapEditionMode == MapEditionMode.edDesign;
+            this._treeList.OptionsBehavior.DragNodes = ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode;
         }
 
         void GridView_Click(object sender, EventArgs e)
@@ -691,6 +691,7 @@ namespace Midavik.Plugins.TreeControl
 
             var gtnValue = gtn.Value;
             gtnValue.NodeName = (string)txtEditor.EditValue;
+            _boDataSetManager.BoData.IsModified = true;
 
             // Reselected the same way as on Leave, after the new name is stored.
             _boDataSetManager.SelectedGeoTreeNode = null;
@@ -708,6 +709,7 @@ namespace Midavik.Plugins.TreeControl
             var gtnValue = gtn.Value;
 
             gtnValue.NodeColor = (Color)txtEditor.EditValue;
+            _boDataSetManager.BoData.IsModified = true;
 
             // Reselected the same way as on Leave, after the new colour is stored.
             _boDataSetManager.SelectedGeoTreeNode = null;
@@ -774,7 +776,7 @@ namespace Midavik.Plugins.TreeControl
 
                         // Units cannot be dropped onto legend category nodes or onto nodes without
                         // a GeoTreeNode tag.
-                        if (gtnParentNode == null || gtnParentNode.Value.NodeType == TreeNodeType.ezLegendCategory)
+                        if (gtnParentNode == null || gtnParentNode.Value.NodeType == TreeNodeType.LEGEND_CATEGORY)
                             e.Effect = DragDropEffects.None;
                         else
                             e.Effect = DragDropEffects.Move;
@@ -839,12 +841,13 @@ namespace Midavik.Plugins.TreeControl
 
                         GeoTreeNode gtnParentNode = overNode.Tag as GeoTreeNode;
 
-                        if (gtnParentNode == null || gtnParentNode.Value.NodeType == TreeNodeType.ezLegendCategory)
+                        if (gtnParentNode == null || gtnParentNode.Value.NodeType == TreeNodeType.LEGEND_CATEGORY)
                         {
                             e.Effect = DragDropEffects.None;
                             return;
                         }
                         gtnParentNode.Value.AssignGeoUnitGroups(_lstUnitGroup);
+                        _boDataSetManager.BoData.IsModified = true;
 
                         if (_lstUnitGroup.Count > 0)
                         {
@@ -876,6 +879,7 @@ namespace Midavik.Plugins.TreeControl
                                 if (overGtn != null)
                                 {
                                     overGtn.AppendChild(gtn);
+                                    _boDataSetManager.BoData.IsModified = true;
                                     _timerForDropEnd.Enabled = true;
                                 }
                             }
@@ -932,12 +936,12 @@ namespace Midavik.Plugins.TreeControl
         // --- IGuiControl interface realisation ---
         void IGuiControl.Activate()
         {
-            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.LayersTree)
+            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Hierarchy)
             {
                 // Layers are refreshed only when switching to this tab, and only in design edit
                 // mode.
-                ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.LayersTree;
-                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.edDesign)
+                ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Hierarchy;
+                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode)
                     GisViewFactory.Instance.Viewer.RefreshAllLayers();
             }
         }
@@ -948,7 +952,7 @@ namespace Midavik.Plugins.TreeControl
 
         string IGuiControl.Title
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.Layers); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.LeftTabs_Hierarchy); }
         }
 
         // --- IBoDataSetConnector interface realisation ---

@@ -9,6 +9,10 @@ namespace Midavik.Framework.BusinessObjects.Geo
     {
         UNASSIGNED,
         LEAF,
-        NOLEAF
+        NOLEAF,
+        /// <summary>
+        /// A legend category, which takes no units; no tree of this program holds one
+        /// </summary>
+        LEGEND_CATEGORY
     }
 }

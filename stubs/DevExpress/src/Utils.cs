@@ -10,6 +10,15 @@ namespace DevExpress.Utils
     public enum VertAlignment { Default, Top, Center, Bottom }
     public enum WordWrap { Default, Wrap, NoWrap }
     public enum DefaultBoolean { True, False, Default }
+
+    public class KeyShortcut
+    {
+        public KeyShortcut(System.Windows.Forms.Keys key)
+        {
+            Key = key;
+        }
+        public System.Windows.Forms.Keys Key { get; private set; }
+    }
     public enum FormatType { None, Numeric, DateTime, Custom }
 
     public class FormatInfo
@@ -58,6 +67,7 @@ namespace DevExpress.Utils
         public bool UseTextOptions { get; set; }
         public bool UseBorderColor { get; set; }
         public bool UseImage { get; set; }
+        public bool HighPriority { get; set; }
     }
 
     /// <summary>Colours, font and alignment, passed on to the control that owns them.</summary>
@@ -82,6 +92,7 @@ namespace DevExpress.Utils
         public Font Font { get { return _font; } set { _font = value; Options.UseFont = true; Apply(); } }
         public Image Image { get; set; }
         public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+        public Font GetFont() { return _font ?? (_owner != null ? _owner.Font : Control.DefaultFont); }
 
         internal void Apply()
         {
@@ -92,6 +103,57 @@ namespace DevExpress.Utils
             if (_font != null) _owner.Font = _font;
             var label = _owner as Label;
             if (label != null) label.TextAlign = TextOptions.Alignment;
+        }
+    }
+}
+
+namespace DevExpress.Utils
+{
+    /// <summary>Mouse arguments of the grids' view events (clicks, moves).</summary>
+    public class DXMouseEventArgs : MouseEventArgs
+    {
+        public DXMouseEventArgs(MouseButtons button, int clicks, int x, int y, int delta) : base(button, clicks, x, y, delta) { }
+        public bool Handled { get; set; }
+    }
+}
+
+namespace DevExpress.Utils.Menu
+{
+    public class DXMenuItem
+    {
+        public DXMenuItem() { Visible = true; Enabled = true; }
+        public DXMenuItem(string caption) : this() { Caption = caption; }
+        public DXMenuItem(string caption, EventHandler click) : this(caption) { Click += click; }
+        public string Caption { get; set; }
+        public bool Visible { get; set; }
+        public bool Enabled { get; set; }
+        public bool BeginGroup { get; set; }
+        public object Tag { get; set; }
+        public Image Image { get; set; }
+        public event EventHandler Click;
+        internal void OnClick() { if (Click != null) Click(this, EventArgs.Empty); }
+    }
+
+    public class DXMenuItemCollection : System.Collections.ObjectModel.Collection<DXMenuItem>
+    {
+    }
+
+    /// <summary>A popup menu, shown as a context menu strip of its visible items.</summary>
+    public class DXPopupMenu : DXMenuItem
+    {
+        public DXPopupMenu() { Items = new DXMenuItemCollection(); }
+        public DXMenuItemCollection Items { get; private set; }
+        internal void Show(Control control, Point location)
+        {
+            var strip = new ContextMenuStrip();
+            foreach (var item in Items)
+                if (item.Visible)
+                {
+                    var menuItem = item;
+                    if (item.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
+                    strip.Items.Add(new ToolStripMenuItem(item.Caption, item.Image, (s, e) => menuItem.OnClick()) { Enabled = item.Enabled });
+                }
+            if (strip.Items.Count > 0) strip.Show(control, location);
         }
     }
 }

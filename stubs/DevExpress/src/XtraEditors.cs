@@ -156,8 +156,14 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
+
     public class SimpleButton : Button
     {
+        private static readonly ToolTip _toolTips = new ToolTip();
+        private string _toolTip;
+        public ImageLocation ImageLocation { get; set; }
+        public string ToolTip { get { return _toolTip; } set { _toolTip = value; _toolTips.SetToolTip(this, value); } }
     }
 
     /// <summary>A text box whose EditValue keeps the value set until the user types.</summary>
@@ -187,7 +193,13 @@ namespace DevExpress.XtraEditors
             if (!_settingText)
                 _editValue = Text;
             base.OnTextChanged(e);
+            if (!_settingText)
+                Properties.RaiseEvent(Properties.EditValueChangedHandlers, this);
         }
+        protected override void OnEnter(EventArgs e) { base.OnEnter(e); Properties.RaiseEvent(Properties.EnterHandlers, this); }
+        protected override void OnLeave(EventArgs e) { base.OnLeave(e); Properties.RaiseEvent(Properties.LeaveHandlers, this); }
+        /// <summary>The in-place editor of a grid or tree list cell, raising the events of the column's item.</summary>
+        internal static TextEdit ForItem(DevExpress.XtraEditors.Repository.RepositoryItemTextEdit item) { return new TextEdit(item); }
     }
 
     /// <summary>A text box with a button at its right; a click raises ButtonPressed.</summary>
@@ -218,6 +230,92 @@ namespace DevExpress.XtraEditors
         }
         public DevExpress.XtraEditors.Repository.RepositoryItemComboBox Properties { get; private set; }
         public object EditValue { get { return SelectedItem ?? Text; } set { SelectedItem = value; } }
+        // After a choice the whole text is selected, so the selected text is the text.
+        public new string SelectedText { get { return Text; } }
+        protected override void OnSelectedIndexChanged(EventArgs e)
+        {
+            base.OnSelectedIndexChanged(e);
+            Properties.RaiseEvent(Properties.EditValueChangedHandlers, this);
+            Properties.RaiseSelectedIndexChanged(this);
+        }
+        // Each button other than the drop-down arrow is a small button left of the arrow; a click
+        // raises the item's ButtonClick.
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            int right = ClientSize.Width - SystemInformation.VerticalScrollBarWidth - 1;
+            foreach (var editorButton in Properties.Buttons)
+            {
+                if (editorButton.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Combo || !editorButton.Visible)
+                    continue;
+                var b = editorButton;
+                var button = new Button { Text = string.IsNullOrEmpty(b.Caption) ? "..." : b.Caption, Width = 20, Height = ClientSize.Height - 2, Cursor = Cursors.Default, Anchor = AnchorStyles.Top | AnchorStyles.Right, Enabled = b.Enabled };
+                right -= button.Width;
+                button.Location = new Point(right, 1);
+                button.Click += (s, a) => Properties.RaiseButtonClick(this, b);
+                Controls.Add(button);
+            }
+        }
+        protected override void OnEnter(EventArgs e)
+        {
+            base.OnEnter(e);
+            Properties.RaiseEvent(Properties.EnterHandlers, this);
+            SyncItems();
+        }
+        protected override void OnDropDown(EventArgs e)
+        {
+            SyncItems();
+            base.OnDropDown(e);
+        }
+        // An in-place editor shows the items of the column's repository item.
+        private void SyncItems()
+        {
+            if (Properties.Items == Items) return;
+            object selected = SelectedItem;
+            Items.Clear();
+            foreach (object item in Properties.Items) Items.Add(item);
+            if (selected != null) SelectedItem = selected;
+        }
+        internal static ComboBoxEdit ForItem(DevExpress.XtraEditors.Repository.RepositoryItemComboBox item)
+        {
+            var editor = new ComboBoxEdit { Properties = item, DropDownStyle = ComboBoxStyle.DropDownList };
+            editor.SyncItems();
+            return editor;
+        }
+    }
+
+    /// <summary>A colour swatch; a click opens the colour dialog.</summary>
+    public class ColorEdit : Button
+    {
+        private Color _color = Color.Black;
+        public ColorEdit()
+        {
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemColorEdit();
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemColorEdit Properties { get; private set; }
+        public Color Color
+        {
+            get { return _color; }
+            set
+            {
+                if (_color == value) return;
+                _color = value;
+                BackColor = value;
+                if (ColorChanged != null) ColorChanged(this, EventArgs.Empty);
+                Properties.RaiseEvent(Properties.ColorChangedHandlers, this);
+                Properties.RaiseEvent(Properties.EditValueChangedHandlers, this);
+            }
+        }
+        public object EditValue { get { return _color; } set { if (value is Color) Color = (Color)value; } }
+        public event EventHandler ColorChanged;
+        public void ShowPopup()
+        {
+            using (var dialog = new ColorDialog { Color = _color, FullOpen = true })
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK)
+                    Color = dialog.Color;
+        }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); ShowPopup(); }
+        internal static ColorEdit ForItem(DevExpress.XtraEditors.Repository.RepositoryItemColorEdit item) { return new ColorEdit { Properties = item }; }
     }
 
     public class CheckEdit : CheckBox
@@ -228,6 +326,15 @@ namespace DevExpress.XtraEditors
         }
         public DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit Properties { get; private set; }
         public object EditValue { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
+        /// <summary>Inverts the value unless a handler of EditValueChanging cancels it.</summary>
+        internal bool Toggle()
+        {
+            if (!Properties.RaiseEditValueChanging(this, Checked, !Checked)) return false;
+            Checked = !Checked;
+            Properties.RaiseEvent(Properties.EditValueChangedHandlers, this);
+            return true;
+        }
+        internal static CheckEdit ForItem(DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit item) { return new CheckEdit { Properties = item }; }
     }
 
     /// <summary>A number box without limits; Properties.IsFloatValue false keeps it to integers.</summary>
@@ -297,14 +404,20 @@ namespace DevExpress.XtraEditors
         protected override void OnLayout(LayoutEventArgs e)
         {
             base.OnLayout(e);
-            int h = ClientSize.Height / Math.Max(1, Controls.Count);
+            // Items that don't fit one above another (a row's height) lie side by side.
+            int h = ClientSize.Height / Math.Max(1, Controls.Count), w = (ClientSize.Width - 4) / Math.Max(1, Controls.Count);
             for (int i = 0; i < Controls.Count; i++)
-                Controls[i].SetBounds(2, i * h, ClientSize.Width - 4, h);
+                if (h < 17)
+                    Controls[i].SetBounds(2 + i * w, 0, w, ClientSize.Height);
+                else
+                    Controls[i].SetBounds(2, i * h, ClientSize.Width - 4, h);
         }
     }
 
     public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
+        private AppearanceObject _appearance;
+        public AppearanceObject Appearance { get { return _appearance ?? (_appearance = new AppearanceObject(this)); } }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle
         {
             get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? DevExpress.XtraEditors.Controls.BorderStyles.NoBorder : DevExpress.XtraEditors.Controls.BorderStyles.Simple; }

@@ -7,6 +7,7 @@ using DevExpress.XtraEditors.Controls;
 
 namespace DevExpress.XtraEditors.Controls
 {
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum ButtonPredefines { Glyph, Combo, Ellipsis }
 
     public class EditorButton
@@ -16,7 +17,22 @@ namespace DevExpress.XtraEditors.Controls
         {
             Kind = kind;
         }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
+            DevExpress.XtraEditors.ImageLocation imageLocation, System.Drawing.Image image, DevExpress.Utils.KeyShortcut shortcut, string toolTip, object tag)
+            : this(kind)
+        {
+            Caption = caption;
+            Enabled = enabled;
+            Visible = visible;
+            ToolTip = toolTip;
+            Tag = tag;
+        }
         public ButtonPredefines Kind { get; set; }
+        public string Caption { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool Visible { get; set; } = true;
+        public string ToolTip { get; set; }
+        public object Tag { get; set; }
     }
 
     public class ButtonPressedEventArgs : System.EventArgs
@@ -110,8 +126,20 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string Name { get; set; }
         public bool AutoHeight { get; set; }
+        public bool AllowFocused { get; set; }
+        private DevExpress.Utils.AppearanceObject _appearance;
+        public DevExpress.Utils.AppearanceObject Appearance { get { return _appearance ?? (_appearance = new DevExpress.Utils.AppearanceObject()); } }
         public void BeginInit() { }
         public void EndInit() { }
+        // Raised by the editors (standalone or in place) with the editor as the sender.
+        internal System.EventHandler EditValueChangedHandlers, EnterHandlers, LeaveHandlers;
+        public event System.EventHandler EditValueChanged { add { EditValueChangedHandlers += value; } remove { EditValueChangedHandlers -= value; } }
+        public event System.EventHandler Enter { add { EnterHandlers += value; } remove { EnterHandlers -= value; } }
+        public event System.EventHandler Leave { add { LeaveHandlers += value; } remove { LeaveHandlers -= value; } }
+        internal void RaiseEvent(System.EventHandler handlers, object editor)
+        {
+            if (handlers != null) handlers(editor, System.EventArgs.Empty);
+        }
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
@@ -125,6 +153,7 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.Utils.FormatInfo DisplayFormat { get; private set; }
         public DevExpress.Utils.FormatInfo EditFormat { get; private set; }
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; private set; }
+        public DevExpress.Utils.DefaultBoolean AllowNullInput { get; set; }
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem
@@ -176,11 +205,20 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemColorEdit : RepositoryItemButtonEdit
     {
+        internal System.EventHandler ColorChangedHandlers;
+        public event System.EventHandler ColorChanged { add { ColorChangedHandlers += value; } remove { ColorChangedHandlers -= value; } }
     }
 
     /// <summary>The items of a combo box editor: those of its own list, or of a list of its own.</summary>
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
+        public bool HotTrackItems { get; set; }
+        public event System.EventHandler SelectedIndexChanged;
+        internal void RaiseSelectedIndexChanged(object editor)
+        {
+            if (SelectedIndexChanged != null)
+                SelectedIndexChanged(editor, System.EventArgs.Empty);
+        }
         public RepositoryItemComboBox() : this(new System.Windows.Forms.ComboBox()) { }
         internal RepositoryItemComboBox(System.Windows.Forms.ComboBox owner)
         {
@@ -196,6 +234,15 @@ namespace DevExpress.XtraEditors.Repository
             Buttons = new List<EditorButton>();
         }
         public List<EditorButton> Buttons { get; private set; }
+        public TextEditStyles TextEditStyle { get; set; }
+        public int ActionButtonIndex { get; set; }
+        public event ButtonPressedEventHandler ButtonClick;
+        /// <summary>Raised by an editor when one of its buttons other than the drop-down arrow is clicked.</summary>
+        internal void RaiseButtonClick(object editor, EditorButton button)
+        {
+            if (ButtonClick != null)
+                ButtonClick(editor, new ButtonPressedEventArgs(button));
+        }
     }
 
     public class RepositoryItemFontEdit : RepositoryItemButtonEdit
@@ -215,5 +262,18 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         }
         public void BeginInit() { }
         public void EndInit() { }
+    }
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public static class ComboBoxItemsExtensions
+    {
+        /// <summary>Adds the items of any collection (an array of enum values too), as the combo box items' AddRange does.</summary>
+        public static void AddRange(this System.Windows.Forms.ComboBox.ObjectCollection items, System.Collections.ICollection values)
+        {
+            foreach (object value in values)
+                items.Add(value);
+        }
     }
 }
