@@ -10,6 +10,7 @@ using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.LangTransRes;
 using Midavik.Framework.LicenseLib;
+using Midavik.Plugins.CommonControls;
 using Xunit;
 
 namespace Tm.Tests
@@ -189,6 +190,18 @@ namespace Tm.Tests
                 state.UseGoogleMap = false;
                 File.Delete(file);
             }
+        }
+    
+        [Fact]
+        public void OperationInProgressRunsItsWorkOnceAndClosesWithOk()
+        {
+            int runs = 0;
+            using (var dialog = new OperationInProgress())
+            {
+                dialog.WorkToDo = step => runs += step;
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, dialog.ShowDialog());
+            }
+            Assert.Equal(1, runs);
         }
     }
 }
