@@ -23,6 +23,7 @@ using Midavik.Plugins.CommonControls;
 using Midavik.Plugins.MapAnalystControl.ExpressionHelper;
 using Midavik.Plugins.MapAnalystControl.GeoSeriesGui;
 using Midavik.Plugins.MapAnalystControl.MapActions;
+using Midavik.Plugins.MapAnalystControl.PanelCtrl;
 using Midavik.Plugins.MapControl;
 using Midavik.Plugins.MapControl.BoHelper;
 using System;
@@ -73,14 +74,14 @@ namespace Midavik.Plugins.MapAnalystControl {
         private ContextMenuStrip cmMap;
 
         /// <summary>
-        /// Every call passes Lock on to the viewer, but only the Unlock that brings the count back
+        /// Only the outermost Lock locks the viewer, and only the Unlock that brings the count back
         /// to zero releases it. Lock and Unlock must therefore always come in pairs.
         /// </summary>
         void IMapGuiLocker.Lock() {
             bool lockControl = false;
             lock (lockerCounterLock) {
                 lockerCounter++;
-                lockControl = (lockerCounter > 0);
+                lockControl = (lockerCounter == 1);
             }
 
             if (lockControl) {
@@ -134,7 +135,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 // Pan maps to Drag, Zoom maps to Zoom, and every other selection mode maps to the
                 // viewer's Select mode. The mouse handlers branch on the viewer mode, not on the
                 // enum.
-                this.GisWnd.Mode = _shapeSelectionMode == ShapeSelectionModeEnum.Pan ? TGIS_ViewerMode.Drag : _shapeSelectionMode == ShapeSelectionModeEnum.Zoom ? TGIS_ViewerMode.Zoom : TGIS_ViewerMode.Select;
+                this.GisWnd.Mode = _shapeSelectionMode == ShapeSelectionModeEnum.DRAG ? TGIS_ViewerMode.Drag : _shapeSelectionMode == ShapeSelectionModeEnum.ZOOM ? TGIS_ViewerMode.Zoom : TGIS_ViewerMode.Select;
                 ApplicationState.Instance.NotifyApplicationModeChanged(RefreshApplicationMode());
             }
         }
@@ -145,16 +146,16 @@ namespace Midavik.Plugins.MapAnalystControl {
         /// </summary>
         private Dictionary<ShapeSelectionModeEnum, List<MapEditionMode>> mapEditionModeRules = new Dictionary<ShapeSelectionModeEnum, List<MapEditionMode>>()
         {
-            {ShapeSelectionModeEnum.Pan, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}},
-            {ShapeSelectionModeEnum.Zoom, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}},
-            {ShapeSelectionModeEnum.Value, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}},
-            {ShapeSelectionModeEnum.Identify, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}},
-            {ShapeSelectionModeEnum.Quantity, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}},
-            {ShapeSelectionModeEnum.Autoselect, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy}},
-            {ShapeSelectionModeEnum.Dokup, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy}},
-            {ShapeSelectionModeEnum.FreeMerge, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy}},
-            {ShapeSelectionModeEnum.PolyMerge, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy}},
-            {ShapeSelectionModeEnum.LabelMove, new List<MapEditionMode>() {MapEditionMode.DesignHierarchy, MapEditionMode.DesignLayers}}
+            {ShapeSelectionModeEnum.DRAG, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}},
+            {ShapeSelectionModeEnum.ZOOM, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}},
+            {ShapeSelectionModeEnum.Value, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}},
+            {ShapeSelectionModeEnum.ADD_GEOPOINT, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}},
+            {ShapeSelectionModeEnum.Quantity, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}},
+            {ShapeSelectionModeEnum.POINT, new List<MapEditionMode>() {MapEditionMode.DesignMode}},
+            {ShapeSelectionModeEnum.CIRCLE, new List<MapEditionMode>() {MapEditionMode.DesignMode}},
+            {ShapeSelectionModeEnum.PATH, new List<MapEditionMode>() {MapEditionMode.DesignMode}},
+            {ShapeSelectionModeEnum.RECT, new List<MapEditionMode>() {MapEditionMode.DesignMode}},
+            {ShapeSelectionModeEnum.MOVE_LABEL, new List<MapEditionMode>() {MapEditionMode.DesignMode, MapEditionMode.AnalisisMode}}
         };
 
         /// <summary>
@@ -163,16 +164,16 @@ namespace Midavik.Plugins.MapAnalystControl {
         /// </summary>
         private Dictionary<ShapeSelectionModeEnum, List<LeftActiveTabMode>> leftTabModeRules = new Dictionary<ShapeSelectionModeEnum, List<LeftActiveTabMode>>()
         {
-            {ShapeSelectionModeEnum.Pan, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst, LeftActiveTabMode.DesignLayers, LeftActiveTabMode.DesignLegend, LeftActiveTabMode.Themes, LeftActiveTabMode.GeoSeriesTab}},
-            {ShapeSelectionModeEnum.Zoom, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst, LeftActiveTabMode.DesignLayers, LeftActiveTabMode.DesignLegend, LeftActiveTabMode.Themes, LeftActiveTabMode.GeoSeriesTab}},
-            {ShapeSelectionModeEnum.Value, new List<LeftActiveTabMode>() {LeftActiveTabMode.GeoSeriesTab}},
-            {ShapeSelectionModeEnum.Identify, new List<LeftActiveTabMode>() {LeftActiveTabMode.GeoSeriesTab}},
-            {ShapeSelectionModeEnum.Quantity, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst, LeftActiveTabMode.DesignLayers, LeftActiveTabMode.DesignLegend, LeftActiveTabMode.Themes, LeftActiveTabMode.GeoSeriesTab}},
-            {ShapeSelectionModeEnum.Autoselect, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst}},
-            {ShapeSelectionModeEnum.Dokup, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst}},
-            {ShapeSelectionModeEnum.FreeMerge, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst}},
-            {ShapeSelectionModeEnum.PolyMerge, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst}},
-            {ShapeSelectionModeEnum.LabelMove, new List<LeftActiveTabMode>() {LeftActiveTabMode.Analyst, LeftActiveTabMode.DesignLayers, LeftActiveTabMode.DesignLegend, LeftActiveTabMode.Themes, LeftActiveTabMode.GeoSeriesTab}}
+            {ShapeSelectionModeEnum.DRAG, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy, LeftActiveTabMode.Layers, LeftActiveTabMode.Legend, LeftActiveTabMode.Other, LeftActiveTabMode.Series}},
+            {ShapeSelectionModeEnum.ZOOM, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy, LeftActiveTabMode.Layers, LeftActiveTabMode.Legend, LeftActiveTabMode.Other, LeftActiveTabMode.Series}},
+            {ShapeSelectionModeEnum.Value, new List<LeftActiveTabMode>() {LeftActiveTabMode.Series}},
+            {ShapeSelectionModeEnum.ADD_GEOPOINT, new List<LeftActiveTabMode>() {LeftActiveTabMode.Series}},
+            {ShapeSelectionModeEnum.Quantity, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy, LeftActiveTabMode.Layers, LeftActiveTabMode.Legend, LeftActiveTabMode.Other, LeftActiveTabMode.Series}},
+            {ShapeSelectionModeEnum.POINT, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy}},
+            {ShapeSelectionModeEnum.CIRCLE, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy}},
+            {ShapeSelectionModeEnum.PATH, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy}},
+            {ShapeSelectionModeEnum.RECT, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy}},
+            {ShapeSelectionModeEnum.MOVE_LABEL, new List<LeftActiveTabMode>() {LeftActiveTabMode.Hierarchy, LeftActiveTabMode.Layers, LeftActiveTabMode.Legend, LeftActiveTabMode.Other, LeftActiveTabMode.Series}}
         };
 
         private void InitializeGis() {
@@ -189,7 +190,7 @@ namespace Midavik.Plugins.MapAnalystControl {
         private void _gisWnd_MouseDown(object sender, MouseEventArgs e) {
             if (e.Button == System.Windows.Forms.MouseButtons.Right) {
 
-                SetPagePopupItemsItems(UserActionPopupGroupEnum.GisControl, cmMap);
+                SetPagePopupItemsItems(UserActionPopupGroupEnum.MapPopupGroup, cmMap);
                 cmMap.Show(this.GisWnd.PointToScreen(new Point(e.X, e.Y)));
 
             }
@@ -217,7 +218,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
             // Label dragging picks the nearest label across every active label layer. The label
             // layers are looked up by level key, so inactive or missing levels are skipped.
-            if (_shapeSelectionMode == ShapeSelectionModeEnum.LabelMove && this.GisWnd.Mode == TGIS_ViewerMode.Select && _boDataSetManager != null && _boDataSetManager.BoData != null && _boDataSetManager.BoData.NamesOfLevels != null) {
+            if (_shapeSelectionMode == ShapeSelectionModeEnum.MOVE_LABEL && this.GisWnd.Mode == TGIS_ViewerMode.Select && _boDataSetManager != null && _boDataSetManager.BoData != null && _boDataSetManager.BoData.NamesOfLevels != null) {
 
                 double minDistance = double.MaxValue;
                 currMoveLabelShape = null;
@@ -251,12 +252,12 @@ namespace Midavik.Plugins.MapAnalystControl {
             else {
                 // Region editing only happens on the Analyst tab in DesignHierarchy mode. The drag
                 // state below is not started in any other state.
-                if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Analyst || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignHierarchy) {
+                if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Hierarchy || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignMode) {
                     return;
                 }
                 else {
                     switch (_shapeSelectionMode) {
-                        case ShapeSelectionModeEnum.Dokup:
+                        case ShapeSelectionModeEnum.CIRCLE:
                             // An empty point means no drag is active. MouseMove and MouseUp test
                             // for it before drawing or merging.
                             oldPos = Point.Empty;
@@ -270,7 +271,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 oldRadius = 0;
                             }
                             break;
-                        case ShapeSelectionModeEnum.PolyMerge:
+                        case ShapeSelectionModeEnum.RECT:
                             oldPos = Point.Empty;
                             if (e.Button != MouseButtons.Left) {
                                 return;
@@ -283,7 +284,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 dy = 0;
                             }
                             break;
-                        case ShapeSelectionModeEnum.FreeMerge:
+                        case ShapeSelectionModeEnum.PATH:
                             if (e.Button != MouseButtons.Left) {
                                 return;
                             }
@@ -294,7 +295,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 _selectedPath.Add(e.Location);
                             }
                             break;
-                        case ShapeSelectionModeEnum.Autoselect: {
+                        case ShapeSelectionModeEnum.POINT: {
                                 // With no selected node, the click works on level 0 and uses the
                                 // units of layer 1.
                                 int activaLevel = 0;
@@ -302,7 +303,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 bool unassigned = false;
 
                                 if (_boDataSetManager != null && _boDataSetManager.SelectedGeoTreeNode != null) {
-                                    if (this._boDataSetManager.SelectedGeoTreeNode.Value.NodeType == TreeNodeType.Unassigned) {
+                                    if (this._boDataSetManager.SelectedGeoTreeNode.Value.NodeType == TreeNodeType.UNASSIGNED) {
                                         unassigned = true;
                                         // An Unassigned node targets the last level. Level Count
                                         // maps to the base unit layer through LevelToLayerName, so
@@ -338,7 +339,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 using (MapGuiAutoLock metaLocker = new MapGuiAutoLock()) {
                                     // Autoselect merges right away on press. That is why MouseUp
                                     // returns early for this mode.
-                                    MergeShapes(merge, activaLevel, unassigned, true);
+                                    MergeShapes(merge, activaLevel, unassigned, AllLayersManager.Instance.ReassignUnits);
                                 }
                             }
                             break;
@@ -361,7 +362,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
             // Label dragging works in every edition mode, so it runs before the Analyst and
             // DesignHierarchy check below.
-            if (_shapeSelectionMode == ShapeSelectionModeEnum.LabelMove && this.GisWnd.Mode == TGIS_ViewerMode.Select) {
+            if (_shapeSelectionMode == ShapeSelectionModeEnum.MOVE_LABEL && this.GisWnd.Mode == TGIS_ViewerMode.Select) {
 
 
                 if (currMoveLabelShape != null) {
@@ -380,7 +381,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 return;
             }
             else {
-                if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Analyst || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignHierarchy) {
+                if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Hierarchy || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignMode) {
                     return;
                 }
                 else {
@@ -391,7 +392,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
                     switch (_shapeSelectionMode) {
 
-                        case ShapeSelectionModeEnum.Dokup:
+                        case ShapeSelectionModeEnum.CIRCLE:
                             if (oldPos == Point.Empty) {
                                 return;
                             }
@@ -435,7 +436,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 }
                             }
                             break;
-                        case ShapeSelectionModeEnum.PolyMerge:
+                        case ShapeSelectionModeEnum.RECT:
                             if (oldPos == Point.Empty) {
                                 return;
                             }
@@ -469,7 +470,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                                 }
                             }
                             break;
-                        case ShapeSelectionModeEnum.FreeMerge:
+                        case ShapeSelectionModeEnum.PATH:
                             TGIS_PenMode oldPenMode2 = GisWnd.Canvas.Pen.Mode;
                             // The brush is cleared so the freehand polygon is drawn as an outline
                             // only and the map stays visible.
@@ -537,10 +538,10 @@ namespace Midavik.Plugins.MapAnalystControl {
             // Releasing the button always ends a label move, whatever the mode.
             currMoveLabelShape = null;
 
-            // On the GeoSeries tab an Identify click adds a geocoded point at the clicked map
+            // On the GeoSeries tab an add-geopoint click adds a geocoded point at the clicked map
             // position, with the unit found there. The hierarchy edits below are skipped.
-            if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.GeoSeriesTab) {
-                if (this.GisWnd.Mode == TGIS_ViewerMode.Select && ((IMapAnalystGuiControl)this).ShapeSelectionMode == ShapeSelectionModeEnum.Identify) {
+            if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Series) {
+                if (this.GisWnd.Mode == TGIS_ViewerMode.Select && ((IMapAnalystGuiControl)this).ShapeSelectionMode == ShapeSelectionModeEnum.ADD_GEOPOINT) {
                     var mousePos = GisWnd.ScreenToMap(e.Location);
                     var pointD = new PointDouble(mousePos.X, mousePos.Y);
 
@@ -557,7 +558,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 return;
             }
 
-            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Analyst || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignHierarchy) {
+            if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Hierarchy || ApplicationState.Instance.MapEditionMode != MapEditionMode.DesignMode) {
                 return;
             }
             if (this.GisWnd.Mode != TGIS_ViewerMode.Select) {
@@ -567,7 +568,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 return;
             }
             // Autoselect has already merged on MouseDown.
-            if (_shapeSelectionMode == ShapeSelectionModeEnum.Autoselect) {
+            if (_shapeSelectionMode == ShapeSelectionModeEnum.POINT) {
                 return;
             }
 
@@ -599,7 +600,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 // This resolves the target level in the same way as the Autoselect branch of
                 // MouseDown.
                 if (_boDataSetManager != null && _boDataSetManager.SelectedGeoTreeNode != null) {
-                    if (this._boDataSetManager.SelectedGeoTreeNode.Value.NodeType == TreeNodeType.Unassigned) {
+                    if (this._boDataSetManager.SelectedGeoTreeNode.Value.NodeType == TreeNodeType.UNASSIGNED) {
                         unassigned = true;
                         activaLevel = _boDataSetManager.BoData.NamesOfLevels.Count - 1;
                     }
@@ -611,7 +612,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
                 switch (_shapeSelectionMode) {
                     //CIRCULAR SELECTION
-                    case ShapeSelectionModeEnum.Dokup: {
+                    case ShapeSelectionModeEnum.CIRCLE: {
                             if (oldPos == Point.Empty) {
                                 return;
                             }
@@ -708,7 +709,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                         }
                         break;
                     //POLYGON SELECTION
-                    case ShapeSelectionModeEnum.PolyMerge: {
+                    case ShapeSelectionModeEnum.RECT: {
                             if (oldPos == Point.Empty) {
                                 return;
                             }
@@ -786,7 +787,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                         }
                         break;
                     //FREE SELECTION
-                    case ShapeSelectionModeEnum.FreeMerge: {
+                    case ShapeSelectionModeEnum.PATH: {
                             using (MapGuiAutoLock metaLocker = new MapGuiAutoLock()) {
                                 var plyLayer = (TGIS_LayerVector)GisWnd.Get("Points");
                                 plyLayer.RevertAll();
@@ -1272,7 +1273,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
                 var currParentGroup = currGeoUnit.Parent as GeoUnitGroup;
                 // Units in the Unassigned group are left out, so they end up in no region.
-                if (currParentGroup.Parent.NodeType != TreeNodeType.Unassigned) {
+                if (currParentGroup.Parent.NodeType != TreeNodeType.UNASSIGNED) {
                     var currParent = currParentGroup.Parent.Parent;
                     if (!tree2shapes.ContainsKey(currParent)) {
                         tree2shapes[currParent] = new ArrayList();
@@ -1298,11 +1299,11 @@ namespace Midavik.Plugins.MapAnalystControl {
                 case MapEditionMode.None:
                     oldMapDrawMode = this.oldMapDrawMode;
                     break;
-                case MapEditionMode.DesignLayers:
+                case MapEditionMode.AnalisisMode:
                     oldMapDrawMode = MapDrawMode.Analyst;
                     break;
-                case MapEditionMode.DesignHierarchy:
-                    oldMapDrawMode = (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Analyst ? MapDrawMode.DesignHierarchy : MapDrawMode.DesignLayers);
+                case MapEditionMode.DesignMode:
+                    oldMapDrawMode = (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Hierarchy ? MapDrawMode.DesignHierarchy : MapDrawMode.DesignLayers);
                     break;
             }
 
@@ -1331,9 +1332,9 @@ namespace Midavik.Plugins.MapAnalystControl {
         private bool RecolorShapes2() {
             bool levelChanged = false;
             GeoTreeNode activeTreeNode = _boDataSetManager.SelectedGeoTreeNode;
-            if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Analyst && ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignHierarchy && activeTreeNode != null) {
+            if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Hierarchy && ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode && activeTreeNode != null) {
                 int activaLevel = activeTreeNode.Level;
-                if (activeTreeNode.Value.NodeType == TreeNodeType.Unassigned) {
+                if (activeTreeNode.Value.NodeType == TreeNodeType.UNASSIGNED) {
                     activaLevel = _boDataSetManager.BoData.NamesOfLevels.Count - 1;
                 }
                 if (ApplicationState.Instance.ActiveLevel != activaLevel) {
@@ -1442,7 +1443,7 @@ namespace Midavik.Plugins.MapAnalystControl {
             string activeNodeName = string.Empty;
 
             GeoTreeNode activeTreeNode = this._boDataSetManager.SelectedGeoTreeNode;
-            if (activeTreeNode != null && activeTreeNode.Value != null && activeTreeNode.Value.NodeType != TreeNodeType.Unassigned) {
+            if (activeTreeNode != null && activeTreeNode.Value != null && activeTreeNode.Value.NodeType != TreeNodeType.UNASSIGNED) {
                 activeLevel = activeTreeNode.Level;
                 activeUnit = activeTreeNode.Value.AssignedMapUnit;
                 activeNodeColor = activeTreeNode.Value.NodeColor;
@@ -1693,7 +1694,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                         // A layer offers code or name labels only when it has the template's code
                         // or name field. A layer with neither keeps its default label types.
                         if (tmpVectorLayer.FindField(MidavikTemplateInfo.ActivLayerUnitCodeField) != -1) {
-                            tmpAvailableLabelTypes.Add(ShownLabelType.Id);
+                            tmpAvailableLabelTypes.Add(ShownLabelType.Code);
                         }
                         if (tmpVectorLayer.FindField(MidavikTemplateInfo.ActivLayerUnitNameField) != -1) {
                             tmpAvailableLabelTypes.Add(ShownLabelType.Name);
@@ -1870,7 +1871,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                 var currGeoUnit = _boDataSetManager.BoData.GeoUnitByUniqueId(tmpShape.Uid);
 
                 var currParentGroup = currGeoUnit.Parent as GeoUnitGroup;
-                if (currParentGroup.Parent.NodeType != TreeNodeType.Unassigned) {
+                if (currParentGroup.Parent.NodeType != TreeNodeType.UNASSIGNED) {
                     var currParent = currParentGroup.Parent.Parent;
                     if (!tree2shapes.ContainsKey(currParent)) {
                         tree2shapes[currParent] = new ArrayList();
@@ -2047,7 +2048,7 @@ namespace Midavik.Plugins.MapAnalystControl {
                     if (tmpVectorLayer != null) {
                         var tmpAvailableLabelTypes = new List<ShownLabelType>();
                         if (tmpVectorLayer.FindField(MidavikTemplateInfo.ActivLayerUnitCodeField) != -1) {
-                            tmpAvailableLabelTypes.Add(ShownLabelType.Id);
+                            tmpAvailableLabelTypes.Add(ShownLabelType.Code);
                         }
                         if (tmpVectorLayer.FindField(MidavikTemplateInfo.ActivLayerUnitNameField) != -1) {
                             tmpAvailableLabelTypes.Add(ShownLabelType.Name);
@@ -2290,7 +2291,7 @@ namespace Midavik.Plugins.MapAnalystControl {
         }
 
         void IGuiControl.Activate() {
-            ApplicationState.Instance.MapEditionMode = MapEditionMode.DesignLayers;
+            ApplicationState.Instance.MapEditionMode = MapEditionMode.AnalisisMode;
         }
 
         void IGuiControl.Deactivate() {
@@ -2771,7 +2772,7 @@ namespace Midavik.Plugins.MapAnalystControl {
 
             if (!object.ReferenceEquals(this.Parent, analystDesignerCommonCotrolV2)) {
                 analystDesignerCommonCotrolV2.Controls.Add(this);
-                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignLayers) {
+                if (ApplicationState.Instance.MapEditionMode == MapEditionMode.AnalisisMode) {
                     _boDataSetManager.BoData.ResetLayersToUnitValuesCollection();
                 }
             }
@@ -2792,13 +2793,13 @@ namespace Midavik.Plugins.MapAnalystControl {
                 // A hierarchy zoom action shows only in hierarchy design on the Analyst tab. A
                 // raster zoom-back action shows only when the raster layer exists and matches the
                 // current tile source. All other actions always show.
-                if ((itmAction.ActionTag.Contains(UserActionTagEnum.ShapeSelectionZoom) && ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Analyst && itmAction.MapEditionMode == MapEditionMode.DesignHierarchy && ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignHierarchy)
+                if ((itmAction.ActionTag.Contains(UserActionTagEnum.RequireHierarchyTag) && ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Hierarchy && itmAction.MapEditionMode == MapEditionMode.DesignMode && ApplicationState.Instance.MapEditionMode == MapEditionMode.DesignMode)
                     ||
-                    (itmAction.ActionTag.Contains(UserActionTagEnum.DesignZoomBackwardOnGoogle) && almManager.ContainsLayer("__rasterLayer") && ((itmAction.ActionTag.Contains(UserActionTagEnum.DesignShowGoogleTiles) && ApplicationState.Instance.UseGoogleMap)
+                    (itmAction.ActionTag.Contains(UserActionTagEnum.RequireRasterLayer) && almManager.ContainsLayer("__rasterLayer") && ((itmAction.ActionTag.Contains(UserActionTagEnum.GoogleLayer) && ApplicationState.Instance.UseGoogleMap)
                         ||
-                        (itmAction.ActionTag.Contains(UserActionTagEnum.DesignShowOpenCycleOrgTiles) && !ApplicationState.Instance.UseGoogleMap)))
+                        (itmAction.ActionTag.Contains(UserActionTagEnum.OSMLayer) && !ApplicationState.Instance.UseGoogleMap)))
                     ||
-                    (!itmAction.ActionTag.Contains(UserActionTagEnum.ShapeSelectionZoom) && !itmAction.ActionTag.Contains(UserActionTagEnum.DesignZoomBackwardOnGoogle))) {
+                    (!itmAction.ActionTag.Contains(UserActionTagEnum.RequireHierarchyTag) && !itmAction.ActionTag.Contains(UserActionTagEnum.RequireRasterLayer))) {
                     ToolStripMenuItem mapNavigateSelectionMenuItem = new ToolStripMenuItem();
                     mapNavigateSelectionMenuItem.Text = itmAction.ActonTitle;
                     if (itmAction.ActionToolButtonImage != null) {

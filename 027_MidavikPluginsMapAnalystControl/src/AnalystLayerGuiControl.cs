@@ -14,7 +14,6 @@ using Midavik.Framework.Gui.GuiCtrl;
 using Midavik.Framework.Gui.GuiCtrl.Attributes;
 using Midavik.Framework.Gui.GuiCtrl.Interfaces;
 using Midavik.Framework.Gui.GuiHelper;
-using Midavik.Framework.Interfaces;
 using Midavik.Framework.LangTransRes;
 using PribeTia.Framework.GisGraphicsLib.Gis;
 using Midavik.Plugins.MapAnalystControl.MapActions;
@@ -25,12 +24,11 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Menu;
 using DevExpress.XtraTreeList.Nodes;
-using PribeTia.Framework.Interfaces;
 using Midavik.Framework.Gui.GuiCtrl.Enums;
 
 namespace Midavik.Plugins.MapAnalystControl
 {
-	[GuiTabUserControl(GuiPanelGroup.Left, 1)]
+	[GuiTabUserControl(GuiPanelGroup.GroupLeft, 1)]
 	public partial  class AnalystLayerGuiControl :  XtraUserControl, IGuiControl,IBoDataSetConnector
 	{
 
@@ -83,7 +81,7 @@ namespace Midavik.Plugins.MapAnalystControl
             treeList1.DragDrop += treeList1_DragDrop;
             treeList1.AfterFocusNode += treeList1_AfterFocusNode;
 
-            _tlcVisible.Caption = LangTransManager.GetLangTrans(LangTransIds.LayerVisible);
+            _tlcVisible.Caption = LangTransManager.GetLangTrans(LangTransIds.Layers_Visible);
             _tlcVisible.ColumnEdit = _tlcRepCheckBoxEdit;
             _tlcVisible.FieldName = "Visible";
             _tlcVisible.Name = "_tlcVisible";
@@ -98,7 +96,7 @@ namespace Midavik.Plugins.MapAnalystControl
             _tlcRepCheckBoxEdit.Name = "_tlcRepCheckBoxEdit";
             _tlcRepCheckBoxEdit.EditValueChanging += _tlcRepCheckBoxEdit_EditValueChanging;
 
-            _tlcName.Caption = LangTransManager.GetLangTrans(LangTransIds.LayerName);
+            _tlcName.Caption = LangTransManager.GetLangTrans(LangTransIds.Layers_LayerName);
             _tlcName.FieldName = "Caption";
             _tlcName.MinWidth = 100;
             _tlcName.Name = "_tlcName";
@@ -108,7 +106,7 @@ namespace Midavik.Plugins.MapAnalystControl
             _tlcName.VisibleIndex = 1;
             _tlcName.Width = 100;
 
-            _tlcShowLabel.Caption = LangTransManager.GetLangTrans(LangTransIds.LayerShowLabel);
+            _tlcShowLabel.Caption = LangTransManager.GetLangTrans(LangTransIds.Layers_LabelsOnOff);
             _tlcShowLabel.ColumnEdit = _tlcRepCheckBoxShowLabelEdit;
             _tlcShowLabel.FieldName = "ShowLabel";
             _tlcShowLabel.Name = "_tlcShowLabel";
@@ -189,7 +187,7 @@ namespace Midavik.Plugins.MapAnalystControl
         private void treeList1_DoubleClick(object sender, EventArgs e)
         {
             SetActiveLayerInDataSet();
-            var alb = AllLayersManager.Instance.ActiveLayer;
+            var alb = ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer;
             if (alb == null) return;
             var owner = ParentForm as IBoDataSetManagerOwner;
             if (owner == null) return;
@@ -237,7 +235,7 @@ namespace Midavik.Plugins.MapAnalystControl
                 // The right-clicked node is focused first. AfterFocusNode then makes it the active
                 // layer, which the menu actions act upon through bbLayer_ItemClick.
                 treeList1.FocusedNode = ((TreeListNodeMenu)e.Menu).Node;
-                foreach (var uai in GuiPluginsMediator.Singleton().GetUserActionInfoForPopupGroup(UserActionPopupGroupEnum.TreeColumn))
+                foreach (var uai in GuiPluginsMediator.Singleton().GetUserActionInfoForPopupGroup(UserActionPopupGroupEnum.LayersPopupGroup))
                 {
                     var menuItem = new DevExpress.Utils.Menu.DXMenuItem(uai.ActonTitle, bbLayer_ItemClick);
                     menuItem.Tag = uai;
@@ -257,7 +255,7 @@ namespace Midavik.Plugins.MapAnalystControl
             // The active layer is re-derived from the current row before acting. A disabled layer,
             // chart or range in cartogram mode, silently runs no action.
             SetActiveLayerInDataSet();
-            var alb = AllLayersManager.Instance.ActiveLayer;
+            var alb = ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer;
             if (alb == null) return;
             var owner = ParentForm as IBoDataSetManagerOwner;
             if (owner == null) return;
@@ -298,11 +296,11 @@ namespace Midavik.Plugins.MapAnalystControl
         {
             if (treeList1.BindingContext[treeList1.DataSource].Position == -1)
             {
-                AllLayersManager.Instance.ActiveLayer = null;
+                ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = null;
                 return;
             }
             var alb = treeList1.BindingContext[treeList1.DataSource].Current as AnalystLayerBase;
-            AllLayersManager.Instance.ActiveLayer = alb;
+            ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = alb;
         }
 
         void IGuiControl.Activate()
@@ -313,7 +311,7 @@ namespace Midavik.Plugins.MapAnalystControl
                 ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Layers;
                 // Leaving the Selection tab while in cartogram mode needs a full viewer redraw.
                 // Other tab switches do not trigger one.
-                if (oldMode == LeftActiveTabMode.Selection && ApplicationState.Instance.MapEditionMode == MapEditionMode.Cartogram)
+                if (oldMode == LeftActiveTabMode.Other && ApplicationState.Instance.MapEditionMode == MapEditionMode.Cartogram)
                 {
                     GisViewFactory.Instance.Viewer.RefreshAllLayers();
                 }
@@ -326,7 +324,7 @@ namespace Midavik.Plugins.MapAnalystControl
 
         string IGuiControl.Title
 		{
-			get { return LangTransManager.GetLangTrans(LangTransIds.TabLayer); }
+			get { return LangTransManager.GetLangTrans(LangTransIds.LeftTabs_Layers); }
 		}
 
         #endregion Public Methods
@@ -383,11 +381,11 @@ namespace Midavik.Plugins.MapAnalystControl
         {
             if (treeList1.BindingContext[treeList1.DataSource].Position == -1)
             {
-                AllLayersManager.Instance.ActiveLayer = null;
+                ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = null;
                 return;
             }
             var alb = treeList1.BindingContext[treeList1.DataSource].Current as AnalystLayerBase;
-            AllLayersManager.Instance.ActiveLayer = alb;
+            ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = alb;
         }
 
         #endregion
@@ -526,7 +524,7 @@ namespace Midavik.Plugins.MapAnalystControl
             // focus shifted during the drop, a different layer would receive the new z-index.
             var layerBase = ((TreeList) srcNode.TreeList).BindingContext[srcNode.TreeList.DataSource].Current as AnalystLayerBase;
             if (layerBase == null) return;
-            AllLayersManager.Instance.UpdateLayerZIndex(layerBase, postion);
+            ((IAllLayerManager)AllLayersManager.Instance).UpdateLayerZIndex(layerBase, postion);
 
             // Resetting the effect once the drop is handled clears the move cursor.
             e.Effect = DragDropEffects.None; //--- clear cursor

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using PribeTia.Framework.GisGraphicsLib.Gis;
 namespace Midavik.Plugins.MapAnalystControl
 {
-	[GuiTabUserControl(GuiPanelGroup.BottomTabControl, 0)]
+	[GuiTabUserControl(GuiPanelGroup.GroupMain, 0)]
 	public class DesignerControlV2 : AnalystDesignerCommonCotrolV2, IGuiControl, IBoDataSetConnector
 	{
 		private IContainer components;
@@ -27,7 +27,7 @@ namespace Midavik.Plugins.MapAnalystControl
 			// Layout is suspended so the panel isn't relaid out step by step during rebinding.
 			// Layers are redrawn only after resume, once edit mode is set.
 			base.SuspendLayout();
-			ApplicationState.Instance.MapEditionMode = MapEditionMode.Edit;
+			ApplicationState.Instance.MapEditionMode = MapEditionMode.DesignMode;
 			this.AssignThis();
 			base.ResumeLayout(true);
 			GisViewFactory.Instance.Viewer.RefreshAllLayers();
@@ -44,7 +44,7 @@ namespace Midavik.Plugins.MapAnalystControl
 		{
 			get
 			{
-				return LangTransManager.GetLangTrans(LangTransIds.DesignerPanel);
+				return LangTransManager.GetLangTrans(LangTransIds.RightTabs_Designer);
 			}
 		}
 

@@ -10,21 +10,21 @@ namespace Midavik.Plugins.MapAnalystControl
     {
       InitializeComponent();
 
-      this.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_PrintToPictureDialog_1);
-      mapHeigthLabel.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_PrintToPictureDialog_3);
-      mapWidthLabel.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_PrintToPictureDialog_4);
-      btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.BTN_30);
+      this.Text = LangTransManager.GetLangTrans(LangTransIds.GetResolutionForm_Form);
+      mapHeigthLabel.Text = LangTransManager.GetLangTrans(LangTransIds.GetResolutionForm_mapHeigthLabel);
+      mapWidthLabel.Text = LangTransManager.GetLangTrans(LangTransIds.GetResolutionForm_mapWidthLabel);
+      btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
     }
 
     /// <summary>
-    /// Values below 800 become 800 and values of 4000 or more become 4000. The cast throws if the
-    /// editor is empty or holds a non-int.
+    /// Values below 800 become 800 and values of 4000 or more become 4000. The conversion throws
+    /// if the editor is empty or holds no number.
     /// </summary>
     public int PictureWidth
     {
       get
       {
-        int value = (int)widthEdit.EditValue;
+        int value = Convert.ToInt32(widthEdit.EditValue);
         if (value < 800)
           return 800;
         if (value >= 4000)
@@ -40,7 +40,7 @@ namespace Midavik.Plugins.MapAnalystControl
     {
       get
       {
-        int value = (int)heigthEdit.EditValue;
+        int value = Convert.ToInt32(heigthEdit.EditValue);
         if (value < 600)
           return 600;
         if (value >= 4000)

@@ -16,11 +16,11 @@ namespace Midavik.Plugins.MapAnalystControl
     {
       InitializeComponent();
 
-      this.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_HierarchySelectionProperiesForm_0);
-      gcSelectionType.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_HierarchySelectionProperiesForm_1);
-      cbReassign.Text = LangTransManager.GetLangTrans(LangTransIds.FORM_HierarchySelectionProperiesForm_2);
-      btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.BTN_29);
-      btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.BTN_30);
+      this.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchySelectionProperiesForm_Title);
+      gcSelectionType.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchySelectionProperiesForm_SelectionType);
+      cbReassign.Text = LangTransManager.GetLangTrans(LangTransIds.HierarchySelectionProperiesForm_Reassign);
+      btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+      btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
 
       ReassignUnits = AllLayersManager.Instance.ReassignUnits;
       cbReassign.Checked = ReassignUnits;

@@ -16,8 +16,8 @@ namespace Midavik.Plugins.MapAnalystControl {
 		public LayerPropertiesForm()
 		{
 			InitializeComponent();
-			_btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.OK);
-			_btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.Cancel);
+			_btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
+			_btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
 		}
 		
 		void _btnOK_Click(object sender, EventArgs e)
@@ -42,18 +42,18 @@ namespace Midavik.Plugins.MapAnalystControl {
 			this.boDataSetManager = boDataSetManager;
 			this.analystLayerBase = analystLayerBase;
 			
-			Text = LangTransManager.GetLangTrans(LangTransIds.LayerProperitiesFormTitle) + " - " + this.analystLayerBase.Caption;
+			Text = LangTransManager.GetLangTrans(LangTransIds.LayerProperties_LayerPropertiesForm) + " - " + this.analystLayerBase.Caption;
 				
 			if (analystLayerBase is RangeLayerType)
-				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.RuleDefinition), new ThematicMapCtrls.ThematicMapRuleDefMainCtrl());
+				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.LayerProperties_Tab_Ranges), new ThematicMapCtrls.ThematicMapRuleDefMainCtrl());
 			
 			if (analystLayerBase is ThematicMapChartType)
-				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.ChartDefinition), new ThematicMapCtrls.ThematicMapChartMainCtrl());
+				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.LayerProperties_Tab_Charts), new ThematicMapCtrls.ThematicMapChartMainCtrl());
 			
 			if (analystLayerBase is GeoSerieLayerType)
-				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.GeoSeriesDefinition), new GeoSeriesGui.GeoSerieDefinitionCtrl());
+				RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.LayerProperties_Tab_Geocoding), new GeoSeriesGui.GeoSerieDefinitionCtrl());
 				
-			RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.LabelPosition), new LabelSelecionControls.LabelDefinitionMainCtrl());
+			RegisterTabPage (LangTransManager.GetLangTrans(LangTransIds.LayerProperties_Tab_Labels), new LabelSelecionControls.LabelDefinitionMainCtrl());
 			
 		}
 		

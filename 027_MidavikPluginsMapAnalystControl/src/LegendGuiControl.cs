@@ -16,14 +16,14 @@ using PribeTia.Framework.LayerDataLib.LegendViews;
 
 namespace Midavik.Plugins.MapAnalystControl
 {
-	[GuiTabUserControl(GuiPanelGroup.LeftPanelGroup, 4)]
+	[GuiTabUserControl(GuiPanelGroup.GroupLeft, 4)]
 	public partial class LegendGuiControl : DevExpress.XtraEditors.XtraUserControl, IGuiControl, IBoDataSetConnector, ILegendControl
 	{
 		public LegendGuiControl()
 		{
 			InitializeComponent();
 			
-			var layerManager = AllLayersManager.Instance;
+			IAllLayerManager layerManager = AllLayersManager.Instance;
 			layerManager.LayerPropertyChanged += GeoLayersCollectionChanged;
 			layerManager.LayerRemoved += GeoLayersCollectionChanged;
 			layerManager.LayerAdded += GeoLayersCollectionChanged;
@@ -48,7 +48,7 @@ namespace Midavik.Plugins.MapAnalystControl
 
         string IGuiControl.Title
         {
-            get { return LangTransManager.GetLangTrans(LangTransIds.LegendGuiControlTabTitle); }
+            get { return LangTransManager.GetLangTrans(LangTransIds.LeftTabs_Legend); }
         }
 		#endregion
         

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using PribeTia.Framework.DataManagerLib.Common;
-using DevExpress.Data;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Text;
@@ -127,7 +126,7 @@ namespace Midavik.Plugins.MapControl
             if (!string.IsNullOrEmpty(tooltipText))
             {
                 superTip = new SuperToolTip();
-                superTip.Items.AddTitle(LangTransManager.GetLangTrans(LangTransIds.InfoText_UnitInformation) + @":");
+                superTip.Items.AddTitle(LangTransManager.GetLangTrans(LangTransIds.TextUnitInformation) + @":");
                 superTip.Items.AddSeparator();
                 superTip.Items.Add(tooltipText);
             }
@@ -156,15 +155,15 @@ namespace Midavik.Plugins.MapControl
                 }
 
                 superTip = new DevExpress.Utils.SuperToolTip();
-                superTip.Items.AddTitle(LangTransManager.GetLangTrans(LangTransIds.InfoText_UnitInformation) + @":");
+                superTip.Items.AddTitle(LangTransManager.GetLangTrans(LangTransIds.TextUnitInformation) + @":");
                 superTip.Items.AddSeparator();
 
                 StringBuilder text = new StringBuilder();
                 text.AppendFormat(CultureInfo.InvariantCulture, @"{0}: {1}",
-                                  LangTransManager.GetLangTrans(LangTransIds.InfoText_UnitCode),
+                                  LangTransManager.GetLangTrans(LangTransIds.TextCode),
                                   unitCode);
                 text.AppendFormat(CultureInfo.InvariantCulture, "\r\n{0}: {1}",
-                                  LangTransManager.GetLangTrans(LangTransIds.InfoText_UnitName),
+                                  LangTransManager.GetLangTrans(LangTransIds.TextName),
                                   unitName);
 
                 PrepareToltipForUnits(gisShape.Uid, text);
@@ -196,7 +195,7 @@ namespace Midavik.Plugins.MapControl
             IDataSerie dataSerie = null;
             foreach (IDataSerie serie in DataManager.Instance.DataSeriesManager.Series)
             {
-                if (serie.SerieKind == DataSerieKind.Unit)
+                if (serie.SerieKind == DataSerieKind.DataToUnits)
                 {
                     // first unit serie is taken
                     dataSerie = serie;
@@ -357,25 +356,24 @@ namespace Midavik.Plugins.MapControl
         #region Zooming
         void _gisWnd_MouseWheel(object sender, MouseEventArgs e)
         {
-            // Delta is integer-divided by 120 before scaling, so one notch (Delta 120) gives a
-            // factor of 1.4 and two notches in one event (240) give 2.8. Zooming out divides the
-            // zoom by that factor but is clamped at the full-extent zoom, so the map never shrinks
-            // below its whole extent.
+            // Each notch (Delta 120) scales by 1.4, so two notches in one event (240) give 1.4²
+            // and a part notch a part step. Zooming out divides the zoom by that factor but is
+            // clamped at the full-extent zoom, so the map never shrinks below its whole extent.
             if (e.Delta < 0)
             {
                 // zoom out
-                if ((GisWnd.Zoom)/(-e.Delta / 120 * 1.4) < GisWnd.FullExtentZoom())
+                if ((GisWnd.Zoom)/Math.Pow(1.4, -e.Delta / 120.0) < GisWnd.FullExtentZoom())
                 {
                     GisWnd.Zoom = GisWnd.FullExtentZoom();
                 }
                 else
                 {
-                    GisWnd.ZoomBy(1/(-e.Delta / 120 * 1.4), e.X, e.Y, 3);
+                    GisWnd.ZoomBy(1/Math.Pow(1.4, -e.Delta / 120.0), e.X, e.Y, 3);
                 }
             }
             else if (e.Delta > 0)
                 // zoom in
-                GisWnd.ZoomBy((e.Delta / 120 * 1.4), e.X, e.Y, 3);
+                GisWnd.ZoomBy(Math.Pow(1.4, e.Delta / 120.0), e.X, e.Y, 3);
 
             // Runs after every wheel event, including a zero Delta, so each event pushes the
             // pending raster refresh back.

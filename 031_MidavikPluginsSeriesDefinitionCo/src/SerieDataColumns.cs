@@ -43,6 +43,8 @@ namespace Midavik.Plugins.SeriesDefinitionControls
 			cbSeriesColumnEdit.Properties.Items.Clear();
 			foreach (IDataColumn iDataColumn in dataSerie.DataColumns)
 			{
+				if (numericOnly && !iDataColumn.IsEvaluableColumn())
+					continue;
 				cbSeriesColumnEdit.Properties.Items.Add(new DataColumnWrapper(iDataColumn));
 			}
 		}

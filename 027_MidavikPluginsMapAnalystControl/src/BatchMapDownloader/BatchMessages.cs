@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+
 namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 {
     /// <summary>
@@ -59,5 +62,36 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         /// Task step (output gen)
         /// </summary>
         GEO_MSG_TASK_STEP_OUTPUT_GEN = GEO_MSG_FIRST + 51,
+    }
+
+    /// <summary>
+    /// A dialog showing the progress messages of a batch manager.
+    /// </summary>
+    interface IBatchMessageReceiver
+    {
+        void OnBatchMessage(int msg, int wParam, int lParam);
+    }
+
+    /// <summary>
+    /// Delivers a batch manager's messages to its dialog on the dialog's own thread by
+    /// Control.BeginInvoke, as user32's SendMessage is not there under Mono. Messages for a
+    /// dialog already closed are dropped.
+    /// </summary>
+    static class BatchMessageSender
+    {
+        public static IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam)
+        {
+            Control dialog = Control.FromHandle(hWnd);
+            IBatchMessageReceiver receiver = dialog as IBatchMessageReceiver;
+            try
+            {
+                if (receiver != null)
+                    dialog.BeginInvoke(new Action(() => receiver.OnBatchMessage(msg, wParam, lParam)));
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return IntPtr.Zero;
+        }
     }
 }

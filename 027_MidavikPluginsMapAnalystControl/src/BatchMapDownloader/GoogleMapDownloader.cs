@@ -6,11 +6,11 @@ using DevExpress.XtraEditors;
 
 namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 {
-    public partial class GoogleMapDownloader : XtraForm
+    public partial class GoogleMapDownloader : XtraForm, IBatchMessageReceiver
     {
         /// <summary>
-        /// Message numbers the batch manager posts to this form's handle; they must match the
-        /// values it sends, since WndProc matches only on these numbers.
+        /// Message numbers the batch manager sends to this form's handle; they must match the
+        /// values it sends, since OnBatchMessage matches only on these numbers.
         /// </summary>
         private const int WM_RELOAD_BATCH_STEP_DATA = 1126;
         private const int WM_BATCH_DONE = 1140;
@@ -56,42 +56,51 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            Text = LangTransManager.GetLangTrans(LangTransIds.LangTransGoogleMapDownloader);
+            Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_Frm);
 
-            lblTask.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransTask);
-            lblOf.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransOf);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransDownloaderCancel);
+            lblTask.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_LblTask);
+            lblOf.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_LblOf);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_BtnCancel);
 
-            // The manager gets the window handle, so it can only be created once the handle
-            // exists, here in Load rather than in the constructor.
-            m_batchManager = new GoogleMapsDownloadBatchManager();
-            m_batchManager.DlgHandle = Handle;
             Start();
         }
 
         /// <summary>
-        /// Batch progress arrives as window messages, so every handler below runs on the UI thread
-        /// and can touch controls directly. WParam is the current position and LParam the total.
+        /// The manager gets the window handle, so it can only be created once the handle exists,
+        /// in Load rather than in the constructor.
         /// </summary>
-        protected override void WndProc(ref Message m)
+        protected virtual BATCH_RESULTS StartBatch()
         {
-            if (m.Msg == WM_RELOAD_BATCH_STEP_DATA)
-                OnReloadBatchStepData();
-            if (m.Msg == WM_BATCH_DONE)
-                OnBatchDone();
-            if (m.Msg == WM_BATCH_ERROR)
-                OnBatchError();
-            if (m.Msg == WM_TASK_START_GOOGLEMAP_JPG)
-                OnTaskStartMapDownload((int)m.WParam, (int)m.LParam);
-            if (m.Msg == WM_TASK_STEP_GOOGLEMAP_JPG)
-                OnTaskStepMapDownload((int)m.WParam, (int)m.LParam);
-            if (m.Msg == WM_TASK_START_OUTPUT_GEN)
-                OnTaskStartOutputGen((int)m.WParam, (int)m.LParam);
-            if (m.Msg == WM_TASK_STEP_OUTPUT_GEN)
-                OnTaskStepOutputGen((int)m.WParam, (int)m.LParam);
+            m_batchManager = new GoogleMapsDownloadBatchManager();
+            m_batchManager.DlgHandle = Handle;
+            return m_batchManager.Start(m_downloadPath, m_inpRecord);
+        }
 
-            // Our messages also go to the base handler, so default processing is never skipped.
-            base.WndProc(ref m);
+        protected virtual void StopBatch()
+        {
+            StopBatch();
+        }
+
+        /// <summary>
+        /// Batch progress arrives through BatchMessageSender on the UI thread, so every handler
+        /// below can touch controls directly. wParam is the current position and lParam the total.
+        /// </summary>
+        void IBatchMessageReceiver.OnBatchMessage(int msg, int wParam, int lParam)
+        {
+            if (msg == WM_RELOAD_BATCH_STEP_DATA)
+                OnReloadBatchStepData();
+            if (msg == WM_BATCH_DONE)
+                OnBatchDone();
+            if (msg == WM_BATCH_ERROR)
+                OnBatchError();
+            if (msg == WM_TASK_START_GOOGLEMAP_JPG)
+                OnTaskStartMapDownload(wParam, lParam);
+            if (msg == WM_TASK_STEP_GOOGLEMAP_JPG)
+                OnTaskStepMapDownload(wParam, lParam);
+            if (msg == WM_TASK_START_OUTPUT_GEN)
+                OnTaskStartOutputGen(wParam, lParam);
+            if (msg == WM_TASK_STEP_OUTPUT_GEN)
+                OnTaskStepOutputGen(wParam, lParam);
         }
 
         /// <summary>
@@ -103,13 +112,13 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
             m_bGenerating = true;
             lblStatus.ForeColor = Color.FromArgb(0, 0, 192);
 
-            if (m_batchManager.Start(m_downloadPath, m_inpRecord) == BATCH_RESULTS.DOWNLOAD_PATH_NOT_EXIST)
+            if (StartBatch() == BATCH_RESULTS.DOWNLOAD_PATH_NOT_EXIST)
             {
                 OnBatchError();
                 return;
             }
             
-            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransStartInitializationBatchProcess);
+            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtProcessStarted);
         }
 
         /// <summary>
@@ -127,9 +136,9 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 
             m_bGenerating = false;
             lblStatus.ForeColor = Color.FromArgb(0, 0, 192);
-            m_batchManager.Stop();
-            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransStopBatchProcess);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransClose);
+            StopBatch();
+            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtStoppedByUser);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_BtnClose);
         }
 
         /// <summary>
@@ -139,12 +148,17 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         public void OnBatchDone()
         {
             m_bGenerating = false;
-            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransBatchSuccessfullyCompleted);
+            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtProcessDone);
 
-            m_dLatLongBoxEast = m_batchManager.LatLongBoxEast;
-            m_dLatLongBoxNorth = m_batchManager.LatLongBoxNorth;
-            m_dLatLongBoxSouth = m_batchManager.LatLongBoxSouth;
-            m_dLatLongBoxWest = m_batchManager.LatLongBoxWest;
+            // An OpenStreetMap download (OSMMapDownloader) has no Google manager and leaves the box
+            // at zero.
+            if (m_batchManager != null)
+            {
+                m_dLatLongBoxEast = m_batchManager.LatLongBoxEast;
+                m_dLatLongBoxNorth = m_batchManager.LatLongBoxNorth;
+                m_dLatLongBoxSouth = m_batchManager.LatLongBoxSouth;
+                m_dLatLongBoxWest = m_batchManager.LatLongBoxWest;
+            }
 
             DialogResult = DialogResult.OK;
             Close();
@@ -158,8 +172,8 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         {
             m_bGenerating = false;
             lblStatus.ForeColor = Color.Red;
-            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransErrorsInBatchProcessingPleaseSeeLogForDetails);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransClose);
+            lblStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtProcessError);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_BtnClose);
         }
 
         public void OnReloadBatchStepData()
@@ -178,7 +192,7 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
             progressBar2.Minimum = currPos;
             progressBar2.Maximum = numPos;
             progressBar2.Value = currPos;
-            lblTaskStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransDownloadingGoogleMapTiles);
+            lblTaskStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtFilesDownloading);
             lblProgressTaskCurrPos.Text = currPos.ToString();
             lblProgressTaskPosNum.Text = numPos.ToString();
         }
@@ -200,7 +214,7 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
             progressBar2.Minimum = currPos;
             progressBar2.Maximum = numPos;
             progressBar2.Value = currPos;
-            lblTaskStatus.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransComposingMapOverlay);
+            lblTaskStatus.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_TxtOutputMapCreation);
             lblProgressTaskCurrPos.Text = currPos.ToString();
             lblProgressTaskPosNum.Text = numPos.ToString();
         }

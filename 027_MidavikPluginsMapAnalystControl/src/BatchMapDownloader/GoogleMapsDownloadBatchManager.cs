@@ -6,6 +6,7 @@ using System.Net;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using static Midavik.Plugins.MapAnalystControl.BatchMapDownloader.BatchMessageSender;
 
 namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 {
@@ -74,12 +75,9 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         public double LatLongBoxEast { get { return m_dLatLongBoxRight; } }
         public double LatLongBoxWest { get { return m_dLatLongBoxLeft; } }
 
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
-
         /// <summary>
-        /// Setting the handle turns notifications on. SendMessage is synchronous, so the worker
-        /// thread waits until the dialog has handled each message.
+        /// Setting the handle turns notifications on. SendMessage (BatchMessageSender) queues each
+        /// message to the dialog's thread and returns at once.
         /// </summary>
         public IntPtr DlgHandle
         {
@@ -99,39 +97,39 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         #region MESSAGES
         public void CallStepStatsRefresh()
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_BATCH_STEP_STATS_REFRESH, 0, 0);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_BATCH_STEP, 0, 0);
         }
 
         public void CallBatchDone()
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_BATCH_DONE, 0, 0);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_BATCH_DONE, 0, 0);
         }
 
         public void CallBatchError(int errCode)
         {
             // errCode goes in wParam. -1 means the download failed, -2 means the size calculation
             // or mosaic failed, and -999 means an unexpected exception.
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_BATCH_ERROR, errCode, 0);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_BATCH_ERROR, errCode, 0);
         }
 
         void CallStartDownloadMapRefresh(int currPos, int numPos)
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_START_DOWNLOAD_MAP_REFRESH, currPos, numPos);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_TASK_START_MAP_DOWNLOAD, currPos, numPos);
         }
 
         void CallStepDownloadMapRefresh(int currPos, int numPos)
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_STEP_DOWNLOAD_MAP_REFRESH, currPos, numPos);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_TASK_STEP_MAP_DOWNLOAD, currPos, numPos);
         }
 
         void CallStartOutputGenRefresh(int currPos, int numPos)
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_START_OUTPUT_GEN_REFRESH, currPos, numPos);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_TASK_START_OUTPUT_GEN, currPos, numPos);
         }
 
         void CallStepOutputGenRefresh(int currPos, int numPos)
         {
-            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)Win32MessageCodes.WM_STEP_OUTPUT_GEN_REFRESH, currPos, numPos);
+            if (m_bDlgActive == true) SendMessage(DlgHandle, (int)BatchMessages.GEO_MSG_TASK_STEP_OUTPUT_GEN, currPos, numPos);
         }
 
         #endregion //MESSAGES
@@ -143,6 +141,8 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         /// </summary>
         public BATCH_RESULTS Start(string downloadPath, GoogleMapsDownloadBatchInputRecord inpRecord)
         {
+            // File names are appended to the folder, so it must end with this system's separator.
+            downloadPath = downloadPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             if (Directory.Exists(downloadPath) == false)
             {
                 return BATCH_RESULTS.DOWNLOAD_PATH_NOT_EXIST;
@@ -221,10 +221,11 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
                 Console.WriteLine(exc.Message);
                 CallBatchError(-999);
             }
-        
-            // This is reached only after a completed run or a caught exception. The early returns
-            // above leave the method before it.
-            CleanTilesFromFolder(m_downloadPath);
+            finally
+            {
+                // Also after an error or a stop, which leave through the returns above.
+                CleanTilesFromFolder(m_downloadPath);
+            }
         }
 
 
@@ -313,7 +314,7 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 
                             // Labels are hidden only for non-roadmap types, and only when label
                             // display is switched off.
-                            if (PribeTia.Framework.LayerDataLib.AllLayersManager.Instance.GoogleMapType != PribeTia.Framework.LayerDataLib.XsdImpl.GoogleMapTypeType.ROADMAP
+                            if (PribeTia.Framework.LayerDataLib.AllLayersManager.Instance.GoogleMapType != PribeTia.Framework.LayerDataLib.XsdImpl.GoogleMapTypeType.Roadmap
                                 && !PribeTia.Framework.LayerDataLib.AllLayersManager.Instance.ShowGoogleMapLabels)
                                 szSB.Append("&style=feature:all|element:labels|visibility:off");
 
@@ -333,8 +334,6 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
                                 using (Bitmap mytemp = new Bitmap(iWidth, iHeight))
                                 {
                                     Graphics g2 = Graphics.FromImage(mytemp); //declaring a new graphics object equal to the current image
-
-                                    streamJpg.Write(byteJpg, 0, byteJpg.Length);
 
                                     Image x2 = Image.FromStream(streamJpg, true); //creates an image from the memorystream
 
@@ -487,9 +486,10 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
             mapsParaFile.WriteLine("0");
             szTempStr = dPixHeight.ToString().Replace(',', '.');
             mapsParaFile.WriteLine(szTempStr);
-            szTempStr = pntTopLeftM.X.ToString().Replace(',', '.');
+            // Lines 5 and 6 give the centre of the upper-left pixel, half a pixel in from the corner.
+            szTempStr = (pntTopLeftM.X + dPixWidth / 2).ToString().Replace(',', '.');
             mapsParaFile.WriteLine(szTempStr);
-            szTempStr = pntTopLeftM.Y.ToString().Replace(',', '.');
+            szTempStr = (pntTopLeftM.Y + dPixHeight / 2).ToString().Replace(',', '.');
             mapsParaFile.WriteLine(szTempStr);
             mapsParaFile.Close();
         }

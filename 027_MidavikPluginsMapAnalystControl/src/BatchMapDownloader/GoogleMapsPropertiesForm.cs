@@ -18,12 +18,12 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         {
             InitializeComponent();
 
-            Text = LangTransManager.GetLangTrans(LangTransIds.LangTransGoogleMapProperties);
-            gcMapType.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransGoogleMapType);
-            cbShowLabels.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransLayerVisShowMapLabels);
-            cbAutoRefreshMap.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransLayerVisAutoRefreshInMapAnalyst);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransCancel);
-            btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.LangTransOK);
+            Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_GoogleMapsPropertiesForm);
+            gcMapType.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_GoogleMapTypes);
+            cbShowLabels.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_ShowGoogleMapLabels);
+            cbAutoRefreshMap.Text = LangTransManager.GetLangTrans(LangTransIds.RasterMap_AutoRefreshMap);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+            btnOK.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonOK);
 
             // The properties start from the global layer settings. Nothing here writes them back,
             // so the caller must apply them after OK.

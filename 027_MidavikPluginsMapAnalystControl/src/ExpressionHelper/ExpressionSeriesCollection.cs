@@ -20,7 +20,8 @@ namespace Midavik.Plugins.MapAnalystControl.ExpressionHelper
             // Cleared first so a previous geo unit serie does not remain when the new set has
             // none; with several geo unit series the last one wins.
             AllLayersManager.Instance.UnitDataSerie = null;
-            names2series = new Dictionary<string, IExpressionSerie>();
+            // Names are looked up ignoring case, as the expression editor checks them.
+            names2series = new Dictionary<string, IExpressionSerie>(StringComparer.InvariantCultureIgnoreCase);
             names = new List<string>();
             foreach (var dataSerie in dataSerieCollection)
             {
@@ -28,7 +29,7 @@ namespace Midavik.Plugins.MapAnalystControl.ExpressionHelper
                 // Duplicate serie names are listed twice, while lookup returns only the last serie
                 // with that name.
                 names.Add(name);
-                if (dataSerie.SerieKind == DataSerieKind.skGeoUnit)
+                if (dataSerie.SerieKind == DataSerieKind.DataToUnits)
                 {
                     AllLayersManager.Instance.UnitDataSerie = dataSerie;
                 }

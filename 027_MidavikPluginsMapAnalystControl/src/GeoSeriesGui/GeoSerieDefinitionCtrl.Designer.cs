@@ -1,5 +1,3 @@
-using System.Windows.Controls;
-
 namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
 {
     partial class GeoSerieDefinitionCtrl

@@ -24,23 +24,23 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         public GeoSerieDefinitionCtrl()
         {
             InitializeComponent();
-            _lblMarkerMaxSize.Text = LangTransManager.GetLangTrans(LangTransIds.Maximum);
-            _gcLabelsContent.Text = LangTransManager.GetLangTrans(LangTransIds.Labels);
-            _ckShowSerieOnMap.Text = LangTransManager.GetLangTrans(LangTransIds.ShowSerieOnMap);
-            _cbGroupObjects.Text = LangTransManager.GetLangTrans(LangTransIds.GroupObjets);
-            _lblSerieName.Text = LangTransManager.GetLangTrans(LangTransIds.SerieName) + ":";
-            _lblMarkerStyle.Text = LangTransManager.GetLangTrans(LangTransIds.MarkerStyle);
-            _lblMarkerColor.Text = LangTransManager.GetLangTrans(LangTransIds.MarkerColor);
-            _gcMarkerSizeInPixels.Text = LangTransManager.GetLangTrans(LangTransIds.MarkerSizePixel);
-            _lblShowFullText.Text = LangTransManager.GetLangTrans(LangTransIds.ShowFullText);
-            _lblShowOnlyFirstNCharacters.Text = LangTransManager.GetLangTrans(LangTransIds.ShowOnlyFirstNCharacters);
-            _lblSerieColumn.Text = LangTransManager.GetLangTrans(LangTransIds.SerieColumn) + ":";
-            _cbShowlabels.Text = LangTransManager.GetLangTrans(LangTransIds.ShowLabels);
-            _gcListOfObjects.Text = LangTransManager.GetLangTrans(LangTransIds.ListOfObjects);
-            _rgDataRowsPresentaion.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.FlatList);
-            _rgDataRowsPresentaion.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.HierarchicalList);
-            cbLoadMarkerFromFile.Text = LangTransManager.GetLangTrans(LangTransIds.LoadMarkersFromFile);
-            lblMarkerImage.Text = LangTransManager.GetLangTrans(LangTransIds.MarkerImage);
+            _lblMarkerMaxSize.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_Max);
+            _gcLabelsContent.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_GcLabelsContent);
+            _ckShowSerieOnMap.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_CkShowSerieOnMap);
+            _cbGroupObjects.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_CbGroupObjects);
+            _lblSerieName.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblSerieName) + ":";
+            _lblMarkerStyle.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerStyle);
+            _lblMarkerColor.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerColor);
+            _gcMarkerSizeInPixels.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_GcMarkerSizeInPixels);
+            _lblShowFullText.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_RgLabelsTruncRadio_ShowFullText);
+            _lblShowOnlyFirstNCharacters.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_RgLabelsTruncRadio_ShowOnlyFirstCharacters);
+            _lblSerieColumn.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblSerieColumn) + ":";
+            _cbShowlabels.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_CbShowlabels);
+            _gcListOfObjects.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_GcListOfObjects);
+            _rgDataRowsPresentaion.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_RgDataRowsPresentaion_FlatList);
+            _rgDataRowsPresentaion.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_RgDataRowsPresentaion_HierarchicalList);
+            cbLoadMarkerFromFile.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblLoadMarkerFromFile);
+            lblMarkerImage.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerImage);
             
 
         }
@@ -56,7 +56,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         {
             _txtSerieName.Text = dataSerieInfo.Caption;
             _ckShowSerieOnMap.Checked = dataSerieInfo.Visible;
-            var serieLayerMgr = AllLayersManager.Instance;
+            IDataSerieLayerManager serieLayerMgr = AllLayersManager.Instance;
 
             IDataSerie serieDefinition = serieLayerMgr.GetDetaSerieForSerieKey(dataSerieInfo.SerieKey);
 
@@ -74,20 +74,20 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
             _spLabelLength.Value = Convert.ToDecimal(_dataSerieLayerProperties.LabelDefinition.LabelTruncLenght);
             _cbGroupObjects.Checked = _dataSerieLayerProperties.GroupObjects;
 
-            // Index 0 is Sum and every other index is Count; SaveTo uses the same mapping, so item
+            // Index 0 is ByValue and every other index is ByCount; SaveTo uses the same mapping, so item
             // order in the radio group must match.
-            _rgGroupingMethod.SelectedIndex = _dataSerieLayerProperties.CalculationMethod == GsCalculationMethodType.Sum ? 0 : 1;
+            _rgGroupingMethod.SelectedIndex = _dataSerieLayerProperties.CalculationMethod == GsCalculationMethodType.ByValue ? 0 : 1;
             // Index 0 is the flat list, anything else hierarchical; kept in step with the mapping
             // in SaveTo.
-            _rgDataRowsPresentaion.SelectedIndex = _dataSerieLayerProperties.DataShowStyle == GsDataShowStyle.FlatList ? 0 : 1;
+            _rgDataRowsPresentaion.SelectedIndex = _dataSerieLayerProperties.DataShowStyle == GsDataShowStyle.Flat ? 0 : 1;
 
             // Index 0 shows all characters and index 1 truncates; EnableDisableLabelProperties
             // relies on index 1 to enable the length box.
-            _rgLabelsTruncRadio.SelectedIndex = _dataSerieLayerProperties.LabelDefinition.LabelShowStyle == LabelShowStyleType.AllCharacters ? 0 : 1;
+            _rgLabelsTruncRadio.SelectedIndex = _dataSerieLayerProperties.LabelDefinition.LabelShowStyle == LabelShowStyleType.FullText ? 0 : 1;
             ShownLabelType _shownLabelType = _dataSerieLayerProperties.LabelDefinition.ShownLabel;
-            // Any shown-label type other than NotShown ticks the box, and saving writes
-            // AlwaysShow, so other types are not preserved.
-            _cbShowlabels.Checked = !(_shownLabelType == ShownLabelType.NotShown);
+            // Any shown-label type other than None ticks the box, and saving writes Code, the
+            // only type a series offers.
+            _cbShowlabels.Checked = !(_shownLabelType == ShownLabelType.None);
 
             //load svg file
             SVGImage _svgImgCtrl = new SVGImage();
@@ -176,11 +176,11 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
                 dataSerieInfo.MarkerSizeMax = Convert.ToInt32(_spMarkerMaxSize.Value);
             dataSerieInfo.LabelDefinition.LabelTruncLenght = Convert.ToInt32(_spLabelLength.Value);
             dataSerieInfo.GroupObjects = _cbGroupObjects.Checked;
-            // Any index other than 0 is saved as Count.
-            dataSerieInfo.CalculationMethod = _rgGroupingMethod.SelectedIndex == 0 ? GsCalculationMethodType.Sum : GsCalculationMethodType.Count;
-            dataSerieInfo.DataShowStyle = _rgDataRowsPresentaion.SelectedIndex == 0 ? GsDataShowStyle.FlatList : GsDataShowStyle.Hierarchical;
-            dataSerieInfo.LabelDefinition.LabelShowStyle = _rgLabelsTruncRadio.SelectedIndex == 0 ? LabelShowStyleType.AllCharacters : LabelShowStyleType.ShowOnlyFirstNCharacters;
-            dataSerieInfo.LabelDefinition.ShownLabel = _cbShowlabels.Checked ? ShownLabelType.AlwaysShow : ShownLabelType.NotShown;
+            // Any index other than 0 is saved as ByCount.
+            dataSerieInfo.CalculationMethod = _rgGroupingMethod.SelectedIndex == 0 ? GsCalculationMethodType.ByValue : GsCalculationMethodType.ByCount;
+            dataSerieInfo.DataShowStyle = _rgDataRowsPresentaion.SelectedIndex == 0 ? GsDataShowStyle.Flat : GsDataShowStyle.Hierarchical;
+            dataSerieInfo.LabelDefinition.LabelShowStyle = _rgLabelsTruncRadio.SelectedIndex == 0 ? LabelShowStyleType.FullText : LabelShowStyleType.Truncated;
+            dataSerieInfo.LabelDefinition.ShownLabel = _cbShowlabels.Checked ? ShownLabelType.Code : ShownLabelType.None;
             dataSerieInfo.CalculationColumn = _ddSerieColumnForGrouping.SelectedColumnId;
             dataSerieInfo.LabelColumn = _ddSerieColumnForLabeling.SelectedColumnId;
             // Runs last so it sees every value written above.
@@ -202,18 +202,18 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         {
             if (_cbGroupObjects.Checked)
             {
-                _rgGroupingMethod.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.SumOfValues);
-                _rgGroupingMethod.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.CountOfObject);
+                _rgGroupingMethod.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_SumOfValues);
+                _rgGroupingMethod.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_CountOfObjects);
 
             }
             else
             {
-                _rgGroupingMethod.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.Sum);
-                _rgGroupingMethod.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.Count);
+                _rgGroupingMethod.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_ValueOf);
+                _rgGroupingMethod.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_ConstantSize);
 
                 if (_rgGroupingMethod.SelectedIndex == 1)
                 {
-                    _lblMarkerMinSize.Text = LangTransManager.GetLangTrans(LangTransIds.MarkerSize) + ":";
+                    _lblMarkerMinSize.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_Size) + ":";
                     _lblMarkerMaxSize.Visible = false;
                     _spMarkerMaxSize.Visible = false;
                     // Returns early so the min/max labels below do not undo the single-size
@@ -221,7 +221,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
                     return;
                 }
             }
-            _lblMarkerMinSize.Text = LangTransManager.GetLangTrans(LangTransIds.LblMin) + ":";
+            _lblMarkerMinSize.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_Min) + ":";
             _lblMarkerMaxSize.Visible = true;
             _spMarkerMaxSize.Visible = true;
         }
@@ -311,7 +311,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         private void edImportFile_ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
             WF.OpenFileDialog openFileDialog = new WF.OpenFileDialog();
-            openFileDialog.Title = LangTransManager.GetLangTrans(LangTransIds.SVG_Import);
+            openFileDialog.Title = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_OpenFile_SVG);
             openFileDialog.Filter = "Scalable Vector Graphics files (*.svg)|*.svg";
             openFileDialog.FilterIndex = 1;
             openFileDialog.RestoreDirectory = true;

@@ -45,11 +45,11 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
   /// <summary>
   /// Registers the control as a tab in the left panel group, in slot 7.
   /// </summary>
-  [GuiTabUserControl(GuiPanelGroup.Left, 7)]
+  [GuiTabUserControl(GuiPanelGroup.GroupLeft, 7)]
   public class GeoSeriesGuiControl : DevExpress.XtraEditors.XtraUserControl, IGuiControl, IBoDataSetConnector
   {
     /// <summary>
-    /// Set on each reload of the detail grid. It becomes HierarchyTree only when the chosen serie
+    /// Set on each reload of the detail grid. It becomes Hierarchical only when the chosen serie
     /// groups its level columns, and the context menu reads it to offer Expand or Collapse.
     /// </summary>
     private GsDataShowStyle detailsDataShowStyle;
@@ -79,8 +79,8 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       // Both subscriptions are made here and are not removed in Dispose.
       ApplicationState.Instance.ApplicationStateChanged += ApplicationStateChanged;
 
-      colVisible.Caption = LangTransManager.GetLangTrans (LangTransIds.Visible);
-      colName.Caption = LangTransManager.GetLangTrans (LangTransIds.Name); 
+      colVisible.Caption = LangTransManager.GetLangTrans (LangTransIds.Serie_Visible);
+      colName.Caption = LangTransManager.GetLangTrans (LangTransIds.Serie_Name); 
     }
 
     private void ApplicationStateChanged (object sender, EventArgs e)
@@ -93,7 +93,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       oldMapEditionMode = (int) ApplicationState.Instance.MapEditionMode;
 
       // The series list is rebuilt only while this tab is the active left tab.
-      if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.ExpressionSeriesTheme)
+      if (ApplicationState.Instance.LeftActiveTabMode == LeftActiveTabMode.Series)
         ReloadGeoCodingSeries ();
     }
 
@@ -124,14 +124,14 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
     void IGuiControl.Activate ()
     {
       // Makes this tab the active left tab. It does nothing when the tab is already active.
-      if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.ExpressionSeriesTheme)
+      if (ApplicationState.Instance.LeftActiveTabMode != LeftActiveTabMode.Series)
       {
         var oldLat = ApplicationState.Instance.LeftActiveTabMode;
-        ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.ExpressionSeriesTheme;
+        ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Series;
 
         // Coming from the query view while still in query mode, the map may still show the query
         // view's layer state, so all layers are redrawn.
-        if (oldLat == LeftActiveTabMode.QueryView && ApplicationState.Instance.MapEditionMode == MapEditionMode.QueryMode)
+        if (oldLat == LeftActiveTabMode.Other && ApplicationState.Instance.MapEditionMode == MapEditionMode.QueryMode)
           GisViewFactory.Instance.Viewer.RefreshAllLayers ();
 
       }
@@ -146,7 +146,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
     {
       get
       {
-        return LangTransManager.GetLangTrans (LangTransIds.Series_2);
+        return LangTransManager.GetLangTrans (LangTransIds.LeftTabs_Series);
       }
     }
 
@@ -391,7 +391,12 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
     /// </summary>
     private void ReloadSerieDetail()
     {
-      detailsDataShowStyle = GsDataShowStyle.ColumnsWise;
+      // The binding source can report a position change before the data set manager is assigned
+      // (Mono's BindingSource does so in EndInit); there is nothing to show then.
+      if (_boDataSetManager == null)
+        return;
+
+      detailsDataShowStyle = GsDataShowStyle.Flat;
 
       string notDefinedInLevel = "-";
       // Keys and captions are read from the same source so that entry i of each list belongs to
@@ -472,9 +477,9 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         gc.Visible = true;
         gc.FieldName = "lev" + levelName;
         gc.Caption = levelCaptions[i];
-        if (gs.DataShowStyle == GsDataShowStyle.HierarchyTree)
+        if (gs.DataShowStyle == GsDataShowStyle.Hierarchical)
         {
-          detailsDataShowStyle = GsDataShowStyle.HierarchyTree;
+          detailsDataShowStyle = GsDataShowStyle.Hierarchical;
           // In tree style every level column becomes a group level, in list order, so the grid
           // nests the rows from the first level down to the active layer.
           gc.GroupIndex = i;
@@ -707,7 +712,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       IDataSerie serie = layerManager.GetDetaSerieForSerieKey (serieLayer.SerieKey);
 
       // The default button is No, so pressing Enter keeps the row.
-      if (XtraMessageBox.Show (ParentForm, LangTransManager.GetLangTrans (LangTransIds.DoYouWantRemoveSelectedRows), LangTransManager.GetLangTrans (LangTransIds.ConfirmRowRemovingQuestion), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != System.Windows.Forms.DialogResult.Yes)
+      if (XtraMessageBox.Show (ParentForm, LangTransManager.GetLangTrans (LangTransIds.RemoveGeopointConfirmMessage), LangTransManager.GetLangTrans (LangTransIds.RemoveGeopointConfirmCaption), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) != System.Windows.Forms.DialogResult.Yes)
         return;
 
       serie.RemoveById (id);
@@ -786,7 +791,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       GridHitInfo hitInfo = view.CalcHitInfo (e.Point);
       if (hitInfo.InRow)
       {
-        SetPagePopupItemsItems (UserActionPopupGroupEnum.SeriesViewSeriesSeries, cmSeries);
+        SetPagePopupItemsItems (UserActionPopupGroupEnum.SeriesPopupGroup, cmSeries);
         view.FocusedRowHandle = hitInfo.RowHandle;
 
         cmSeries.Show (view.GridControl, e.Point);
@@ -799,7 +804,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       GridHitInfo hitInfo = view.CalcHitInfo (e.Point);
       if (hitInfo.InRow)
       {
-        SetPagePopupItemsItems (UserActionPopupGroupEnum.SeriesViewDetailsSeries, cmSeriesDetail);
+        SetPagePopupItemsItems (UserActionPopupGroupEnum.SeriesDetailPopupGroup, cmSeriesDetail);
         view.FocusedRowHandle = hitInfo.RowHandle;
         cmSeriesDetail.Show (view.GridControl, e.Point);
       }
@@ -833,10 +838,10 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       {
         // Serie edit actions need a selected serie, and row actions need exactly one selected row.
         // Actions with neither tag are always listed.
-        if (userActionInfo.ActionTag.Contains (UserActionTagEnum.EditDataSeries) && SelectedGeoSerieLayer != null ||
-            userActionInfo.ActionTag.Contains (UserActionTagEnum.ActionForDataGridserieItem) && dv != null ||
-            (!userActionInfo.ActionTag.Contains (UserActionTagEnum.ActionForDataGridserieItem) &&
-             !userActionInfo.ActionTag.Contains (UserActionTagEnum.EditDataSeries)))
+        if (userActionInfo.ActionTag.Contains (UserActionTagEnum.RequireLayerSelected) && SelectedGeoSerieLayer != null ||
+            userActionInfo.ActionTag.Contains (UserActionTagEnum.RequireSeriesDetailSelected) && dv != null ||
+            (!userActionInfo.ActionTag.Contains (UserActionTagEnum.RequireSeriesDetailSelected) &&
+             !userActionInfo.ActionTag.Contains (UserActionTagEnum.RequireLayerSelected)))
         {
           ToolStripMenuItem tsmi = new ToolStripMenuItem ();
           tsmi.Text = userActionInfo.ActonTitle;
@@ -850,16 +855,16 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         }
       } // for foreach action info
 
-      if (popupGroup == UserActionPopupGroupEnum.SeriesViewDetailsSeries)
+      if (popupGroup == UserActionPopupGroupEnum.SeriesDetailPopupGroup)
       {
         ToolStripMenuItem tsmiCopy = new ToolStripMenuItem ();
-        tsmiCopy.Text = LangTransManager.GetLangTrans (LangTransIds.Copy);
+        tsmiCopy.Text = LangTransManager.GetLangTrans (LangTransIds.ButtonCopy);
         tsmiCopy.DisplayStyle = ToolStripItemDisplayStyle.Text;
         tsmiCopy.Tag = "Copy";
         tsmiCopy.Click += tsmi_Click;
         contextMenuStrip.Items.Add (tsmiCopy);
 
-        if (detailsDataShowStyle == GsDataShowStyle.HierarchyTree)
+        if (detailsDataShowStyle == GsDataShowStyle.Hierarchical)
         {
           // Shows Expand or Collapse, whichever fits the focused group row.
           if (!_gvSeriesDatail.GetRowExpanded(_gvSeriesDatail.FocusedRowHandle))

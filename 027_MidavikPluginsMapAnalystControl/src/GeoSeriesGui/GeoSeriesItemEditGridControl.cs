@@ -150,10 +150,10 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
         {
           switch (type)
           {
-            case DML_DATA_TYPES.FIRST: tooltipText1 = val.ToString(); break;
-            case DML_DATA_TYPES.SECOND: tooltipText2 = val.ToString(); break;
-            case DML_DATA_TYPES.OTHER: tooltipText3 = val.ToString(); break;
-            case DML_DATA_TYPES.MISC:  tooltipText4 = val.ToString(); break;
+            case DML_DATA_TYPES.TEXT: tooltipText1 = val.ToString(); break;
+            case DML_DATA_TYPES.COUNTRY: tooltipText2 = val.ToString(); break;
+            case DML_DATA_TYPES.CITY: tooltipText3 = val.ToString(); break;
+            case DML_DATA_TYPES.STREET: tooltipText4 = val.ToString(); break;
           }
         }
         if (val == null) val = DBNull.Value;
@@ -164,8 +164,8 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       if(ttc != null && dictionary.ContainsKey(ttc))
       {
         String s = null;
-        // The FIRST value alone becomes the tooltip. Otherwise non-empty MISC, OTHER and SECOND
-        // values are joined in that order, e.g. MISC "A", SECOND "C" gives "A, C".
+        // The text (name) value alone becomes the tooltip. Otherwise the non-empty street, city and
+        // country values are joined in that order, e.g. street "A", country "C" gives "A, C".
         if (!String.IsNullOrEmpty(tooltipText1))
         {
           s = tooltipText1;

@@ -129,7 +129,7 @@ namespace Midavik.Plugins.MapAnalystControl.LabelSelecionControls
             // _labelPositionCtrl
             // 
             this._labelPositionCtrl.Dock = System.Windows.Forms.DockStyle.Fill;
-            this._labelPositionCtrl.LabelPosition = TatukGIS.NDK.TGIS_LabelPositions.MiddleCenter;
+            this._labelPositionCtrl.LabelPosition = TatukGIS.NDK.TGIS_LabelPositions.gisLabelPos_MiddleCenter;
             this._labelPositionCtrl.Location = new System.Drawing.Point(3, 17);
             this._labelPositionCtrl.Name = "_labelPositionCtrl";
             this._labelPositionCtrl.Size = new System.Drawing.Size(203, 80);

@@ -10,33 +10,33 @@ namespace Midavik.Plugins.MapAnalystControl.LabelSelecionControls
         {
             InitializeComponent();
             Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Label_Selection);
+                Framework.LangTransRes.LangTransIds.LabelSelection_LabelSelectionForm);
             _btnCancel.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Cancel);
+                Framework.LangTransRes.LangTransIds.ButtonCancel);
             _btnOK.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Ok);
+                Framework.LangTransRes.LangTransIds.ButtonOK);
             _btnFont.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Font);
+                Framework.LangTransRes.LangTransIds.ButtonFont);
             _grBoxSelectMapLayerToLabel.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Select_Map_Layer_To_Label);
+                Framework.LangTransRes.LangTransIds.LabelSelection_SelectedMapLayerToLabel);
             _gbBoxSelectLabelFields.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Select_Label_Fields);
+                Framework.LangTransRes.LangTransIds.LabelSelection_SelectLabelFields);
             _radioButtonLabelOff.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Labels_Off);
+                Framework.LangTransRes.LangTransIds.LabelSelection_LabelsOff);
             _radioButtonLabelCode.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Code_Labels);
+                Framework.LangTransRes.LangTransIds.LabelSelection_CodeLabels);
             _radioButtonLabelName.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Name_Labels);
+                Framework.LangTransRes.LangTransIds.LabelSelection_NameLabels);
             _gpBoxBackground.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Background);
+                Framework.LangTransRes.LangTransIds.LabelSelection_Background);
             _radioGroupBackground.Properties.Items[0].Description = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.None);
+                Framework.LangTransRes.LangTransIds.LabelSelection_None);
             _radioGroupBackground.Properties.Items[1].Description = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Halo);
+                Framework.LangTransRes.LangTransIds.LabelSelection_Halo);
             _radioGroupBackground.Properties.Items[2].Description = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Box);
+                Framework.LangTransRes.LangTransIds.LabelSelection_Box);
             _gbLabelPosition.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(
-                Framework.LangTransRes.LangTransIds.Position);
+                Framework.LangTransRes.LangTransIds.LabelSelection_Position);
         }
 
         #region "DataLayerInfoCollection"

@@ -21,15 +21,15 @@ namespace Midavik.Plugins.MapAnalystControl.LabelSelecionControls
 			InitializeComponent();
 			// Translations replace the designer captions. Item indexes 0 to 2 follow the designer
 			// order None, Halo, Box.
-			this._gbBoxSelectLabelFields.Text = LangTransManager.GetLangTrans(LangTransIds.BrowseImgLibRes__268);
-			_radioButtonLabelOff.Text = LangTransManager.GetLangTrans(LangTransIds.LabelDefinitionMainCtrl_2);
-			_radioButtonLabelCode.Text = LangTransManager.GetLangTrans(LangTransIds.LabelDefinitionMainCtrl_3);
-			_radioButtonLabelName.Text = LangTransManager.GetLangTrans(LangTransIds.LabelDefinitionMainCtrl_4);
-			this._gpBoxBackground.Text = LangTransManager.GetLangTrans(LangTransIds.LabelDefinitionMainCtrl_1);
-			_radioGroupBackground.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.None);
-			_radioGroupBackground.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.Halo);
-			_radioGroupBackground.Properties.Items[2].Description = LangTransManager.GetLangTrans(LangTransIds.Box);
-			_btnFont.Text = LangTransManager.GetLangTrans(LangTransIds.Font);
+			this._gbBoxSelectLabelFields.Text = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_SelectLabelFields);
+			_radioButtonLabelOff.Text = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_LabelsOff);
+			_radioButtonLabelCode.Text = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_CodeLabels);
+			_radioButtonLabelName.Text = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_NameLabels);
+			this._gpBoxBackground.Text = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_Background);
+			_radioGroupBackground.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_None);
+			_radioGroupBackground.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_Halo);
+			_radioGroupBackground.Properties.Items[2].Description = LangTransManager.GetLangTrans(LangTransIds.LabelSelection_Box);
+			_btnFont.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonFont);
 		}
 		#endregion
 

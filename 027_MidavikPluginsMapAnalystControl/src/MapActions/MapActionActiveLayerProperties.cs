@@ -6,6 +6,7 @@ using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Gui.GuiHelper;
 using Midavik.Plugins.MapAnalystControl.GeoSeriesGui;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -14,6 +15,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Action that edits the active layer, or the selected geo-series layer, in the properties
     /// dialog.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersPropertiesPageGroup, LangTransIds.MapActionActiveLayerPropertiesTitle, LangTransIds.MapActionActiveLayerPropertiesTooltip, LoadSmallImage = true, PopupGroup = new[] { UserActionPopupGroupEnum.LayersPopupGroup })]
     public class MapActionActiveLayerProperties : UserAction
     {
         #region OverrideMethods

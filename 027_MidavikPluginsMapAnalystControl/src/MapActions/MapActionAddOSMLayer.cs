@@ -12,6 +12,7 @@ using Midavik.Framework.LangTransRes;
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
 {
+	[UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionAddOSMLayerTitle, LangTransIds.MapActionAddOSMLayerTooltip, ActionTag = new[] { UserActionTagEnum.NotRequireRasterLayer, UserActionTagEnum.OSMLayer })]
 	public class MapActionAddOSMLayer : UserAction
 	{
 		public MapActionAddOSMLayer()
@@ -72,11 +73,13 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 				var imageLayer = new ImageLayerType();
 				// This key is the one the auto-refresh action looks up; both must stay equal.
 				imageLayer.LayerKey = "__rasterLayer";
-                imageLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.ADD_OMS_LAYER_RASTER_CAPTION);
+                imageLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.RasterMap_LayerCaption);
 				imageLayer.Visible = true;
 				imageLayer.ZIndex = 0;
 				// Same temp folder as the downloader was given above.
 				imageLayer.ImagePath = Path.Combine(ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder, "osm.tif");
+				// A raster layer already there is removed first, so the fixed key never appears twice.
+				AllLayersManager.Instance.RemoveLayer("__rasterLayer");
 				AllLayersManager.Instance.AddLayer(imageLayer);
 			}
 		}

@@ -18,6 +18,7 @@ using DevExpress.XtraReports.UI;
 using Size = System.Drawing.Size;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 
@@ -27,6 +28,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Action that exports the map to PNG, TIFF or JPEG, optionally with the collective legend
     /// placed beside it.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.Backstage, LangTransIds.FileActionSaveAsGraphicsTitle, LangTransIds.FileActionSaveAsGraphicsTooltip, Order = 5)]
     public class MapActionDrawToBitmap : UserAction
     {
         #region OverrideMethods

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using PribeTia.Framework.LayerDataLib;
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -9,6 +10,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Action that opens the hierarchy selection properties dialog and applies its ReassignUnits
     /// choice to the shared layer manager.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.TerriroriesPageGroup, LangTransIds.MapActionHierarchySelectionProperiesTitle, LangTransIds.MapActionHierarchySelectionProperiesTooltip)]
     public class MapActionHierarchySelectionProperies : UserAction
     {
         #region OverrideMethods

@@ -6,21 +6,14 @@ using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.Gui.GuiHelper;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.Interfaces;
-using Midavik.Framework.Dal.Interfaces;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 using PribeTia.Framework.LayerDataLib;
 using Midavik.Framework.BusinessObjects.Actions;
 using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
-using PribeTia.Framework.ExpressionDataLib;
-using PribeTia.Framework.LayerDataLib.XmlSerializer;
 using System.IO;
 using DevExpress.XtraEditors;
-using PribeTia.Framework.GuiCtrl;
-using PribeTia.Framework.Common.CordinatesConverters;
-using Midavik.Framework.Gui.Delegates;
 using Midavik.Plugins.MapControl;
-using Midavik.Framework.Gui.MapAnalystGui;
 using Midavik.Framework.LangTransRes;
 using Midavik.Plugins.MapAnalystControl.ThematicMapCtrls;
 
@@ -30,6 +23,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Lets the user change satellite-map type, label visibility and auto-refresh, and re-downloads
     /// the image when any of them changed.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionGoogleLayerPropertiesTitle, LangTransIds.MapActionGoogleLayerPropertiesTooltip, ActionTag = new[] { UserActionTagEnum.GoogleLayer })]
     public class MapActionImageLayerProperties : UserAction
     {
         public MapActionImageLayerProperties()
@@ -78,6 +72,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Downloads satellite imagery for the area being viewed and installs it as the single
     /// background raster layer.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionRefreshGoogleLayerTitle, LangTransIds.MapActionRefreshGoogleeLayerTooltip, ActionTag = new[] { UserActionTagEnum.GoogleLayer })]
     public class MapActionRefreshGoogleLayer : UserAction
     {
 
@@ -176,7 +171,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 
                 ImageLayerType imageLayer = new ImageLayerType();
                 imageLayer.LayerKey = "__rasterLayer";
-                imageLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.LayoutRasterLayerDefaultName);
+                imageLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.RasterMap_LayerCaption);
                 imageLayer.Visible = true;
                 imageLayer.ZIndex = 0;
                 // Must match the file written for the task name "google".

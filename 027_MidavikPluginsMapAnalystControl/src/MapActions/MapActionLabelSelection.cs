@@ -14,6 +14,7 @@ using Midavik.Plugins.MapAnalystControl.LabelSelecionControls;
 using Midavik.Plugins.MapAnalystControl.LabelSelecionControls.DataCollection;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -21,6 +22,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that edits the label settings of all layers in a dialog and applies them on OK.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersPropertiesPageGroup, LangTransIds.MapActionLabelSelectionTitle, LangTransIds.MapActionLabelSelectionTooltip)]
     public class MapActionLabelSelection : UserAction
     {
         #region OverrideMethods

@@ -6,21 +6,14 @@ using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.Gui.GuiHelper;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.Interfaces;
-using Midavik.Framework.Dal.Interfaces;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 using PribeTia.Framework.LayerDataLib;
 using Midavik.Framework.BusinessObjects.Actions;
 using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
-using PribeTia.Framework.ExpressionDataLib;
-using PribeTia.Framework.LayerDataLib.XmlSerializer;
 using System.IO;
 using DevExpress.XtraEditors;
-using PribeTia.Framework.GuiCtrl;
-using PribeTia.Framework.Common.CordinatesConverters;
-using Midavik.Framework.Gui.Delegates;
 using Midavik.Plugins.MapControl;
-using Midavik.Framework.Gui.MapAnalystGui;
 using Midavik.Framework.LangTransRes;
 using Midavik.Plugins.MapAnalystControl.ThematicMapCtrls;
 
@@ -30,6 +23,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Lets the user change background-map settings for the street-map layer; only the auto-refresh
     /// flag is read back from the dialog.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionOSMLayerPropertiesTitle, LangTransIds.MapActionOSMLayerPropertiesTooltip, ActionTag = new[] { UserActionTagEnum.OSMLayer })]
     public class MapActionOSMLayerProperties : UserAction
     {
         public MapActionOSMLayerProperties()
@@ -81,6 +75,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Downloads street-map tiles for the area being viewed and installs the result as the single
     /// background raster layer.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionRefreshOSMLayerTitle, LangTransIds.MapActionRefreshOSMLayerTooltip, ActionTag = new[] { UserActionTagEnum.RequireRasterLayer, UserActionTagEnum.OSMLayer }, PopupGroup = new[] { UserActionPopupGroupEnum.MapPopupGroup })]
     public class MapActionRefreshOSMLayer : UserAction
     {
 
@@ -164,7 +159,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
                 // Every background image shares this fixed key, so street-map and satellite layers
                 // replace each other rather than stacking.
                 osmLayer.LayerKey = "__rasterLayer";
-                osmLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.LayoutRasterLayerDefaultName);
+                osmLayer.Caption = LangTransManager.GetLangTrans(LangTransIds.RasterMap_LayerCaption);
                 osmLayer.Visible = true;
                 // Z index 0 keeps the image beneath the thematic and data layers.
                 osmLayer.ZIndex = 0;
@@ -188,6 +183,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Removes the background raster layer after confirmation and deletes the image, world and
     /// projection files of both providers.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersImageLayerPageGroup, LangTransIds.MapActionRemoveImageLayerTitle, LangTransIds.MapActionRemoveImageLayerTooltip, ActionTag = new[] { UserActionTagEnum.RequireRasterLayer })]
     public class MapActionRemoveImageLayer : UserAction
     {
 
@@ -205,7 +201,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             if (map == null)
                 return;
 
-            AnalystLayerBase imageAnalystLayer = AllLayersManager.Instance.GetLayer("__rasterLayer");
+            AnalystLayerBase imageAnalystLayer = ((IAllLayerManager)AllLayersManager.Instance).GetLayer("__rasterLayer");
             if (imageAnalystLayer == null)
                 return;
 
@@ -214,8 +210,8 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             ImageLayerType currentImageLayer = imageAnalystLayer as ImageLayerType;
             if (currentImageLayer != null)
             {
-                string questStr = string.Format(LangTransManager.GetLangTrans(LangTransIds.AreYouRemoveImageLayerFormat), imageAnalystLayer.Caption);
-                if (XtraMessageBox.Show(map, questStr, LangTransManager.GetLangTrans(LangTransIds.ConfirmationDialogCaption), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                string questStr = string.Format(LangTransManager.GetLangTrans(LangTransIds.Warnings_RemoveLayerQuestion), imageAnalystLayer.Caption);
+                if (XtraMessageBox.Show(map, questStr, LangTransManager.GetLangTrans(LangTransIds.Warnings_Confirmation), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                     return;
 
                 // The layer is removed before its files are deleted so the map no longer refers to

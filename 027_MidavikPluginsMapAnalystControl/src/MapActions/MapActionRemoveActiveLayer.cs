@@ -21,6 +21,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Action that removes the active layer, or the selected geo-series layer, after the user
     /// confirms.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersManagementPageGroup, LangTransIds.MapActionRemoveActiveLayerTitle, LangTransIds.MapActionRemoveActiveLayerTooltip, LoadSmallImage = true, PopupGroup = new[] { UserActionPopupGroupEnum.LayersPopupGroup })]
     public class MapActionRemoveActiveLayer : UserAction
     {
         #region OverrideMethods
@@ -76,12 +77,12 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             // warning.
             if ((thematicMapType == null) && (geoSerieLayerType == null) && (imageLayerType == null))
             {
-                XtraMessageBox.Show(viewer, LangTransManager.GetLangTrans(LangTransIds.ProcessDeinfitionNotAllowed2), LangTransManager.GetLangTrans(LangTransIds.Asto), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                XtraMessageBox.Show(viewer, LangTransManager.GetLangTrans(LangTransIds.Warnings_InvalidLayedRemove), LangTransManager.GetLangTrans(LangTransIds.Warnings_InvalidOperation), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
             // Removal goes ahead only on an explicit Yes.
-            if (XtraMessageBox.Show(viewer, string.Format(LangTransManager.GetLangTrans(LangTransIds.ProcessConfirmation), activeLayer.Caption), LangTransManager.GetLangTrans(LangTransIds.Asaq), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)
+            if (XtraMessageBox.Show(viewer, string.Format(LangTransManager.GetLangTrans(LangTransIds.Warnings_RemoveLayerQuestion), activeLayer.Caption), LangTransManager.GetLangTrans(LangTransIds.Warnings_Confirmation), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != System.Windows.Forms.DialogResult.Yes)
             {
                 return;
             }

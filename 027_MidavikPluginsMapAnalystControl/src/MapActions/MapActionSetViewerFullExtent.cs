@@ -5,6 +5,7 @@ using PribeTia.Framework.LayerDataLib;
 using Midavik.Framework.Gui.GuiHelper;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that zooms the viewer to its full extent.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.ViewMapPageGroup, LangTransIds.MapActionSetViewerFullExtentTitle, LangTransIds.MapActionSetViewerFullExtentTooltip, PopupGroup = new[] { UserActionPopupGroupEnum.MapPopupGroup })]
     public class MapActionSetViewerFullExtent : UserAction
     {
         #region  Constructor

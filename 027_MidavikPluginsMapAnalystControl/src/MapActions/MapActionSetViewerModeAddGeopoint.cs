@@ -5,6 +5,7 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches to adding geopoints.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LocationsPageGroup, LangTransIds.MapActionSetViewerModeAddGeopointTitle, LangTransIds.MapActionSetViewerModeAddGeopointTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.ADD_GEOPOINT })]
     public class MapActionSetViewerModeAddGeopoint : UserAction
     {
         #region OverrideMethods
@@ -28,7 +30,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 
 
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.AddGeopointMode;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.ADD_GEOPOINT;
         }
 
         #endregion override Methods

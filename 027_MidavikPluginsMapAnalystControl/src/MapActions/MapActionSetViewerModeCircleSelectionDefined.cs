@@ -5,6 +5,8 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
+using Midavik.Framework.BusinessObjects.Helpers;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +14,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches the map to circle selection.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.TerriroriesPageGroup, LangTransIds.MapActionSetViewerModeCircleSelectionTitle, LangTransIds.MapActionSetViewerModeCircleSelectionTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.CIRCLE }, MapEditionMode = MapEditionMode.DesignMode)]
     public class MapActionSetViewerModeCircleSelectionDefined : UserAction
     {
         #region  Constructor
@@ -41,7 +44,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             viewer.Mode = TGIS_ViewerMode.Select;
 
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.Circle;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.CIRCLE;
         }
 
         #endregion override Methods

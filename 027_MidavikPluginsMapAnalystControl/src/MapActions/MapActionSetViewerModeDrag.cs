@@ -5,6 +5,7 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches to drag mode.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.ViewMapPageGroup, LangTransIds.MapActionSetViewerModeDragTitle, LangTransIds.MapActionSetViewerModeDragTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.DRAG }, PopupGroup = new[] { UserActionPopupGroupEnum.MapPopupGroup })]
     public class MapActionSetViewerModeDrag : UserAction
     {
         #region  Constructor
@@ -37,7 +39,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             // The selection and viewer mode are kept as they are; only the analyst control's shape
             // mode changes.
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.Drag;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.DRAG;
         }
 
         #endregion override Methods

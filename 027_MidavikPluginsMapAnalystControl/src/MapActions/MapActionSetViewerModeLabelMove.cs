@@ -5,6 +5,7 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that lets the user drag selected labels.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.ViewMapPageGroup, LangTransIds.MapActionSetViewerModeLabelMoveTitle, LangTransIds.MapActionSetViewerModeLabelMoveTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.MOVE_LABEL })]
     public class MapActionSetViewerModeLabelMove : UserAction
     {
         #region Constructor
@@ -36,7 +38,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             AllLayersManager.Instance.ClearSelectionLayer();
 
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.SelectedLabelMove;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.MOVE_LABEL;
 
             // The viewer is put into Select mode after the shape mode is set; both controls must
             // exist on the form.

@@ -5,6 +5,7 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches to moving geopoints.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LocationsPageGroup, LangTransIds.MapActionSetViewerModeMoveGeopointTitle, LangTransIds.MapActionSetViewerModeMoveGeopointTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.MOVE_GEOPOINT })]
     public class MapActionSetViewerModeMoveGeopoint : UserAction
     {
         #region OverrideMethods
@@ -24,7 +26,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
         {
             // The current selection is kept; AnalystControl must exist on the form.
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.MoveGeopoint;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.MOVE_GEOPOINT;
         }
 
         #endregion override Methods

@@ -5,6 +5,8 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
+using Midavik.Framework.BusinessObjects.Helpers;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +14,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches the map to path selection.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.TerriroriesPageGroup, LangTransIds.MapActionSetViewerModePathSelectionTitle, LangTransIds.MapActionSetViewerModePathSelectionTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.PATH }, MapEditionMode = MapEditionMode.DesignMode)]
     public class MapActionSetViewerModePathSelectionDefined : UserAction
     {
         #region  Constructor
@@ -41,7 +44,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             viewer.Mode = TGIS_ViewerMode.Select;
 
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.Path;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.PATH;
         }
 
         #endregion override Methods

@@ -5,6 +5,8 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
+using Midavik.Framework.BusinessObjects.Helpers;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +14,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches the map to rectangle selection.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.TerriroriesPageGroup, LangTransIds.MapActionSetViewerModeRectSelectionTitle, LangTransIds.MapActionSetViewerModeRectSelectionTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.RECT }, MapEditionMode = MapEditionMode.DesignMode)]
     public class MapActionSetViewerModeRectSelectionDefined : UserAction
     {
         #region OverrideMethods
@@ -33,7 +36,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
             // Same for AnalystControl, which must be present on the form.
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.Rectangle;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.RECT;
         }
 
         #endregion override Methods

@@ -5,6 +5,7 @@ using Midavik.Framework.Gui.GuiHelper;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using TatukGIS.NDK;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -12,6 +13,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that switches to geopoint selection.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LocationsPageGroup, LangTransIds.MapActionSetViewerModeSelectGeopointTitle, LangTransIds.MapActionSetViewerModeSelectGeopointTooltip, GroupIndex = 1, SelectionMode = new[] { ShapeSelectionModeEnum.SELECT_GEOPOINT })]
     public class MapActionSetViewerModeSelectGeopoint : UserAction
     {
         #region OverrideMethods
@@ -27,7 +29,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
             // Unlike most modes, this one keeps the current selection and leaves the viewer mode
             // unchanged.
             var analystControl = MidavikControlHelper.FindControlOfType(typeof(AnalystControl), frm) as AnalystControl;
-            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.SelectGeopoint;
+            analystControl.ShapeSelectionMode = ShapeSelectionModeEnum.SELECT_GEOPOINT;
         }
 
         #endregion override Methods

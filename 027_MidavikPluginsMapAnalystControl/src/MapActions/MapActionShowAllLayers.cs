@@ -4,6 +4,7 @@ using PribeTia.Framework.LayerDataLib;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 using Midavik.Framework.Gui.GuiHelper;
 using Midavik.Framework.BusinessObjects.Interfaces;
+using Midavik.Framework.LangTransRes;
 
 
 namespace Midavik.Plugins.MapAnalystControl.MapActions
@@ -11,6 +12,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Action that makes every layer in the manager visible.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.LayersManagementPageGroup, LangTransIds.MapActionShowAllLayersTitle, LangTransIds.MapActionShowAllLayersTooltip)]
     public class MapActionShowAllLayers : UserAction
     {
         #region OverrideMethods

@@ -1,17 +1,12 @@
 using System.Windows.Forms;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Framework.Common.Interfaces;
-using Midavik.Framework.Dal.Interfaces;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
 using PribeTia.Framework.LayerDataLib;
 using Midavik.Framework.BusinessObjects.Actions;
 using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
-using PribeTia.Framework.ExpressionDataLib;
-using PribeTia.Framework.LayerDataLib.XmlSerializer;
 using DevExpress.XtraEditors;
-using PribeTia.Framework.GuiCtrl;
-using Midavik.Framework.Gui.Delegates;
 using Midavik.Plugins.MapControl;
 using Midavik.Plugins.MapAnalystControl.ThematicMapCtrls;
 using Midavik.Framework.BusinessObjects.Access;
@@ -25,6 +20,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Two-step wizard that builds a range-coloured thematic layer from a chosen template and adds
     /// it to the map.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.GraphsDiagramsPageGroup, LangTransIds.MapActionCreateRangesMapWizardTitle, LangTransIds.MapActionCreateRangesMapWizardTooltip)]
     public class MapActionCreateRangesMapWizard : UserAction
     {
         public override void Execute(Form frm)
@@ -55,7 +51,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 
 
 
-            using (CreateThematicMapStepOneForm dlg = new CreateThematicMapStepOneForm(BoThematicMapType.Ranges))
+            using (CreateThematicMapStepOneForm dlg = new CreateThematicMapStepOneForm(BoThematicMapType.RANGES))
             {
 
                 var dlgRes = dlg.ShowDialog(frm);
@@ -67,37 +63,39 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
 
                 ThematicMapBaseType rangeLayer = null;
 
-                // Each template maps one-to-one to a colour scheme of the same name; a template
-                // with no case here leaves the layer null.
+                // Each template maps one-to-one to the colour scheme of the same order; any other
+                // template ends the wizard.
                 switch (templType)
                 {
-                    case BoThematicMapTemplate.RangesPartialColoredDefaultColor1WithTrend:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PartialColoredDefaultColor1WithTrend);
+                    case BoThematicMapTemplate.RANGES_ORANGE:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.MonoOrange);
                         break;
-                    case BoThematicMapTemplate.RangesPartialColoredDefaultColor2WithTrend:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PartialColoredDefaultColor2WithTrend);
+                    case BoThematicMapTemplate.RANGES_RED:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.MonoRed);
                         break;
-                    case BoThematicMapTemplate.RangesPartialColoredDefaultColor3WithTrend:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PartialColoredDefaultColor3WithTrend);
+                    case BoThematicMapTemplate.RANGES_YELLOW:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.MonoYellow);
                         break;
-                    case BoThematicMapTemplate.RangesPartialColoredDefaultColor4WithTrend:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PartialColoredDefaultColor4WithTrend);
+                    case BoThematicMapTemplate.RANGES_GREEN:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.MonoGreen);
                         break;
-                    case BoThematicMapTemplate.RangesPositiveOrNegativePieFilled:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PositiveOrNegativePieFilled);
+                    case BoThematicMapTemplate.RANGES_BLUE:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.MonoBlue);
                         break;
-                    case BoThematicMapTemplate.RangesPositiveOrNegativeBars:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PositiveOrNegativeBars);
+                    case BoThematicMapTemplate.RANGES_BLUE_RED:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.BlueRed);
                         break;
-                    case BoThematicMapTemplate.RangesPositiveOrNegativeArrows:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PositiveOrNegativeArrows);
+                    case BoThematicMapTemplate.RANGES_GRAY_RED:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.GrayRed);
                         break;
-                    case BoThematicMapTemplate.RangesPositiveOrNegativeRoundChart:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PositiveOrNegativeRoundChart);
+                    case BoThematicMapTemplate.RANGES_BLUE_ORANGE:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.BlueOrange);
                         break;
-                    case BoThematicMapTemplate.RangesPositiveOrNegativeRoundChartLight:
-                        rangeLayer = new RangeLayerType(RangeColorSchemeType.PositiveOrNegativeRoundChartLight);
+                    case BoThematicMapTemplate.RANGES_GREEN_ORANGE:
+                        rangeLayer = new RangeLayerType(RangeColorSchemeType.GreenOrange);
                         break;
+                    default:
+                        return;
                 }
 
                 // Disposed in the finally block, so a cancel or an exception in the rule step
@@ -141,6 +139,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// Wizard that builds a bar-chart thematic layer from the chosen data-set fields and adds it to
     /// the map.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.GraphsDiagramsPageGroup, LangTransIds.MapActionCreateBarMapWizardTitle, LangTransIds.MapActionCreateBarMapWizardTooltip)]
     public class MapActionCreateBarMapWizard : UserAction
     {
         public override void Execute(Form frm)
@@ -202,6 +201,7 @@ namespace Midavik.Plugins.MapAnalystControl.MapActions
     /// <summary>
     /// Wizard that builds a pie-chart thematic layer, the same way as the bar-chart wizard.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.GraphsDiagramsPageGroup, LangTransIds.MapActionCreatePieMapWizardTitle, LangTransIds.MapActionCreatePieMapWizardTooltip)]
     public class MapActionCreatePieMapWizard : UserAction
     {
         public override void Execute(Form frm)

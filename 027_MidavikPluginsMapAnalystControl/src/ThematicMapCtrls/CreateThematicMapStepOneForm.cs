@@ -26,16 +26,16 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             {
                 // -------------------------------------------------
                 // Graphed map preview
-                if (mapType.Value == BoThematicMapType.GraphedMap)
+                if (mapType.Value == BoThematicMapType.BAR_CHART)
                 {
-                    _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.GraphedMap);
-                    _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.GraphedMap);
+                    _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.BAR_CHART);
+                    _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.BAR_CHART_DEFAULT);
                     isOk = true;
                 }
-                else if (mapType.Value == BoThematicMapType.PieChartMap)
+                else if (mapType.Value == BoThematicMapType.PIE_CHART)
                 {
-                    _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.PieChartMap);
-                    _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.PieChartMap);
+                    _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.PIE_CHART);
+                    _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.PIE_CHART_DEFAULT);
                     isOk = true;
                 }
             }
@@ -44,8 +44,8 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // categorized templates with the geo-area preview.
             if (!isOk)
             {
-                _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.CategorizedMap);
-                _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.CategorizedGeoArea);
+                _thematicMapTemplateCtrl.SetTemplateType(BoThematicMapType.RANGES);
+                _thematicMapPreviewCtrl.SetTemplate(BoThematicMapTemplate.RANGES_ORANGE);
             }
 
             // Handlers are attached only after the first templates and preview are set, so that
@@ -54,14 +54,14 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             _thematicMapTemplateCtrl.SelectionChanged += new EventHandler(_thematicMapTemplateCtrl_SelectionChanged);
 
             // Set language text
-            Text = LangTransManager.GetLangTrans(LangTransIds.Labels299_CreateThematicMapOneOfTwo);
+            Text = LangTransManager.GetLangTrans(LangTransIds.CreateThematicMapStep1_Form);
 
-            _lblPriview.Text = LangTransManager.GetLangTrans(LangTransIds.Labels300_Preview) + ":";
-            _lblTemplates.Text = LangTransManager.GetLangTrans(LangTransIds.Labels301_Templates) + ":";
-            _lblType.Text = LangTransManager.GetLangTrans(LangTransIds.Labels302_Type) + ":";
+            _lblPriview.Text = LangTransManager.GetLangTrans(LangTransIds.CreateThematicMapStep1_LblPriview) + ":";
+            _lblTemplates.Text = LangTransManager.GetLangTrans(LangTransIds.CreateThematicMapStep1_LblTemplates) + ":";
+            _lblType.Text = LangTransManager.GetLangTrans(LangTransIds.CreateThematicMapStep1_LblType) + ":";
 
-            _btnNext.Text = LangTransManager.GetLangTrans(LangTransIds.Words21_Next);
-            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.Words16_Cancel);
+            _btnNext.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonNext);
+            _btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
         }
 
         void _thematicMapTemplateCtrl_SelectionChanged(object sender, EventArgs e)

@@ -10,17 +10,17 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         {
             InitializeComponent();
 
-            this.toolTipinformation.SetToolTip(this.pictureBoxInformation, Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderInformation));
-            this.lblSeriesColumns.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderSeriesColumns);
-            this.lblFunctions.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderFunctions);
-            this.lblOperators.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderOperators);
-            this.btnInsertIntoFormula.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderInsert);
-            this.btnOK.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.BtnOK);
-            this.btnCancel.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.BtnCancel);
+            this.toolTipinformation.SetToolTip(this.pictureBoxInformation, Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Introduction));
+            this.lblSeriesColumns.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Data);
+            this.lblFunctions.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Functions);
+            this.lblOperators.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Operators);
+            this.btnInsertIntoFormula.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_InsertIntoFormula);
+            this.btnOK.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ButtonOK);
+            this.btnCancel.Text = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ButtonCancel);
             // Grid columns are addressed by position, relying on the designer order of Series
             // first, then Column.
-            this.dgvSeriesColumns.Columns[0].HeaderText = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderSeries);
-            this.dgvSeriesColumns.Columns[1].HeaderText = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.LegendBuilderColumn);
+            this.dgvSeriesColumns.Columns[0].HeaderText = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Series);
+            this.dgvSeriesColumns.Columns[1].HeaderText = Framework.LangTransRes.LangTransManager.GetLangTrans(Framework.LangTransRes.LangTransIds.ExpressionEditor_Columns);
 
             this.expressionEditorCtrl.ErrorMessageChanged += new EventHandler(expressionEditorCtrl_ErrorMessageChanged);
         }

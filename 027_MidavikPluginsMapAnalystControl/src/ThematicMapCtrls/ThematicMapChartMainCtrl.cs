@@ -19,16 +19,16 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         {
             InitializeComponent();
             chartDefTypes = new List<ThematicMapChartDataDefType>();
-            _lblChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_Chart_Size) + ":";
-            _lblChartHeight.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_Chart_Height) + ":";
-            _lblFonts.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_Labels);
-            _cbDynamicChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_Graduated);
-            _cbHoldScale.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_HoldScale);
+            _lblChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_LblChartSize) + ":";
+            _lblChartHeight.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_LblChartHeight) + ":";
+            _lblFonts.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_LblFonts);
+            _cbDynamicChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_CbDynamicChartSize);
+            _cbHoldScale.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_CbHoldScale);
             // Item order is On then Off, matching ShowLabels and the index mapping on load.
-            _rbLabelsOnOff.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.MAC_LabelOn);
-            _rbLabelsOnOff.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.MAC_LabelOf);
-            _newRowButton.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_AddDataRow);
-            _deleteRowButton.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_RemoveDataRow);
+            _rbLabelsOnOff.Properties.Items[0].Description = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_RbLabelsOnOff_On);
+            _rbLabelsOnOff.Properties.Items[1].Description = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_RbLabelsOnOff_Off);
+            _newRowButton.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_NewRowButton);
+            _deleteRowButton.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_DeleteRowButton);
         }
 
         private void FillSizeDropDowns()
@@ -165,7 +165,7 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // The label definition object is shared, not copied, so font and colour chosen in the
             // font dialog are already on it; only ShownLabel is set here.
             thematicMapChartType.LabelDefinition = this.thematicMapChartType.LabelDefinition;
-            thematicMapChartType.LabelDefinition.ShownLabel = _rbLabelsOnOff.SelectedIndex == 0 ? ShownLabelType.AllLabels : ShownLabelType.None;
+            thematicMapChartType.LabelDefinition.ShownLabel = _rbLabelsOnOff.SelectedIndex == 0 ? ShownLabelType.Code : ShownLabelType.None;
 
             thematicMapChartType.ChartWidth = this.thematicMapChartType.ChartWidth = ChartWidth;
             thematicMapChartType.ChartHeight = this.thematicMapChartType.ChartHeight = ChartHeight;
@@ -192,7 +192,7 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // The width label starts as a generic size caption and is renamed only when a height
             // box is also shown.
             if (!isPieChart)
-                _lblChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.MAC_Chart_Width) + ":";
+                _lblChartSize.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapChartCtrl_LblChartSize2) + ":";
 
             // A null DataDefinitions leaves the existing list, so reloading onto a layer without
             // rows keeps any previous rows.

@@ -23,9 +23,9 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         public ThematicMapConfigCtrl()
         {
             InitializeComponent();
-            _lblSourceLayer.Text = LangTransManager.GetLangTrans(LangTransIds.SOURCE_LAYER) + ":";
-            _lblThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.THEMATIC_MAP_TEMPLATE) + ":";
-            _lblMapName.Text = LangTransManager.GetLangTrans(LangTransIds.MAP_NAME);
+            _lblSourceLayer.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapConfigCtrl_LblSourceLayer) + ":";
+            _lblThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapConfigCtrl_LblThematicMapTemplate) + ":";
+            _lblMapName.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapConfigCtrl_LblMapName);
         }
 
         /// <summary>
@@ -38,17 +38,17 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             _boDataSetManager = boDataSetManager;
             switch (boThematicMapTemplate)
             {
-                case BoThematicMapTemplate.RANGES_RED_9:
+                case BoThematicMapTemplate.RANGES_RED:
                     _txtThematicMapTemplate.Text = "Range Red";
                     break;
-                case BoThematicMapTemplate.RANGES_BLUE_9:
+                case BoThematicMapTemplate.RANGES_BLUE:
                     _txtThematicMapTemplate.Text = "Range Blue";
                     break;
-                case BoThematicMapTemplate.BAR_CHART:
-                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_BAR_CHARTS);
+                case BoThematicMapTemplate.BAR_CHART_DEFAULT:
+                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_BAR_CHART_DEFAULT);
                     break;
-                case BoThematicMapTemplate.PIE_CHART:
-                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_PIE_CHARTS);
+                case BoThematicMapTemplate.PIE_CHART_DEFAULT:
+                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_PIE_CHART_DEFAULT);
                     break;
                 default:
                     _txtThematicMapTemplate.Text = "Unknown";
@@ -60,10 +60,10 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             _txtMapName.Text = _txtThematicMapTemplate.Text + " " + _layerSuffix.ToString(CultureInfo.InvariantCulture);
             _layerSuffix++;
 
-            // The list must be filled before an index is set. The last entry is selected: the last
-            // level, or the active layer entry when there are no levels.
+            // The list must be filled before an index is set. The first entry, the active map
+            // layer, is selected.
             FillLayers();
-            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1;
+            _cbLayers.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -163,18 +163,18 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             {
                 if (thematicMapChartType is PieChartLayerType)
                 {
-                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_PIE_CHARTS);
+                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_PIE_CHART_DEFAULT);
                 }
                 else
                 {
-                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_BAR_CHARTS);
+                    _txtThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_BAR_CHART_DEFAULT);
                 }
             }
 
             RangeLayerType rangeLayerType = thematicMapBaseType as RangeLayerType;
             if (rangeLayerType != null)
             {
-                if (rangeLayerType.ColorScheme == RangeColorSchemeType.Midavik)
+                if (rangeLayerType.ColorScheme == RangeColorSchemeType.MonoRed)
                 {
                     _txtThematicMapTemplate.Text = "Range Red";
                 }
@@ -195,9 +195,9 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             _txtMapName.Text = thematicMapBaseType.Caption;
 
             FillLayers();
-            // The last entry is the default. It is replaced by the first entry whose key matches
-            // the stored source layer key, compared without regard to case.
-            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1;
+            // The first entry, the active map layer, is the default. It is replaced by the first
+            // entry whose key matches the stored source layer key, compared without regard to case.
+            _cbLayers.SelectedIndex = 0;
 
             for (int i = 0; i < _cbLayers.Items.Count; i++)
             {

@@ -20,10 +20,10 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         {
             InitializeComponent();
 
-            _lblSourceLayer.Text = LangTransManager.GetLangTrans(LangTransIds.Level) + ":";
-            _lblThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.Thematic_10) + ":";
-            _lblScaleType.Text = LangTransManager.GetLangTrans(LangTransIds.Range10) + ":";
-            _lblMapName.Text = LangTransManager.GetLangTrans(LangTransIds.Map_name) + ":";
+            _lblSourceLayer.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapRangeConfigCtrl_lblSourceLayer) + ":";
+            _lblThematicMapTemplate.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapRangeConfigCtrl_lblThematicMapTemplate) + ":";
+            _lblScaleType.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapRangeConfigCtrl_lblScaleType) + ":";
+            _lblMapName.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapRangeConfigCtrl_lblMapName) + ":";
         }
 
         /// <summary>
@@ -42,32 +42,32 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 
             switch (boThematicMapTemplate)
             {
-                case BoThematicMapTemplate.RangeEqualInterval:
-                    SelectRangeType(RangeColorSchemeType.Standard);
+                case BoThematicMapTemplate.RANGES_ORANGE:
+                    SelectRangeType(RangeColorSchemeType.MonoOrange);
                     break;
-                case BoThematicMapTemplate.RangeQuantiles:
-                    SelectRangeType(RangeColorSchemeType.Grayscale);
+                case BoThematicMapTemplate.RANGES_RED:
+                    SelectRangeType(RangeColorSchemeType.MonoRed);
                     break;
-                case BoThematicMapTemplate.RangeStandardDeviations:
-                    SelectRangeType(RangeColorSchemeType.HeatColors);
+                case BoThematicMapTemplate.RANGES_YELLOW:
+                    SelectRangeType(RangeColorSchemeType.MonoYellow);
                     break;
-                case BoThematicMapTemplate.RangeHotColdSpots:
-                    SelectRangeType(RangeColorSchemeType.ColdColors);
+                case BoThematicMapTemplate.RANGES_GREEN:
+                    SelectRangeType(RangeColorSchemeType.MonoGreen);
                     break;
-                case BoThematicMapTemplate.RangeMostVarianceInFirstClass:
-                    SelectRangeType(RangeColorSchemeType.EarthTones);
+                case BoThematicMapTemplate.RANGES_BLUE:
+                    SelectRangeType(RangeColorSchemeType.MonoBlue);
                     break;
-                case BoThematicMapTemplate.RangeMiddleVarianceInFirstClass:
-                    SelectRangeType(RangeColorSchemeType.PeakRed);
+                case BoThematicMapTemplate.RANGES_BLUE_RED:
+                    SelectRangeType(RangeColorSchemeType.BlueRed);
                     break;
-                case BoThematicMapTemplate.RangeLeastVarianceInFirstClass:
-                    SelectRangeType(RangeColorSchemeType.PeakGreen);
+                case BoThematicMapTemplate.RANGES_GRAY_RED:
+                    SelectRangeType(RangeColorSchemeType.GrayRed);
                     break;
-                case BoThematicMapTemplate.RangeThickTailed:
-                    SelectRangeType(RangeColorSchemeType.PeakBlue);
+                case BoThematicMapTemplate.RANGES_BLUE_ORANGE:
+                    SelectRangeType(RangeColorSchemeType.BlueOrange);
                     break;
-                case BoThematicMapTemplate.RangeFlatTailed:
-                    SelectRangeType(RangeColorSchemeType.PeakYellow);
+                case BoThematicMapTemplate.RANGES_GREEN_ORANGE:
+                    SelectRangeType(RangeColorSchemeType.GreenOrange);
                     break;
                 default:
                     // Debug.Fail only acts in debug builds; otherwise no scheme is selected and
@@ -81,9 +81,9 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // then "<scheme> 2".
             _txtMapName.Text = cbRangeType.Text + " " + (layerSuffix++).ToString(CultureInfo.InvariantCulture);
 
-            // FillLayers always adds at least the active-layer item, so Count - 1 is never -1.
+            // FillLayers always adds the active-layer item first.
             FillLayers();
-            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1; // the last one, i.e. "<current map layer>"
+            _cbLayers.SelectedIndex = 0; // the first one, i.e. "<current map layer>"
         }
 
         /// <summary>
@@ -114,48 +114,48 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             cbRangeType.Items.Clear();
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.Standard,
-                LangTransManager.GetLangTrans(LangTransIds.Range_1)));
+                RangeColorSchemeType.MonoOrange,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_ORANGE)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.Grayscale,
-                LangTransManager.GetLangTrans(LangTransIds.Range_2)));
+                RangeColorSchemeType.MonoRed,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_RED)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.HeatColors,
-                LangTransManager.GetLangTrans(LangTransIds.Range_3)));
+                RangeColorSchemeType.MonoYellow,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_YELLOW)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.ColdColors,
-                LangTransManager.GetLangTrans(LangTransIds.Range_4)));
+                RangeColorSchemeType.MonoGreen,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GREEN)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.EarthTones,
-                LangTransManager.GetLangTrans(LangTransIds.Range_5)));
+                RangeColorSchemeType.MonoBlue,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.PeakRed,
-                LangTransManager.GetLangTrans(LangTransIds.Range_6)));
+                RangeColorSchemeType.BlueRed,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE_RED)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.PeakGreen,
-                LangTransManager.GetLangTrans(LangTransIds.Range_7)));
+                RangeColorSchemeType.GrayRed,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GRAY_RED)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.PeakBlue,
-                LangTransManager.GetLangTrans(LangTransIds.Range_8)));
+                RangeColorSchemeType.BlueOrange,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE_ORANGE)));
 
             cbRangeType.Items.Add(
                 new RangeTypeWrapper(
-                RangeColorSchemeType.PeakYellow,
-                LangTransManager.GetLangTrans(LangTransIds.Range_9)));
+                RangeColorSchemeType.GreenOrange,
+                LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GREEN_ORANGE)));
 
             cbRangeType.EndUpdate();
         }
@@ -184,18 +184,18 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             cbScaleType.Items.Clear();
             cbScaleType.Items.Add(
                 new RangeScaleWrapper(
-                RangeValueScaleSplitType.Borders,
-                LangTransManager.GetLangTrans(LangTransIds.RangeScale_1)));
+                RangeValueScaleSplitType.EqualInterval,
+                LangTransManager.GetLangTrans(LangTransIds.RangeValueScaleSplitType_EqualInterval)));
 
             cbScaleType.Items.Add(
                 new RangeScaleWrapper(
-                RangeValueScaleSplitType.Zero,
-                 LangTransManager.GetLangTrans(LangTransIds.RangeScale_2)));
+                RangeValueScaleSplitType.NaturalBreaks,
+                 LangTransManager.GetLangTrans(LangTransIds.RangeValueScaleSplitType_NaturalBreaks)));
 
             cbScaleType.Items.Add(
                 new RangeScaleWrapper(
-                RangeValueScaleSplitType.Average,
-                LangTransManager.GetLangTrans(LangTransIds.RangeScale_3)));
+                RangeValueScaleSplitType.EqualCount,
+                LangTransManager.GetLangTrans(LangTransIds.RangeValueScaleSplitType_EqualCount)));
 
             cbScaleType.EndUpdate();
         }
@@ -406,13 +406,13 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // An existing caption is kept and does not use up a suffix; a generated one uses two
             // spaces, e.g. "<text>  3".
             if (string.IsNullOrEmpty(thematicMapBaseType.Caption))
-                thematicMapBaseType.Caption = LangTransManager.GetLangTrans(LangTransIds.Range_10) + "  " + (layerSuffix++).ToString();
+                thematicMapBaseType.Caption = LangTransManager.GetLangTrans(LangTransIds.ThematicMapRangeConfigCtrl_Range) + "  " + (layerSuffix++).ToString();
             _txtMapName.Text = thematicMapBaseType.Caption;
 
             FillLayers();
-            _cbLayers.SelectedIndex = _cbLayers.Items.Count - 1; // the last one, i.e. "<current map layer>"
+            _cbLayers.SelectedIndex = 0; // the first one, i.e. "<current map layer>"
             // Keys are compared case-insensitively and the first match wins. Without a match, the
-            // last item selected above stays selected.
+            // first item selected above stays selected.
             for (int i = 0; i < _cbLayers.Items.Count; i++)
                 if (string.Compare(thematicMapBaseType.SourceLayerKey, ((LayerPresenter)_cbLayers.Items[i]).LayerInfo.LevelKey, true) == 0)
                 {

@@ -26,11 +26,11 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 			InitializeComponent();
 			thematicMapRuleType = new List<ThematicMapRuleType>();
 
-			_rgLabelsToShow.Properties.Items[0].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.IDS_14CA1EA034134E36935CCE036E8442BD);
-			_rgLabelsToShow.Properties.Items[1].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.IDS_F5210E620BFC474B9C58936B4F84D00B);
-			_rgLabelsToShow.Properties.Items[2].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.IDS_9F1A1A7632CD4F449ED69B23CC7C9A58);
-			_lblClassificationField.Text = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.IDS_325B0CB83F6F4AE89D7F21C500A3F122);
-			_lblNumberOfClasses.Text = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.IDS_5A4F437EF6624AE5A54AD59F9631A6EF);
+			_rgLabelsToShow.Properties.Items[0].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.ThematicMapRuleCtrl_RgLabelsToShow_LabelsOff);
+			_rgLabelsToShow.Properties.Items[1].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.ThematicMapRuleCtrl_RgLabelsToShow_CodeLabels);
+			_rgLabelsToShow.Properties.Items[2].Description = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.ThematicMapRuleCtrl_RgLabelsToShow_NameLabels);
+			_lblClassificationField.Text = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.ThematicMapRuleCtrl_LblClassificationField);
+			_lblNumberOfClasses.Text = Midavik.Framework.LangTransRes.LangTransManager.GetLangTrans(Midavik.Framework.LangTransRes.LangTransIds.ThematicMapRuleCtrl_LblNumberOfClasses);
 
 		}
 
@@ -133,7 +133,7 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 				this.rangeLayerType.SourceLayerKey = _thematicMapConfigCtrl.SourceMapName;
 				List<KeyValuePair<string, bool>> parameters = new List<KeyValuePair<string, bool>>();
 				parameters.Add(new KeyValuePair<string, bool>(this.rangeLayerType.Definition, this.rangeLayerType.IsExpression));
-				IUnitToValuesCollection unitCollection = Gis.GisViewFactory.Instance.Viewer.GetUnitToValuesCollection(rangeLayerType.SourceLayerKey, parameters);
+				IUnitToValuesCollection unitCollection = PribeTia.Framework.GisGraphicsLib.Gis.GisViewFactory.Instance.Viewer.GetUnitToValuesCollection(rangeLayerType.SourceLayerKey, parameters);
 
 				// Sorted ascending because the data-based split indexes into this list by
 				// position.
@@ -162,7 +162,7 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 				List<Color> colors = this.rangeLayerType.GenerateColors(numberOfClasses);
 				switch (rangeLayerType.ValueScaleSplit)
 				{
-					case RangeValueScaleSplitType.EqualIntervals:
+					case RangeValueScaleSplitType.EqualInterval:
 						for (int i = 0; i < numberOfClasses; i++)
 						{
 							ThematicMapRuleType ruleType = new ThematicMapRuleType()
@@ -177,7 +177,7 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 							thematicMapRuleType.Add(ruleType);
 						}
 						break;
-					case RangeValueScaleSplitType.GeometricProgression:
+					case RangeValueScaleSplitType.EqualCount:
 
             // Divides the step again by the class count, so class i covers min + step*i² to min +
             // step*(i+1)². With min 0, max 100 and 4 classes, step is 6.25 and the bounds are 0,
@@ -233,10 +233,10 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
 							
 								lowValue = highValue;
 							}
-							// Starts at Count-1 so the leftover classes carry on from the first
-							// loop with no gap in the colour index. With 3 values and 5 classes,
-							// the indexes 2 to 4 become max:max.
-							for (int i = sortedValues.Count - 1; i < numberOfClasses; i++)
+							// Starts at Count-1 (0 when there are no values) so the leftover classes
+							// carry on from the first loop with no gap in the colour index. With 3
+							// values and 5 classes, the indexes 2 to 4 become max:max.
+							for (int i = System.Math.Max(0, sortedValues.Count - 1); i < numberOfClasses; i++)
 							{
 								ThematicMapRuleType ruleType = new ThematicMapRuleType()
 								                               	{

@@ -52,23 +52,23 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             switch (boThemeaticMapType)
             {
                 case BoThematicMapType.RANGES:
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_RED, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_1)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_RED_9, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_2)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_RED_15, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_3)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_4)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE_9, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_5)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE_15, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_6)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_GREEN_9, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_7)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_GREEN_15, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_8)));
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_CUSTOMS, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_RANGES_9)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_ORANGE, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_ORANGE)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_RED, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_RED)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_YELLOW, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_YELLOW)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_GREEN, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GREEN)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE_RED, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE_RED)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_GRAY_RED, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GRAY_RED)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_BLUE_ORANGE, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_BLUE_ORANGE)));
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.RANGES_GREEN_ORANGE, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_RANGES_GREEN_ORANGE)));
                     break;
 
-                case BoThematicMapType.BAR_CHARTS:
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.BAR_CHART, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_BAR_CHARTS)));
+                case BoThematicMapType.BAR_CHART:
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.BAR_CHART_DEFAULT, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_BAR_CHART_DEFAULT)));
                     break;
 
-                case BoThematicMapType.PIE_CHARTS:
-                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.PIE_CHART, LangTransManager.GetLangTrans(LangTransIds.TEMPLATE_PIE_CHARTS)));
+                case BoThematicMapType.PIE_CHART:
+                    _lbTemplateList.Items.Add(new Template2Name(BoThematicMapTemplate.PIE_CHART_DEFAULT, LangTransManager.GetLangTrans(LangTransIds.ThematicMapTemplate_PIE_CHART_DEFAULT)));
                     break;
             }
 

@@ -14,9 +14,9 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         public ThematicMapTypeCtrl()
         {
             InitializeComponent();
-            _btnRanges.Text = LangTransManager.GetLangTrans(LangTransIds.TYPE_RANGE);
-            _btnPieCharts.Text = LangTransManager.GetLangTrans(LangTransIds.TYPE_PIE_CHARTS);
-            _btnBarCharts.Text = LangTransManager.GetLangTrans(LangTransIds.TYPE_BAR_CHARTS);
+            _btnRanges.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTypeCtrl_Ranges);
+            _btnPieCharts.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTypeCtrl_PieCharts);
+            _btnBarCharts.Text = LangTransManager.GetLangTrans(LangTransIds.ThematicMapTypeCtrl_BarCharts);
         }
 
         /// <summary>
@@ -38,14 +38,14 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
                     _btnPieCharts.Visible = false;
                     break;
 
-                case BoThematicMapType.BAR_CHARTS:
-                    _thematicMapType = BoThematicMapType.BAR_CHARTS;
+                case BoThematicMapType.BAR_CHART:
+                    _thematicMapType = BoThematicMapType.BAR_CHART;
                     _btnRanges.Visible = false;
                     _btnPieCharts.Visible = false;
                     break;
 
-                case BoThematicMapType.PIE_CHARTS:
-                    _thematicMapType = BoThematicMapType.PIE_CHARTS;
+                case BoThematicMapType.PIE_CHART:
+                    _thematicMapType = BoThematicMapType.PIE_CHART;
                     _btnRanges.Visible = false;
                     _btnBarCharts.Visible = false;
                     break;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Midavik.Framework.BusinessObjects.Access;
 using Midavik.Framework.Common.HelpLib;
 using Midavik.Framework.LangTransRes;
-using Midavik.Framework.ThematicMapsMaintenance.ThematicMaps.Categorized;
 using PribeTia.Framework.DataManagerLib.DataMediator;
 using PribeTia.Framework.LayerDataLib;
 using PribeTia.Framework.LayerDataLib.XsdImpl;
@@ -45,9 +44,9 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
             // designer defaults.
             InitializeComponent();
 
-            _gcLabel.Caption = LangTransManager.GetLangTrans(LangTransIds.Labels91_NameInLegend);
-            _gcColumnName.Caption = LangTransManager.GetLangTrans(LangTransIds.Labels92_DataColumnName);
-            _gcColor.Caption = LangTransManager.GetLangTrans(LangTransIds.Labels90_Symbol);
+            _gcLabel.Caption = LangTransManager.GetLangTrans(LangTransIds.ThematicMapVisibleChartFieldsSetCtrl_gcLabel);
+            _gcColumnName.Caption = LangTransManager.GetLangTrans(LangTransIds.ThematicMapVisibleChartFieldsSetCtrl_gcColumnName);
+            _gcColor.Caption = LangTransManager.GetLangTrans(LangTransIds.ThematicMapVisibleChartFieldsSetCtrl_gcColor);
         }
         #endregion
 
@@ -106,8 +105,8 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
         void _rpItemColumnsDropDown_EditValueChanged(object sender, EventArgs e)
         {
             ComboBoxEdit edit = sender as ComboBoxEdit;
-            // Uses the selected text of the active combo editor, not the cell's stored value.
-            string selectedItem = edit.SelectedText;
+            // Uses the text of the active combo editor, not the cell's stored value.
+            string selectedItem = edit.Text;
 
             Wrapper wrapper = _mainView.GetFocusedRow() as Wrapper;
             if (wrapper == null)

@@ -127,6 +127,19 @@ namespace DevExpress.XtraBars.Ribbon
         public ShowScrollBar ShowScrollBar { get; set; }
     }
 
+    /// <summary>A gallery shown as a drop-down; the code only creates one in a designer.</summary>
+    public class GalleryDropDown : Component, ISupportInitialize
+    {
+        public GalleryDropDown(IContainer container)
+        {
+            container.Add(this);
+        }
+        public string Name { get; set; }
+        public object Manager { get; set; }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
     public class GalleryControl : Control, ISupportInitialize
     {
         private const int RowPadding = 6;

@@ -394,7 +394,7 @@ namespace DevExpress.XtraEditors
             for (int i = 0; i < Properties.Items.Count; i++)
             {
                 int index = i;
-                var button = new RadioButton { Text = Properties.Items[i].Description, AutoCheck = false, Checked = i == _selectedIndex };
+                var button = new RadioButton { Text = Properties.Items[i].Description, AutoCheck = false, Checked = i == _selectedIndex, Enabled = Properties.Items[i].Enabled };
                 button.Click += (s, e) => SelectedIndex = index;
                 Properties.Items[i].Button = button;
                 Controls.Add(button);
@@ -425,6 +425,30 @@ namespace DevExpress.XtraEditors
         }
         public void BeginInit() { }
         public void EndInit() { }
+    }
+
+    /// <summary>A panel that scrolls to show all of its child controls.</summary>
+    public class XtraScrollableControl : Panel
+    {
+        public XtraScrollableControl()
+        {
+            AutoScroll = true;
+        }
+    }
+
+    /// <summary>A progress bar; Position is its value, Properties.Minimum/Maximum its range.</summary>
+    public class ProgressBarControl : ProgressBar
+    {
+        public ProgressBarControl()
+        {
+            Properties = new DevExpress.XtraEditors.Repository.RepositoryItemProgressBar { OwnerEdit = this };
+        }
+        public DevExpress.XtraEditors.Repository.RepositoryItemProgressBar Properties { get; private set; }
+        public int Position
+        {
+            get { return Value; }
+            set { Value = Math.Max(Minimum, Math.Min(Maximum, value)); }
+        }
     }
 
     public class GroupControl : GroupBox, System.ComponentModel.ISupportInitialize

@@ -75,6 +75,12 @@ namespace DevExpress.XtraEditors.Controls
             get { return _description; }
             set { _description = value; if (Button != null) Button.Text = value; }
         }
+        private bool _enabled = true;
+        public bool Enabled
+        {
+            get { return _enabled; }
+            set { _enabled = value; if (Button != null) Button.Enabled = value; }
+        }
     }
 
     public class RadioGroupItemCollection : System.Collections.ObjectModel.Collection<RadioGroupItem>
@@ -154,6 +160,14 @@ namespace DevExpress.XtraEditors.Repository
         public DevExpress.Utils.FormatInfo EditFormat { get; private set; }
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; private set; }
         public DevExpress.Utils.DefaultBoolean AllowNullInput { get; set; }
+        public bool ReadOnly { get; set; }
+    }
+
+    public class RepositoryItemProgressBar : RepositoryItem
+    {
+        internal System.Windows.Forms.ProgressBar OwnerEdit;
+        public int Minimum { get { return OwnerEdit.Minimum; } set { OwnerEdit.Minimum = value; } }
+        public int Maximum { get { return OwnerEdit.Maximum; } set { OwnerEdit.Maximum = value; } }
     }
 
     public class RepositoryItemCheckEdit : RepositoryItem

@@ -3,7 +3,7 @@ using System.Text;
 using System.Net;
 using System.IO;
 using System.Threading;
-using System.Runtime.InteropServices;
+using static Midavik.Plugins.MapAnalystControl.BatchMapDownloader.BatchMessageSender;
 
 
 namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
@@ -42,13 +42,6 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
         private DateTime m_startDT;
 
         private bool m_bDlgActive;
-
-        /// <summary>
-        /// SendMessage waits until the dialog's window procedure has handled the message, so every
-        /// notification blocks the worker thread until the UI thread answers.
-        /// </summary>
-        [DllImport("user32.dll", CharSet = CharSet.Auto)]
-        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
 
         private IntPtr m_dlgHandle;
 
@@ -135,6 +128,8 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
         /// </summary>
         public BATCH_RESULTS Start( string downloadPath, OSMMapsDownloadBatchInputRecord inpRecord)
         {
+            // File names are appended to the folder, so it must end with this system's separator.
+            downloadPath = downloadPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
             if (Directory.Exists(downloadPath) == false)
             {
                 return BATCH_RESULTS.DOWNLOAD_PATH_NOT_EXIST;
@@ -195,8 +190,11 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
                 System.Console.WriteLine(ex.Message);
                 CallBatchError(-999);
             }
-
-            CleanTilesFromFolder(m_downloadPath);
+            finally
+            {
+                // Also after an error or a stop, which leave through the returns above.
+                CleanTilesFromFolder(m_downloadPath);
+            }
         }
 
         bool DownloadMapTiles(OSMMapsDownloadBatchInputRecord inpRecord, string path, TileNumber startTile, TileNumber endTile)
@@ -227,6 +225,8 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
 
                         using (WebClient wb = new WebClient())
                         {
+                            // The tile server refuses requests that do not name their program.
+                            wb.Headers.Add(HttpRequestHeader.UserAgent, "Territory Manager");
                             buf.Length = 0;
                             buf.AppendFormat("http://a.tile.openstreetmap.org/{0}/{1}/{2}.png",
                             inpRecord.IZoom, hNum, vNum);
@@ -241,7 +241,6 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
                                 using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(MAP_TILE_WIDTH, MAP_TILE_HEIGHT))
                                 {
                                     System.Drawing.Graphics gr = System.Drawing.Graphics.FromImage(img);
-                                    mem.Write(data, 0, data.Length);
 
                                     System.Drawing.Image src = System.Drawing.Image.FromStream(mem, true);
 
@@ -368,15 +367,16 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader.OSM
             string tfwFileName = GetFileNameOfOutTFW(path, inpRecord.SzTaskName);
 
             // World file line order is X pixel size, two zero rotation terms, Y pixel size, then X
-            // and Y of the upper-left tile corner. Commas are replaced because cultures that use a
+            // and Y of the upper-left pixel's centre. Commas are replaced because cultures that use a
             // comma as decimal separator would otherwise write numbers in another format.
             StreamWriter sw = new StreamWriter(tfwFileName);
             sw.WriteLine(d_pixelSizeX.ToString().Replace(',', '.'));
             sw.WriteLine("0");
             sw.WriteLine("0");
             sw.WriteLine(d_pixelSizeY.ToString().Replace(',', '.'));
-            sw.WriteLine(tgispLeftTop.X.ToString().Replace(',', '.'));
-            sw.WriteLine(tgispLeftTop.Y.ToString().Replace(',', '.'));
+            // Lines 5 and 6 give the centre of the upper-left pixel, half a pixel in from the corner.
+            sw.WriteLine((tgispLeftTop.X + d_pixelSizeX / 2).ToString().Replace(',', '.'));
+            sw.WriteLine((tgispLeftTop.Y + d_pixelSizeY / 2).ToString().Replace(',', '.'));
             sw.Close();
         }
 

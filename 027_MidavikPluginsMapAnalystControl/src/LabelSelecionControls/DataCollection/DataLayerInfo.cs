@@ -50,8 +50,8 @@ namespace Midavik.Plugins.MapAnalystControl.LabelSelecionControls.DataCollection
       {
         slts.AddRange(ldt.AvailableLabelTypes);
       }
-      _labelNameEnabled = slts.Contains(PribeTia.Framework.LayerDataLib.XsdImpl.ShownLabelType.LabelName);
-      _labelCodeEnabled = slts.Contains(PribeTia.Framework.LayerDataLib.XsdImpl.ShownLabelType.LabelCode);
+      _labelNameEnabled = slts.Contains(PribeTia.Framework.LayerDataLib.XsdImpl.ShownLabelType.Name);
+      _labelCodeEnabled = slts.Contains(PribeTia.Framework.LayerDataLib.XsdImpl.ShownLabelType.Code);
       // These are plain casts, so the enum orders must match the stored types one for one.
       _backgroundKind = (DataLayerInfo.BackgroundKindEnum)ldt.LabelBackground;
       _labelOffCodeName = (DataLayerInfo.LabelOffCodeNameEnum)ldt.ShownLabel;
@@ -67,8 +67,8 @@ namespace Midavik.Plugins.MapAnalystControl.LabelSelecionControls.DataCollection
     public void UpdateLabelDefinitionType(PribeTia.Framework.LayerDataLib.XsdImpl.AnalystLayerBase alb)
     {
       PribeTia.Framework.LayerDataLib.XsdImpl.LabelDefinitionType ldt = alb.LabelDefinition;
-      ldt.LabelBackground = (PribeTia.Framework.LayerDataLib.XsdImpl.BackgroundType)_backgroundKind;
-      ldt.ShownLabel = (PribeTia.Framework.LayerDataLib.XsdImpl.LabelName_LabelCodeType)_labelOffCodeName;
+      ldt.LabelBackground = (PribeTia.Framework.LayerDataLib.XsdImpl.LabelBackgroundType)_backgroundKind;
+      ldt.ShownLabel = (PribeTia.Framework.LayerDataLib.XsdImpl.ShownLabelType)_labelOffCodeName;
       ldt.Position = (int)_labelPostion;
       ldt.FontColor = new PribeTia.Framework.LayerDataLib.XsdImpl.ColorType(_labelColor);
       ldt.FontDefinition = PribeTia.Framework.LayerDataLib.FontSerializer.Font2String(_labelFont);
