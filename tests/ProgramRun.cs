@@ -16,14 +16,31 @@ namespace Tm.Tests
     {
         private readonly List<string> _log = new List<string>();
 
+        /// <summary>
+        /// The program's folder: the tests' own, where every part of the program is copied.
+        /// </summary>
+        public static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
+
+        public ProgramRun()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => e.Name == GetType().Assembly.FullName ? GetType().Assembly : null;
+        }
+
         public static List<string> Run(Func<Form, string> step, params string[] args)
         {
-            var domain = AppDomain.CreateDomain("tm", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory });
+            var domain = AppDomain.CreateDomain("tm", null, new AppDomainSetup { ApplicationBase = Folder });
             try
             {
-                var run = (ProgramRun)domain.CreateInstanceAndUnwrap(typeof(ProgramRun).Assembly.FullName, typeof(ProgramRun).FullName);
+                var run = (ProgramRun)domain.CreateInstanceFromAndUnwrap(typeof(ProgramRun).Assembly.Location, typeof(ProgramRun).FullName);
                 run.Install(step);
-                domain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tm.exe"), args);
+                try
+                {
+                    domain.ExecuteAssembly(Path.Combine(Folder, "tm.exe"), args);
+                }
+                catch (Exception error)
+                {
+                    throw new Exception(string.Join(Environment.NewLine, run.Log), error);
+                }
                 return run.Log;
             }
             finally
@@ -54,9 +71,17 @@ namespace Tm.Tests
                 {
                     if (!form.Visible)
                         continue;
-                    string note = step(form);
-                    if (note != null)
-                        _log.Add(note);
+                    try
+                    {
+                        string note = step(form);
+                        if (note != null)
+                            _log.Add(note);
+                    }
+                    catch (Exception error)
+                    {
+                        _log.Add(error.ToString());
+                        end = DateTime.MinValue;
+                    }
                 }
             };
             timer.Start();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -10,6 +11,8 @@ using Midavik.Apps.MidavikMain;
 using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.FileManager;
 using Midavik.Framework.LicenseLib;
+using Midavik.Plugins.DesignerStartup;
+using TatukGIS.NDK.WinForms;
 using Midavik.Framework.Gui.GuiHelper;
 using Xunit;
 
@@ -33,12 +36,12 @@ namespace Tm.Tests
                 var backstage = (BackstageViewControl)main.Ribbon.ApplicationButtonDropDownControl;
                 string note = main.Text + "|" + string.Join(",", main.Ribbon.Pages.Cast<RibbonPage>().Select(p => p.Text))
                     + "|" + string.Join(",", backstage.Items.Cast<BackstageViewItemBase>().Select(i => i.Caption).Where(c => !string.IsNullOrEmpty(c)));
-                main.Close();
+                main.BeginInvoke(new Action(main.Close));
                 return note;
             });
             Assert.Equal(2, log.Count);
             Assert.Equal("reminder", log[0]);
-            Assert.Equal("Territory Manager 5.0.0.0 |Hierarchy map,Layers,Analysis|New,Open,Save,Save As,Close,Print,Recent,Settings,Help", log[1]);
+            Assert.Equal("Territory Manager 5.0.0.0 |Hierarchy map,Layers,Analysis|New,Open,Save,Save As,Save As Graphics,Close,Print,Recent,Settings,Help", log[1]);
         }
     
         private static int _stage;
@@ -85,7 +88,7 @@ namespace Tm.Tests
                 }
                 if (form is MainApplicationForm)
                 {
-                    form.Close();
+                    form.BeginInvoke(new Action(form.Close));
                     return "registered: " + LicenseMan.Instance.IsRegistered();
                 }
                 return null;
@@ -96,7 +99,7 @@ namespace Tm.Tests
         [Fact]
         public void RasterMapSettingsRefuseAnEmptyGoogleKeyAndAreReadBackAtTheNextStart()
         {
-            string keyFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "midavik.gkey");
+            string keyFile = Path.Combine(ProgramRun.Folder, "midavik.gkey");
             try
             {
                 var log = ProgramRun.Run(form =>
@@ -124,7 +127,7 @@ namespace Tm.Tests
                     if (main != null && _stage == 4 && !Application.OpenForms.OfType<RasterMapSettingsDlg>().Any())
                     {
                         _stage++;
-                        main.Close();
+                        main.BeginInvoke(new Action(main.Close));
                         return "google: " + ApplicationState.Instance.UseGoogleMap;
                     }
                     return LaterOnReminder(form);
@@ -136,7 +139,7 @@ namespace Tm.Tests
                 {
                     if (!(form is MainApplicationForm))
                         return LaterOnReminder(form);
-                    form.Close();
+                    form.BeginInvoke(new Action(form.Close));
                     return ApplicationState.Instance.UseGoogleMap + " " + ApplicationState.Instance.MapGoogleKey;
                 });
                 Assert.Equal("True key-1", log.Last());
@@ -150,7 +153,7 @@ namespace Tm.Tests
         [Fact]
         public void ALanguageFileSetsTheCultureAndExitClearsTheTemporaryFolders()
         {
-            string langFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "midavik.lang");
+            string langFile = Path.Combine(ProgramRun.Folder, "midavik.lang");
             File.WriteAllText(langFile, "de-DE");
             try
             {
@@ -158,7 +161,7 @@ namespace Tm.Tests
                 {
                     if (!(form is MainApplicationForm))
                         return LaterOnReminder(form);
-                    form.Close();
+                    form.BeginInvoke(new Action(form.Close));
                     return Thread.CurrentThread.CurrentUICulture.Name + " " + TemporaryFolderManager.Instance.CreateSubfolder();
                 });
                 string[] note = log.Last().Split(' ');
@@ -168,6 +171,90 @@ namespace Tm.Tests
             finally
             {
                 File.Delete(langFile);
+            }
+        }
+    
+        private static void Click(Form form, string text)
+        {
+            Later(form, AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static string MapNote(MainApplicationForm main)
+        {
+            var viewer = AllControls(main).OfType<TGIS_ViewerWnd>().First();
+            return main.Text + "|" + viewer.Items.Count;
+        }
+
+        [Fact]
+        public void TheStartupWizardOpensWhileItsFileExistsAndItsBoxDeletesTheFile()
+        {
+            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
+            File.WriteAllText(sstsFile, "");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (form is StartupWizardForm && _stage == 0)
+                    {
+                        Click(form, "Cancel");
+                        return "wizard";
+                    }
+                    if (form is MainApplicationForm && _stage == 1 && !Application.OpenForms.OfType<StartupWizardForm>().Any())
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return MapNote((MainApplicationForm)form);
+                    }
+                    return LaterOnReminder(form);
+                }, Path.Combine(ProgramRun.Folder, "missing", "missing.mprp"));
+                Assert.Equal(new[] { "reminder", "wizard", "Territory Manager 5.0.0.0 |0" }, log);
+                Assert.True(File.Exists(sstsFile));
+
+                log = ProgramRun.Run(form =>
+                {
+                    if (form is StartupWizardForm && _stage == 0)
+                    {
+                        ((CheckBox)ProgramRun.Find(form, "_showDialogAtStartup")).Checked = false;
+                        ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
+                        Click(form, "Next");
+                        return "wizard";
+                    }
+                    if (form is StartupWizardForm && _stage == 1)
+                    {
+                        ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                        Click(form, "Next");
+                        return null;
+                    }
+                    if (form is StartupWizardForm && _stage == 2)
+                    {
+                        Click(form, "Finish");
+                        return null;
+                    }
+                    if (form is MainApplicationForm && _stage == 3 && !Application.OpenForms.OfType<StartupWizardForm>().Any())
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return MapNote((MainApplicationForm)form);
+                    }
+                    return LaterOnReminder(form);
+                });
+                Assert.Equal("wizard", log[1]);
+                Assert.StartsWith("Territory Manager 5.0.0.0 - {Sample Map}|", log[2]);
+                Assert.False(File.Exists(sstsFile));
+            }
+            finally
+            {
+                File.Delete(sstsFile);
             }
         }
     }

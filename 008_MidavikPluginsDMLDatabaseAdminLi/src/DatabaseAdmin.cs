@@ -1,4 +1,3 @@
-using Midavik.Framework.Forms.Common;
 using Midavik.Framework.LangTransRes;
 using Midavik.Plugins.DML.DataMediatorLib;
 using System.Windows.Forms;
@@ -50,7 +49,7 @@ namespace Midavik.Plugins.DML.DatabaseAdminLib
 
             // The returned label is discarded; only the lookup runs, and it runs only after the
             // modal dialog has closed.
-            LangTransManager.GetLangTrans(LangTransIds.DatabaseAdminUI_DatabaseAdmin);
+            LangTransManager.GetLangTrans(LangTransIds.DataActionDataBaseTitle);
         }
 
         #endregion

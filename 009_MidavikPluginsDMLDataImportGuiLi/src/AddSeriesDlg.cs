@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Midavik.Framework.LangTransRes;
-using PribeTia.Framework.SeriesDefinitionControls;
 using DevExpress.XtraEditors;
 using PribeTia.Framework.LayerDataLib;
 
@@ -36,10 +35,10 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             // texts.
             InitializeComponent();
 
-            Text = LangTransManager.GetLangTrans(LangTransIds.IDS_NEW_SERIES);
-            lblSeriesName.Text = LangTransManager.GetLangTrans(LangTransIds.IDS_SERIES_NAME);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.IDSCANCEL);
-            btnAdd.Text = LangTransManager.GetLangTrans(LangTransIds.IDS_ADD);
+            Text = LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Title);
+            lblSeriesName.Text = LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Label_SeriesName);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
+            btnAdd.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonAdd);
         }
 
         #region Event handlers
@@ -48,14 +47,14 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
         {
             if (string.IsNullOrEmpty(txtSeriesName.Text))
             {
-                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.IDS_NEW_SERIES_EMPTY_NAME), LangTransManager.GetLangTrans(LangTransIds.IDS_ERROR), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Validation_SeriesNameEmpty), LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Validation_Header), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             // Names already used by any data series are rejected before column types are loaded or
             // anything is added.
             if (((IDataSerieLayerManager)AllLayersManager.Instance).DataSerieExists(txtSeriesName.Text))
             {
-                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.IDS_NEW_SERIES_NAME_USED), LangTransManager.GetLangTrans(LangTransIds.IDS_ERROR), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Validation_SeriesExists), LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Validation_Header), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             
@@ -74,7 +73,7 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             {
                 // On failure the dialog stays open with the typed name, so the user can change it
                 // and try again.
-                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.IDS_ADDING_NEW_SERIES_ERROR), LangTransManager.GetLangTrans(LangTransIds.IDS_SERIES_ERROR), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Error_UnknownError), LangTransManager.GetLangTrans(LangTransIds.AddSeriesDlg_Error_Header), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -15,7 +15,6 @@ using Midavik.Framework.LangTransRes;
 using Midavik.Framework.Common.Base;
 using Midavik.Framework.BusinessObjects.Access;
 
-using PribeTia.Framework.Common.Ribbon;
 using PribeTia.Framework.LayerDataLib;
 
 using GeoSerieLayerType = PribeTia.Framework.LayerDataLib.XsdImpl.GeoSerieLayerType;
@@ -75,16 +74,16 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 
 #region Langauge Translation
 
-            this.Text = LangTransManager.GetLangTrans(LangTransIds.DataImport);
-            lblImportFile.Text = LangTransManager.GetLangTrans(LangTransIds.ImportDataFromFile);
-            lblGeoRepeat1.Text = LangTransManager.GetLangTrans(LangTransIds.GeocodingRepeat);
-            lblGeoRepeat2.Text = LangTransManager.GetLangTrans(LangTransIds.GeocodingTimes);
-            lblObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.ObligatoryFields);
-            lblOptionalFields.Text = LangTransManager.GetLangTrans(LangTransIds.OptionalFields);
-            btnImport.Text = LangTransManager.GetLangTrans(LangTransIds.ImportButton);
-            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.Cancel);
+            this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Form);
+            lblImportFile.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblImportFile);
+            lblGeoRepeat1.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblGeoRepeat1);
+            lblGeoRepeat2.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblGeoRepeat2);
+            lblObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblObligatoryFields);
+            lblOptionalFields.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblOptionalFields);
+            btnImport.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonImport);
+            btnCancel.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
             
-            lblImportToLayer.Text = LangTransManager.GetLangTrans(LangTransIds.ImportToLayer);
+            lblImportToLayer.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblImportToLayer);
 
 #endregion
 
@@ -117,50 +116,46 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             switch(_diGuiManager.WizardState)
             {
                 case DataImportWizardStates.WizardStep3Units:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.ImportMapObjects);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_Form);
 
                     if (PostCodeManager.Instance.UnitMappingAvailable)
-                        sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_LookUpByUnitCode_ObligatoryFields);
+                        sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_oblFields1);
                     else
-                        sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_LookUpByPostCode_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_ObligatoryFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_ButtonImport);
+                        sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_oblFields2);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_importCaption);
                     break;
                 case DataImportWizardStates.WizardStep3Transactions:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.ImportTransactions);
-                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportTransactions_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportTransactions_Links_ObligatoryFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.ImportTransactions_ButtonImport);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Transactions_Form);
+                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Transactions_oblFields);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Transactions_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Transactions_importCaption);
                     break;
                 case DataImportWizardStates.WizardStep3Statistics:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.ImportGroupStatistics);
-                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportGroupStatistics_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.ImportGroupStatistics_OptionalFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.ImportGroupStatistics_ButtonImport);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Statistics_Form);
+                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Statistics_oblFields);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Statistics_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Statistics_importCaption);
                     break;
                 case DataImportWizardStates.WizardStep3GeocodeByAddress:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.GeocodingOfMapObjects);
-                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodeHouses_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodeHouses_OptionalFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.GeocodeHouses_ButtonImport);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByAddress_Form);
+                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByAddress_oblFields);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByAddress_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByAddress_importCaption);
                     break;
                 case DataImportWizardStates.WizardStep3GeocodeByPostCode:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.GeocodingOfMapObjectsByPostCode);
-                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodePostCodes_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodePostCodes_OptionalFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.GeocodePostCodes_ButtonImport);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCode_Form);
+                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCode_oblFields);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCode_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCode_importCaption);
                     break;
                 case DataImportWizardStates.WizardStep3GeocodeByPostCodeGoogle:
-                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.GeocodingOfMapObjectsByPostCodeGoogle);
-                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodeGoogleeCodes_ObligatoryFields);
-                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.GeocodeGoogleeCodes_OptionalFields);
-                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.GeocodeGoogleeCodes_ButtonImport);
+                    sCaptionFormat = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCodeGoogle_Form);
+                    sUnitYearLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCodeGoogle_oblFields);
+                    sMeasureLabelText = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCodeGoogle_optFields);
+                    sImportButtonTextOfWizardStad = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3GeocodeByPostCodeGoogle_importCaption);
                     break;
             }
-
-            // The look-up hint is appended to every caption, including the "<Unknown state>"
-            // fallback used when the wizard state matches no case.
-            sCaptionFormat = sCaptionFormat + "  " + LangTransManager.GetLangTrans(LangTransIds.LookUpOptionText);
 
             this.Text = sCaptionFormat;
 
@@ -224,7 +219,7 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
         private void edImportFile_ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
             OpenFileDialog dlg = new OpenFileDialog();
-            dlg.Title = LangTransManager.GetLangTrans(LangTransIds.OpenImportFile_DlgCaption);
+            dlg.Title = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_OpenFileDialog_Title);
             dlg.Filter = @"Microsoft Excel files (*.xlsx)|*.xlsx|Microsoft Excel files (*.xls)|*.xls|Text files (*.csv)|*.csv";
             dlg.FilterIndex = 1; //default
             dlg.RestoreDirectory = true;
@@ -245,7 +240,7 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 
             if (!bLoadImportFile)
             {
-                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.OpenImportFile_ErrorHasOccurred));
+                XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ErrorDuringImportingFile));
                 return;
             }
 
@@ -258,10 +253,11 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
         private void RefreshTableControls()
         {
             //Delete all previous table controls
-            for (int i = 0; i < panelTables.Controls.Count; i++)
+            for (int i = panelTables.Controls.Count - 1; i >= 0; i--)
             {
                 // Handlers are detached and controls disposed one by one before Clear, since Clear
-                // only removes them from the panel and would leave them alive and subscribed.
+                // only removes them from the panel and would leave them alive and subscribed. The
+                // loop runs backwards because Dispose removes each control from the panel.
                 DataImportTableControl dataImportTableControl = panelTables.Controls[i] as DataImportTableControl;
                 if (dataImportTableControl == null)
                     continue;
@@ -348,16 +344,16 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                         dicImport.Add(dataImportTableControl.TableIndex, dataImportTableControl.TableName);
                     else
                     {
-                        XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.Error_TableNamesAreClone),
-                            LangTransManager.GetLangTrans(LangTransIds.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_DuplicatedSeriesNames),
+                            LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_BeforeImport_Title), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
 
                     // A marker file is required only when that sheet is set to use one.
                     if (dataImportTableControl.UseMarkerFile && String.IsNullOrEmpty(dataImportTableControl.MarkerFileName))
                     {
-                        XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.MarkerFileNameCanNotBeEmpty),
-                            LangTransManager.GetLangTrans(LangTransIds.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_MarkerFileNameEmpty),
+                            LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_BeforeImport_Title), MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -370,20 +366,23 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                 IMPORT_VALIDATION_RESULTS valResult = _diGuiManager.ValidateBeforeImport(tableImport.Value, tableImport.Key);
                 if (valResult != IMPORT_VALIDATION_RESULTS.Success)
                 {
-                    string sMessage = LangTransManager.GetLangTrans(LangTransIds.StepSelectRequiredFields);
+                    string sMessage = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_UnknownError);
                     switch (valResult)
                     {
                         case IMPORT_VALIDATION_RESULTS.TableNameIsEmpty:
-                            sMessage = LangTransManager.GetLangTrans(LangTransIds.Error_TableNameIsEmpty);
+                            sMessage = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_EmptySeriesName);
                             break;
                         case IMPORT_VALIDATION_RESULTS.RequiredFieldsNotSelected:
-                            sMessage = LangTransManager.GetLangTrans(LangTransIds.Error_RequiredFieldsNotSelected);
+                            sMessage = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_RequiredFieldsNotSelected);
                             break;
                         case IMPORT_VALIDATION_RESULTS.RequiredFieldsMultiSelected:
-                            sMessage = LangTransManager.GetLangTrans(LangTransIds.Error_RequiredFieldsMultiSelected);
+                            sMessage = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_RequiredFieldsMultisielected);
+                            break;
+                        case IMPORT_VALIDATION_RESULTS.TableNameIsUsed:
+                            sMessage = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_DuplicatedSeriesNames);
                             break;
                     }
-                    XtraMessageBox.Show(sMessage, LangTransManager.GetLangTrans(LangTransIds.Error), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    XtraMessageBox.Show(sMessage, LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_BeforeImport_Title), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
             }
@@ -397,9 +396,9 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                 case DataImportWizardStates.WizardStep3GeocodeByAddress:
                     {
                         GeocodingProgressDlg geocodingProgressDlg = new GeocodingProgressDlg();
-                        geocodingProgressDlg.Text = LangTransManager.GetLangTrans(LangTransIds.GeocodingTitle);
-                        geocodingProgressDlg.lblFailLabel.Text = LangTransManager.GetLangTrans(LangTransIds.FailedToGeocode) + ":";
-                        geocodingProgressDlg.lblSuccLabel.Text = LangTransManager.GetLangTrans(LangTransIds.SuccededToGeocode) + ":";
+                        geocodingProgressDlg.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_Form);
+                        geocodingProgressDlg.lblFailLabel.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblFailLabel) + ":";
+                        geocodingProgressDlg.lblSuccLabel.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblSuccLabel) + ":";
                         geocodingProgressDlg.Param = dicImport;
                         geocodingProgressDlg.ParamExt1 = btnEdtGoogleKey.Text;
                         geocodingProgressDlg.MaxRepeat = Convert.ToInt32(edGeoRepeat.Text);
@@ -468,8 +467,8 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             switch (sevingResult)
             {
                 case IMPORTED_DATA_SAVING_RESULTS.Success:
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.ImporteSuccessfully),
-                        LangTransManager.GetLangTrans(LangTransIds.SuccessfullyFinished), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportSuccess),
+                        LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportReport_Title), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     // The dialog is closed before the notification fires, so listeners never see
                     // it still open. Partial success closes silently without the success message.
                     Close();
@@ -480,16 +479,16 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                     _diGuiManager.FireDataImportedNotificationeEvent();
                     break;
                 case IMPORTED_DATA_SAVING_RESULTS.WebConnectionError:
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.WebConnectionErrorHasOccurred),
-                        LangTransManager.GetLangTrans(LangTransIds.ImportProcesFailed), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportWebConnectionError),
+                        LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportGeocodeingReport_Title), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     break;
                 case IMPORTED_DATA_SAVING_RESULTS.UserBreak:
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.ImportIsInterrupted),
-                        LangTransManager.GetLangTrans(LangTransIds.ImportProcesFailed), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportUserBreak),
+                        LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportGeocodeingReport_Title), MessageBoxButtons.OK, MessageBoxIcon.Information);
                     break;
                 default:
-                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.ErrorOccurredSavingData),
-                        LangTransManager.GetLangTrans(LangTransIds.SuccessfullyFinished), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    XtraMessageBox.Show(LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportError),
+                        LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_Validation_ImportReport_Title), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     break;
             }
         }
@@ -508,12 +507,12 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                     // The repeated null test is always true here, so only unit-mapping
                     // availability picks the label text in this branch.
                     if (importLevel == null && PostCodeManager.Instance.UnitMappingAvailable)
-                        stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_LookUpByUnitCode_ObligatoryFields);
+                        stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_oblFields1);
                     else
-                        stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_LookUpByPostCode_ObligatoryFields);
+                        stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_oblFields2);
                 }
                 else
-                    stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.ImportMapUnits_LookUpByPostCode_ObligatoryFields);
+                    stObligatoryFields.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_WizardStep3Units_oblFields2);
 
                 // refresh
                 _diGuiManager.ImportLevel = importLevel;

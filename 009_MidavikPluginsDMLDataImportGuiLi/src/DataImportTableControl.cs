@@ -147,11 +147,11 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             //
             //// Lokalizace
             //
-            this.lblSeriesName.Text = LangTransManager.GetLangTrans(LangTransIds.DataImportSeriesName);
-            this.lblLoadMarkerFromFile.Text = LangTransManager.GetLangTrans(LangTransIds.DataImportUseMarkerFile);
-            this.lblMarkerStyle.Text = LangTransManager.GetLangTrans(LangTransIds.DataImportMarkerType);
-            this.lblMarkerColor.Text = LangTransManager.GetLangTrans(LangTransIds.DataImportMarkerColor);
-            this.lblMarkerImage.Text = LangTransManager.GetLangTrans(LangTransIds.DataImportMarkerImage);
+            this.lblSeriesName.Text = LangTransManager.GetLangTrans(LangTransIds.DmlDataImportDlg_lblSeriesName);
+            this.lblLoadMarkerFromFile.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblLoadMarkerFromFile);
+            this.lblMarkerStyle.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerStyle);
+            this.lblMarkerColor.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerColor);
+            this.lblMarkerImage.Text = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_LblMarkerImage);
 
             if (_bUseEditAsName)
             {
@@ -642,7 +642,7 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
         private void edImportFile_ButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
             OpenFileDialog ofd = new OpenFileDialog();
-            ofd.Title = ofd.Title = LangTransManager.GetLangTrans(LangTransIds.TemplateImportFileOpen);
+            ofd.Title = ofd.Title = LangTransManager.GetLangTrans(LangTransIds.GeoSeries_OpenFile_SVG);
             ofd.Filter = "Scalable Vector Graphics files (*.svg)|*.svg";
             ofd.FilterIndex = 1;
             ofd.RestoreDirectory = true;

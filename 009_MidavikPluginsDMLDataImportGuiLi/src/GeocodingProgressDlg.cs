@@ -37,13 +37,13 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 		{
 			InitializeComponent();
             // The translated texts replace the designer defaults.
-            this.Text = LangTransManager.GetLangTrans(LangTransIds.Geocoding_Progress);
-            lblOf.Text = LangTransManager.GetLangTrans(LangTransIds.of);
+            this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_Form);
+            lblOf.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblOf);
             // The colon is added here, so the translations carry the bare word.
-            lblRepeated.Text = LangTransManager.GetLangTrans(LangTransIds.repeated) + ":";
-            lblSuccLabel.Text = LangTransManager.GetLangTrans(LangTransIds.Successed) + ":";
-            lblFailLabel.Text = LangTransManager.GetLangTrans(LangTransIds.Failed) + ":";
-            btnStop.Text = LangTransManager.GetLangTrans(LangTransIds.Btn_cancel);
+            lblRepeated.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblRepeated) + ":";
+            lblSuccLabel.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblSuccLabel) + ":";
+            lblFailLabel.Text = LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_lblFailLabel) + ":";
+            btnStop.Text = LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
 		}
 
         public Dictionary<int, string> Param
@@ -332,11 +332,10 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
         /// </summary>
         private void UpdateStatusText()
         {
-            // Integer division truncates the percentage, and the position is reduced by one first.
-            // For example, Minimum 0, Maximum 200 and Position 51 give 50 * 100 / 200 = 25%.
-            // Maximum must differ from Minimum, or this divides by zero.
+            // Integer division truncates the percentage. For example, Minimum 0, Maximum 200 and
+            // Position 51 give 51 * 100 / 200 = 25%; an empty range counts as one step.
             this.Text = titleRoot + String.Format(" - {0}% {1}",
-                (progressBar.Position - 1) * 100 / (progressBar.Properties.Maximum - progressBar.Properties.Minimum), LangTransManager.GetLangTrans(LangTransIds.Completed));
+                (progressBar.Position - progressBar.Properties.Minimum) * 100 / Math.Max(1, progressBar.Properties.Maximum - progressBar.Properties.Minimum), LangTransManager.GetLangTrans(LangTransIds.DmlGeocodingProgressDlg_Complete));
         }
         	
 		/// <summary>

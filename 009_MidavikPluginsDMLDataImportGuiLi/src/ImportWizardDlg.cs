@@ -27,10 +27,10 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 			_wizard=wizard;
 			InitializeComponent();
 
-			Text=LangTransManager.GetLangTrans(LangTransIds.ImportWizard);
-			btnBack.Text=LangTransManager.GetLangTrans(LangTransIds.Back);
-			btnNext.Text=LangTransManager.GetLangTrans(LangTransIds.Next);
-			btnCancel.Text=LangTransManager.GetLangTrans(LangTransIds.Cancel);
+			Text=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardDlg_Form);
+			btnBack.Text=LangTransManager.GetLangTrans(LangTransIds.ButtonBack);
+			btnNext.Text=LangTransManager.GetLangTrans(LangTransIds.ButtonNext);
+			btnCancel.Text=LangTransManager.GetLangTrans(LangTransIds.ButtonCancel);
 		}
 
         private void ImportWizardDlg_Load(object sender, EventArgs e)
@@ -69,25 +69,25 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                     btnCancel.Show();
                     btnNext.Hide();
 
-                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DataImport1);
+                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardDlg_DataImportWizardStates_WizardStep1);
 
                     break;
 
                 case DataImportWizardStates.WizardStep2Units:
                     Height = 170;
-                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DataImport2);
+                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardDlg_DataImportWizardStates_WizardStep2Units);
                     dlgChild = ImportWizardStep2Dlg.GetDialog();
                     break;
 
                 case DataImportWizardStates.WizardStep2Trans:
-                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DataImport3);
+                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardDlg_DataImportWizardStates_WizardStep2Trans);
                     dlgChild = ImportWizardStep2Dlg.GetDialog();
                     break;
 
                 case DataImportWizardStates.WizardStep2Geo:
 
                     Height = 170;
-                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DataImport4);
+                    this.Text = LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardDlg_DataImportWizardStates_WizardStep2Geo);
                     dlgChild = ImportWizardStep2GeoDlg.GetDialog();
                     break;
 
@@ -107,16 +107,6 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
                 dlgChild.TopLevel = false;
                 dlgChild.AutoScroll = true;
                 dlgChild.Dock = DockStyle.Fill;
-
-                // Reaching the replace-or-expand step skips it: the wizard advances straight away
-                // in address mode and this form closes, so that step's radio group is never
-                // actually used here.
-                if (dlgChild.GetType() == typeof(ImportWizardStep2Dlg))
-                {
-                    _wizard.ActionNext(GeoByMode.ByAddress); // Assumption: When this dialog is shown, then the user is going to geocode using addresses
-                    Action = DataImportWizardAction.Done;
-                    Close();
-                }
 
                 if( dlgChild.GetType() == typeof(ImportWizardStep2GeoDlg))
                 {
@@ -157,7 +147,7 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             {
                 case DataImportWizardStates.WizardStep2Units:
                 case DataImportWizardStates.WizardStep2Trans:
-                    ImportWizardStep2Dlg.GetDialog();
+                    _wizard.ExpandExistingSeries = ImportWizardStep2Dlg.GetDialog().ExpandExistingSeries;
                     break;
 
                 case DataImportWizardStates.WizardStep2Geo:

@@ -22,7 +22,6 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 			// 
 			// gbReplaceOrExpand
 			// 
-			this.gbReplaceOrExpand.Enabled = false;
 			this.gbReplaceOrExpand.Location = new System.Drawing.Point(38, 4);
 			this.gbReplaceOrExpand.Name = "gbReplaceOrExpand";
 			this.gbReplaceOrExpand.Properties.Appearance.BackColor = System.Drawing.Color.Transparent;

@@ -14,9 +14,9 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 		{
             InitializeComponent();
 
-			Text=LangTransManager.GetLangTrans(LangTransIds.ReplaceOrExpand);
-			gbReplaceOrExpand.Properties.Items[0].Description=LangTransManager.GetLangTrans(LangTransIds.ReplaceExistingSeries);
-			gbReplaceOrExpand.Properties.Items[1].Description=LangTransManager.GetLangTrans(LangTransIds.ExpandExistingSeries);
+			Text=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_Form);
+			gbReplaceOrExpand.Properties.Items[0].Description=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_gbReplaceOrExpand_ReplaceExistingSeries);
+			gbReplaceOrExpand.Properties.Items[1].Description=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_gbReplaceOrExpand_ExpandExistingSeries);
 		}
 
 		public static ImportWizardStep2Dlg GetDialog()
@@ -40,10 +40,17 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 		{
 			if (Visible)
 			{
-				// Each showing resets the choice to index 0, replace existing series; the group
-				// itself is disabled in the designer, so the user cannot change it.
+				// Each showing resets the choice to index 0, replace existing series.
 				gbReplaceOrExpand.SelectedIndex=0;
 			}
+		}
+
+		/// <summary>
+		/// True when the user chose to add the rows to an existing series of the same name.
+		/// </summary>
+		public bool ExpandExistingSeries
+		{
+			get { return gbReplaceOrExpand.SelectedIndex == 1; }
 		}
 	}
 }

@@ -15,10 +15,10 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 		{
 			InitializeComponent();
 
-			Text=LangTransManager.GetLangTrans(LangTransIds.PerformGeocode);
-			gbGeocodeType.Properties.Items[0].Description=LangTransManager.GetLangTrans(LangTransIds.PerformGeocodeByPostCode);
-			gbGeocodeType.Properties.Items[1].Description=LangTransManager.GetLangTrans(LangTransIds.PerformGeocodeByPostCodeGoogle);
-			gbGeocodeType.Properties.Items[2].Description=LangTransManager.GetLangTrans(LangTransIds.PerformGeocodeByAddress);
+			Text=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2GeoDlg_Form);
+			gbGeocodeType.Properties.Items[0].Description=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_gbGeocodeType_GeocodeByPostCode);
+			gbGeocodeType.Properties.Items[1].Description=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_gbGeocodeType_GeocodeGoogleByPostCode);
+			gbGeocodeType.Properties.Items[2].Description=LangTransManager.GetLangTrans(LangTransIds.DmlImportWizardStep2Dlg_gbGeocodeType_GeocodeByAddress);
 		}
 
 		public static ImportWizardStep2GeoDlg GetDialog()

@@ -1,5 +1,3 @@
-using PribeTia.CommonLibrary;
-using PribeTia.CommonLibrary.Wait;
 using NativeExcel;
 using System;
 using System.Collections.Generic;

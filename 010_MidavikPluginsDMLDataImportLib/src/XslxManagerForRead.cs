@@ -79,7 +79,8 @@ namespace Midavik.Plugins.DML.DataImportLib
             {
                 XmlDocument packageXml = new XmlDocument();
                 packageXml.Load(packageStream);
-                foreach (XmlNode node in packageXml.SelectNodes(@"//m:si/m:t", packageXmlNsManager))
+                // InnerText of the whole si also joins the runs of a rich-text entry.
+                foreach (XmlNode node in packageXml.SelectNodes(@"//m:si", packageXmlNsManager))
                 {
                     res.Add(node.InnerText);
                 }
@@ -177,15 +178,15 @@ namespace Midavik.Plugins.DML.DataImportLib
                             }
                         }
 
-                        // A column holding data but no header takes the first value met as its
-                        // name.
+                        // A column holding data but no header is named after its letter, e.g.
+                        // "__dataC".
                         foreach (Dictionary<string, string> dictRow in insertData.Values)
                         {
                             foreach (KeyValuePair<string, string> cell in dictRow)
                             {
                                 if (!columns.ContainsKey(cell.Key))
                                 {
-                                    var col = dt.Columns.Add(RenameReservedColumnName(dt.Columns, cell.Value));
+                                    var col = dt.Columns.Add(RenameReservedColumnName(dt.Columns, "__data" + cell.Key));
                                     columns[cell.Key] = dt.Columns.IndexOf(col);
                                 }
                             }

@@ -1,5 +1,6 @@
 using Midavik.Framework.BusinessObjects;
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using System;
 using System.Windows.Forms;
 
@@ -8,6 +9,7 @@ namespace Midavik.Plugins.DML.DataMediatorLib
     /// <summary>
     /// Menu action that opens the empty-series dialog for the current project.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.DataOperationsPageGroup, LangTransIds.DataActionNewSeriesTitle, LangTransIds.DataActionNewSeriestTooltip)]
     public class DataActionAddEmptySeries : UserAction
     {
         public DataActionAddEmptySeries()

@@ -2,12 +2,14 @@ using System;
 using System.Windows.Forms;
 using Midavik.Framework.BusinessObjects;
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 
 namespace Midavik.Plugins.DML.DataMediatorLib
 {
     /// <summary>
     /// Menu action that opens the database admin module.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.DataOperationsPageGroup, LangTransIds.DataActionDataBaseTitle, LangTransIds.DataActionDataBaseTooltip)]
     public class DataActionDataBaseAdmin : UserAction
     {
         public DataActionDataBaseAdmin()

@@ -1,5 +1,6 @@
 using Midavik.Framework.BusinessObjects;
 using Midavik.Framework.BusinessObjects.Actions;
+using Midavik.Framework.LangTransRes;
 using System;
 using System.Windows.Forms;
 
@@ -8,6 +9,7 @@ namespace Midavik.Plugins.DML.DataMediatorLib
     /// <summary>
     /// Menu action that starts the data import dialog.
     /// </summary>
+    [UserActionInfo(UserActionPageGroupEnum.DataOperationsPageGroup, LangTransIds.DataActionDataImportTitle, LangTransIds.DataActionDataImportTooltip)]
     public class DataActionDataImport : UserAction
     {
         public DataActionDataImport()

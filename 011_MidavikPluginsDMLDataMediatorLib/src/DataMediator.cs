@@ -459,26 +459,22 @@ namespace Midavik.Plugins.DML.DataMediatorLib
         #region google map keys methods
 
         /// <summary>
-        /// Get the geocoding key currently set on the mediator
+        /// Get the google keys stored in the project database
         /// </summary>
-        /// <returns>Array holding the current geocoding key</returns>
+        /// <returns>String array having keys for Google services, null when none is stored</returns>
         public string[] GetProjDBGoogleMapKeys()
         {
-            // Returns a one-element array built from GeoKey, not the keys stored in the project
-            // database.
-            return new List<string>() { _geoKey }.ToArray();
+            return _dmManager.GetProjDBGoogleMapKeys();
         }
 
         /// <summary>
-        /// Setting the keys is not supported here
+        /// Update/Replace google keys in the project database with the specified ones
         /// </summary>
-        /// <returns>Always 0</returns>
+        /// <returns>Int 0 for failure or number of records for success</returns>
         /// <param name="keys">GMap keys array</param>
         public int SetProjDBGoogleMapKeys(string[] keys)
         {
-            // Deliberately ignores the keys; the manager's method that stores them is not used
-            // here.
-            return 0;
+            return _dmManager.SetProjDBGoogleMapKeys(keys);
         }
 
 

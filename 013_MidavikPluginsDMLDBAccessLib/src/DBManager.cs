@@ -1401,11 +1401,28 @@ namespace Midavik.Plugins.DML.DBAccessLib
         }
 
 
-        // tableName: table to be expanded with the new data from also table inputTable. 
-        // Always returns 1.
+        // tableName: table to be expanded with the new data from also table inputTable: the
+        // stored rows and the input rows (matched by column name, numbered on after the highest
+        // stored ID) are written back through ReplaceTable. Returns 1 on success, 0 on failure.
         public int ExpandTable(string tableName, DataTable inputTable)
         {
-            return 1;
+            DataTable dt = GetProjDataSeries(tableName);
+            if (dt == null)
+                return 0;
+            dt.TableName = tableName;
+            int id = 0;
+            foreach (DataRow row in dt.Rows)
+                id = Math.Max(id, Convert.ToInt32(row[0]));
+            foreach (DataRow row in inputTable.Rows)
+            {
+                DataRow newRow = dt.NewRow();
+                foreach (DataColumn c in inputTable.Columns)
+                    if (dt.Columns.Contains(c.ColumnName))
+                        newRow[c.ColumnName] = row[c];
+                newRow[0] = ++id;
+                dt.Rows.Add(newRow);
+            }
+            return ReplaceTable(tableName, dt);
         }
 
         #endregion

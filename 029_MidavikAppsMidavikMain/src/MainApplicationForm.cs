@@ -306,8 +306,9 @@ namespace Midavik.Apps.MidavikMain
             ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Layers;
             MakeVisible(_ribbon.Items);
 
-            // On start, presses the first point-selection button found on the selected page. Pages
-            // and groups are scanned in order and the scan stops at the first match.
+            // On start, presses the first point-selection button found on the selected page and
+            // runs its action, as pressing Down raises no click. Pages and groups are scanned in
+            // order and the scan stops at the first match.
             UserActionInfo action = null;
             bool b = false;
             foreach (RibbonPageGroup groups in _ribbon.SelectedPage.Groups)
@@ -323,6 +324,7 @@ namespace Midavik.Apps.MidavikMain
                         action.SelectionMode[0] == ShapeSelectionModeEnum.POINT)
                     {
                         button.Down = true;
+                        action.UserAction.Execute(this);
                         b = true;
                         break;
                     }

@@ -70,6 +70,10 @@ namespace DevExpress.Utils
         public bool HighPriority { get; set; }
     }
 
+    public class SerializableAppearanceObject : AppearanceObject
+    {
+    }
+
     /// <summary>Colours, font and alignment, passed on to the control that owns them.</summary>
     public class AppearanceObject
     {

@@ -33,6 +33,8 @@ namespace DevExpress.XtraEditors
 
     public class XtraForm : Form
     {
+        private AppearanceObject _appearance;
+        public AppearanceObject Appearance { get { return _appearance ?? (_appearance = new AppearanceObject(this)); } }
         public Image BackgroundImageStore { get { return BackgroundImage; } set { BackgroundImage = value; } }
         public ImageLayout BackgroundImageLayoutStore { get { return BackgroundImageLayout; } set { BackgroundImageLayout = value; } }
     }
@@ -453,6 +455,10 @@ namespace DevExpress.XtraEditors
 
     public class GroupControl : GroupBox, System.ComponentModel.ISupportInitialize
     {
+        private bool _showCaption = true;
+        /// <summary>False draws the frame without its text.</summary>
+        public bool ShowCaption { get { return _showCaption; } set { _showCaption = value; Invalidate(); } }
+        public override string Text { get { return _showCaption ? base.Text : string.Empty; } set { base.Text = value; } }
         public void BeginInit() { }
         public void EndInit() { }
     }

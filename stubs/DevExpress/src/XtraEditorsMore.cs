@@ -8,7 +8,7 @@ using DevExpress.XtraEditors.Controls;
 namespace DevExpress.XtraEditors.Controls
 {
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-    public enum ButtonPredefines { Glyph, Combo, Ellipsis }
+    public enum ButtonPredefines { Glyph, Combo, Ellipsis, OK }
 
     public class EditorButton
     {
@@ -26,6 +26,12 @@ namespace DevExpress.XtraEditors.Controls
             Visible = visible;
             ToolTip = toolTip;
             Tag = tag;
+        }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft,
+            DevExpress.XtraEditors.ImageLocation imageLocation, System.Drawing.Image image, DevExpress.Utils.KeyShortcut shortcut,
+            DevExpress.Utils.AppearanceObject appearance, string toolTip, object tag, DevExpress.Utils.SuperToolTip superTip, bool enableImageTransparency)
+            : this(kind, caption, width, enabled, visible, isLeft, imageLocation, image, shortcut, toolTip, tag)
+        {
         }
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
@@ -227,6 +233,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemComboBox : RepositoryItemButtonEdit
     {
         public bool HotTrackItems { get; set; }
+        public bool AutoComplete { get; set; }
         public event System.EventHandler SelectedIndexChanged;
         internal void RaiseSelectedIndexChanged(object editor)
         {
