@@ -128,11 +128,15 @@ namespace Tm.Tests
                     {
                         _stage++;
                         main.BeginInvoke(new Action(main.Close));
-                        return "google: " + ApplicationState.Instance.UseGoogleMap;
+                        var imageGroup = main.Ribbon.Pages.Cast<RibbonPage>().SelectMany(p => p.Groups.Cast<RibbonPageGroup>()).First(g => g.Text == "Image layer");
+                        return "google: " + ApplicationState.Instance.UseGoogleMap + " " + string.Join(",", imageGroup.ItemLinks.Select(l => l.Item.Caption));
                     }
                     return LaterOnReminder(form);
                 });
-                Assert.Equal(new[] { "reminder", "refused", "google: True" }, log);
+                Assert.Equal(new[] { "reminder", "refused" }, log.Take(2));
+                Assert.StartsWith("google: True ", log[2]);
+                Assert.Contains("Refresh Google Layer", log[2]);
+                Assert.DoesNotContain("OSM", log[2]);
                 Assert.Equal(new[] { "google", "key-1" }, File.ReadAllLines(keyFile));
 
                 log = ProgramRun.Run(form =>
