@@ -301,9 +301,10 @@ namespace Midavik.Apps.MidavikMain
             _btnAnalysisHelp.SuperTip = new SuperToolTip();
             _btnAnalysisHelp.SuperTip.Items.Add(LangTransManager.GetLangTrans(LangTransIds.MenuHelpGroup_ContentTooltip));
             _btnAnalysisHelp.ItemClick += new ItemClickEventHandler(_miHelpGroup_Content_Click);
-            // The edition mode must be set before MakeVisible, because enabling depends on it.
+            // The edition mode must be set before MakeVisible, because enabling depends on it. The
+            // tab mode is that of the first left tab, the hierarchy, which no tab change activates.
             ApplicationState.Instance.MapEditionMode = MapEditionMode.DesignMode;
-            ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Layers;
+            ApplicationState.Instance.LeftActiveTabMode = LeftActiveTabMode.Hierarchy;
             MakeVisible(_ribbon.Items);
 
             // On start, presses the first point-selection button found on the selected page and
