@@ -279,7 +279,8 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
             // levelsDescr holds min(NamesOfLevels.Count, levelColumns.Count) captions, so this
             // fails when too few level columns are marked. Example: 3 level names and 2 columns
             // gives 2 < 3, a message and a return with the dialog still open. Extra columns pass.
-            if (boData.NamesOfLevels.Count > levelsDescr.Count)
+            // No code column is refused the same way.
+            if (geoCodeColumnName == null || boData.NamesOfLevels.Count > levelsDescr.Count)
             {
                 XtraMessageBox.Show(this, LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_InvalidSelection_Body),
                     LangTransManager.GetLangTrans(LangTransIds.ImportCsvStructureWizard_InvalidSelection_Title), MessageBoxButtons.OK, 

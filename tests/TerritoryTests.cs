@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using Midavik.Apps.MidavikMain;
+using Midavik.Framework.BusinessObjects.Interfaces;
+using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.LeftPanelCommonControls;
+using Midavik.Plugins.UserActionsSet;
+using Midavik.Plugins.UserActionsSet.ImportStructure;
+using Xunit;
+
+namespace Tm.Tests
+{
+    /// <summary>
+    /// Territories of a project made from the sample template: search, structure import and the
+    /// table export, each run in tm.exe.
+    /// </summary>
+    public class TerritoryTests
+    {
+        private static int _stage;
+        private static readonly string Csv = Path.Combine(ProgramRun.Folder, "structure.csv");
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static void Later(Form form, Action action)
+        {
+            _stage++;
+            form.BeginInvoke(action);
+        }
+
+        private static void Click(Form form, string text)
+        {
+            Later(form, AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
+        }
+
+        /// <summary>
+        /// Stages 0-3: the reminder, New from the sample template (one level); then hands the
+        /// main window on at stage 4.
+        /// </summary>
+        private static string NewProject(Form form, Func<MainApplicationForm, string> then)
+        {
+            if (form.GetType().Name == "LicenceReminderDlg")
+            {
+                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                return null;
+            }
+            var main = form as MainApplicationForm;
+            if (main != null && _stage == 0)
+            {
+                Later(form, () => new FileActionNewAction().Execute(main));
+                return null;
+            }
+            if (form is StartupWizardForm && _stage == 1)
+            {
+                ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                Click(form, "Next");
+                return null;
+            }
+            if (form is StartupWizardForm && _stage == 2)
+            {
+                Click(form, "Finish");
+                return null;
+            }
+            if (main != null && _stage == 3 && !Application.OpenForms.OfType<StartupWizardForm>().Any())
+                _stage++;
+            if (main != null && _stage >= 4 && Application.OpenForms.Count == 1)
+                return then(main);
+            return null;
+        }
+
+        private static string Close(Form main, string note)
+        {
+            _stage = 100;
+            main.BeginInvoke(new Action(main.Close));
+            return note;
+        }
+
+        [Fact]
+        public void SearchFindsUnitsByCodeOrNamePrefixWhateverTheCase()
+        {
+            var log = ProgramRun.Run(form => NewProject(form, main =>
+            {
+                var search = AllControls(main).OfType<MapSearchControl>().First();
+                var text = search.Controls.Find("_txtSearchFilter", true).First();
+                var grid = (GridView)AllControls(search).OfType<GridControl>().First().MainView;
+                var notes = new List<string>();
+                foreach (var filter in new[] { "u1", "IV", "" })
+                {
+                    ((RadioButton)search.Controls.Find(filter == "IV" ? "_rbNameChecked" : "_rbCodeCecked", true).First()).PerformClick();
+                    text.Text = filter;
+                    notes.Add(filter + "=" + grid.RowCount);
+                }
+                return Close(main, string.Join(" ", notes));
+            }));
+            Assert.Equal("u1=3 IV=1 =0", log.Last());
+        }
+
+        [Fact]
+        public void StructureImportRefusesNoCodeColumnThenBuildsTheTreeAndReportsUnknownCodes()
+        {
+            File.WriteAllText(Csv, "code,territory\r\nU01,North\r\nU02,North\r\nU03,South\r\nX99,South\r\n");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (form is ImportCsvStructureWizard && _stage == 5)
+                    {
+                        Click(form, "OK");
+                        return "no code column";
+                    }
+                    if (form is ImportCsvStructureWizard && _stage == 7)
+                    {
+                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
+                        ((ComboBox)columns[0].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
+                        ((ComboBox)columns[1].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
+                        Click(form, "OK");
+                        return null;
+                    }
+                    if (form.GetType().Name.Contains("MessageBox") && (_stage == 6 || _stage == 8))
+                    {
+                        string text = string.Join("|", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+                        Later(form, form.Close);
+                        return text;
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        if (_stage == 4)
+                        {
+                            Later(main, () =>
+                            {
+                                using (var wizard = new ImportCsvStructureWizard(mgr, AllControls(main).OfType<IMapAnalystGuiControl>().First()))
+                                using (var reader = new StreamReader(Csv))
+                                {
+                                    wizard.LoadFile(",", reader);
+                                    wizard.ShowDialog(main);
+                                }
+                            });
+                            return null;
+                        }
+                        if (_stage != 9)
+                            return null;
+                        var table = (DataTable)typeof(FileActionExportToCsv).GetMethod("PrepareOutput", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new FileActionExportToCsv(), new object[] { mgr });
+                        var rows = table.Rows.Cast<DataRow>().Where(r => "North South".Contains((string)r[2])).Select(r => r[0] + ":" + r[2]);
+                        return Close(main, string.Join(",", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName + "=" + n.Value.AssignedGeoUnitGroups().Count()))
+                            + " " + string.Join(",", rows.OrderBy(r => r)));
+                    });
+                });
+                Assert.Equal("no code column", log[0]);
+                Assert.Contains("Choose one column for the unit code", log[1]);
+                Assert.Contains("X99", log[2]);
+                Assert.Equal("North=2,South=1 U01:North,U02:North,U03:South", log[3]);
+            }
+            finally
+            {
+                File.Delete(Csv);
+            }
+        }
+    }
+}
