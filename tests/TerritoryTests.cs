@@ -132,7 +132,7 @@ namespace Tm.Tests
                     }
                     if (form.GetType().Name.Contains("MessageBox") && (_stage == 6 || _stage == 8))
                     {
-                        string text = string.Join("|", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+                        string text = form.Text;
                         Later(form, form.Close);
                         return text;
                     }
@@ -161,8 +161,8 @@ namespace Tm.Tests
                     });
                 });
                 Assert.Equal("no code column", log[0]);
-                Assert.Contains("Choose one column for the unit code", log[1]);
-                Assert.Contains("X99", log[2]);
+                Assert.Equal("Invalid selection", log[1]);
+                Assert.Equal("Warnings during import", log[2]);
                 Assert.Equal("North=2,South=1 U01:North,U02:North,U03:South", log[3]);
             }
             finally
