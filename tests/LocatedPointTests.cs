@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using Midavik.Apps.MidavikMain;
+using Midavik.Framework.Common.Enums;
+using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.DML.Common;
+using Midavik.Plugins.DML.DataMediatorLib;
+using Midavik.Plugins.MapAnalystControl.GeoSeriesGui;
+using TatukGIS.NDK;
+using TatukGIS.NDK.WinForms;
+using Xunit;
+
+namespace Tm.Tests
+{
+    /// <summary>
+    /// Located points: a project made from the sample template gets a geocoded series of three
+    /// points (the table an import writes), then each job runs on the series panel and the map.
+    /// </summary>
+    public class LocatedPointTests
+    {
+        private static int _stage;
+
+        /// <summary>
+        /// Starts tm.exe with the startup wizard on and runs the test's step on every open form;
+        /// the step begins with Ready.
+        /// </summary>
+        private static List<string> RunOnSeries(Func<Form, string> step)
+        {
+            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
+            File.WriteAllText(sstsFile, "");
+            try
+            {
+                return ProgramRun.Run(step);
+            }
+            finally
+            {
+                File.Delete(sstsFile);
+            }
+        }
+
+        /// <summary>
+        /// Answers the reminder, makes a new project through the startup wizard, writes the series
+        /// and shows the series tab; then gives the main form, which the job goes on with.
+        /// </summary>
+        private static MainApplicationForm Ready(Form form)
+        {
+            if (form.GetType().Name == "LicenceReminderDlg")
+            {
+                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                return null;
+            }
+            if (form is StartupWizardForm)
+            {
+                if (_stage == 0)
+                {
+                    ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
+                    ((CheckBox)ProgramRun.Find(form, "_showDialogAtStartup")).Checked = false;
+                }
+                if (_stage == 1)
+                    ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                if (_stage <= 2)
+                    Click(form, _stage == 2 ? "Finish" : "Next");
+                return null;
+            }
+            var main = Application.OpenForms.OfType<MainApplicationForm>().First();
+            if (_stage == 3 && form == main && !Application.OpenForms.OfType<StartupWizardForm>().Any())
+            {
+                _stage++;
+                WriteSeries();
+                TabPage page = (TabPage)Panel(main).Parent;
+                ((TabControl)page.Parent).SelectedTab = page;
+                return null;
+            }
+            return _stage < 4 ? null : main;
+        }
+
+        private static void Click(Form form, string text)
+        {
+            _stage++;
+            form.BeginInvoke(new Action(AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick));
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>
+        /// A geocoded series "Shops" as the import writes it: ID, the MAP_ and GEO_ columns, a name
+        /// and a value; three points inside the sample map (longitude 14-16, latitude 50-51.5).
+        /// </summary>
+        private static void WriteSeries()
+        {
+            var types = DataMediator.Instance.GetColumnTypesDictionary();
+            var series = new DMLDataTable(new DataTable("Shops"));
+            series.SetTableDmlType(DataTableTypes.GEOCODING);
+            var columns = new List<KeyValuePair<string, DML_DATA_TYPES>> { new KeyValuePair<string, DML_DATA_TYPES>("ID", DML_DATA_TYPES.VALUE_12) };
+            foreach (MapCoordinatesFields field in Enum.GetValues(typeof(MapCoordinatesFields)))
+                columns.Add(new KeyValuePair<string, DML_DATA_TYPES>("MAP_" + field, DML_DATA_TYPES.HIDDEN_STRING));
+            foreach (GEOCODE_FIELDS field in Enum.GetValues(typeof(GEOCODE_FIELDS)))
+                columns.Add(new KeyValuePair<string, DML_DATA_TYPES>("GEO_" + field, DML_DATA_TYPES.HIDDEN_STRING));
+            columns.Add(new KeyValuePair<string, DML_DATA_TYPES>("Shop", DML_DATA_TYPES.TEXT));
+            columns.Add(new KeyValuePair<string, DML_DATA_TYPES>("Sales", DML_DATA_TYPES.VALUE_12));
+            foreach (var column in columns)
+            {
+                DataColumn added = series.DataTable.Columns.Add(column.Key, Type.GetType(types.GetTypeSystemById((int)column.Value)));
+                series.SetColumnDmlType(added.Ordinal, (int)column.Value);
+                series.SetColumnDmlPrecision(added.Ordinal, types.GetPrecisionById((int)column.Value));
+            }
+            double[,] points = { { 50.25, 14.25 }, { 50.75, 15.25 }, { 51.25, 15.75 } };
+            for (int i = 0; i < 3; i++)
+            {
+                DataRow row = series.DataTable.NewRow();
+                row["ID"] = i + 1;
+                row["MAP_MapCoordinatesW"] = points[i, 0].ToString(System.Globalization.CultureInfo.InvariantCulture);
+                row["MAP_MapCoordinatesH"] = points[i, 1].ToString(System.Globalization.CultureInfo.InvariantCulture);
+                row["Shop"] = "Shop " + (i + 1);
+                row["Sales"] = 10 * (i + 1);
+                series.DataTable.Rows.Add(row);
+            }
+            DataMediator.Instance.ReplaceTable("Shops", series.DataTable);
+            DataMediator.Instance.FireDataImportedEvent();
+        }
+
+        private static GeoSeriesGuiControl Panel(Form main)
+        {
+            return AllControls(main).OfType<GeoSeriesGuiControl>().First();
+        }
+
+        /// <summary>
+        /// A private field of the series panel: its binding sources, grids and views.
+        /// </summary>
+        private static T Field<T>(Form main, string name)
+        {
+            return (T)typeof(GeoSeriesGuiControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel(main));
+        }
+
+        private static DataTable Table()
+        {
+            return DataMediator.Instance.GetProjDataSeries("Shops");
+        }
+
+        private static TGIS_ViewerWnd Viewer(Form main)
+        {
+            return AllControls(main).OfType<TGIS_ViewerWnd>().First();
+        }
+
+        /// <summary>
+        /// Presses or releases the left button on the map at the given longitude and latitude.
+        /// </summary>
+        private static void Mouse(Form main, string what, double x, double y)
+        {
+            TGIS_ViewerWnd viewer = Viewer(main);
+            System.Drawing.Point at = viewer.MapToScreen(new TGIS_Point(x, y));
+            typeof(Control).GetMethod("On" + what, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        private static string Close(Form form, string note)
+        {
+            _stage = 100;
+            form.BeginInvoke(new Action(form.Close));
+            return note;
+        }
+
+        [Fact]
+        public void TheSeriesPanelListsTheSeriesAndItsPoints()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                return Close(main, Field<BindingSource>(main, "_bsSeries").Count + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count
+                    + "|" + string.Join(",", Viewer(main).Items.Cast<object>().Select(l => l.ToString())));
+            });
+            Assert.True(log.Count == 1 && log[0] == "1|3", string.Join("\n", log));
+        }
+    }
+}
