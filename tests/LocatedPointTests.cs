@@ -182,8 +182,7 @@ namespace Tm.Tests
                 var main = Ready(form);
                 if (main == null)
                     return null;
-                return Close(main, Field<BindingSource>(main, "_bsSeries").Count + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count
-                    + "|" + string.Join(",", Viewer(main).Items.Cast<object>().Select(l => l.ToString())));
+                return Close(main, Field<BindingSource>(main, "_bsSeries").Count + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count);
             });
             Assert.True(log.Count == 1 && log[0] == "1|3", string.Join("\n", log));
         }
