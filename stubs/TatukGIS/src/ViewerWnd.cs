@@ -441,10 +441,19 @@ namespace TatukGIS.NDK.WinForms
                 e.Graphics.DrawRectangle(Pens.Black, _zoomRectangle.Value);
             }
             base.OnPaint(e);
+        }
+
+        /// <summary>AfterPaint is raised once the double-buffered drawing is on the screen, so what it draws stays.</summary>
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
             var handler = AfterPaint;
-            if (handler != null)
+            if (m.Msg == 0x000F && handler != null && _lock == 0)
             {
-                handler(this, e);
+                using (var g = CreateGraphics())
+                {
+                    handler(this, new PaintEventArgs(g, ClientRectangle));
+                }
             }
         }
 
