@@ -111,6 +111,7 @@ namespace TatukGIS.NDK.WinForms
         private TGIS_Point _centerAtMouseDown;
         private Rectangle? _zoomRectangle;
         private bool _sized;
+        private bool _wholePaint = true;
 
         public TGIS_ViewerWnd()
         {
@@ -435,6 +436,7 @@ namespace TatukGIS.NDK.WinForms
             {
                 return;
             }
+            _wholePaint = e.ClipRectangle.Contains(ClientRectangle);
             Render(e.Graphics, ClientSize, _center, _zoom);
             if (_zoomRectangle.HasValue)
             {
@@ -443,12 +445,20 @@ namespace TatukGIS.NDK.WinForms
             base.OnPaint(e);
         }
 
-        /// <summary>AfterPaint is raised once the double-buffered drawing is on the screen, so what it draws stays.</summary>
+        /// <summary>
+        /// AfterPaint is raised once the double-buffered drawing is on the screen, so what it draws
+        /// stays; a part repaint is made whole first, as AfterPaint draws over the whole window.
+        /// </summary>
         protected override void WndProc(ref Message m)
         {
             base.WndProc(ref m);
             var handler = AfterPaint;
-            if (m.Msg == 0x000F && handler != null && _lock == 0)
+            if (m.Msg == 0x000F && handler != null && _lock == 0 && !_wholePaint)
+            {
+                _wholePaint = true;
+                Invalidate();
+            }
+            else if (m.Msg == 0x000F && handler != null && _lock == 0)
             {
                 using (var g = CreateGraphics())
                 {
