@@ -24,9 +24,31 @@ namespace Midavik.Plugins.CommonControls
         {
             // Stop first so the work runs only once, even if it pumps messages.
             doProgressTimer.Enabled = false;
-            if (WorkToDo != null)
-                WorkToDo(1);
+            try
+            {
+                if (WorkToDo != null)
+                    WorkToDo(1);
+            }
+            catch (Exception ex)
+            {
+                // Kept for ShowDialog: thrown from the timer, it would leave the modal loop unclosed.
+                workError = System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex);
+            }
             DialogResult = System.Windows.Forms.DialogResult.OK;
+        }
+
+        private System.Runtime.ExceptionServices.ExceptionDispatchInfo workError;
+
+        /// <summary>
+        /// Shows the dialog while the work runs; an error of the work is thrown to the caller once
+        /// the dialog is closed.
+        /// </summary>
+        public new System.Windows.Forms.DialogResult ShowDialog()
+        {
+            var result = base.ShowDialog();
+            if (workError != null)
+                workError.Throw();
+            return result;
         }
     }
 }
