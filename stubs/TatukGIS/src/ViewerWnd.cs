@@ -111,6 +111,7 @@ namespace TatukGIS.NDK.WinForms
         private TGIS_Point _centerAtMouseDown;
         private Rectangle? _zoomRectangle;
         private bool _sized;
+        private bool _wholePaint = true;
 
         public TGIS_ViewerWnd()
         {
@@ -436,16 +437,34 @@ namespace TatukGIS.NDK.WinForms
             {
                 return;
             }
+            _wholePaint = e.ClipRectangle.Contains(ClientRectangle);
             Render(e.Graphics, ClientSize, _center, _zoom);
             if (_zoomRectangle.HasValue)
             {
                 e.Graphics.DrawRectangle(Pens.Black, _zoomRectangle.Value);
             }
             base.OnPaint(e);
+        }
+
+        /// <summary>
+        /// AfterPaint is raised once the double-buffered drawing is on the screen, so what it draws
+        /// stays; a part repaint is made whole first, as AfterPaint draws over the whole window.
+        /// </summary>
+        protected override void WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
             var handler = AfterPaint;
-            if (handler != null)
+            if (m.Msg == 0x000F && handler != null && _lock == 0 && !_wholePaint)
             {
-                handler(this, e);
+                _wholePaint = true;
+                Invalidate();
+            }
+            else if (m.Msg == 0x000F && handler != null && _lock == 0)
+            {
+                using (var g = CreateGraphics())
+                {
+                    handler(this, new PaintEventArgs(g, ClientRectangle));
+                }
             }
         }
 
