@@ -361,7 +361,8 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
       layerManager.UpdateGeoSeriesList(dataSeries);      
       // Rebinding can move the current position, which may raise PositionChanged and reload the
       // detail grid before the explicit call below.
-      _bsSeries.DataSource = GetGeoSerieLayers();
+      // Handed on as a list: Mono's BindingSource resets the enumerator, which an iterator can't.
+      _bsSeries.DataSource = GetGeoSerieLayers().ToList();
 
       ReloadSerieDetail ();
     }

@@ -56,7 +56,8 @@ namespace Midavik.Plugins.MapAnalystControl.ThematicMapCtrls
                             Column = column
                         };
 
-            bs.DataSource = items;
+            // Handed on as a list: Mono's BindingSource resets the enumerator, which a query can't.
+            bs.DataSource = items.ToList();
             this.dgvSeriesColumns.DataSource = bs;
             this.dgvSeriesColumns.ClearSelection();
             // Subscribed only after binding and ClearSelection, so the selection that binding

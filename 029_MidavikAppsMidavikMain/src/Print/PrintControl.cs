@@ -10,8 +10,8 @@ using TatukGIS.NDK.WinForms;
 namespace Midavik.Apps.MidavikMain.Print
 {
     /// <summary>
-    /// The Print tab of the backstage: a preview of the map. For now the preview is the viewer
-    /// control drawn to a bitmap; the legend is kept for when it is drawn too.
+    /// The Print tab of the backstage: a preview of the map, the viewer control drawn to a bitmap,
+    /// with the legend of the visible thematic layers beside it.
     /// </summary>
     public class PrintControl : XtraUserControl
     {
@@ -45,12 +45,49 @@ namespace Midavik.Apps.MidavikMain.Print
             {
                 return null;
             }
-            var bmp = new Bitmap(_viewer.Width, _viewer.Height);
-            _viewer.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            var legendWidth = _legendView == null || _legendView.LegendLayers.Count == 0 ? 0 : 220;
+            var bmp = new Bitmap(_viewer.Width + legendWidth, _viewer.Height);
+            _viewer.DrawToBitmap(bmp, new Rectangle(0, 0, _viewer.Width, _viewer.Height));
+            if (legendWidth > 0)
+            {
+                DrawLegend(bmp, _viewer.Width);
+            }
             var path = Path.Combine(Path.GetTempPath(), "tm_print_preview_" + Process.GetCurrentProcess().Id + ".png");
             bmp.Save(path, ImageFormat.Png);
             _preview.Image = bmp;
             return path;
+        }
+
+        /// <summary>
+        /// Draws each legend layer's caption and definition, then a colour swatch and text per item,
+        /// in a white column starting at x.
+        /// </summary>
+        private void DrawLegend(Bitmap bmp, int x)
+        {
+            using (var g = Graphics.FromImage(bmp))
+            using (var bold = new Font(Font, FontStyle.Bold))
+            {
+                g.FillRectangle(Brushes.White, x, 0, bmp.Width - x, bmp.Height);
+                float y = 8;
+                foreach (LegendLayer layer in _legendView.LegendLayers)
+                {
+                    g.DrawString(layer.Caption, bold, Brushes.Black, x + 8, y);
+                    y += bold.GetHeight(g) + 2;
+                    g.DrawString(layer.Definition, Font, Brushes.DimGray, x + 8, y);
+                    y += Font.GetHeight(g) + 4;
+                    foreach (LegendLayerItem item in layer.LegendItems)
+                    {
+                        using (var brush = new SolidBrush(item.ItemColor))
+                        {
+                            g.FillRectangle(brush, x + 12, y, 16, 12);
+                        }
+                        g.DrawRectangle(Pens.Gray, x + 12, y, 16, 12);
+                        g.DrawString(item.ItemText, Font, Brushes.Black, x + 34, y - 1);
+                        y += Font.GetHeight(g) + 4;
+                    }
+                    y += 8;
+                }
+            }
         }
     }
 }

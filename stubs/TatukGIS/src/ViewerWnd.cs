@@ -266,7 +266,7 @@ namespace TatukGIS.NDK.WinForms
             return Items.FirstOrDefault(l => string.Equals(l.Name, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>Adds the layer on top; LayerAdd is raised before the layer reads its file.</summary>
+        /// <summary>Adds the layer under the others (ZOrder 0 is the top-most, as the program orders its layers); LayerAdd is raised before the layer reads its file.</summary>
         public void Add(TGIS_LayerAbstract layer)
         {
             layer.ViewerWnd = this;
@@ -506,7 +506,7 @@ namespace TatukGIS.NDK.WinForms
             else if (e.Button == MouseButtons.Left && Mode == TGIS_ViewerMode.Select)
             {
                 var point = ScreenToMap(e.Location);
-                foreach (var layer in Items.OfType<TGIS_LayerVector>().OrderByDescending(l => l.ZOrder))
+                foreach (var layer in Items.OfType<TGIS_LayerVector>().OrderBy(l => l.ZOrder))
                 {
                     var shape = layer.Locate(point, 3 / _zoom);
                     if (shape != null)
@@ -520,12 +520,12 @@ namespace TatukGIS.NDK.WinForms
             base.OnMouseUp(e);
         }
 
-        /// <summary>Draws the active layers in ascending ZOrder, then their labels on top.</summary>
+        /// <summary>Draws the active layers from the highest ZOrder up to 0, the top-most, then their labels on top.</summary>
         private void Render(Graphics g, Size size, TGIS_Point center, double zoom)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             Func<double, double, PointF> toScreen = (x, y) => ToScreen(x, y, center, zoom, size);
-            var layers = Items.Where(l => l.Active).OrderBy(l => l.ZOrder).ToList();
+            var layers = Items.Where(l => l.Active).OrderByDescending(l => l.ZOrder).ToList();
             foreach (var layer in layers)
             {
                 var alpha = Math.Max(0, Math.Min(255, layer.Transparency * 255 / 100));

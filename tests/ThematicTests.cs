@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using Midavik.Apps.MidavikMain;
+using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.MapAnalystControl.MapActions;
+using Midavik.Plugins.MapAnalystControl.ThematicMapCtrls;
+using PribeTia.ExpressionDataLib;
+using PribeTia.ExpressionEditorLib;
+using PribeTia.Framework.LayerDataLib;
+using PribeTia.Framework.LayerDataLib.XsdImpl;
+using TatukGIS.NDK;
+using TatukGIS.NDK.WinForms;
+using Xunit;
+
+namespace Tm.Tests
+{
+    public class ThematicTests
+    {
+        private static int _stage;
+        private static string _formula;
+
+        /// <summary>
+        /// A data series "Sales" whose column "v" gives each unit its own id: the units of the
+        /// sample template are 1 to 12.
+        /// </summary>
+        private class Series : IExpressionSeriesCollection, IExpressionSerie
+        {
+            public string[] GetSeriesNames() { return new[] { "Sales" }; }
+            public IExpressionSerie GetSerieByName(string name) { return this; }
+            public string[] GetFieldNames() { return new[] { "v" }; }
+            public double[] GetCells(IEnumerable<int> units, string field) { return units.Select(u => (double)u).ToArray(); }
+        }
+
+        private static void Later(Form form, Action action)
+        {
+            _stage++;
+            form.BeginInvoke(action);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Runs the program with the startup wizard making a new project from the sample template;
+        /// the step sees the main window from stage 3 on.
+        /// </summary>
+        private static List<string> WithNewProject(Func<Form, string> step)
+        {
+            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
+            File.WriteAllText(sstsFile, "");
+            _stage = 0;
+            try
+            {
+                return ProgramRun.Run(step);
+            }
+            finally
+            {
+                File.Delete(sstsFile);
+            }
+        }
+
+        private static bool NewProject(Form form)
+        {
+            if (form.GetType().Name == "LicenceReminderDlg")
+            {
+                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                return true;
+            }
+            if (form is StartupWizardForm && _stage == 0)
+            {
+                ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && _stage == 1)
+            {
+                ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && _stage == 2)
+            {
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
+            }
+            return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
+        }
+
+        /// <summary>
+        /// The ranges wizard as a user goes through it: the template, then the formula typed in the
+        /// expression editor, then OK on the rules. Returns the note of each step, or null.
+        /// </summary>
+        private static string RangesWizard(Form form, int start, string template)
+        {
+            if (form is MainApplicationForm && _stage == start)
+            {
+                SeriesManager.Instance.RegisterSeriesCollection(new Series());
+                Later(form, () => new MapActionCreateRangesMapWizard().Execute(form));
+                return null;
+            }
+            if (form is CreateThematicMapStepOneForm && _stage == start + 1)
+            {
+                var list = AllControls(form).OfType<ListBox>().First();
+                list.SelectedIndex = list.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(template);
+                Later(form, ((Button)ProgramRun.Find(form, "_btnNext")).PerformClick);
+                return null;
+            }
+            if (form is ThematicMapRuleDefinitionStepForm && _stage == start + 2)
+            {
+                var combo = AllControls(form).OfType<ComboBoxEdit>().First(c => c.Name == "_cbClassificationField");
+                var ctrl = combo.Parent;
+                while (!(ctrl is ThematicMapRuleDefMainCtrl))
+                    ctrl = ctrl.Parent;
+                var handler = typeof(ThematicMapRuleDefMainCtrl).GetMethod("ExpressionEditorButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                Later(form, () => handler.Invoke(ctrl, new object[] { combo, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                return null;
+            }
+            if (form is ExpressionEditor && _stage == start + 3)
+            {
+                var editor = AllControls(form).OfType<ExpressionEditorCtrl>().First();
+                editor.Text = _formula;
+                Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                return null;
+            }
+            if (form is ExpressionEditor && _stage == start + 4)
+            {
+                Later(form, form.Close);
+                return "error: " + Field<ToolStripStatusLabel>(form, "statusLabel").Text;
+            }
+            if (form is ThematicMapRuleDefinitionStepForm && _stage == start + 4 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+            {
+                Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                return "rules";
+            }
+            return null;
+        }
+
+        private static TGIS_ViewerWnd Viewer(Form main)
+        {
+            return AllControls(main).OfType<TGIS_ViewerWnd>().First();
+        }
+
+        [Fact]
+        public void RangesMapColoursEachUnitByTheRangeOfItsFormula()
+        {
+            var log = WithNewProject(form =>
+            {
+                _formula = "sum([Sales].[v])";
+                if (NewProject(form))
+                    return null;
+                string note = RangesWizard(form, 3, "Ranges red");
+                if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1)
+                    return note;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                var viewer = Viewer(form);
+                var bmp = new Bitmap(viewer.Width, viewer.Height);
+                viewer.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                var drawn = new HashSet<int>();
+                for (int x = 0; x < bmp.Width; x += 2)
+                    for (int y = 0; y < bmp.Height; y += 2)
+                        drawn.Add(bmp.GetPixel(x, y).ToArgb());
+                form.BeginInvoke(new Action(form.Close));
+                return layer.Rules.All(r => drawn.Contains(r.RuleColor.GetColor().ToArgb())) + "|" + string.Join(",", layer.Rules.Select(r => r.RuleValue)) + "|"
+                    + string.Join(",", gis.Items.OrderBy(s => decimal.Parse((string)s.GetField("CODE"), System.Globalization.CultureInfo.InvariantCulture))
+                        .Select(s => s.GetField("CODE") + ":" + Array.IndexOf(layer.Rules, layer.Rules.First(r => r.RuleColor.GetColor().ToArgb() == s.Params.Area.Color.ToArgb()))));
+            });
+            Assert.Equal(new[] { "rules", "True|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00|1.00:0,2.00:0,3.00:0,4.00:1,5.00:1,6.00:2,7.00:2,8.00:3,9.00:3,10.00:4,11.00:4,12.00:4" }, log);
+        }
+    }
+}
