@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -8,6 +9,9 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Midavik.Apps.MidavikMain;
+using Midavik.Apps.MidavikMain.Print;
+using Midavik.Plugins.MapAnalystControl.ReportsControls;
+using PribeTia.Framework.LayerDataLib.LegendViews;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.MapAnalystControl.MapActions;
 using Midavik.Plugins.MapAnalystControl.ThematicMapCtrls;
@@ -183,6 +187,61 @@ namespace Tm.Tests
                         .Select(s => s.GetField("CODE") + ":" + Array.IndexOf(layer.Rules, layer.Rules.First(r => r.RuleColor.GetColor().ToArgb() == s.Params.Area.Color.ToArgb()))));
             });
             Assert.Equal(new[] { "rules", "True|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00|1.00:0,2.00:0,3.00:0,4.00:1,5.00:1,6.00:2,7.00:2,8.00:3,9.00:3,10.00:4,11.00:4,12.00:4" }, log);
+        }
+
+        private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
+        {
+            return new RangeLayerType
+            {
+                Caption = caption,
+                Visible = visible,
+                Definition = "sum([Sales].[v])",
+                Rules = colors.Select((c, i) => new ThematicMapRuleType { RuleColor = new ColorType(c), RuleValue = i + ":" + (i + 1), RuleLabel = "class " + i }).ToArray()
+            };
+        }
+
+        [Fact]
+        public void TheLegendOfTheVisibleThematicLayersIsDrawnToAnImageAndBesideThePrintPreview()
+        {
+            var layers = new AnalystLayerBase[] { RangeLayer("Sales", true, Color.FromArgb(255, 0, 0), Color.FromArgb(0, 0, 255)), RangeLayer("Hidden", false, Color.FromArgb(0, 255, 0)) };
+            var legend = new LegendViewHandler(layers);
+            Assert.Equal("Sales:sum([Sales].[v]):class 0,class 1", string.Join("|", legend.LegendLayers.Select(l => l.Caption + ":" + l.Definition + ":" + string.Join(",", l.LegendItems.Select(i => i.ItemText)))));
+
+            string file = Path.Combine(Path.GetTempPath(), "tm-legend-" + Guid.NewGuid().ToString("N") + ".png");
+            try
+            {
+                var report = new LegendReport();
+                report.AssignDataSoure(legend);
+                report.ExportToImage(file, ImageFormat.Png);
+                Assert.Equal(new[] { true, true, false }, Colours(file, Color.FromArgb(255, 0, 0), Color.FromArgb(0, 0, 255), Color.FromArgb(0, 255, 0)));
+
+                using (var viewer = new TGIS_ViewerWnd { Size = new Size(300, 200) })
+                using (var print = new PrintControl())
+                {
+                    print.AssignMapCtrl(viewer, legend);
+                    string preview = print.GeneratePreview();
+                    Assert.Equal(new[] { true, true, false }, Colours(preview, Color.FromArgb(255, 0, 0), Color.FromArgb(0, 0, 255), Color.FromArgb(0, 255, 0)));
+                    using (var image = Image.FromFile(preview))
+                        Assert.True(image.Width > 300);
+                    File.Delete(preview);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        private static bool[] Colours(string file, params Color[] colours)
+        {
+            using (var bmp = new Bitmap(file))
+            {
+                var drawn = new HashSet<int>();
+                for (int x = 0; x < bmp.Width; x++)
+                    for (int y = 0; y < bmp.Height; y++)
+                        drawn.Add(bmp.GetPixel(x, y).ToArgb());
+                return colours.Select(c => drawn.Contains(c.ToArgb())).ToArray();
+            }
         }
     }
 }
