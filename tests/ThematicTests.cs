@@ -189,6 +189,50 @@ namespace Tm.Tests
             Assert.Equal(new[] { "rules", "True|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00|1.00:0,2.00:0,3.00:0,4.00:1,5.00:1,6.00:2,7.00:2,8.00:3,9.00:3,10.00:4,11.00:4,12.00:4" }, log);
         }
 
+        [Fact]
+        public void BarChartMapDrawsABarPerUnitFromItsDataRow()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (form is MainApplicationForm && _stage == 3)
+                {
+                    _formula = "sum([Sales].[v])";
+                    SeriesManager.Instance.RegisterSeriesCollection(new Series());
+                    Later(form, () => new MapActionCreateBarMapWizard().Execute(form));
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 4)
+                {
+                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                    return null;
+                }
+                if (form is ExpressionEditor && _stage == 5)
+                {
+                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 6 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                {
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return "chart";
+                }
+                if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1)
+                    return null;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<BarChartLayerType>().Single();
+                var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                form.BeginInvoke(new Action(form.Close));
+                return layer.DataDefinitions.Single().Definition.Trim() + "|" + gis.Items.Count + "|" + string.Join(",", gis.Items.Select(b => Math.Round(b.Extent.YMax - b.Extent.YMin, 3)).Distinct().Count());
+            });
+            Assert.Equal(new[] { "chart", "sum([Sales].[v])|12|12" }, log);
+        }
+
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
         {
             return new RangeLayerType
