@@ -7,6 +7,7 @@ using Midavik.Apps.MidavikMain;
 using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.MapAnalystControl.MapActions;
 using Midavik.Plugins.UserActionsSet;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK;
@@ -218,6 +219,40 @@ namespace Tm.Tests
                 return _stage == 4 ? form.GetType().Name : null;
             });
             Assert.Equal(new[] { "closing" }, log);
+        }
+            private static void Call(Control control, Type type, string method, params object[] args)
+        {
+            type.GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, args);
+        }
+
+        [Fact]
+        public void TheViewToolsZoomByTheWheelPanAndGoBackToTheFullExtent()
+        {
+            var log = ProgramRun.Run(form =>
+            {
+                if (!NewProject(form))
+                    return null;
+                _stage++;
+                var viewer = Viewer(form);
+                var notes = new List<object>();
+                double before = viewer.Zoom;
+                new MapActionSetViewerModeZoom().Execute(form);
+                notes.Add(viewer.Mode);
+                Call(viewer, typeof(Control), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, viewer.Width / 2, viewer.Height / 2, 120));
+                notes.Add(Math.Round(viewer.Zoom / before, 2));
+                new MapActionSetViewerModeDrag().Execute(form);
+                notes.Add(viewer.Mode);
+                double left = viewer.VisibleExtent.XMin;
+                Call(viewer, typeof(TGIS_ViewerWnd), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+                Call(viewer, typeof(TGIS_ViewerWnd), "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 150, 100, 0));
+                Call(viewer, typeof(TGIS_ViewerWnd), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 150, 100, 0));
+                notes.Add(Math.Round((left - viewer.VisibleExtent.XMin) * viewer.Zoom));
+                new MapActionSetViewerFullExtent().Execute(form);
+                notes.Add(viewer.Zoom == viewer.FullExtentZoom());
+                form.BeginInvoke(new Action(form.Close));
+                return string.Join("|", notes);
+            });
+            Assert.Equal(new[] { "Zoom|1.4|Drag|50|True" }, log);
         }
     }
 }
