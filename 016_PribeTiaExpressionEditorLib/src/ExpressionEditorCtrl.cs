@@ -523,6 +523,14 @@ namespace PribeTia.ExpressionEditorLib
                     selectionPos = this.richTextBoxUserEdit.SelectionStart;
                     this.richTextBoxUserEdit.Rtf = this.richTextBoxHiddenEdit.Rtf;
                     this.richTextBoxUserEdit.Rtf = this.richTextBoxHiddenEdit.Rtf;
+                    // Mono's RichTextBox ends the text it reads from Rtf with line breaks; they are
+                    // dropped, so the formula stays as it was typed.
+                    int added = this.richTextBoxUserEdit.TextLength - this.richTextBoxHiddenEdit.TextLength;
+                    if (added > 0)
+                    {
+                        this.richTextBoxUserEdit.Select(this.richTextBoxHiddenEdit.TextLength, added);
+                        this.richTextBoxUserEdit.SelectedText = string.Empty;
+                    }
                     this.richTextBoxUserEdit.ResumeLayout();
                     this.richTextBoxHiddenEdit.ResumeLayout();
                     // Assigning Rtf moves the caret, so it is put back where it was before the
