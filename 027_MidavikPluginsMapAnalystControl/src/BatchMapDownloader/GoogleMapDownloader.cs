@@ -78,7 +78,7 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
 
         protected virtual void StopBatch()
         {
-            StopBatch();
+            m_batchManager.Stop();
         }
 
         /// <summary>

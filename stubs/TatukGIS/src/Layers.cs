@@ -1,6 +1,7 @@
 // Stands in for TatukGIS DK (not served): map layers. A shapefile layer reads and writes its
 // .shp/.shx/.dbf through NetTopologySuite.IO.Esri.Shapefile, passing every file's bytes through
-// OnRead/OnWrite first; a TIFF layer is placed by its .tfw world file.
+// OnRead/OnWrite first; a TIFF layer is placed by its .tfw world file and, when a .tif.prj gives
+// its coordinate system, resampled into the viewer's.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -60,7 +61,8 @@ namespace TatukGIS.NDK
         public int Transparency { get; set; } = 100;
         public string Path { get; set; } = string.Empty;
         public abstract TGIS_Extent Extent { get; }
-        public TGIS_Extent ProjectedExtent { get { return Extent; } }
+        /// <summary>The extent in the viewer's coordinate system.</summary>
+        public virtual TGIS_Extent ProjectedExtent { get { return Extent; } }
 
         public event TGIS_ReadWriteEvent OnRead;
         public event TGIS_ReadWriteEvent OnWrite;
@@ -409,10 +411,93 @@ namespace TatukGIS.NDK
     {
         internal Bitmap Bitmap;
         internal TGIS_Extent ImageExtent;
+        private Bitmap _projected;
+        private TGIS_Extent _projectedExtent;
+        private TGIS_CSCoordinateSystem _projectedFor;
 
         public override TGIS_Extent Extent
         {
             get { return ImageExtent; }
+        }
+
+        public override TGIS_Extent ProjectedExtent
+        {
+            get
+            {
+                TGIS_Extent extent;
+                Projected(out extent);
+                return extent;
+            }
+        }
+
+        /// <summary>
+        /// The image in the viewer's coordinate system: as read when the layer has no system of its
+        /// own or the same one; otherwise resampled once per viewer system (each pixel's map point
+        /// taken back into the layer's system, interpolated over a 16-pixel grid of exact points).
+        /// </summary>
+        internal Bitmap Projected(out TGIS_Extent extent)
+        {
+            var target = ViewerWnd != null ? ViewerWnd.CS : null;
+            if (Bitmap == null || CS == null || CS.ProjNetCS == null || target == null || target.ProjNetCS == null || CS.FullWKT == target.FullWKT)
+            {
+                extent = ImageExtent;
+                return Bitmap;
+            }
+            if (_projectedFor != target)
+            {
+                _projectedExtent = target.ExtentFromCS(CS, ImageExtent);
+                _projected = Resample(Bitmap, ImageExtent, _projectedExtent,
+                    new ProjNet.CoordinateSystems.Transformations.CoordinateTransformationFactory().CreateFromCoordinateSystems(target.ProjNetCS, CS.ProjNetCS).MathTransform);
+                _projectedFor = target;
+            }
+            extent = _projectedExtent;
+            return _projected;
+        }
+
+        private static Bitmap Resample(Bitmap source, TGIS_Extent from, TGIS_Extent to, ProjNet.CoordinateSystems.Transformations.MathTransform toSource)
+        {
+            const int step = 16;
+            int width = source.Width, height = source.Height;
+            int[] src = Pixels(source), dst = new int[width * height];
+            int gw = width / step + 2, gh = height / step + 2;
+            double[] gu = new double[gw * gh], gv = new double[gw * gh];
+            for (int j = 0; j < gh; j++)
+            {
+                for (int i = 0; i < gw; i++)
+                {
+                    var p = toSource.Transform(new[] { to.XMin + (to.XMax - to.XMin) * i * step / width, to.YMax - (to.YMax - to.YMin) * j * step / height });
+                    gu[j * gw + i] = (p[0] - from.XMin) / (from.XMax - from.XMin) * width;
+                    gv[j * gw + i] = (from.YMax - p[1]) / (from.YMax - from.YMin) * height;
+                }
+            }
+            for (int y = 0; y < height; y++)
+            {
+                int j = y / step;
+                double fy = (y + 0.5) / step - j;
+                for (int x = 0; x < width; x++)
+                {
+                    int i = x / step, k = j * gw + i;
+                    double fx = (x + 0.5) / step - i;
+                    double u = (gu[k] * (1 - fx) + gu[k + 1] * fx) * (1 - fy) + (gu[k + gw] * (1 - fx) + gu[k + gw + 1] * fx) * fy;
+                    double v = (gv[k] * (1 - fx) + gv[k + 1] * fx) * (1 - fy) + (gv[k + gw] * (1 - fx) + gv[k + gw + 1] * fx) * fy;
+                    if (u >= 0 && v >= 0 && u < width && v < height)
+                        dst[y * width + x] = src[(int)v * width + (int)u];
+                }
+            }
+            var result = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            var data = result.LockBits(new Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Runtime.InteropServices.Marshal.Copy(dst, 0, data.Scan0, dst.Length);
+            result.UnlockBits(data);
+            return result;
+        }
+
+        private static int[] Pixels(Bitmap bitmap)
+        {
+            var pixels = new int[bitmap.Width * bitmap.Height];
+            var data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            bitmap.UnlockBits(data);
+            return pixels;
         }
     }
 
@@ -437,6 +522,11 @@ namespace TatukGIS.NDK
             double left = w[4] - w[0] / 2, top = w[5] - w[3] / 2;
             double right = left + w[0] * Bitmap.Width, bottom = top + w[3] * Bitmap.Height;
             ImageExtent = new TGIS_Extent(Math.Min(left, right), Math.Min(top, bottom), Math.Max(left, right), Math.Max(top, bottom));
+            // The coordinate system of the image, as the program writes it beside the file.
+            if (File.Exists(Path + ".prj"))
+            {
+                CS = TGIS_CSFactory.ByWKT(File.ReadAllText(Path + ".prj"));
+            }
         }
     }
 }

@@ -199,7 +199,7 @@ namespace TatukGIS.NDK.WinForms
                 var envelope = new Envelope();
                 foreach (var layer in Items)
                 {
-                    var e = layer.Extent;
+                    var e = layer.ProjectedExtent;
                     if (e.XMax > e.XMin || e.YMax > e.YMin)
                     {
                         envelope.ExpandToInclude(new Envelope(e.XMin, e.XMax, e.YMin, e.YMax));
@@ -506,7 +506,7 @@ namespace TatukGIS.NDK.WinForms
             else if (e.Button == MouseButtons.Left && Mode == TGIS_ViewerMode.Select)
             {
                 var point = ScreenToMap(e.Location);
-                foreach (var layer in Items.OfType<TGIS_LayerVector>().OrderByDescending(l => l.ZOrder))
+                foreach (var layer in Items.OfType<TGIS_LayerVector>().OrderBy(l => l.ZOrder))
                 {
                     var shape = layer.Locate(point, 3 / _zoom);
                     if (shape != null)
@@ -520,22 +520,27 @@ namespace TatukGIS.NDK.WinForms
             base.OnMouseUp(e);
         }
 
-        /// <summary>Draws the active layers in ascending ZOrder, then their labels on top.</summary>
+        /// <summary>
+        /// Draws the active layers from the highest ZOrder to 0, the topmost (the program numbers
+        /// its layer list so: selection layer 0, background image last), then their labels on top.
+        /// </summary>
         private void Render(Graphics g, Size size, TGIS_Point center, double zoom)
         {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             Func<double, double, PointF> toScreen = (x, y) => ToScreen(x, y, center, zoom, size);
-            var layers = Items.Where(l => l.Active).OrderBy(l => l.ZOrder).ToList();
+            var layers = Items.Where(l => l.Active).OrderByDescending(l => l.ZOrder).ToList();
             foreach (var layer in layers)
             {
                 var alpha = Math.Max(0, Math.Min(255, layer.Transparency * 255 / 100));
                 var pixel = layer as TGIS_LayerPixel;
-                if (pixel != null && pixel.Bitmap != null)
+                TGIS_Extent extent = new TGIS_Extent();
+                var image = pixel != null ? pixel.Projected(out extent) : null;
+                if (image != null)
                 {
-                    PointF a = toScreen(pixel.ImageExtent.XMin, pixel.ImageExtent.YMax), b = toScreen(pixel.ImageExtent.XMax, pixel.ImageExtent.YMin);
+                    PointF a = toScreen(extent.XMin, extent.YMax), b = toScreen(extent.XMax, extent.YMin);
                     var attributes = new ImageAttributes();
                     attributes.SetColorMatrix(new ColorMatrix { Matrix33 = alpha / 255f });
-                    g.DrawImage(pixel.Bitmap, new[] { a, new PointF(b.X, a.Y), new PointF(a.X, b.Y) }, new RectangleF(0, 0, pixel.Bitmap.Width, pixel.Bitmap.Height), GraphicsUnit.Pixel, attributes);
+                    g.DrawImage(image, new[] { a, new PointF(b.X, a.Y), new PointF(a.X, b.Y) }, new RectangleF(0, 0, image.Width, image.Height), GraphicsUnit.Pixel, attributes);
                 }
                 var vector = layer as TGIS_LayerVector;
                 if (vector != null)
