@@ -200,7 +200,7 @@ namespace TatukGIS.NDK.WinForms
                 var envelope = new Envelope();
                 foreach (var layer in Items)
                 {
-                    var e = layer.Extent;
+                    var e = layer.ProjectedExtent;
                     if (e.XMax > e.XMin || e.YMax > e.YMin)
                     {
                         envelope.ExpandToInclude(new Envelope(e.XMin, e.XMax, e.YMin, e.YMax));
@@ -551,12 +551,14 @@ namespace TatukGIS.NDK.WinForms
             {
                 var alpha = Math.Max(0, Math.Min(255, layer.Transparency * 255 / 100));
                 var pixel = layer as TGIS_LayerPixel;
-                if (pixel != null && pixel.Bitmap != null)
+                TGIS_Extent extent = new TGIS_Extent();
+                var image = pixel != null ? pixel.Projected(out extent) : null;
+                if (image != null)
                 {
-                    PointF a = toScreen(pixel.ImageExtent.XMin, pixel.ImageExtent.YMax), b = toScreen(pixel.ImageExtent.XMax, pixel.ImageExtent.YMin);
+                    PointF a = toScreen(extent.XMin, extent.YMax), b = toScreen(extent.XMax, extent.YMin);
                     var attributes = new ImageAttributes();
                     attributes.SetColorMatrix(new ColorMatrix { Matrix33 = alpha / 255f });
-                    g.DrawImage(pixel.Bitmap, new[] { a, new PointF(b.X, a.Y), new PointF(a.X, b.Y) }, new RectangleF(0, 0, pixel.Bitmap.Width, pixel.Bitmap.Height), GraphicsUnit.Pixel, attributes);
+                    g.DrawImage(image, new[] { a, new PointF(b.X, a.Y), new PointF(a.X, b.Y) }, new RectangleF(0, 0, image.Width, image.Height), GraphicsUnit.Pixel, attributes);
                 }
                 var vector = layer as TGIS_LayerVector;
                 if (vector != null)
