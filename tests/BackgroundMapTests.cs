@@ -125,7 +125,7 @@ namespace Tm.Tests
                     Later(form, () => new MapActionAddOSMLayer().Execute(form));
                     return null;
                 }
-                if (_stage == 4 && HasRaster() && !Busy())
+                if (_stage == 4 && HasRaster() && !Busy() && Viewer(form).Get("__rasterLayer") != null)
                 {
                     Later(form, form.Close);
                     string folder = ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder;
