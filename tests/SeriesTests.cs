@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Midavik.Apps.MidavikMain;
+using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.DML.DataImportGuiLib;
+using Midavik.Plugins.DML.DataMediatorLib;
+using PribeTia.Framework.DataManagerLib.Common;
+using Xunit;
+
+namespace Tm.Tests
+{
+    public class SeriesTests
+    {
+        private static int _stage;
+        // Both application domains compute the same paths; statics set in one aren't seen in the other.
+        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "tm-series-tests");
+        private static readonly string _file = Path.Combine(Dir, "sales.csv");
+
+        private static void Later(Form form, Action action)
+        {
+            _stage++;
+            form.BeginInvoke(action);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static void Click(Form form, string name)
+        {
+            Later(form, ((Button)AllControls(form).First(c => c.Name == name && c.Visible)).PerformClick);
+        }
+
+        private static string Series()
+        {
+            return string.Join(",", DataManager.Instance.DataSeriesManager.Series.Select(s => s.Name + ":" + s.DataRows.Count()));
+        }
+
+        /// <summary>
+        /// Starts the program with the startup wizard, which makes a new project from the sample
+        /// template; the step answers the wizard through NewProject first.
+        /// </summary>
+        private static List<string> WithNewProject(Func<Form, string> step)
+        {
+            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
+            File.WriteAllText(sstsFile, "");
+            _stage = 0;
+            try
+            {
+                return ProgramRun.Run(step);
+            }
+            finally
+            {
+                File.Delete(sstsFile);
+            }
+        }
+
+        /// <summary>
+        /// True while the form is one of the start: the reminder and the startup wizard's steps.
+        /// </summary>
+        private static bool NewProject(Form form)
+        {
+            if (form.GetType().Name == "LicenceReminderDlg")
+            {
+                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                return true;
+            }
+            if (form is StartupWizardForm && _stage == 0)
+            {
+                ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && _stage == 1)
+            {
+                ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && _stage == 2)
+                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
+            return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
+        }
+
+        /// <summary>
+        /// What the import dialog's file box does once its file dialog has returned the file
+        /// (Mono's file dialog takes no typed path): the manager loads it and the sheets are shown.
+        /// </summary>
+        private static void LoadFile(DataImportDlg dlg)
+        {
+            _stage++;
+            ProgramRun.Find(dlg, "edImportFile").Text = _file;
+            Manager(dlg).LoadImportFile(_file);
+            foreach (string method in new[] { "RefreshTableControls", "UpdateControlsStates" })
+                typeof(DataImportDlg).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
+        }
+
+        private static DataImportGuiManager Manager(Form dlg)
+        {
+            return (DataImportGuiManager)typeof(DataImportDlg).GetField("_diGuiManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+        }
+
+        [Fact]
+        public void AUnitsImportFromCsvMakesANewSeries()
+        {
+            Directory.CreateDirectory(Dir);
+            File.WriteAllText(_file, "Code,Sales\nU01,10\nU02,20.5\nU03,30\n");
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    var main = form as MainApplicationForm;
+                    if (main != null && _stage == 3)
+                    {
+                        Later(main, () => new DataActionDataImport().Execute(main));
+                        return "series: " + Series();
+                    }
+                    if (form is ImportWizardDlg && _stage == 4)
+                    {
+                        Click(form, "btnImportDataToUnits");
+                        return form.Text;
+                    }
+                    if (form is ImportWizardDlg && _stage == 5)
+                    {
+                        Click(form, "btnNext");
+                        return form.Text;
+                    }
+                    if (form is DataImportDlg && _stage == 6)
+                    {
+                        LoadFile((DataImportDlg)form);
+                        return form.Text;
+                    }
+                    if (form is DataImportDlg && _stage == 7)
+                    {
+                        var columns = Manager(form).ColDataArr[0];
+                        string note = string.Join(",", columns.Select(c => c.ColName));
+                        columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
+                        columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
+                        AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                        Click(form, "btnImport");
+                        return note;
+                    }
+                    if (_stage == 8 && form.GetType().Name.Contains("MessageBox"))
+                    {
+                        string note = string.Join(" ", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+                        Later(form, form.Close);
+                        return "message: " + note;
+                    }
+                    if (main != null && _stage == 9 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
+                    {
+                        _stage++;
+                        main.BeginInvoke(new Action(main.Close));
+                        return "series: " + Series();
+                    }
+                    return null;
+                });
+                Assert.Equal(new[] { "series: ", "Data import wizard states wizard step1", "Data import wizard states wizard step2 units",
+                    "Wizard step3 units form", "ID,Code_1,Sales", "message: OK", "series: Sales:3" }, log);
+            }
+            finally
+            {
+                Directory.Delete(Dir, true);
+            }
+        }
+
+        [Fact]
+        public void AnEmptySeriesIsAddedByNameAndAnEmptyNameIsRefused()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                var main = form as MainApplicationForm;
+                if (main != null && _stage == 3)
+                {
+                    Later(main, () => new DataActionAddEmptySeries().Execute(main));
+                    return null;
+                }
+                if (form.Name == "AddSeriesDlg" && (_stage == 4 || _stage == 6))
+                {
+                    ProgramRun.Find(form, "txtSeriesName").Text = _stage == 4 ? "" : "Visits";
+                    Click(form, "btnAdd");
+                    return null;
+                }
+                if (form.GetType().Name.Contains("MessageBox") && _stage == 5)
+                {
+                    Later(form, form.Close);
+                    return "refused: " + form.Text;
+                }
+                if (main != null && _stage == 7 && !Application.OpenForms.OfType<Form>().Any(f => f.Modal))
+                {
+                    _stage++;
+                    main.BeginInvoke(new Action(main.Close));
+                    return "series: " + Series();
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "refused: Series name", "series: Visits:0" }, log);
+        }
+    }
+}
