@@ -82,6 +82,20 @@ namespace Tm.Tests
             return null;
         }
 
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path.
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
         private static string Close(Form main, string note)
         {
             _stage = 100;
@@ -168,6 +182,54 @@ namespace Tm.Tests
             finally
             {
                 File.Delete(Csv);
+            }
+        }
+            private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls" };
+
+        [Fact]
+        public void TableExportsToCsvXlsxAndXlsWhichImportBackAsStructure()
+        {
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    // Stages 4-9: export to each file; 10-17: import the .xlsx then the .xls as a
+                    // structure, the unit names as the territories.
+                    if (_stage >= 4 && _stage < 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[(_stage - 4) / 2])))
+                        return null;
+                    if (_stage >= 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : 2])))
+                        return null;
+                    if (form is ImportCsvStructureWizard && (_stage == 12 || _stage == 16))
+                    {
+                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToDictionary(c => c.Controls.Find("_txtCoumnName", true).First().Text);
+                        ((ComboBox)columns["Code"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
+                        ((ComboBox)columns["Name"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
+                        Click(form, "OK");
+                        return string.Join(",", columns.Keys);
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        if (_stage == 4 || _stage == 6 || _stage == 8)
+                            Later(main, () => new FileActionExportToCsv().Execute(main));
+                        else if (_stage == 10 || _stage == 14)
+                            Later(main, () => new FileActionImportStructureFromCsv().Execute(main));
+                        else if (_stage == 13 || _stage == 17)
+                        {
+                            _stage++;
+                            return mgr.BoData.NodesForLevel(0).Count() + " " + mgr.BoData.IsModified;
+                        }
+                        else if (_stage == 18)
+                            return Close(main, File.ReadAllLines(Path.Combine(ProgramRun.Folder, Exports[0]))[1]);
+                        return null;
+                    });
+                });
+                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "\"U01\",\"Alder\",\"Unassigned\"," }, log);
+            }
+            finally
+            {
+                foreach (var file in Exports)
+                    File.Delete(Path.Combine(ProgramRun.Folder, file));
             }
         }
     }
