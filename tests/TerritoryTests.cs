@@ -184,7 +184,47 @@ namespace Tm.Tests
                 File.Delete(Csv);
             }
         }
-            private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls" };
+            private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
+
+        [Fact]
+        public void UnitDataImportPutsTheChosenColumnsOnTheUnitsByCode()
+        {
+            File.WriteAllText(UnitData, "pop,code,area\r\n12.5,U01,3\r\n7,\"U02\",x\r\n");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (_stage == 5 && AnswerFile(form, UnitData))
+                        return null;
+                    if (form is Midavik.Plugins.UserActionsSet.Wizard.ImportCsvWizard && _stage == 6)
+                    {
+                        var columns = AllControls(form).OfType<Midavik.Plugins.UserActionsSet.Wizard.ImportColumnInfo>().ToList();
+                        ((RadioButton)columns[1].Controls.Find("_rbCodeColumn", true).First()).PerformClick();
+                        foreach (var column in columns)
+                            column.Import = column != columns[1];
+                        Click(form, "OK");
+                        return null;
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var data = ((IBoDataSetManagerOwner)main).GetBoDataSetManager().BoData;
+                        if (_stage == 4)
+                            Later(main, () => new FileActionImportFromCsv().Execute(main));
+                        if (_stage != 7)
+                            return null;
+                        return Close(main, string.Join(",", data.GetDataColumnInfoCollection().Select(c => c.Name)) + " " + data.IsModified + " "
+                            + string.Join(" ", new[] { "U01", "U02", "U03" }.Select(code => string.Join("/", data.GeoUnitByCode(code).ImportExportValues))));
+                    });
+                });
+                Assert.Equal("pop,area True 12.5/3 7/0 0/0", log.Last());
+            }
+            finally
+            {
+                File.Delete(UnitData);
+            }
+        }
+
+        private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls" };
 
         [Fact]
         public void TableExportsToCsvXlsxAndXlsWhichImportBackAsStructure()
