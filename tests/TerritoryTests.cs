@@ -184,7 +184,76 @@ namespace Tm.Tests
                 File.Delete(Csv);
             }
         }
-            private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
+            private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        {
+            foreach (var node in nodes)
+                foreach (var inner in new[] { node }.Concat(Nodes(node.Nodes)))
+                    yield return inner;
+        }
+
+        [Fact]
+        public void HierarchyTreeRenamesInPlaceListsTheUnitsAndCopiesThem()
+        {
+            File.WriteAllText(Csv, "code,territory\r\nU01,North\r\nU02,North\r\nU03,South\r\n");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (form is ImportCsvStructureWizard && _stage == 5)
+                    {
+                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
+                        ((ComboBox)columns[0].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
+                        ((ComboBox)columns[1].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
+                        Click(form, "OK");
+                        return null;
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        if (_stage == 4)
+                            Later(main, () =>
+                            {
+                                using (var wizard = new ImportCsvStructureWizard(mgr, AllControls(main).OfType<IMapAnalystGuiControl>().First()))
+                                using (var reader = new StreamReader(Csv))
+                                {
+                                    wizard.LoadFile(",", reader);
+                                    wizard.ShowDialog(main);
+                                }
+                            });
+                        if (_stage != 6)
+                            return null;
+                        mgr.BoData.IsModified = false;
+                        var panel = AllControls(main).OfType<Midavik.Plugins.TreeControl.TreeGuiControl>().First();
+                        var tree = AllControls(panel).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        var north = Nodes(tree.Nodes).First(n => "North".Equals(n.GetValue(0)));
+                        var cell = Enumerable.Range(0, 50 * tree.Width).Select(i => new System.Drawing.Point(i % (tree.Width / 4) * 4, i / (tree.Width / 4) * 4))
+                            .Last(p => { var hit = tree.CalcHitInfo(p); return hit.Node == north && hit.Column == tree.Columns[0]; });
+                        var mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                        // A click selects the territory, a second one opens the name's editor.
+                        for (int i = 0; i < 2; i++)
+                            mouseDown.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0) });
+                        AllControls(tree).OfType<DevExpress.XtraEditors.TextEdit>().First().Text = "Nord";
+                        var grid = (GridView)AllControls(panel).OfType<GridControl>().First().MainView;
+                        for (int i = 0; i < grid.RowCount; i++)
+                            grid.SelectRow(i);
+                        ((ContextMenuStrip)panel.GetType().GetField("cmUnits", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Items[0].PerformClick();
+                        ((Button)AllControls(panel).First(c => c.Name == "btnCollapseAll")).PerformClick();
+                        bool collapsed = !Nodes(tree.Nodes).Any(n => n.Expanded);
+                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        return Close(main, mgr.BoData.NodesForLevel(0).First(n => n.Value.AssignedGeoUnitGroups().Count() == 2).Value.NodeName + " " + mgr.BoData.IsModified + " "
+                            + collapsed + " " + Nodes(tree.Nodes).All(n => n.Expanded || !n.HasChildren) + " " + Clipboard.GetText().Replace("\t", "|").Replace(Environment.NewLine, ";"));
+                    });
+                });
+                Assert.Equal("Nord True True True Alder|U01;Birch|U02;", log.Last());
+            }
+            finally
+            {
+                File.Delete(Csv);
+            }
+        }
+
+        private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
 
         [Fact]
         public void UnitDataImportPutsTheChosenColumnsOnTheUnitsByCode()
