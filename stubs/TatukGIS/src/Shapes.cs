@@ -281,7 +281,7 @@ namespace TatukGIS.NDK
         {
             var list = shapes.Cast<TGIS_Shape>().ToList();
             var result = new TGIS_Shape(TGIS_ShapeType.Polygon);
-            result.Geometry = TGIS_Utils.Polygonal(NetTopologySuite.Operation.Union.CascadedPolygonUnion.Union(list.Select(s => s.Geometry).ToList()) ?? TGIS_Shape.Factory.CreatePolygon());
+            result.Geometry = TGIS_Utils.Polygonal(list.Count == 0 ? TGIS_Shape.Factory.CreatePolygon() : list.Select(s => s.Geometry).Aggregate((a, b) => a.Union(b)));
             return result;
         }
 
