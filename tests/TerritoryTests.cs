@@ -82,6 +82,20 @@ namespace Tm.Tests
             return null;
         }
 
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path.
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
         private static string Close(Form main, string note)
         {
             _stage = 100;
@@ -168,6 +182,163 @@ namespace Tm.Tests
             finally
             {
                 File.Delete(Csv);
+            }
+        }
+            private static IEnumerable<DevExpress.XtraTreeList.Nodes.TreeListNode> Nodes(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        {
+            foreach (var node in nodes)
+                foreach (var inner in new[] { node }.Concat(Nodes(node.Nodes)))
+                    yield return inner;
+        }
+
+        [Fact]
+        public void HierarchyTreeRenamesInPlaceListsTheUnitsAndCopiesThem()
+        {
+            File.WriteAllText(Csv, "code,territory\r\nU01,North\r\nU02,North\r\nU03,South\r\n");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (form is ImportCsvStructureWizard && _stage == 5)
+                    {
+                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
+                        ((ComboBox)columns[0].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
+                        ((ComboBox)columns[1].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
+                        Click(form, "OK");
+                        return null;
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        if (_stage == 4)
+                            Later(main, () =>
+                            {
+                                using (var wizard = new ImportCsvStructureWizard(mgr, AllControls(main).OfType<IMapAnalystGuiControl>().First()))
+                                using (var reader = new StreamReader(Csv))
+                                {
+                                    wizard.LoadFile(",", reader);
+                                    wizard.ShowDialog(main);
+                                }
+                            });
+                        if (_stage != 6)
+                            return null;
+                        mgr.BoData.IsModified = false;
+                        var panel = AllControls(main).OfType<Midavik.Plugins.TreeControl.TreeGuiControl>().First();
+                        var tree = AllControls(panel).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        var north = Nodes(tree.Nodes).First(n => "North".Equals(n.GetValue(0)));
+                        var cell = Enumerable.Range(0, 50 * tree.Width).Select(i => new System.Drawing.Point(i % (tree.Width / 4) * 4, i / (tree.Width / 4) * 4))
+                            .Last(p => { var hit = tree.CalcHitInfo(p); return hit.Node == north && hit.Column == tree.Columns[0]; });
+                        var mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                        // A click selects the territory, a second one opens the name's editor.
+                        for (int i = 0; i < 2; i++)
+                            mouseDown.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0) });
+                        AllControls(tree).OfType<DevExpress.XtraEditors.TextEdit>().First().Text = "Nord";
+                        var grid = (GridView)AllControls(panel).OfType<GridControl>().First().MainView;
+                        for (int i = 0; i < grid.RowCount; i++)
+                            grid.SelectRow(i);
+                        ((ContextMenuStrip)panel.GetType().GetField("cmUnits", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Items[0].PerformClick();
+                        ((Button)AllControls(panel).First(c => c.Name == "btnCollapseAll")).PerformClick();
+                        bool collapsed = !Nodes(tree.Nodes).Any(n => n.Expanded);
+                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        return Close(main, mgr.BoData.NodesForLevel(0).First(n => n.Value.AssignedGeoUnitGroups().Count() == 2).Value.NodeName + " " + mgr.BoData.IsModified + " "
+                            + collapsed + " " + Nodes(tree.Nodes).All(n => n.Expanded || !n.HasChildren) + " " + Clipboard.GetText().Replace("\t", "|").Replace(Environment.NewLine, ";"));
+                    });
+                });
+                Assert.Equal("Nord True True True Alder|U01;Birch|U02;", log.Last());
+            }
+            finally
+            {
+                File.Delete(Csv);
+            }
+        }
+
+        private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
+
+        [Fact]
+        public void UnitDataImportPutsTheChosenColumnsOnTheUnitsByCode()
+        {
+            File.WriteAllText(UnitData, "pop,code,area\r\n12.5,U01,3\r\n7,\"U02\",x\r\n");
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    if (_stage == 5 && AnswerFile(form, UnitData))
+                        return null;
+                    if (form is Midavik.Plugins.UserActionsSet.Wizard.ImportCsvWizard && _stage == 6)
+                    {
+                        var columns = AllControls(form).OfType<Midavik.Plugins.UserActionsSet.Wizard.ImportColumnInfo>().ToList();
+                        ((RadioButton)columns[1].Controls.Find("_rbCodeColumn", true).First()).PerformClick();
+                        foreach (var column in columns)
+                            column.Import = column != columns[1];
+                        Click(form, "OK");
+                        return null;
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var data = ((IBoDataSetManagerOwner)main).GetBoDataSetManager().BoData;
+                        if (_stage == 4)
+                            Later(main, () => new FileActionImportFromCsv().Execute(main));
+                        if (_stage != 7)
+                            return null;
+                        return Close(main, string.Join(",", data.GetDataColumnInfoCollection().Select(c => c.Name)) + " " + data.IsModified + " "
+                            + string.Join(" ", new[] { "U01", "U02", "U03" }.Select(code => string.Join("/", data.GeoUnitByCode(code).ImportExportValues))));
+                    });
+                });
+                Assert.Equal("pop,area True 12.5/3 7/0 0/0", log.Last());
+            }
+            finally
+            {
+                File.Delete(UnitData);
+            }
+        }
+
+        private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls" };
+
+        [Fact]
+        public void TableExportsToCsvXlsxAndXlsWhichImportBackAsStructure()
+        {
+            try
+            {
+                var log = ProgramRun.Run(form =>
+                {
+                    // Stages 4-9: export to each file; 10-17: import the .xlsx then the .xls as a
+                    // structure, the unit names as the territories.
+                    if (_stage >= 4 && _stage < 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[(_stage - 4) / 2])))
+                        return null;
+                    if (_stage >= 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : 2])))
+                        return null;
+                    if (form is ImportCsvStructureWizard && (_stage == 12 || _stage == 16))
+                    {
+                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToDictionary(c => c.Controls.Find("_txtCoumnName", true).First().Text);
+                        ((ComboBox)columns["Code"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
+                        ((ComboBox)columns["Name"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
+                        Click(form, "OK");
+                        return string.Join(",", columns.Keys);
+                    }
+                    return NewProject(form, main =>
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        if (_stage == 4 || _stage == 6 || _stage == 8)
+                            Later(main, () => new FileActionExportToCsv().Execute(main));
+                        else if (_stage == 10 || _stage == 14)
+                            Later(main, () => new FileActionImportStructureFromCsv().Execute(main));
+                        else if (_stage == 13 || _stage == 17)
+                        {
+                            _stage++;
+                            return mgr.BoData.NodesForLevel(0).Count() + " " + mgr.BoData.IsModified;
+                        }
+                        else if (_stage == 18)
+                            return Close(main, File.ReadAllLines(Path.Combine(ProgramRun.Folder, Exports[0]))[1]);
+                        return null;
+                    });
+                });
+                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "\"U01\",\"Alder\",\"Unassigned\"," }, log);
+            }
+            finally
+            {
+                foreach (var file in Exports)
+                    File.Delete(Path.Combine(ProgramRun.Folder, file));
             }
         }
     }
