@@ -25,6 +25,7 @@ namespace Tm.Tests
     public class LocatedPointTests
     {
         private static int _stage;
+        private static DateTime _quiet;
 
         /// <summary>
         /// Starts tm.exe with the startup wizard on and runs the test's step on every open form;
@@ -77,6 +78,12 @@ namespace Tm.Tests
                 ((TabControl)page.Parent).SelectedTab = page;
                 return null;
             }
+            // A step on the main form waits a second after a dialog was seen, so that the dialog's
+            // modal loop has ended before the next step (Mono's modal loop would take the quit).
+            if (form != main)
+                _quiet = DateTime.Now.AddSeconds(1);
+            else if (DateTime.Now < _quiet)
+                return null;
             return _stage < 4 ? null : main;
         }
 
@@ -174,17 +181,132 @@ namespace Tm.Tests
             return note;
         }
 
+        private static string Press(Form form, string text)
+        {
+            _stage++;
+            Button button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text);
+            form.BeginInvoke(new Action(button.PerformClick));
+            return form.GetType().Name;
+        }
+
+        private static void Later(Form main, Action action)
+        {
+            _stage++;
+            main.BeginInvoke(action);
+        }
+
+        private static string Point(int id)
+        {
+            DataRow row = Table().Select("ID = " + id).FirstOrDefault();
+            // A click lands on a whole pixel, so the place is compared to one decimal.
+            return row == null ? "none" : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:F1};{1:F1}",
+                Convert.ToDouble(row["MAP_MapCoordinatesH"], System.Globalization.CultureInfo.InvariantCulture), Convert.ToDouble(row["MAP_MapCoordinatesW"], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
         [Fact]
-        public void TheSeriesPanelListsTheSeriesAndItsPoints()
+        public void TheSeriesPanelListsTheSeriesAndItsPointsAndOpensTheLayerProperties()
         {
             var log = RunOnSeries(form =>
             {
                 var main = Ready(form);
                 if (main == null)
                     return null;
-                return Close(main, Field<BindingSource>(main, "_bsSeries").Count + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count);
+                if (_stage == 4 && form == main)
+                {
+                    Later(main, () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(ProgramRun.Find(Panel(main), "_seriesGrid"), new object[] { EventArgs.Empty }));
+                    return Field<BindingSource>(main, "_bsSeries").Count + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count;
+                }
+                if (_stage == 5 && form.GetType().Name == "LayerPropertiesForm")
+                    return Press(form, "Cancel");
+                return _stage == 6 && form == main ? Close(main, "closed") : null;
             });
-            Assert.True(log.Count == 1 && log[0] == "1|3", string.Join("\n", log));
+            Assert.True(string.Join("|", log) == "1|3|LayerPropertiesForm|closed", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void AClickInTheAddModeAddsAPointToTheDatabase()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && form == main)
+                {
+                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeAddGeopoint().Execute(main);
+                    Later(main, () => Mouse(main, "MouseUp", 14.75, 50.75));
+                    return null;
+                }
+                if (_stage == 5 && form is GeoSerieItemEditForm)
+                    return Press(form, "OK");
+                return _stage == 6 && form == main ? Close(main, Table().Rows.Count + "|" + Point(4) + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count) : null;
+            });
+            Assert.True(string.Join("|", log) == "GeoSerieItemEditForm|4|14.8;50.8|4", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void DraggingAPointWritesItsNewPlaceToTheDatabase()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && form == main)
+                {
+                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeMoveGeopoint().Execute(main);
+                    Later(main, () => { Mouse(main, "MouseDown", 15.25, 50.75); Mouse(main, "MouseUp", 14.75, 51.25); });
+                    return null;
+                }
+                return _stage == 5 && form == main ? Close(main, Point(2)) : null;
+            });
+            Assert.True(log.Count == 1 && log[0] == "14.8;51.2", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void AClickInTheSelectModeSelectsThePointInTheDetailsGrid()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && form == main)
+                {
+                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeSelectGeopoint().Execute(main);
+                    Later(main, () => { Mouse(main, "MouseDown", 15.75, 51.25); Mouse(main, "MouseUp", 15.75, 51.25); });
+                    return null;
+                }
+                if (_stage != 5 || form != main)
+                    return null;
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main, "_gvSeriesDatail");
+                return Close(main, string.Join(",", view.GetSelectedRows().Select(r => view.GetDataRow(r)["ID"])));
+            });
+            Assert.True(log.Count == 1 && log[0] == "3", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void RemovingAPointAsksAndDeletesItFromTheDatabase()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && form == main)
+                {
+                    var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main, "_gvSeriesDatail");
+                    view.ClearSelection();
+                    view.SelectRow(1);
+                    Later(main, () => new MapActionSetViewerRemoveGeopoint().Execute(main));
+                    return null;
+                }
+                if (_stage == 5 && form != main)
+                    return Press(form, "Yes");
+                return _stage == 6 && form == main ? Close(main, Table().Rows.Count + "|" + Point(2) + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count) : null;
+            });
+            Assert.True(log.Count == 2 && log[1] == "2|none|2", string.Join("\n", log));
         }
     }
 }
