@@ -58,8 +58,18 @@ namespace Tm.Tests
         {
             var timer = new Timer { Interval = 300 };
             DateTime end = DateTime.Now.AddSeconds(60);
+            int idle = 0;
             timer.Tick += (sender, e) =>
             {
+                // A close that meets the end of a modal loop can leave Mono's main loop running
+                // with no window at all: the run is ended once no window has shown for a second.
+                idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
+                if (idle > 3)
+                {
+                    timer.Stop();
+                    Application.ExitThread();
+                    return;
+                }
                 if (DateTime.Now > end)
                 {
                     _log.Add("timeout");
