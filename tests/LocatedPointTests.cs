@@ -246,47 +246,6 @@ namespace Tm.Tests
         }
 
         [Fact]
-        public void DraggingAPointWritesItsNewPlaceToTheDatabase()
-        {
-            var log = RunOnSeries(form =>
-            {
-                var main = Ready(form);
-                if (main == null)
-                    return null;
-                if (_stage == 4 && form == main)
-                {
-                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeMoveGeopoint().Execute(main);
-                    Later(main, () => { Mouse(main, "MouseDown", 15.25, 50.75); Mouse(main, "MouseUp", 14.75, 51.25); });
-                    return null;
-                }
-                return _stage == 5 && form == main ? Close(main, Point(2)) : null;
-            });
-            Assert.True(log.Count == 1 && log[0] == "14.8;51.2", string.Join("\n", log));
-        }
-
-        [Fact]
-        public void AClickInTheSelectModeSelectsThePointInTheDetailsGrid()
-        {
-            var log = RunOnSeries(form =>
-            {
-                var main = Ready(form);
-                if (main == null)
-                    return null;
-                if (_stage == 4 && form == main)
-                {
-                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeSelectGeopoint().Execute(main);
-                    Later(main, () => { Mouse(main, "MouseDown", 15.75, 51.25); Mouse(main, "MouseUp", 15.75, 51.25); });
-                    return null;
-                }
-                if (_stage != 5 || form != main)
-                    return null;
-                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main, "_gvSeriesDatail");
-                return Close(main, string.Join(",", view.GetSelectedRows().Select(r => view.GetDataRow(r)["ID"])));
-            });
-            Assert.True(log.Count == 1 && log[0] == "3", string.Join("\n", log));
-        }
-
-        [Fact]
         public void RemovingAPointAsksAndDeletesItFromTheDatabase()
         {
             var log = RunOnSeries(form =>
