@@ -14,6 +14,7 @@ using PribeTia.Framework.LayerDataLib.XsdImpl;
 using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.MapAnalystControl.MapActions;
+using Midavik.Plugins.UserActionsSet;
 using PribeTia.Framework.LayerDataLib;
 using TatukGIS.NDK.WinForms;
 using Xunit;
@@ -66,10 +67,10 @@ namespace Tm.Tests
             return form is MainApplicationForm && _stage >= 3 && !Application.OpenForms.OfType<StartupWizardForm>().Any();
         }
 
-        private static T Run<T>(Func<T> body)
+        private static T Run<T>(Func<T> body, string settings = "")
         {
             string ssts = Path.Combine(ProgramRun.Folder, "midavik.ssts");
-            File.WriteAllText(ssts, "");
+            File.WriteAllText(ssts, settings);
             var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.GetFullPath(Path.Combine(ProgramRun.Folder, "..", "..", "bin", "MapServices.exe")) + "\" 8197")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             server.StandardOutput.ReadLine();
@@ -172,6 +173,110 @@ namespace Tm.Tests
                 return null;
             }));
             Assert.Equal(new[] { "Process error", "none 4" }, log);
+        }
+
+        private static void Call(Control control, Type type, string method, params object[] args)
+        {
+            type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, args);
+        }
+
+        private static string _note;
+
+        [Fact]
+        public void TheImageLayerIsSavedWithTheProjectComesBackOnOpenAndIsRemovedWithItsFiles()
+        {
+            string project = Path.Combine(Path.GetTempPath(), "tm-bg-" + Guid.NewGuid().ToString("N"), "North", "North.mprp");
+            Directory.CreateDirectory(Path.GetDirectoryName(project));
+            Environment.SetEnvironmentVariable("TM_TEST_PROJECT", project);
+            try
+            {
+                Run(() => ProgramRun.Run(form =>
+                {
+                    if (!NewProject(form))
+                        return null;
+                    if (_stage == 3)
+                        Later(form, () => new MapActionAddOSMLayer().Execute(form));
+                    else if (_stage == 4 && HasRaster() && !Busy() && Viewer(form).Get("__rasterLayer") != null)
+                        Later(form, () =>
+                        {
+                            FileActionSaveAction.SelectedFilePath = Environment.GetEnvironmentVariable("TM_TEST_PROJECT");
+                            new FileActionSaveAction().Execute(form);
+                            form.Close();
+                        });
+                    return null;
+                }));
+                var log = Run(() => ProgramRun.Run(form =>
+                {
+                    if (form.GetType().Name == "LicenceReminderDlg")
+                        ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                    else if (_stage == 0 && form is MainApplicationForm && Application.OpenForms.Count == 1 && Viewer(form).Get("__rasterLayer") != null)
+                    {
+                        string folder = ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder;
+                        string image = Viewer(form).Get("__rasterLayer").Path;
+                        _note = Path.GetFileName(image) + " " + (Path.GetDirectoryName(image) == folder) + " " + HasRaster() + " " + File.Exists(Path.Combine(folder, "osm.tfw"));
+                        Later(form, () => new MapActionRemoveImageLayer().Execute(form));
+                        return _note;
+                    }
+                    else if (_stage == 1 && form.GetType().Name.Contains("MessageBox"))
+                        Click(form, "Yes");
+                    else if (_stage == 2 && form is MainApplicationForm && Application.OpenForms.Count == 1)
+                    {
+                        string folder = ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder;
+                        Later(form, form.Close);
+                        return RasterFile() + " " + (Viewer(form).Get("__rasterLayer") == null) + " " + Directory.GetFiles(folder, "osm*").Length;
+                    }
+                    return null;
+                }, Environment.GetEnvironmentVariable("TM_TEST_PROJECT")));
+                Assert.Equal(new[] { "osm.tif True True True", "none True 0" }, log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TM_TEST_PROJECT", null);
+                Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(project)), true);
+                File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
+            }
+        }
+
+        [Fact]
+        public void GooglePropertiesTurnOnAutoRefreshAndTheImageFollowsAWheelZoomAndTheFullExtent()
+        {
+            var log = Run(() => ProgramRun.Run(form =>
+            {
+                if (form is GoogleMapsPropertiesForm && _stage == 4)
+                {
+                    ((CheckBox)ProgramRun.Find(form, "cbAutoRefreshMap")).Checked = true;
+                    Click(form, "OK");
+                    return null;
+                }
+                if (!NewProject(form))
+                    return null;
+                if (_stage == 3)
+                    Later(form, () => new MapActionImageLayerProperties().Execute(form));
+                else if (_stage == 5 && !Busy())
+                    Later(form, () => new MapActionRefreshGoogleLayer().Execute(form));
+                else if (_stage == 6 && HasRaster() && !Busy())
+                {
+                    _note = RasterFile() + " " + AllLayersManager.Instance.AutoRefreshRasterMap + " " + Tfw("google");
+                    var viewer = Viewer(form);
+                    Later(form, () => Call(viewer, typeof(Control), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, viewer.Width / 2, viewer.Height / 2, 240)));
+                    return _note;
+                }
+                else if (_stage == 7 && !Busy() && Tfw("google") != _note.Split(' ')[2])
+                {
+                    _note = Tfw("google");
+                    Later(form, () => new MapActionSetViewerFullExtent().Execute(form));
+                    return "wheel refreshed";
+                }
+                else if (_stage == 8 && !Busy() && Tfw("google") != _note)
+                {
+                    Later(form, form.Close);
+                    return "full extent refreshed " + RasterFile();
+                }
+                return null;
+            }), "google\nkey1");
+            Assert.Equal(4, log.Count);
+            Assert.StartsWith("google.tif True ", log[0]);
+            Assert.Equal(new[] { "wheel refreshed", "full extent refreshed google.tif" }, log.Skip(2));
         }
 
         [Fact]
