@@ -67,10 +67,12 @@ namespace Tm.Tests
             return form is MainApplicationForm && _stage >= 3 && !Application.OpenForms.OfType<StartupWizardForm>().Any();
         }
 
-        private static T Run<T>(Func<T> body, string settings = "")
+        private static T Run<T>(Func<T> body, string provider = "osm")
         {
             string ssts = Path.Combine(ProgramRun.Folder, "midavik.ssts");
-            File.WriteAllText(ssts, settings);
+            File.WriteAllText(ssts, "");
+            // The raster map settings: the provider, then the Google key.
+            File.WriteAllText(Path.Combine(ProgramRun.Folder, "midavik.gkey"), provider + "\nkey1");
             var server = Process.Start(new ProcessStartInfo("mono", "\"" + Path.GetFullPath(Path.Combine(ProgramRun.Folder, "..", "..", "bin", "MapServices.exe")) + "\" 8197")
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
             server.StandardOutput.ReadLine();
@@ -85,6 +87,7 @@ namespace Tm.Tests
                 Environment.SetEnvironmentVariable("http_proxy", null);
                 server.Kill();
                 File.Delete(ssts);
+                File.Delete(Path.Combine(ProgramRun.Folder, "midavik.gkey"));
             }
         }
 
@@ -273,10 +276,8 @@ namespace Tm.Tests
                     return "full extent refreshed " + RasterFile();
                 }
                 return null;
-            }), "google\nkey1");
-            Assert.Equal(4, log.Count);
-            Assert.StartsWith("google.tif True ", log[0]);
-            Assert.Equal(new[] { "wheel refreshed", "full extent refreshed google.tif" }, log.Skip(2));
+            }), "google");
+            Assert.Matches("^google.tif True [0-9.]+\\|wheel refreshed\\|full extent refreshed google.tif$", string.Join("|", log));
         }
 
         [Fact]
