@@ -233,6 +233,63 @@ namespace Tm.Tests
             Assert.Equal(new[] { "chart", "sum([Sales].[v])|12|12" }, log);
         }
 
+        [Fact]
+        public void PieChartMapDrawsAWedgePerDataRowAndUnit()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (form is MainApplicationForm && _stage == 3)
+                {
+                    SeriesManager.Instance.RegisterSeriesCollection(new Series());
+                    Later(form, () => new MapActionCreatePieMapWizard().Execute(form));
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 4)
+                {
+                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _formula = "sum([Sales].[v])";
+                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                    return null;
+                }
+                if (form is ExpressionEditor && (_stage == 5 || _stage == 7))
+                {
+                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 6 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                {
+                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _formula = "sum([Sales].[v])*2";
+                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    Field<DevExpress.XtraGrid.Views.Grid.GridView>(fields, "_mainView").FocusedRowHandle = 1;
+                    Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                {
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return "chart";
+                }
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                    return null;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<PieChartLayerType>().Single();
+                var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                form.BeginInvoke(new Action(form.Close));
+                // each unit gets a wedge per row in the row's colour, and a label per wedge
+                var colours = layer.DataDefinitions.Select(d => d.DataDefColor.GetColor().ToArgb()).ToArray();
+                return string.Join(",", layer.DataDefinitions.Select(d => d.Definition.Trim())) + "|" + gis.Items.Count + "|"
+                    + string.Join(",", gis.Items.Where(s => !(s is TGIS_ShapePoint)).GroupBy(s => Array.IndexOf(colours, s.Params.Area.Color.ToArgb())).Select(g => g.Key + ":" + g.Count()));
+            });
+            Assert.Equal(new[] { "chart", "sum([Sales].[v]),sum([Sales].[v])*2|48|0:12,1:12" }, log);
+        }
+
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
         {
             return new RangeLayerType
