@@ -290,6 +290,27 @@ namespace Tm.Tests
             Assert.Equal(new[] { "chart", "sum([Sales].[v]),sum([Sales].[v])*2|48|0:12,1:12" }, log);
         }
 
+        [Fact]
+        public void ShowAllLayersMakesTheHiddenLayersVisibleOnTheMap()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form) || !(form is MainApplicationForm) || Application.OpenForms.Count > 1 || _stage > 5)
+                    return null;
+                var layers = AllLayersManager.Instance.Layers.Where(l => l is HierarchyLayerType || l is BackgroundLayerType).ToList();
+                string shown = layers.Count + ":" + string.Join(",", layers.Select(l => l.Visible + "/" + Viewer(form).Items.First(g => g.Name == l.LayerKey).Active));
+                if (_stage == 3)
+                    layers.ForEach(l => l.Visible = false);
+                else if (_stage == 4)
+                    new MapActionShowAllLayers().Execute(form);
+                else
+                    form.BeginInvoke(new Action(form.Close));
+                _stage++;
+                return _stage == 4 ? null : shown;
+            });
+            Assert.Equal(new[] { "2:False/False,False/False", "2:True/True,True/True" }, log);
+        }
+
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
         {
             return new RangeLayerType
