@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Midavik.Apps.MidavikMain;
+using Midavik.Plugins.MapAnalystControl;
 using Midavik.Apps.MidavikMain.Print;
 using Midavik.Plugins.MapAnalystControl.ReportsControls;
 using PribeTia.Framework.LayerDataLib.LegendViews;
@@ -309,6 +310,42 @@ namespace Tm.Tests
                 return _stage == 4 ? null : shown;
             });
             Assert.Equal(new[] { "2:False/False,False/False", "2:True/True,True/True" }, log);
+        }
+
+        [Fact]
+        public void LayerPropertiesApplyTheEditedCopyOnOkAndLeaveTheLayerOnCancel()
+        {
+            var log = WithNewProject(form =>
+            {
+                _formula = "sum([Sales].[v])";
+                if (NewProject(form))
+                    return null;
+                string note = RangesWizard(form, 3, "Ranges red");
+                if (note != null)
+                    return note;
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1)
+                {
+                    var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                    var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                    string state = layer.Rules.Length + ":" + gis.Items.Select(s => s.Params.Area.Color.ToArgb()).Distinct().Count();
+                    if (_stage == 12)
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return state;
+                    }
+                    ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = layer;
+                    Later(form, () => new MapActionActiveLayerProperties().Execute(form));
+                    return state;
+                }
+                if (form is LayerPropertiesForm && (_stage == 9 || _stage == 11))
+                {
+                    AllControls(form).OfType<TextBox>().First(t => t.Name == "_txtNumberOfCLasses").Text = _stage == 9 ? "3" : "2";
+                    Later(form, ((Button)ProgramRun.Find(form, _stage == 9 ? "_btnOK" : "_btnCancel")).PerformClick);
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "rules", "5:5", "3:3", "3:3" }, log);
         }
 
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
