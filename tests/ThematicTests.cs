@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Midavik.Apps.MidavikMain;
+using Midavik.Plugins.MapAnalystControl;
 using Midavik.Apps.MidavikMain.Print;
 using Midavik.Plugins.MapAnalystControl.ReportsControls;
 using PribeTia.Framework.LayerDataLib.LegendViews;
@@ -231,6 +232,120 @@ namespace Tm.Tests
                 return layer.DataDefinitions.Single().Definition.Trim() + "|" + gis.Items.Count + "|" + string.Join(",", gis.Items.Select(b => Math.Round(b.Extent.YMax - b.Extent.YMin, 3)).Distinct().Count());
             });
             Assert.Equal(new[] { "chart", "sum([Sales].[v])|12|12" }, log);
+        }
+
+        [Fact]
+        public void PieChartMapDrawsAWedgePerDataRowAndUnit()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (form is MainApplicationForm && _stage == 3)
+                {
+                    SeriesManager.Instance.RegisterSeriesCollection(new Series());
+                    Later(form, () => new MapActionCreatePieMapWizard().Execute(form));
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 4)
+                {
+                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _formula = "sum([Sales].[v])";
+                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                    return null;
+                }
+                if (form is ExpressionEditor && (_stage == 5 || _stage == 7))
+                {
+                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 6 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                {
+                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _formula = "sum([Sales].[v])*2";
+                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    Field<DevExpress.XtraGrid.Views.Grid.GridView>(fields, "_mainView").FocusedRowHandle = 1;
+                    Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
+                    return null;
+                }
+                if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                {
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return "chart";
+                }
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                    return null;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<PieChartLayerType>().Single();
+                var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                form.BeginInvoke(new Action(form.Close));
+                // each unit gets a wedge per row in the row's colour, and a label per wedge
+                var colours = layer.DataDefinitions.Select(d => d.DataDefColor.GetColor().ToArgb()).ToArray();
+                return string.Join(",", layer.DataDefinitions.Select(d => d.Definition.Trim())) + "|" + gis.Items.Count + "|"
+                    + string.Join(",", gis.Items.Where(s => !(s is TGIS_ShapePoint)).GroupBy(s => Array.IndexOf(colours, s.Params.Area.Color.ToArgb())).Select(g => g.Key + ":" + g.Count()));
+            });
+            Assert.Equal(new[] { "chart", "sum([Sales].[v]),sum([Sales].[v])*2|48|0:12,1:12" }, log);
+        }
+
+        [Fact]
+        public void ShowAllLayersMakesTheHiddenLayersVisibleOnTheMap()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form) || !(form is MainApplicationForm) || Application.OpenForms.Count > 1 || _stage > 5)
+                    return null;
+                var layers = AllLayersManager.Instance.Layers.Where(l => l is HierarchyLayerType || l is BackgroundLayerType).ToList();
+                string shown = layers.Count + ":" + string.Join(",", layers.Select(l => l.Visible + "/" + Viewer(form).Items.First(g => g.Name == l.LayerKey).Active));
+                if (_stage == 3)
+                    layers.ForEach(l => l.Visible = false);
+                else if (_stage == 4)
+                    new MapActionShowAllLayers().Execute(form);
+                else
+                    form.BeginInvoke(new Action(form.Close));
+                _stage++;
+                return _stage == 4 ? null : shown;
+            });
+            Assert.Equal(new[] { "2:False/False,False/False", "2:True/True,True/True" }, log);
+        }
+
+        [Fact]
+        public void LayerPropertiesApplyTheEditedCopyOnOkAndLeaveTheLayerOnCancel()
+        {
+            var log = WithNewProject(form =>
+            {
+                _formula = "sum([Sales].[v])";
+                if (NewProject(form))
+                    return null;
+                string note = RangesWizard(form, 3, "Ranges red");
+                if (note != null)
+                    return note;
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1)
+                {
+                    var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                    var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
+                    string state = layer.Rules.Length + ":" + gis.Items.Select(s => s.Params.Area.Color.ToArgb()).Distinct().Count();
+                    if (_stage == 12)
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return state;
+                    }
+                    ((IAllLayerManager)AllLayersManager.Instance).ActiveLayer = layer;
+                    Later(form, () => new MapActionActiveLayerProperties().Execute(form));
+                    return state;
+                }
+                if (form is LayerPropertiesForm && (_stage == 9 || _stage == 11))
+                {
+                    AllControls(form).OfType<TextBox>().First(t => t.Name == "_txtNumberOfCLasses").Text = _stage == 9 ? "3" : "2";
+                    Later(form, ((Button)ProgramRun.Find(form, _stage == 9 ? "_btnOK" : "_btnCancel")).PerformClick);
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "rules", "5:5", "3:3", "3:3" }, log);
         }
 
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
