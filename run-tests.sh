@@ -3,11 +3,12 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build tm.sln -nologo -v q
+log=$(mktemp)
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 set +e
-timeout 1500 xvfb-run -a mono "$runner" tests/bin/Tm.Tests.dll -noshadow -parallel none | tee /tmp/tm-tests.log
+timeout 1500 xvfb-run -a mono "$runner" tests/bin/Tm.Tests.dll -noshadow -parallel none | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
-sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' /tmp/tm-tests.log |
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" |
   awk '{ printf "%d passed, %d failed, %d skipped\n", $1 - $2 - $3 - $4, $2 + $3, $4 }'
 exit $rc
