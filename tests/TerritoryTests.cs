@@ -26,6 +26,13 @@ namespace Tm.Tests
         private static int _stage;
         private static readonly string Csv = Path.Combine(ProgramRun.Folder, "structure.csv");
 
+        static TerritoryTests()
+        {
+            // Mono's file dialog opens on the desktop folder on a fresh machine, and stops with a
+            // message while that folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+        }
+
         private static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
@@ -83,7 +90,8 @@ namespace Tm.Tests
         }
 
         /// <summary>
-        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path.
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
+        /// dialog's folder listing thread is done (it fails on a closed dialog).
         /// </summary>
         private static bool AnswerFile(Form form, string path)
         {
@@ -91,6 +99,10 @@ namespace Tm.Tests
                 return false;
             const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
             var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
             Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
             return true;
