@@ -62,11 +62,11 @@ namespace Tm.Tests
             timer.Tick += (sender, e) =>
             {
                 // A close that meets the end of a modal loop can leave Mono's main loop running
-                // with no window at all: the run is ended once no window has shown for a second,
-                // and again at each tick, as a modal loop that is ending can take the first quit.
+                // with no window at all: the run is ended once no window has shown for a second.
                 idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
                 if (idle > 3)
                 {
+                    timer.Stop();
                     Application.ExitThread();
                     return;
                 }
