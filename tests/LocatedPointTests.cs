@@ -11,6 +11,10 @@ using Midavik.Framework.Common.Enums;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.DML.Common;
 using Midavik.Plugins.DML.DataMediatorLib;
+using Midavik.Plugins.MapAnalystControl;
+using Midavik.Framework.BusinessObjects.Helpers;
+using PribeTia.Framework.LayerDataLib;
+using PribeTia.Framework.LayerDataLib.XsdImpl;
 using Midavik.Plugins.MapAnalystControl.GeoSeriesGui;
 using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
@@ -174,6 +178,80 @@ namespace Tm.Tests
                 .Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
         }
 
+        private static string _layout;
+        private static readonly string Svg = Path.Combine(ProgramRun.Folder, "marker.svg");
+
+        /// <summary>
+        /// The map has its final layout when the series' markers are drawn, no redraw is pending
+        /// and the map's size and extent are the same as at the previous step: only then are the
+        /// screen points of MapToScreen those the map keeps.
+        /// </summary>
+        private static bool Settled(Form main)
+        {
+            TGIS_ViewerWnd viewer = Viewer(main);
+            var markers = viewer.Get("Shops") as TGIS_LayerVector;
+            var control = AllControls(main).OfType<AnalystControl>().First();
+            var redraw = (Timer)typeof(AnalystControl).GetField("redrawTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+            string layout = viewer.ClientSize + " " + viewer.VisibleExtent.XMin + " " + viewer.VisibleExtent.YMax + " " + viewer.Zoom;
+            bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && !redraw.Enabled;
+            _layout = layout;
+            return settled;
+        }
+
+        /// <summary>
+        /// Picks the item of a column list of the point definition by its name.
+        /// </summary>
+        private static void Choose(object columns, string name)
+        {
+            var list = AllControls((Control)columns).OfType<ComboBox>().First();
+            list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(c => c.ToString() == name);
+        }
+
+        /// <summary>
+        /// Answers Mono's own file dialog with the given path, once its folder listing is done.
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
+        /// <summary>
+        /// The colour the map draws at the given pixels below the given longitude and latitude.
+        /// </summary>
+        private static System.Drawing.Color Drawn(Form main, double x, double y, int down)
+        {
+            TGIS_ViewerWnd viewer = Viewer(main);
+            string file = Path.Combine(ProgramRun.Folder, "map.png");
+            viewer.ExportToImage(file, viewer.VisibleExtent, viewer.ClientSize.Width, viewer.ClientSize.Height, 100, 0, 0);
+            System.Drawing.Point at = viewer.MapToScreen(new TGIS_Point(x, y));
+            using (var image = new System.Drawing.Bitmap(file))
+                return image.GetPixel(at.X, at.Y + down);
+        }
+
+        /// <summary>
+        /// The series layer's marker style, colour, sizes and labels, the sizes of its markers on the
+        /// map, the colour drawn inside the third one (10 pixels above its centre, off its label)
+        /// and whether its marker file is in the project's symbols.
+        /// </summary>
+        private static string Markers(Form main)
+        {
+            var layer = (GeoSerieLayerType)AllLayersManager.Instance.Layers.First(l => l.Caption == "Shops");
+            var markers = ((TGIS_LayerVector)Viewer(main).Get("Shops")).Items.Select(s => s.Params.Marker.Size);
+            return (TGIS_MarkerStyle)layer.MarkerStyle + " " + layer.MarkerColor.GetColor().Name + " " + layer.MarkerSizeMin + "-" + layer.MarkerSizeMax + " " + layer.LabelDefinition.ShownLabel
+                + " " + string.Join(",", markers) + " " + Drawn(main, 15.75, 51.25, -10).Name
+                + (layer.UseMarkerFile ? " " + File.Exists(Path.Combine(ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpSymbolsFolder, layer.MarkerFileName)) : "");
+        }
+
         private static string Close(Form form, string note)
         {
             _stage = 100;
@@ -243,6 +321,58 @@ namespace Tm.Tests
                 return _stage == 6 && form == main ? Close(main, Table().Rows.Count + "|" + Point(4) + "|" + Field<BindingSource>(main, "_bsSeriesDetail").Count) : null;
             });
             Assert.True(string.Join("|", log) == "GeoSerieItemEditForm|4|14.8;50.8|4", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void ThePointDefinitionSetsTheMarkersTheMapDraws()
+        {
+            // A green square as the marker file.
+            File.WriteAllText(Svg, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"10\" height=\"10\"><rect width=\"10\" height=\"10\" fill=\"#00ff00\"/></svg>");
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            var log = RunOnSeries(form =>
+            {
+                if (_stage == 8 && AnswerFile(form, Svg))
+                    return null;
+                var main = Ready(form);
+                var definition = AllControls(form).OfType<GeoSerieDefinitionCtrl>().FirstOrDefault();
+                Func<string, object> field = name => typeof(GeoSerieDefinitionCtrl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(definition);
+                if ((_stage == 4 || _stage == 6) && form == main && Settled(main))
+                {
+                    string note = _stage == 4 ? null : Markers(main);
+                    Later(main, () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(ProgramRun.Find(Panel(main), "_seriesGrid"), new object[] { EventArgs.Empty }));
+                    return note;
+                }
+                if (_stage == 5 && definition != null)
+                {
+                    // Circles in blue, sized by the sales between 8 and 24 pixels, labelled with the shop.
+                    ((Midavik.Plugins.SeriesDefinitionControls.MarkerStyleControl)field("_markerStyleCtrl")).MarkerStyle = (int)TGIS_MarkerStyle.Circle;
+                    ((Midavik.Plugins.SeriesDefinitionControls.MarkerColorControl)field("_markerColorCtrl")).MarkerColor = System.Drawing.Color.Blue;
+                    Choose(field("_ddSerieColumnForGrouping"), "Sales");
+                    ((DevExpress.XtraEditors.RadioGroup)field("_rgGroupingMethod")).SelectedIndex = 0;
+                    ((DevExpress.XtraEditors.SpinEdit)field("_spMarkerMinSize")).Value = 8;
+                    ((DevExpress.XtraEditors.SpinEdit)field("_spMarkerMaxSize")).Value = 24;
+                    ((DevExpress.XtraEditors.CheckEdit)field("_cbShowlabels")).Checked = true;
+                    Choose(field("_ddSerieColumnForLabeling"), "Shop");
+                    return Press(form, "OK");
+                }
+                if (_stage == 7 && definition != null)
+                {
+                    ((DevExpress.XtraEditors.CheckEdit)field("cbLoadMarkerFromFile")).Checked = true;
+                    Later(form, AllControls((Control)field("edImportFile")).OfType<Button>().First().PerformClick);
+                }
+                if (_stage == 9 && definition != null && field("_markerFileName") != null)
+                {
+                    // The preview of the file in the definition tab.
+                    var preview = ((Control)field("ehSVG")).Controls[0];
+                    var drawn = new System.Drawing.Bitmap(preview.Width, preview.Height);
+                    preview.DrawToBitmap(drawn, new System.Drawing.Rectangle(0, 0, drawn.Width, drawn.Height));
+                    Press(form, "OK");
+                    return preview.Visible + " " + drawn.GetPixel(drawn.Width / 2, drawn.Height / 2).Name;
+                }
+                return _stage == 10 && form == main && Settled(main) ? Close(main, Markers(main)) : null;
+            });
+            Assert.True(string.Join("|", log) == "LayerPropertiesForm|Circle ff0000ff 8-24 Code -8,-16,-24 ff0000ff|True ff00ff00|Circle ff0000ff 8-24 Code -8,-16,-24 ff00ff00 True", string.Join("\n", log));
         }
 
         [Fact]

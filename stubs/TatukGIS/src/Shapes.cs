@@ -255,7 +255,7 @@ namespace TatukGIS.NDK
     {
         private readonly Dictionary<string, TGIS_Symbol> _symbols = new Dictionary<string, TGIS_Symbol>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>Loads a marker image once; a file that is no bitmap gives a symbol without image.</summary>
+        /// <summary>Loads a marker image (a bitmap or an SVG drawing) once; a file that is neither gives a symbol without image.</summary>
         public TGIS_Symbol Prepare(string path)
         {
             TGIS_Symbol symbol;
@@ -264,7 +264,7 @@ namespace TatukGIS.NDK
                 symbol = new TGIS_Symbol();
                 try
                 {
-                    symbol.Image = new Bitmap(path);
+                    symbol.Image = path.EndsWith(".svg", StringComparison.OrdinalIgnoreCase) ? Svg.SvgDocument.Open(path).Draw() : new Bitmap(path);
                 }
                 catch (Exception)
                 {
