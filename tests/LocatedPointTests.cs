@@ -182,9 +182,10 @@ namespace Tm.Tests
         private static readonly string Svg = Path.Combine(ProgramRun.Folder, "marker.svg");
 
         /// <summary>
-        /// The map has its final layout when the series' markers are drawn, no redraw is pending
-        /// and the map's size and extent are the same as at the previous step: only then are the
-        /// screen points of MapToScreen those the map keeps.
+        /// The map has its final layout when the series' markers are drawn, no redraw of the map or
+        /// of the details grid is pending and the map's size and extent are the same as at the
+        /// previous step: only then are the screen points of MapToScreen those the map keeps, and
+        /// a selection in the grid stays.
         /// </summary>
         private static bool Settled(Form main)
         {
@@ -193,7 +194,7 @@ namespace Tm.Tests
             var control = AllControls(main).OfType<AnalystControl>().First();
             var redraw = (Timer)typeof(AnalystControl).GetField("redrawTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
             string layout = viewer.ClientSize + " " + viewer.VisibleExtent.XMin + " " + viewer.VisibleExtent.YMax + " " + viewer.Zoom;
-            bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && !redraw.Enabled;
+            bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && !redraw.Enabled && !Field<Timer>(main, "redrawTimer").Enabled;
             _layout = layout;
             return settled;
         }
@@ -310,7 +311,7 @@ namespace Tm.Tests
                 var main = Ready(form);
                 if (main == null)
                     return null;
-                if (_stage == 4 && form == main)
+                if (_stage == 4 && form == main && Settled(main))
                 {
                     new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeAddGeopoint().Execute(main);
                     Later(main, () => Mouse(main, "MouseUp", 14.75, 50.75));
@@ -375,6 +376,70 @@ namespace Tm.Tests
             Assert.True(string.Join("|", log) == "LayerPropertiesForm|Circle ff0000ff 8-24 Code -8,-16,-24 ff0000ff|True ff00ff00|Circle ff0000ff 8-24 Code -8,-16,-24 ff00ff00 True", string.Join("\n", log));
         }
 
+        /// <summary>
+        /// The ids of the rows selected in the details grid.
+        /// </summary>
+        private static string Selected(Form main)
+        {
+            var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main, "_gvSeriesDatail");
+            return string.Join(",", view.GetSelectedRows().Select(r => view.GetDataRow(r)["ID"]));
+        }
+
+        /// <summary>
+        /// The map's selection: the layer and the point of the marker it shows, and whether the
+        /// map shows it at the given longitude and latitude.
+        /// </summary>
+        private static string MapSelection(Form main, double x, double y)
+        {
+            var selection = (SelectionLayerType)AllLayersManager.Instance.Layers.First(l => l is SelectionLayerType);
+            var layer = AllLayersManager.Instance.Layers.First(l => l.LayerKey == selection.SourceLayerKey);
+            var shown = ((TGIS_LayerVector)Viewer(main).Get("__selectionLayer")).Locate(new TGIS_Point(x, y), 1 / Viewer(main).Zoom);
+            return layer.Caption + " " + layer.AssignedCache.GetAssignedA(selection.UnitId) + " " + (shown != null);
+        }
+
+        [Fact]
+        public void DraggingAPointSelectsItAndWritesItsNewPlaceToTheDatabase()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && Settled(main))
+                {
+                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeMoveGeopoint().Execute(main);
+                    Later(main, () => { Mouse(main, "MouseDown", 15.25, 50.75); Mouse(main, "MouseMove", 14.75, 51.25); Mouse(main, "MouseUp", 14.75, 51.25); });
+                    return null;
+                }
+                if (_stage != 5 || !Settled(main))
+                    return null;
+                // The marker is drawn at its new place.
+                var marker = ((TGIS_LayerVector)Viewer(main).Get("Shops")).Locate(new TGIS_Point(14.75, 51.25), 1 / Viewer(main).Zoom);
+                var layer = AllLayersManager.Instance.Layers.First(l => l.Caption == "Shops");
+                return Close(main, Point(2) + "|" + (marker == null ? "none" : layer.AssignedCache.GetAssignedA(marker.Uid).ToString()) + "|" + MapSelection(main, 14.75, 51.25));
+            });
+            Assert.True(string.Join("|", log) == "14.8;51.2|2|Shops 2 True", string.Join("\n", log));
+        }
+
+        [Fact]
+        public void AClickInTheSelectModeSelectsThePointOnTheMapAndInTheDetailsGrid()
+        {
+            var log = RunOnSeries(form =>
+            {
+                var main = Ready(form);
+                if (main == null)
+                    return null;
+                if (_stage == 4 && Settled(main))
+                {
+                    new Midavik.Plugins.MapAnalystControl.MapActions.MapActionSetViewerModeSelectGeopoint().Execute(main);
+                    Later(main, () => { Mouse(main, "MouseDown", 15.75, 51.25); Mouse(main, "MouseUp", 15.75, 51.25); });
+                    return null;
+                }
+                return _stage == 5 && Settled(main) ? Close(main, Selected(main) + "|" + MapSelection(main, 15.75, 51.25)) : null;
+            });
+            Assert.True(string.Join("|", log) == "3|Shops 3 True", string.Join("\n", log));
+        }
+
         [Fact]
         public void RemovingAPointAsksAndDeletesItFromTheDatabase()
         {
@@ -383,7 +448,7 @@ namespace Tm.Tests
                 var main = Ready(form);
                 if (main == null)
                     return null;
-                if (_stage == 4 && form == main)
+                if (_stage == 4 && form == main && Settled(main))
                 {
                     var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main, "_gvSeriesDatail");
                     view.ClearSelection();

@@ -244,7 +244,7 @@ namespace Midavik.Plugins.MapAnalystControl.GeoSeriesGui
                 selectionLayerType.SetZoom = false;
                 selectionLayerType.SourceLayerKey = args.LayerKey;
                 selectionLayerType.UnitIdSpecified = true;
-                selectionLayerType.UnitId = args.DataId;
+                selectionLayerType.UnitId = gs.AssignedCache.GetAssignedB(args.DataId);
                 AllLayersManager.Instance.UpdateSelectionLayer(selectionLayerType);  
               }
             }
