@@ -348,6 +348,76 @@ namespace Tm.Tests
             Assert.Equal(new[] { "rules", "5:5", "3:3", "3:3" }, log);
         }
 
+        /// <summary>
+        /// In the label dialog: picks the layer, its label (the radio button's name) and background.
+        /// </summary>
+        private static void LabelChoice(Form dialog, int layer, string label, int background)
+        {
+            AllControls(dialog).OfType<ListBoxControl>().First().SelectedIndex = layer;
+            ((RadioButton)ProgramRun.Find(dialog, label)).PerformClick();
+            ((RadioGroup)ProgramRun.Find(dialog, "_radioGroupBackground")).SelectedIndex = background;
+        }
+
+        private static string Labels(Form main, string layer)
+        {
+            var viewer = Viewer(main);
+            var gis = viewer.Items.First(l => l.Name == layer);
+            var p = ((TGIS_LayerVector)gis).Params.Labels;
+            var bmp = new Bitmap(viewer.Width, viewer.Height);
+            viewer.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            bool red = false;
+            for (int x = 0; x < bmp.Width && !red; x++)
+                for (int y = 0; y < bmp.Height && !red; y++)
+                    red = bmp.GetPixel(x, y).ToArgb() == Color.Red.ToArgb();
+            return gis.Active && p.Visible ? p.Field + " " + p.Pattern + " " + p.Color.Name + " " + p.FontColor.Name + " " + (int)p.Position + " " + p.Font.Size + " " + p.Font.Bold + " red:" + red : "off";
+        }
+
+        [Fact]
+        public void LabelSettingsOfAllLayersReachTheMap()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1)
+                {
+                    string note = _stage == 3 ? null : Labels(form, "units") + "|" + Labels(form, "__labelLayer__layer0");
+                    if (_stage == 9)
+                        form.BeginInvoke(new Action(form.Close));
+                    else
+                        Later(form, () => new MapActionLabelSelection().Execute(form));
+                    return note;
+                }
+                if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 4)
+                {
+                    // the units by name, no background, in a red bold 14 pt font at the upper right
+                    LabelChoice(form, 1, "_radioButtonLabelName", 0);
+                    ((RadioButton)ProgramRun.Find(form, "_rb3")).PerformClick();
+                    var fontDialog = Field<FontDialog>(form, "_chooseFontDialog");
+                    fontDialog.Font = new Font("Arial", 14F, FontStyle.Bold);
+                    fontDialog.Color = Color.Red;
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnFont")).PerformClick);
+                }
+                else if (form.GetType().Name == "DialogForm" && _stage == 5)
+                    Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick);
+                else if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 6 && Application.OpenForms.Count == 2)
+                {
+                    // the territories by name with a halo
+                    LabelChoice(form, 0, "_radioButtonLabelName", 1);
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnOK")).PerformClick);
+                }
+                else if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 8)
+                {
+                    // the units by code in a box, the territories off
+                    LabelChoice(form, 1, "_radioButtonLabelCode", 2);
+                    LabelChoice(form, 0, "_radioButtonLabelOff", 1);
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnOK")).PerformClick);
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "NAME Clear Transparent ffff0000 4 14 True red:True|NAME Clear White ff000000 16 8.25 False red:True", "CODE Solid White ffff0000 4 14 True red:True|off" }, log);
+        }
+
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
         {
             return new RangeLayerType

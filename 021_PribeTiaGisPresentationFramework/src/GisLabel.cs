@@ -36,8 +36,7 @@ namespace PribeTia.GisPresentationFramework
             _shapePoint.Params.Labels.Color = Color.White;
             _shapePoint.Params.Labels.OutlineColor = Color.White;
             _shapePoint.Params.Labels.FontColor = labelColor;
-            // Clear patterns hide the label background and outline; only the font color stays
-            // visible.
+            // Clear patterns draw no box and no outline; the text gets a halo of the white Color.
             _shapePoint.Params.Labels.OutlinePattern = TGIS_BrushStyle.Clear;
             _shapePoint.Params.Labels.Pattern = TGIS_BrushStyle.Clear;
         }

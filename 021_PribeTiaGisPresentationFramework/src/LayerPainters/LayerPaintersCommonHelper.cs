@@ -34,9 +34,13 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
             // must share numeric values.
             dest.Position = (TGIS_LabelPositions)src.Position;
 
-            // Any other background type keeps the clear pattern set above.
+            // A clear pattern draws a halo of Color around the text; None clears it.
             switch (src.LabelBackground)
             {
+                case LabelBackgroundType.None:
+                    dest.FontColor = src.FontColor.GetColor();
+                    dest.Color = Color.Transparent;
+                    break;
                 case LabelBackgroundType.Halo:
                     dest.FontColor = src.FontColor.GetColor();
                     dest.Color = Color.White;

@@ -712,6 +712,20 @@ namespace TatukGIS.NDK.WinForms
                     g.FillRectangle(brush, box);
                 }
             }
+            else if (p.Color.A != 0)
+            {
+                // A clear pattern leaves a halo of Color around the text.
+                using (var brush = new SolidBrush(p.Color))
+                {
+                    for (int dx = -2; dx <= 2; dx++)
+                    {
+                        for (int dy = -2; dy <= 2; dy++)
+                        {
+                            g.DrawString(text, p.Font, brush, box.X + dx, box.Y + dy);
+                        }
+                    }
+                }
+            }
             if (p.OutlinePattern == TGIS_BrushStyle.Solid)
             {
                 using (var pen = new Pen(p.OutlineColor))
