@@ -313,6 +313,42 @@ namespace Tm.Tests
         }
 
         [Fact]
+        public void RemovingTheActiveLayerIsRefusedForTheTerritoriesAndAsksForAThematicLayer()
+        {
+            var log = WithNewProject(form =>
+            {
+                _formula = "sum([Sales].[v])";
+                if (NewProject(form))
+                    return null;
+                string note = RangesWizard(form, 3, "Ranges red");
+                if (note != null)
+                    return note;
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12 || _stage == 14) && Application.OpenForms.Count == 1)
+                {
+                    var manager = (IAllLayerManager)AllLayersManager.Instance;
+                    string state = string.Join(",", AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Select(l => l.Caption + ":" + Viewer(form).Items.Any(g => g.Name == l.LayerKey)));
+                    if (_stage == 14)
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return state;
+                    }
+                    manager.ActiveLayer = _stage == 8 ? AllLayersManager.Instance.Layers.OfType<HierarchyLayerType>().First() : (AnalystLayerBase)AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                    Later(form, () => new MapActionRemoveActiveLayer().Execute(form));
+                    return state;
+                }
+                if (!(form is MainApplicationForm) && (_stage == 9 || _stage == 11 || _stage == 13))
+                {
+                    var button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == (_stage == 9 ? "OK" : _stage == 11 ? "No" : "Yes"));
+                    Later(form, button.PerformClick);
+                    return form.Text + ":" + button.Text;
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "rules", "Range  1:True", "Invalid operation:OK", "Range  1:True", "Confirmation:No", "Range  1:True", "Confirmation:Yes", "" }, log);
+        }
+
+        [Fact]
         public void LayerPropertiesApplyTheEditedCopyOnOkAndLeaveTheLayerOnCancel()
         {
             var log = WithNewProject(form =>
