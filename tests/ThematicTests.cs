@@ -454,6 +454,78 @@ namespace Tm.Tests
             Assert.Equal(new[] { "NAME Clear Transparent ffff0000 4 14 True red:True|NAME Clear White ff000000 16 8.25 False red:True", "CODE Solid White ffff0000 4 14 True red:True|off" }, log);
         }
 
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
+        /// dialog's folder listing thread is done (it fails on a closed dialog).
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
+        private static readonly string[] Exports = new[] { "map.png", "map.jpg", "map.tif" }.Select(f => Path.Combine(Path.GetTempPath(), "tm-export", f)).ToArray();
+        private static readonly Size[] ExportSizes = { new Size(1000, 700), new Size(900, 650), new Size(1200, 800) };
+
+        [Fact]
+        public void TheMapIsExportedAsPngJpegOrTiffOfTheChosenSize()
+        {
+            // Mono's file dialog stops with a message while the desktop folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            string folder = Path.GetDirectoryName(Exports[0]);
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    int export = (_stage - 3) / 3;
+                    if (form is MainApplicationForm && (_stage - 3) % 3 == 0 && Application.OpenForms.Count == 1)
+                    {
+                        if (export == Exports.Length)
+                        {
+                            _stage++;
+                            form.BeginInvoke(new Action(form.Close));
+                        }
+                        else
+                            Later(form, () => new MapActionDrawToBitmap().Execute(form));
+                        return null;
+                    }
+                    if ((_stage - 3) % 3 == 1 && AnswerFile(form, Exports[export]))
+                        return null;
+                    if (form is GetResolutionForm && (_stage - 3) % 3 == 2)
+                    {
+                        ((TextEdit)ProgramRun.Find(form, "widthEdit")).EditValue = ExportSizes[export].Width.ToString();
+                        ((TextEdit)ProgramRun.Find(form, "heigthEdit")).EditValue = ExportSizes[export].Height.ToString();
+                        Later(form, ((Button)ProgramRun.Find(form, "btnOK")).PerformClick);
+                    }
+                    return null;
+                });
+                Assert.Empty(log);
+                var written = Exports.Select(f =>
+                {
+                    using (var image = Image.FromFile(f))
+                        return new ImageFormatConverter().ConvertToString(image.RawFormat) + " " + image.Width + "x" + image.Height;
+                });
+                Assert.Equal(new[] { "Png 1000x700", "Jpeg 900x650", "Tiff 1200x800" }, written);
+                Assert.Equal(Exports, Directory.GetFiles(folder).OrderBy(f => Array.IndexOf(Exports, f)));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
         {
             return new RangeLayerType
