@@ -190,6 +190,60 @@ namespace Tm.Tests
             Assert.Equal(new[] { "rules", "True|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00|1.00:0,2.00:0,3.00:0,4.00:1,5.00:1,6.00:2,7.00:2,8.00:3,9.00:3,10.00:4,11.00:4,12.00:4" }, log);
         }
 
+        /// <summary>
+        /// Builds a formula in the expression editor as a user does: the buttons of the functions
+        /// and operators, and a series column picked in the grid and inserted.
+        /// </summary>
+        private static string Build(Form editor, params string[] parts)
+        {
+            var grid = AllControls(editor).OfType<DataGridView>().First();
+            foreach (string part in parts)
+            {
+                if (part.StartsWith("["))
+                {
+                    grid.Rows.Cast<DataGridViewRow>().First(r => "[" + r.Cells[0].Value + "].[" + r.Cells[1].Value + "]" == part).Selected = true;
+                    ((SimpleButton)ProgramRun.Find(editor, "btnInsertIntoFormula")).PerformClick();
+                }
+                else
+                    AllControls(editor).OfType<SimpleButton>().First(b => (string)b.Tag == part).PerformClick();
+            }
+            return AllControls(editor).OfType<ExpressionEditorCtrl>().First().Text;
+        }
+
+        [Fact]
+        public void TheExpressionEditorInsertsColumnsFunctionsAndOperatorsAndShowsTheErrorOfAWrongFormula()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (_stage < 6)
+                    return RangesWizard(form, 3, "Ranges red");
+                if (form is ExpressionEditor && _stage == 6)
+                {
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return Build(form, "avg(", "[Sales].[v]", ")", "*");
+                }
+                if (form is ExpressionEditor && _stage == 7)
+                {
+                    string error = Field<ToolStripStatusLabel>(form, "statusLabel").Text;
+                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = "";
+                    Build(form, "sum(", "[Sales].[v]", ")", "/", "count(", "[Sales].[v]", ")", "-", "min(", "[Sales].[v]", ")", "+", "max(", "[Sales].[v]", ")");
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return "error: " + error;
+                }
+                if (form is ThematicMapRuleDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                    return null;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                form.BeginInvoke(new Action(form.Close));
+                return layer.Definition.Trim() + "|" + string.Join(",", layer.Rules.Select(r => r.RuleValue));
+            });
+            Assert.Equal(new[] { "avg([Sales].[v])*", "error: Invalid '*' at the end", "sum([Sales].[v])/count([Sales].[v])-min([Sales].[v])+max([Sales].[v])|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00" }, log);
+        }
+
         [Fact]
         public void BarChartMapDrawsABarPerUnitFromItsDataRow()
         {
