@@ -190,6 +190,60 @@ namespace Tm.Tests
             Assert.Equal(new[] { "rules", "True|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00|1.00:0,2.00:0,3.00:0,4.00:1,5.00:1,6.00:2,7.00:2,8.00:3,9.00:3,10.00:4,11.00:4,12.00:4" }, log);
         }
 
+        /// <summary>
+        /// Builds a formula in the expression editor as a user does: the buttons of the functions
+        /// and operators, and a series column picked in the grid and inserted.
+        /// </summary>
+        private static string Build(Form editor, params string[] parts)
+        {
+            var grid = AllControls(editor).OfType<DataGridView>().First();
+            foreach (string part in parts)
+            {
+                if (part.StartsWith("["))
+                {
+                    grid.Rows.Cast<DataGridViewRow>().First(r => "[" + r.Cells[0].Value + "].[" + r.Cells[1].Value + "]" == part).Selected = true;
+                    ((SimpleButton)ProgramRun.Find(editor, "btnInsertIntoFormula")).PerformClick();
+                }
+                else
+                    AllControls(editor).OfType<SimpleButton>().First(b => (string)b.Tag == part).PerformClick();
+            }
+            return AllControls(editor).OfType<ExpressionEditorCtrl>().First().Text;
+        }
+
+        [Fact]
+        public void TheExpressionEditorInsertsColumnsFunctionsAndOperatorsAndShowsTheErrorOfAWrongFormula()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (_stage < 6)
+                    return RangesWizard(form, 3, "Ranges red");
+                if (form is ExpressionEditor && _stage == 6)
+                {
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return Build(form, "avg(", "[Sales].[v]", ")", "*");
+                }
+                if (form is ExpressionEditor && _stage == 7)
+                {
+                    string error = Field<ToolStripStatusLabel>(form, "statusLabel").Text;
+                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = "";
+                    Build(form, "sum(", "[Sales].[v]", ")", "/", "count(", "[Sales].[v]", ")", "-", "min(", "[Sales].[v]", ")", "+", "max(", "[Sales].[v]", ")");
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    return "error: " + error;
+                }
+                if (form is ThematicMapRuleDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
+                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                    return null;
+                _stage++;
+                var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                form.BeginInvoke(new Action(form.Close));
+                return layer.Definition.Trim() + "|" + string.Join(",", layer.Rules.Select(r => r.RuleValue));
+            });
+            Assert.Equal(new[] { "avg([Sales].[v])*", "error: Invalid '*' at the end", "sum([Sales].[v])/count([Sales].[v])-min([Sales].[v])+max([Sales].[v])|1.00:3.20,3.20:5.40,5.40:7.60,7.60:9.80,9.80:12.00" }, log);
+        }
+
         [Fact]
         public void BarChartMapDrawsABarPerUnitFromItsDataRow()
         {
@@ -313,6 +367,42 @@ namespace Tm.Tests
         }
 
         [Fact]
+        public void RemovingTheActiveLayerIsRefusedForTheTerritoriesAndAsksForAThematicLayer()
+        {
+            var log = WithNewProject(form =>
+            {
+                _formula = "sum([Sales].[v])";
+                if (NewProject(form))
+                    return null;
+                string note = RangesWizard(form, 3, "Ranges red");
+                if (note != null)
+                    return note;
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12 || _stage == 14) && Application.OpenForms.Count == 1)
+                {
+                    var manager = (IAllLayerManager)AllLayersManager.Instance;
+                    string state = string.Join(",", AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Select(l => l.Caption + ":" + Viewer(form).Items.Any(g => g.Name == l.LayerKey)));
+                    if (_stage == 14)
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        return state;
+                    }
+                    manager.ActiveLayer = _stage == 8 ? AllLayersManager.Instance.Layers.OfType<HierarchyLayerType>().First() : (AnalystLayerBase)AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
+                    Later(form, () => new MapActionRemoveActiveLayer().Execute(form));
+                    return state;
+                }
+                if (!(form is MainApplicationForm) && (_stage == 9 || _stage == 11 || _stage == 13))
+                {
+                    var button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == (_stage == 9 ? "OK" : _stage == 11 ? "No" : "Yes"));
+                    Later(form, button.PerformClick);
+                    return form.Text + ":" + button.Text;
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "rules", "Range  1:True", "Invalid operation:OK", "Range  1:True", "Confirmation:No", "Range  1:True", "Confirmation:Yes", "" }, log);
+        }
+
+        [Fact]
         public void LayerPropertiesApplyTheEditedCopyOnOkAndLeaveTheLayerOnCancel()
         {
             var log = WithNewProject(form =>
@@ -346,6 +436,148 @@ namespace Tm.Tests
                 return null;
             });
             Assert.Equal(new[] { "rules", "5:5", "3:3", "3:3" }, log);
+        }
+
+        /// <summary>
+        /// In the label dialog: picks the layer, its label (the radio button's name) and background.
+        /// </summary>
+        private static void LabelChoice(Form dialog, int layer, string label, int background)
+        {
+            AllControls(dialog).OfType<ListBoxControl>().First().SelectedIndex = layer;
+            ((RadioButton)ProgramRun.Find(dialog, label)).PerformClick();
+            ((RadioGroup)ProgramRun.Find(dialog, "_radioGroupBackground")).SelectedIndex = background;
+        }
+
+        private static string Labels(Form main, string layer)
+        {
+            var viewer = Viewer(main);
+            var gis = viewer.Items.First(l => l.Name == layer);
+            var p = ((TGIS_LayerVector)gis).Params.Labels;
+            var bmp = new Bitmap(viewer.Width, viewer.Height);
+            viewer.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            bool red = false;
+            for (int x = 0; x < bmp.Width && !red; x++)
+                for (int y = 0; y < bmp.Height && !red; y++)
+                    red = bmp.GetPixel(x, y).ToArgb() == Color.Red.ToArgb();
+            return gis.Active && p.Visible ? p.Field + " " + p.Pattern + " " + p.Color.Name + " " + p.FontColor.Name + " " + (int)p.Position + " " + p.Font.Size + " " + p.Font.Bold + " red:" + red : "off";
+        }
+
+        [Fact]
+        public void LabelSettingsOfAllLayersReachTheMap()
+        {
+            var log = WithNewProject(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1)
+                {
+                    string note = _stage == 3 ? null : Labels(form, "units") + "|" + Labels(form, "__labelLayer__layer0");
+                    if (_stage == 9)
+                        form.BeginInvoke(new Action(form.Close));
+                    else
+                        Later(form, () => new MapActionLabelSelection().Execute(form));
+                    return note;
+                }
+                if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 4)
+                {
+                    // the units by name, no background, in a red bold 14 pt font at the upper right
+                    LabelChoice(form, 1, "_radioButtonLabelName", 0);
+                    ((RadioButton)ProgramRun.Find(form, "_rb3")).PerformClick();
+                    var fontDialog = Field<FontDialog>(form, "_chooseFontDialog");
+                    fontDialog.Font = new Font("Arial", 14F, FontStyle.Bold);
+                    fontDialog.Color = Color.Red;
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnFont")).PerformClick);
+                }
+                else if (form.GetType().Name == "DialogForm" && _stage == 5)
+                    Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick);
+                else if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 6 && Application.OpenForms.Count == 2)
+                {
+                    // the territories by name with a halo
+                    LabelChoice(form, 0, "_radioButtonLabelName", 1);
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnOK")).PerformClick);
+                }
+                else if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 8)
+                {
+                    // the units by code in a box, the territories off
+                    LabelChoice(form, 1, "_radioButtonLabelCode", 2);
+                    LabelChoice(form, 0, "_radioButtonLabelOff", 1);
+                    Later(form, ((Button)ProgramRun.Find(form, "_btnOK")).PerformClick);
+                }
+                return null;
+            });
+            Assert.Equal(new[] { "NAME Clear Transparent ffff0000 4 14 True red:True|NAME Clear White ff000000 16 8.25 False red:True", "CODE Solid White ffff0000 4 14 True red:True|off" }, log);
+        }
+
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
+        /// dialog's folder listing thread is done (it fails on a closed dialog).
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
+        private static readonly string[] Exports = new[] { "map.png", "map.jpg", "map.tif" }.Select(f => Path.Combine(Path.GetTempPath(), "tm-export", f)).ToArray();
+        private static readonly Size[] ExportSizes = { new Size(1000, 700), new Size(900, 650), new Size(1200, 800) };
+
+        [Fact]
+        public void TheMapIsExportedAsPngJpegOrTiffOfTheChosenSize()
+        {
+            // Mono's file dialog stops with a message while the desktop folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            string folder = Path.GetDirectoryName(Exports[0]);
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    int export = (_stage - 3) / 3;
+                    if (form is MainApplicationForm && (_stage - 3) % 3 == 0 && Application.OpenForms.Count == 1)
+                    {
+                        if (export == Exports.Length)
+                        {
+                            _stage++;
+                            form.BeginInvoke(new Action(form.Close));
+                        }
+                        else
+                            Later(form, () => new MapActionDrawToBitmap().Execute(form));
+                        return null;
+                    }
+                    if ((_stage - 3) % 3 == 1 && AnswerFile(form, Exports[export]))
+                        return null;
+                    if (form is GetResolutionForm && (_stage - 3) % 3 == 2)
+                    {
+                        ((TextEdit)ProgramRun.Find(form, "widthEdit")).EditValue = ExportSizes[export].Width.ToString();
+                        ((TextEdit)ProgramRun.Find(form, "heigthEdit")).EditValue = ExportSizes[export].Height.ToString();
+                        Later(form, ((Button)ProgramRun.Find(form, "btnOK")).PerformClick);
+                    }
+                    return null;
+                });
+                Assert.Empty(log);
+                var written = Exports.Select(f =>
+                {
+                    using (var image = Image.FromFile(f))
+                        return new ImageFormatConverter().ConvertToString(image.RawFormat) + " " + image.Width + "x" + image.Height;
+                });
+                Assert.Equal(new[] { "Png 1000x700", "Jpeg 900x650", "Tiff 1200x800" }, written);
+                Assert.Equal(Exports, Directory.GetFiles(folder).OrderBy(f => Array.IndexOf(Exports, f)));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         private static RangeLayerType RangeLayer(string caption, bool visible, params Color[] colors)
