@@ -8,9 +8,11 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Midavik.Apps.MidavikMain;
+using Midavik.Framework.BusinessObjects.Geo;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.LeftPanelCommonControls;
+using Midavik.Plugins.MapAnalystControl.MapActions;
 using Midavik.Plugins.UserActionsSet;
 using Midavik.Plugins.UserActionsSet.ImportStructure;
 using Xunit;
@@ -55,10 +57,10 @@ namespace Tm.Tests
         }
 
         /// <summary>
-        /// Stages 0-3: the reminder, New from the sample template (one level); then hands the
-        /// main window on at stage 4.
+        /// Stages 0-3: the reminder, New from the sample template (one level of the given number of
+        /// territories); then hands the main window on at stage 4.
         /// </summary>
-        private static string NewProject(Form form, Func<MainApplicationForm, string> then)
+        private static string NewProject(Form form, Func<MainApplicationForm, string> then, int territories = 1)
         {
             if (form.GetType().Name == "LicenceReminderDlg")
             {
@@ -79,6 +81,7 @@ namespace Tm.Tests
             }
             if (form is StartupWizardForm && _stage == 2)
             {
+                ((TableLayoutPanel)ProgramRun.Find(form, "_tablePanel")).GetControlFromPosition(1, 4).Text = territories.ToString();
                 Click(form, "Finish");
                 return null;
             }
@@ -263,6 +266,85 @@ namespace Tm.Tests
             {
                 File.Delete(Csv);
             }
+        }
+
+        private static string _note;
+
+        /// <summary>Runs a mouse handler of the map viewer, as a press, move or release there does.</summary>
+        private static void Mouse(Control viewer, string handler, System.Drawing.Point at)
+        {
+            typeof(TatukGIS.NDK.WinForms.TGIS_ViewerWnd).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        [Fact]
+        public void TerritoryToolsAssignTheUnitsTheyHitAndReassignOnlyWhenTheSelectionPropertiesAllowIt()
+        {
+            var log = ProgramRun.Run(form =>
+            {
+                if (form is Midavik.Plugins.MapAnalystControl.HierarchySelectionProperiesForm && (_stage == 5 || _stage == 6))
+                {
+                    ((CheckBox)form.Controls.Find("cbReassign", true).First()).Checked = _stage == 6;
+                    Click(form, "OK");
+                    return null;
+                }
+                return NewProject(form, main =>
+                {
+                    if (_stage == 8)
+                        return Close(main, _note);
+                    if (_stage != 4)
+                        return null;
+                    var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                    var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                    Action<int> select = i => tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).ElementAt(i)));
+                    var codes = new[] { "U01", "U02", "U03", "U04", "U05" };
+                    Func<string, TatukGIS.NDK.TGIS_Point> centre = code => units.GetShape(mgr.BoData.GeoUnitByCode(code).UniqueId).Centroid();
+                    Func<string, System.Drawing.Point> at = code => viewer.MapToScreen(centre(code));
+                    // Each territory with its units, then each territory shape with the units it covers.
+                    Func<string> note = () => string.Join(" ", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName.Last() + "=" + string.Join("+", n.Value.AssignedGeoUnitGroups().SelectMany(g => g.Cast<GeoUnit>()).Select(u => u.Code))))
+                        + " " + string.Join(" ", ((TatukGIS.NDK.TGIS_LayerVector)viewer.Get("__layer0")).Items.Select(shape => shape.GetField("NAME").ToString().Last() + ":" + string.Join("+", codes.Where(c => shape.Distance(centre(c), 0) == 0))));
+                    Later(main, () =>
+                    {
+                        select(0);
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        Mouse(viewer, "OnMouseDown", at("U01"));
+                        Mouse(viewer, "OnMouseUp", at("U01"));
+                        new MapActionSetViewerModeRectSelectionDefined().Execute(main);
+                        var a = at("U02");
+                        Mouse(viewer, "OnMouseDown", new System.Drawing.Point(a.X - 2, a.Y - 2));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        new MapActionSetViewerModeCircleSelectionDefined().Execute(main);
+                        a = at("U03");
+                        Mouse(viewer, "OnMouseDown", a);
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y));
+                        new MapActionSetViewerModePathSelectionDefined().Execute(main);
+                        a = at("U04");
+                        Mouse(viewer, "OnMouseDown", new System.Drawing.Point(a.X - 2, a.Y));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y - 2));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        _note = note();
+                        // Without reassigning, a unit of the first territory stays there; with it,
+                        // it goes to the second.
+                        select(1);
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        foreach (int stage in new[] { 5, 6 })
+                        {
+                            new MapActionHierarchySelectionProperies().Execute(main);
+                            Mouse(viewer, "OnMouseDown", at("U01"));
+                            Mouse(viewer, "OnMouseUp", at("U01"));
+                            _note += " | " + note();
+                        }
+                        _stage = 8;
+                    });
+                    return null;
+                }, 2);
+            });
+            Assert.Equal(new[] { "1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U02+U03+U04 2=U01 1:U02+U03+U04 2:U01" }, log);
         }
 
         private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
