@@ -307,8 +307,12 @@ namespace Tm.Tests
                         + " " + string.Join(" ", ((TatukGIS.NDK.TGIS_LayerVector)viewer.Get("__layer0")).Items.Select(shape => shape.GetField("NAME").ToString().Last() + ":" + string.Join("+", codes.Where(c => shape.Distance(centre(c), 0) == 0))));
                     Later(main, () =>
                     {
-                        select(0);
+                        // The tree starts on the Unassigned node, which a click leaves the unit in.
                         new MapActionSetViewerModePointSelection().Execute(main);
+                        Mouse(viewer, "OnMouseDown", at("U05"));
+                        Mouse(viewer, "OnMouseUp", at("U05"));
+                        string start = ((GeoUnitGroup)mgr.BoData.GeoUnitByCode("U05").Parent).Parent.NodeName;
+                        select(0);
                         Mouse(viewer, "OnMouseDown", at("U01"));
                         Mouse(viewer, "OnMouseUp", at("U01"));
                         new MapActionSetViewerModeRectSelectionDefined().Execute(main);
@@ -327,7 +331,7 @@ namespace Tm.Tests
                         Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y - 2));
                         Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y + 2));
                         Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y + 2));
-                        _note = note();
+                        _note = start + " | " + note();
                         // Without reassigning, a unit of the first territory stays there; with it,
                         // it goes to the second.
                         select(1);
@@ -344,7 +348,87 @@ namespace Tm.Tests
                     return null;
                 }, 2);
             });
-            Assert.Equal(new[] { "1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U02+U03+U04 2=U01 1:U02+U03+U04 2:U01" }, log);
+            Assert.Equal(new[] { "Unassigned | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U02+U03+U04 2=U01 1:U02+U03+U04 2:U01" }, log);
+        }
+
+        private static readonly string LabelProject = Path.Combine(ProgramRun.Folder, "Labels", "Labels.mprp");
+
+        private static TatukGIS.NDK.TGIS_Shape Label(Form main)
+        {
+            return ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__labelLayer__layer0")).Items.Single();
+        }
+
+        private static string Where(TatukGIS.NDK.TGIS_Point point)
+        {
+            return Math.Round(point.X, 6) + " " + Math.Round(point.Y, 6);
+        }
+
+        [Fact]
+        public void AMovedTerritoryLabelIsSavedWithTheProjectAndComesBackOnOpen()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(LabelProject));
+            try
+            {
+                var log = ProgramRun.Run(form => NewProject(form, main =>
+                {
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    if (_stage == 4)
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                        var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
+                        var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).First()));
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        Mouse(viewer, "OnMouseDown", unit);
+                        Mouse(viewer, "OnMouseUp", unit);
+                        _note = Where(Label(main).Centroid());
+                        // Labels show on the Layers tab.
+                        var layers = AllControls(main).OfType<Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl>().First();
+                        ((TabControl)layers.Parent.Parent).SelectedTab = (TabPage)layers.Parent;
+                        _stage++;
+                        return null;
+                    }
+                    if (_stage == 5)
+                    {
+                        // A click on the territory layer's label box there shows its labels.
+                        var layers = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First(t => t.Parent is Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl);
+                        var territories = Nodes(layers.Nodes).First(n => ((PribeTia.Framework.LayerDataLib.XsdImpl.AnalystLayerBase)layers.GetDataRecordByNode(n)).LayerKey == "__layer0");
+                        var box = Enumerable.Range(0, 50 * layers.Width).Select(i => new System.Drawing.Point(i % (layers.Width / 4) * 4, i / (layers.Width / 4) * 4))
+                            .First(p => { var hit = layers.CalcHitInfo(p); return hit.Node == territories && hit.Column != null && hit.Column.FieldName == "ShowLabel"; });
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layers, new object[] { new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0) });
+                        _stage++;
+                        return null;
+                    }
+                    new MapActionSetViewerModeLabelMove().Execute(main);
+                    var from = viewer.MapToScreen(Label(main).Centroid());
+                    var to = new System.Drawing.Point(from.X + 30, from.Y - 20);
+                    Mouse(viewer, "OnMouseDown", from);
+                    Mouse(viewer, "OnMouseMove", to);
+                    Mouse(viewer, "OnMouseUp", to);
+                    string moved = Where(Label(main).Centroid());
+                    FileActionSaveAction.SelectedFilePath = LabelProject;
+                    new FileActionSaveAction().Execute(main);
+                    return Close(main, _note + "|" + moved + "|" + (moved == Where(viewer.ScreenToMap(to))));
+                }));
+                var reopened = ProgramRun.Run(form =>
+                {
+                    if (form.GetType().Name == "LicenceReminderDlg")
+                        ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                    else if (form is MainApplicationForm && _stage < 100 && Application.OpenForms.Count == 1 && AllControls(form).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Items.Count > 0)
+                        return Close(form, Where(Label(form).Centroid()));
+                    return null;
+                }, LabelProject);
+                string[] saved = log.Single().Split('|');
+                Assert.NotEqual(saved[0], saved[1]);
+                Assert.Equal("True", saved[2]);
+                Assert.Equal(new[] { saved[1] }, reopened);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(LabelProject), true);
+                File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
+            }
         }
 
         private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");

@@ -494,6 +494,9 @@ namespace DevExpress.XtraTreeList
                 for (int i = 0; i < values.Length; i++)
                     node.SetValue(i, values[i]);
             (parentNode == null ? Nodes : parentNode.Nodes).Insert(int.MaxValue, node);
+            // A tree with nodes has one focused (and selected): the first one, until another is.
+            if (_focusedNode == null)
+                SetFocused(node, false);
             UpdateScroll();
             return node;
         }
