@@ -57,10 +57,10 @@ namespace Tm.Tests
         }
 
         /// <summary>
-        /// Stages 0-3: the reminder, New from the sample template (one level of the given number of
-        /// territories); then hands the main window on at stage 4.
+        /// Stages 0-3: the reminder, New from the sample template (the given number of territories,
+        /// under the given number of regions if any); then hands the main window on at stage 4.
         /// </summary>
-        private static string NewProject(Form form, Func<MainApplicationForm, string> then, int territories = 1)
+        private static string NewProject(Form form, Func<MainApplicationForm, string> then, int territories = 1, int regions = 0)
         {
             if (form.GetType().Name == "LicenceReminderDlg")
             {
@@ -81,7 +81,9 @@ namespace Tm.Tests
             }
             if (form is StartupWizardForm && _stage == 2)
             {
-                ((TableLayoutPanel)ProgramRun.Find(form, "_tablePanel")).GetControlFromPosition(1, 4).Text = territories.ToString();
+                var levels = (TableLayoutPanel)ProgramRun.Find(form, "_tablePanel");
+                levels.GetControlFromPosition(1, 4).Text = territories.ToString();
+                levels.GetControlFromPosition(1, 3).Text = regions.ToString();
                 Click(form, "Finish");
                 return null;
             }
@@ -429,6 +431,57 @@ namespace Tm.Tests
                 Directory.Delete(Path.GetDirectoryName(LabelProject), true);
                 File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
             }
+        }
+
+        /// <summary>Drags a node of the hierarchy tree onto another, the cursor there.</summary>
+        private static void DragNode(DevExpress.XtraTreeList.TreeList tree, DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Nodes.TreeListNode onto)
+        {
+            var row = Enumerable.Range(0, 50 * tree.Height).Select(y => new System.Drawing.Point(tree.Width / 2, y)).Where(p => tree.CalcHitInfo(p).Node == onto).ToList();
+            Cursor.Position = tree.PointToScreen(row[row.Count / 2]);
+            var drag = new DragEventArgs(new DataObject(typeof(DevExpress.XtraTreeList.Nodes.TreeListNode).FullName, node), 1, Cursor.Position.X, Cursor.Position.Y, DragDropEffects.Move, DragDropEffects.Move);
+            foreach (string handler in new[] { "OnDragOver", "OnDragDrop" })
+                tree.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+        }
+
+        [Fact]
+        public void ATerritoryDraggedOntoARegionMovesThereWithItsUnitsAndOnlyOneLevelUp()
+        {
+            var log = ProgramRun.Run(form => NewProject(form, main =>
+            {
+                var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => Nodes(tree.Nodes).First(n => ((GeoTreeNode)n.Tag).Value.NodeName.EndsWith(name));
+                if (_stage == 4)
+                {
+                    // The first team takes a unit; then is dragged onto the other team (refused)
+                    // and onto the second region.
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                    var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
+                    tree.SetFocusedNode(node("territory 001"));
+                    new MapActionSetViewerModePointSelection().Execute(main);
+                    Mouse(viewer, "OnMouseDown", unit);
+                    mgr.BoData.IsModified = false;
+                    DragNode(tree, node("territory 001"), node("territory 003"));
+                    _note = mgr.BoData.IsModified + " ";
+                    DragNode(tree, node("territory 001"), node("district 002"));
+                    _stage++;
+                    return null;
+                }
+                if (_stage != 6)
+                {
+                    _stage++;
+                    return null;
+                }
+                var regions = (TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__layer0");
+                var centre = ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName)).GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid();
+                return Close(main, (_note + mgr.BoData.IsModified + " " + string.Join(",", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName + "=" + string.Join("+", n.ChildNodes.Cast<GeoTreeNode>().Select(c => c.Value.NodeName))))
+                    + " " + string.Join(",", Nodes(tree.Nodes).Where(n => n.ParentNode != null).Select(n => n.ParentNode.GetValue(0) + ">" + n.GetValue(0)))
+                    + " " + string.Join(",", regions.Items.Select(r => r.GetField("NAME") + ":" + (r.Distance(centre, 0) == 0)))).Replace("Hierarchy ", ""));
+            }, 3, 2));
+            // Refused onto a team; onto the second region: the team moves there in the data and
+            // in the tree, and only that region's shape covers the team's unit.
+            Assert.Equal(new[] { "False True district 001=territory 002,district 002=territory 003+territory 001 district 001>territory 002,district 002>territory 003,district 002>territory 001 district 002:True" }, log);
         }
 
         private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
