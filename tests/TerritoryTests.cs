@@ -338,7 +338,7 @@ namespace Tm.Tests
                         // it goes to the second.
                         select(1);
                         new MapActionSetViewerModePointSelection().Execute(main);
-                        foreach (int stage in new[] { 5, 6 })
+                        for (int i = 0; i < 2; i++)
                         {
                             new MapActionHierarchySelectionProperies().Execute(main);
                             Mouse(viewer, "OnMouseDown", at("U01"));
