@@ -8,9 +8,11 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Midavik.Apps.MidavikMain;
+using Midavik.Framework.BusinessObjects.Geo;
 using Midavik.Framework.BusinessObjects.Interfaces;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.LeftPanelCommonControls;
+using Midavik.Plugins.MapAnalystControl.MapActions;
 using Midavik.Plugins.UserActionsSet;
 using Midavik.Plugins.UserActionsSet.ImportStructure;
 using Xunit;
@@ -55,10 +57,10 @@ namespace Tm.Tests
         }
 
         /// <summary>
-        /// Stages 0-3: the reminder, New from the sample template (one level); then hands the
-        /// main window on at stage 4.
+        /// Stages 0-3: the reminder, New from the sample template (the given number of territories,
+        /// under the given number of regions if any); then hands the main window on at stage 4.
         /// </summary>
-        private static string NewProject(Form form, Func<MainApplicationForm, string> then)
+        private static string NewProject(Form form, Func<MainApplicationForm, string> then, int territories = 1, int regions = 0)
         {
             if (form.GetType().Name == "LicenceReminderDlg")
             {
@@ -79,6 +81,9 @@ namespace Tm.Tests
             }
             if (form is StartupWizardForm && _stage == 2)
             {
+                var levels = (TableLayoutPanel)ProgramRun.Find(form, "_tablePanel");
+                levels.GetControlFromPosition(1, 4).Text = territories.ToString();
+                levels.GetControlFromPosition(1, 3).Text = regions.ToString();
                 Click(form, "Finish");
                 return null;
             }
@@ -263,6 +268,220 @@ namespace Tm.Tests
             {
                 File.Delete(Csv);
             }
+        }
+
+        private static string _note;
+
+        /// <summary>Runs a mouse handler of the map viewer, as a press, move or release there does.</summary>
+        private static void Mouse(Control viewer, string handler, System.Drawing.Point at)
+        {
+            typeof(TatukGIS.NDK.WinForms.TGIS_ViewerWnd).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+        }
+
+        [Fact]
+        public void TerritoryToolsAssignTheUnitsTheyHitAndReassignOnlyWhenTheSelectionPropertiesAllowIt()
+        {
+            var log = ProgramRun.Run(form =>
+            {
+                if (form is Midavik.Plugins.MapAnalystControl.HierarchySelectionProperiesForm && (_stage == 5 || _stage == 6))
+                {
+                    ((CheckBox)form.Controls.Find("cbReassign", true).First()).Checked = _stage == 6;
+                    Click(form, "OK");
+                    return null;
+                }
+                return NewProject(form, main =>
+                {
+                    if (_stage == 8)
+                        return Close(main, _note);
+                    if (_stage != 4)
+                        return null;
+                    var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                    var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                    Action<int> select = i => tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).ElementAt(i)));
+                    var codes = new[] { "U01", "U02", "U03", "U04", "U05" };
+                    Func<string, TatukGIS.NDK.TGIS_Point> centre = code => units.GetShape(mgr.BoData.GeoUnitByCode(code).UniqueId).Centroid();
+                    Func<string, System.Drawing.Point> at = code => viewer.MapToScreen(centre(code));
+                    // Each territory with its units, then each territory shape with the units it covers.
+                    Func<string> note = () => string.Join(" ", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName.Last() + "=" + string.Join("+", n.Value.AssignedGeoUnitGroups().SelectMany(g => g.Cast<GeoUnit>()).Select(u => u.Code))))
+                        + " " + string.Join(" ", ((TatukGIS.NDK.TGIS_LayerVector)viewer.Get("__layer0")).Items.Select(shape => shape.GetField("NAME").ToString().Last() + ":" + string.Join("+", codes.Where(c => shape.Distance(centre(c), 0) == 0))));
+                    Later(main, () =>
+                    {
+                        // The tree starts on the Unassigned node, which a click leaves the unit in.
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        Mouse(viewer, "OnMouseDown", at("U05"));
+                        Mouse(viewer, "OnMouseUp", at("U05"));
+                        string start = ((GeoUnitGroup)mgr.BoData.GeoUnitByCode("U05").Parent).Parent.NodeName;
+                        select(0);
+                        Mouse(viewer, "OnMouseDown", at("U01"));
+                        Mouse(viewer, "OnMouseUp", at("U01"));
+                        new MapActionSetViewerModeRectSelectionDefined().Execute(main);
+                        var a = at("U02");
+                        Mouse(viewer, "OnMouseDown", new System.Drawing.Point(a.X - 2, a.Y - 2));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        new MapActionSetViewerModeCircleSelectionDefined().Execute(main);
+                        a = at("U03");
+                        Mouse(viewer, "OnMouseDown", a);
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y));
+                        new MapActionSetViewerModePathSelectionDefined().Execute(main);
+                        a = at("U04");
+                        Mouse(viewer, "OnMouseDown", new System.Drawing.Point(a.X - 2, a.Y));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y - 2));
+                        Mouse(viewer, "OnMouseMove", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        Mouse(viewer, "OnMouseUp", new System.Drawing.Point(a.X + 2, a.Y + 2));
+                        _note = start + " | " + note();
+                        // Without reassigning, a unit of the first territory stays there; with it,
+                        // it goes to the second.
+                        select(1);
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        for (int i = 0; i < 2; i++)
+                        {
+                            new MapActionHierarchySelectionProperies().Execute(main);
+                            Mouse(viewer, "OnMouseDown", at("U01"));
+                            Mouse(viewer, "OnMouseUp", at("U01"));
+                            _note += " | " + note();
+                        }
+                        _stage = 8;
+                    });
+                    return null;
+                }, 2);
+            });
+            Assert.Equal(new[] { "Unassigned | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U01+U02+U03+U04 2= 1:U01+U02+U03+U04 | 1=U02+U03+U04 2=U01 1:U02+U03+U04 2:U01" }, log);
+        }
+
+        private static readonly string LabelProject = Path.Combine(ProgramRun.Folder, "Labels", "Labels.mprp");
+
+        private static TatukGIS.NDK.TGIS_Shape Label(Form main)
+        {
+            return ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__labelLayer__layer0")).Items.Single();
+        }
+
+        private static string Where(TatukGIS.NDK.TGIS_Point point)
+        {
+            return Math.Round(point.X, 6) + " " + Math.Round(point.Y, 6);
+        }
+
+        [Fact]
+        public void AMovedTerritoryLabelIsSavedWithTheProjectAndComesBackOnOpen()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(LabelProject));
+            try
+            {
+                var log = ProgramRun.Run(form => NewProject(form, main =>
+                {
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    if (_stage == 4)
+                    {
+                        var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                        var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
+                        var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).First()));
+                        new MapActionSetViewerModePointSelection().Execute(main);
+                        Mouse(viewer, "OnMouseDown", unit);
+                        Mouse(viewer, "OnMouseUp", unit);
+                        _note = Where(Label(main).Centroid());
+                        // Labels show on the Layers tab.
+                        var layers = AllControls(main).OfType<Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl>().First();
+                        ((TabControl)layers.Parent.Parent).SelectedTab = (TabPage)layers.Parent;
+                        _stage++;
+                        return null;
+                    }
+                    if (_stage == 5)
+                    {
+                        // A click on the territory layer's label box there shows its labels.
+                        var layers = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First(t => t.Parent is Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl);
+                        var territories = Nodes(layers.Nodes).First(n => ((PribeTia.Framework.LayerDataLib.XsdImpl.AnalystLayerBase)layers.GetDataRecordByNode(n)).LayerKey == "__layer0");
+                        var box = Enumerable.Range(0, 50 * layers.Width).Select(i => new System.Drawing.Point(i % (layers.Width / 4) * 4, i / (layers.Width / 4) * 4))
+                            .First(p => { var hit = layers.CalcHitInfo(p); return hit.Node == territories && hit.Column != null && hit.Column.FieldName == "ShowLabel"; });
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(layers, new object[] { new MouseEventArgs(MouseButtons.Left, 1, box.X, box.Y, 0) });
+                        _stage++;
+                        return null;
+                    }
+                    new MapActionSetViewerModeLabelMove().Execute(main);
+                    var from = viewer.MapToScreen(Label(main).Centroid());
+                    var to = new System.Drawing.Point(from.X + 30, from.Y - 20);
+                    Mouse(viewer, "OnMouseDown", from);
+                    Mouse(viewer, "OnMouseMove", to);
+                    Mouse(viewer, "OnMouseUp", to);
+                    string moved = Where(Label(main).Centroid());
+                    FileActionSaveAction.SelectedFilePath = LabelProject;
+                    new FileActionSaveAction().Execute(main);
+                    return Close(main, _note + "|" + moved + "|" + (moved == Where(viewer.ScreenToMap(to))));
+                }));
+                var reopened = ProgramRun.Run(form =>
+                {
+                    if (form.GetType().Name == "LicenceReminderDlg")
+                        ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                    else if (form is MainApplicationForm && _stage < 100 && Application.OpenForms.Count == 1 && AllControls(form).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Items.Count > 0)
+                        return Close(form, Where(Label(form).Centroid()));
+                    return null;
+                }, LabelProject);
+                string[] saved = log.Single().Split('|');
+                Assert.NotEqual(saved[0], saved[1]);
+                Assert.Equal("True", saved[2]);
+                Assert.Equal(new[] { saved[1] }, reopened);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(LabelProject), true);
+                File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
+            }
+        }
+
+        /// <summary>Drags a node of the hierarchy tree onto another, the cursor there.</summary>
+        private static void DragNode(DevExpress.XtraTreeList.TreeList tree, DevExpress.XtraTreeList.Nodes.TreeListNode node, DevExpress.XtraTreeList.Nodes.TreeListNode onto)
+        {
+            var row = Enumerable.Range(0, 50 * tree.Height).Select(y => new System.Drawing.Point(tree.Width / 2, y)).Where(p => tree.CalcHitInfo(p).Node == onto).ToList();
+            Cursor.Position = tree.PointToScreen(row[row.Count / 2]);
+            var drag = new DragEventArgs(new DataObject(typeof(DevExpress.XtraTreeList.Nodes.TreeListNode).FullName, node), 1, Cursor.Position.X, Cursor.Position.Y, DragDropEffects.Move, DragDropEffects.Move);
+            foreach (string handler in new[] { "OnDragOver", "OnDragDrop" })
+                tree.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drag });
+        }
+
+        [Fact]
+        public void ATerritoryDraggedOntoARegionMovesThereWithItsUnitsAndOnlyOneLevelUp()
+        {
+            var log = ProgramRun.Run(form => NewProject(form, main =>
+            {
+                var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => Nodes(tree.Nodes).First(n => ((GeoTreeNode)n.Tag).Value.NodeName.EndsWith(name));
+                if (_stage == 4)
+                {
+                    // The first team takes a unit; then is dragged onto the other team (refused)
+                    // and onto the second region.
+                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
+                    var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
+                    tree.SetFocusedNode(node("territory 001"));
+                    new MapActionSetViewerModePointSelection().Execute(main);
+                    Mouse(viewer, "OnMouseDown", unit);
+                    mgr.BoData.IsModified = false;
+                    DragNode(tree, node("territory 001"), node("territory 003"));
+                    _note = mgr.BoData.IsModified + " ";
+                    DragNode(tree, node("territory 001"), node("district 002"));
+                    _stage++;
+                    return null;
+                }
+                if (_stage != 6)
+                {
+                    _stage++;
+                    return null;
+                }
+                var regions = (TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__layer0");
+                var centre = ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName)).GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid();
+                return Close(main, (_note + mgr.BoData.IsModified + " " + string.Join(",", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName + "=" + string.Join("+", n.ChildNodes.Cast<GeoTreeNode>().Select(c => c.Value.NodeName))))
+                    + " " + string.Join(",", Nodes(tree.Nodes).Where(n => n.ParentNode != null).Select(n => n.ParentNode.GetValue(0) + ">" + n.GetValue(0)))
+                    + " " + string.Join(",", regions.Items.Select(r => r.GetField("NAME") + ":" + (r.Distance(centre, 0) == 0)))).Replace("Hierarchy ", ""));
+            }, 3, 2));
+            // Refused onto a team; onto the second region: the team moves there in the data and
+            // in the tree, and only that region's shape covers the team's unit.
+            Assert.Equal(new[] { "False True district 001=territory 002,district 002=territory 003+territory 001 district 001>territory 002,district 002>territory 003,district 002>territory 001 district 002:True" }, log);
         }
 
         private static readonly string UnitData = Path.Combine(ProgramRun.Folder, "unitdata.csv");
