@@ -8,6 +8,7 @@ using Midavik.Apps.MidavikMain;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.DML.DataImportGuiLib;
 using Midavik.Plugins.DML.DataMediatorLib;
+using Midavik.Plugins.UserActionsSet;
 using PribeTia.Framework.DataManagerLib.Common;
 using Xunit;
 
@@ -108,68 +109,141 @@ namespace Tm.Tests
             return (DataImportGuiManager)typeof(DataImportDlg).GetField("_diGuiManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
         }
 
-        [Fact]
-        public void AUnitsImportFromCsvMakesANewSeries()
+        /// <summary>
+        /// Imports the .csv file as the units series "Sales" from stage 3 on, noting each step;
+        /// Imported is true once the import is done and the main window is back (stage 9).
+        /// </summary>
+        private static string ImportSales(Form form)
+        {
+            var main = form as MainApplicationForm;
+            if (main != null && _stage == 3)
+            {
+                Later(main, () => new DataActionDataImport().Execute(main));
+                return "series: " + Series();
+            }
+            if (form is ImportWizardDlg && _stage == 4)
+            {
+                Click(form, "btnImportDataToUnits");
+                return form.Text;
+            }
+            if (form is ImportWizardDlg && _stage == 5)
+            {
+                Click(form, "btnNext");
+                return form.Text;
+            }
+            if (form is DataImportDlg && _stage == 6)
+            {
+                LoadFile((DataImportDlg)form);
+                return form.Text;
+            }
+            if (form is DataImportDlg && _stage == 7)
+            {
+                var columns = Manager(form).ColDataArr[0];
+                string note = string.Join(",", columns.Select(c => c.ColName));
+                columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
+                columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
+                AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                Click(form, "btnImport");
+                return note;
+            }
+            if (_stage == 8 && form.GetType().Name.Contains("MessageBox"))
+            {
+                string note = string.Join(" ", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+                Later(form, form.Close);
+                return "message: " + note;
+            }
+            return null;
+        }
+
+        private static bool Imported(Form form)
+        {
+            return form is MainApplicationForm && _stage == 9 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+        }
+
+        /// <summary>Runs the program on a new project with the .csv file of three units' sales.</summary>
+        private static List<string> WithSales(Func<Form, string> step)
         {
             Directory.CreateDirectory(Dir);
             File.WriteAllText(_file, "Code,Sales\nU01,10\nU02,20.5\nU03,30\n");
             try
             {
-                var log = WithNewProject(form =>
-                {
-                    if (NewProject(form))
-                        return null;
-                    var main = form as MainApplicationForm;
-                    if (main != null && _stage == 3)
-                    {
-                        Later(main, () => new DataActionDataImport().Execute(main));
-                        return "series: " + Series();
-                    }
-                    if (form is ImportWizardDlg && _stage == 4)
-                    {
-                        Click(form, "btnImportDataToUnits");
-                        return form.Text;
-                    }
-                    if (form is ImportWizardDlg && _stage == 5)
-                    {
-                        Click(form, "btnNext");
-                        return form.Text;
-                    }
-                    if (form is DataImportDlg && _stage == 6)
-                    {
-                        LoadFile((DataImportDlg)form);
-                        return form.Text;
-                    }
-                    if (form is DataImportDlg && _stage == 7)
-                    {
-                        var columns = Manager(form).ColDataArr[0];
-                        string note = string.Join(",", columns.Select(c => c.ColName));
-                        columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
-                        columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
-                        AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
-                        Click(form, "btnImport");
-                        return note;
-                    }
-                    if (_stage == 8 && form.GetType().Name.Contains("MessageBox"))
-                    {
-                        string note = string.Join(" ", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
-                        Later(form, form.Close);
-                        return "message: " + note;
-                    }
-                    if (main != null && _stage == 9 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
-                    {
-                        _stage++;
-                        main.BeginInvoke(new Action(main.Close));
-                        return "series: " + Series();
-                    }
-                    return null;
-                });
-                Assert.Equal(new[] { "series: ", "Data import wizard states wizard step1", "Data import wizard states wizard step2 units",
-                    "Wizard step3 units form", "ID,Code_1,Sales", "message: OK", "series: Sales:3" }, log);
+                return WithNewProject(step);
             }
             finally
             {
                 Directory.Delete(Dir, true);
+            }
+        }
+
+        [Fact]
+        public void AUnitsImportFromCsvMakesANewSeries()
+        {
+            var log = WithSales(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (Imported(form))
+                {
+                    _stage++;
+                    form.BeginInvoke(new Action(form.Close));
+                    return "series: " + Series();
+                }
+                return ImportSales(form);
+            });
+            Assert.Equal(new[] { "series: ", "Data import wizard states wizard step1", "Data import wizard states wizard step2 units",
+                "Wizard step3 units form", "ID,Code_1,Sales", "message: OK", "series: Sales:3" }, log);
+        }
+
+        [Fact]
+        public void ASavedSeriesComesBackWithItsRowsWhenTheProjectIsOpened()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "tm-series-project");
+            string project = Path.Combine(folder, "Shop", "Shop.mprp");
+            // The step runs in the program's own domain: the path goes there in the environment.
+            Environment.SetEnvironmentVariable("TM_TEST_PROJECT", project);
+            try
+            {
+                var log = WithSales(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    if (Imported(form))
+                    {
+                        Later(form, () =>
+                        {
+                            Directory.CreateDirectory(Path.GetDirectoryName(Environment.GetEnvironmentVariable("TM_TEST_PROJECT")));
+                            FileActionSaveAction.SelectedFilePath = Environment.GetEnvironmentVariable("TM_TEST_PROJECT");
+                            new FileActionSaveAction().Execute(form);
+                            form.Close();
+                        });
+                        return "saved: " + Series();
+                    }
+                    return ImportSales(form);
+                });
+                Assert.Equal("saved: Sales:3", log.Last());
+                Assert.True(File.Exists(Path.Combine(folder, "Shop", "Shop.vdb3")));
+
+                _stage = 0;
+                log = ProgramRun.Run(form =>
+                {
+                    if (form.GetType().Name == "LicenceReminderDlg")
+                        ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                    else if (form is MainApplicationForm && _stage == 0 && Application.OpenForms.Count == 1 && DataManager.Instance.DataSeriesManager.Series.Any())
+                    {
+                        _stage++;
+                        form.BeginInvoke(new Action(form.Close));
+                        var sales = DataManager.Instance.DataSeriesManager.Series.First();
+                        return "opened: " + Series() + " " + string.Join(",", sales.DataRows.Select(r => r["Sales"]));
+                    }
+                    return null;
+                }, project);
+                Assert.Equal(new[] { "opened: Sales:3 10,20.5,30" }, log);
+            }
+            finally
+            {
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+                File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
             }
         }
 
