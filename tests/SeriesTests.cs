@@ -8,6 +8,11 @@ using Midavik.Apps.MidavikMain;
 using Midavik.Plugins.DesignerStartup;
 using Midavik.Plugins.DML.DataImportGuiLib;
 using Midavik.Plugins.DML.DataMediatorLib;
+using Midavik.Plugins.DML.DatabaseAdminLib;
+using Midavik.Framework.BusinessObjects.Helpers;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
 using Midavik.Plugins.UserActionsSet;
 using PribeTia.Framework.DataManagerLib.Common;
 using Xunit;
@@ -245,6 +250,118 @@ namespace Tm.Tests
                     Directory.Delete(folder, true);
                 File.Delete(Path.Combine(ProgramRun.Folder, "midavik.rpfs"));
             }
+        }
+
+        /// <summary>The OLAP panel's lines, as its pivot grid shows them, cells joined by "|".</summary>
+        private static string Pivot(Form main)
+        {
+            var grid = AllControls(AllControls(main).OfType<Midavik.Plugins.OLAP.OLAP>().First()).OfType<DataGridView>().First();
+            return string.Join(" / ", grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
+        }
+
+        [Fact]
+        public void TheOlapPanelPivotsTheImportedUnitSeriesByLevelThenUnit()
+        {
+            var log = WithSales(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (Imported(form))
+                {
+                    // The panel rebuilds on its own timer once the series list has changed.
+                    _stage++;
+                    return null;
+                }
+                if (form is MainApplicationForm && _stage == 10)
+                {
+                    _stage++;
+                    form.BeginInvoke(new Action(form.Close));
+                    return Pivot(form);
+                }
+                ImportSales(form);
+                return null;
+            });
+            Assert.Equal(new[] { "Unassigned||60.50 / |Alder|10.00 / |Birch|20.50 / |Cedar|30.00 / |Dogwood|0.00 / |Elm|0.00 / |Fir|0.00 / |Ginkgo|0.00 / "
+                + "|Hazel|0.00 / |Ivy|0.00 / |Juniper|0.00 / |Larch|0.00 / |Maple|0.00 / Grand Total||60.50" }, log);
+        }
+
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
+        /// dialog's folder listing thread is done (it fails on a closed dialog).
+        /// </summary>
+        private static bool AnswerFile(Form form, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
+        }
+
+        [Fact]
+        public void TheDatabaseAdministratorListsViewsAndDeletesTheProjectSeries()
+        {
+            // Mono's file dialog stops with a message while the desktop folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+            var log = WithSales(form =>
+            {
+                if (NewProject(form))
+                    return null;
+                if (Imported(form))
+                {
+                    Later(form, () => new DataActionDataBaseAdmin().Execute(form));
+                    return null;
+                }
+                if (form is DatabaseAdminDlg && _stage == 10)
+                {
+                    Later(form, ProgramRun.Find(form, "edProjectDatabase").Controls.OfType<Button>().First().PerformClick);
+                    return null;
+                }
+                if (_stage == 11)
+                {
+                    // The project database is the working copy the program keeps in its working folder.
+                    var folder = new DirectoryInfo(ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder);
+                    AnswerFile(form, Path.Combine(folder.FullName, folder.Name + "___tmp.vdb3"));
+                    return null;
+                }
+                if (form is DatabaseAdminDlg && _stage == 12 && Application.OpenForms[Application.OpenForms.Count - 1] == form)
+                {
+                    var names = (ComboBox)ProgramRun.Find(form, "cbDataSeriesName");
+                    Click(form, "btnViewDataSeries");
+                    return string.Join(",", names.Items.Cast<object>()) + " " + ProgramRun.Find(form, "edDataSeriesType").Text;
+                }
+                if (form is DatabaseAdminDlg && _stage == 13)
+                {
+                    var view = (GridView)AllControls(form).OfType<GridControl>().First().MainView;
+                    Click(form, "btnDelDataSeries");
+                    return string.Join(",", view.Columns.Cast<GridColumn>().Select(c => c.Caption)) + " rows:" + view.RowCount;
+                }
+                if (_stage == 14 && form.GetType().Name.Contains("MessageBox"))
+                {
+                    Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Yes").PerformClick);
+                    return null;
+                }
+                if (form is DatabaseAdminDlg && _stage == 15 && Application.OpenForms[Application.OpenForms.Count - 1] == form)
+                {
+                    Later(form, form.Close);
+                    return "left: " + ((ComboBox)ProgramRun.Find(form, "cbDataSeriesName")).Items.Count + " series: " + Series();
+                }
+                if (form is MainApplicationForm && _stage == 16 && !Application.OpenForms.OfType<Form>().Any(f => f.Modal))
+                {
+                    _stage++;
+                    form.BeginInvoke(new Action(form.Close));
+                    return null;
+                }
+                ImportSales(form);
+                return null;
+            });
+            Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Value 12 05>,Unit_ID <Value 12> rows:3", "left: 0 series: " }, log);
         }
 
         [Fact]
