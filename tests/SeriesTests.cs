@@ -18,7 +18,6 @@ namespace Tm.Tests
         private static int _stage;
         // Both application domains compute the same paths; statics set in one aren't seen in the other.
         private static readonly string Dir = Path.Combine(Path.GetTempPath(), "tm-series-tests");
-        private static readonly string _file = Path.Combine(Dir, "sales.csv");
 
         private static void Later(Form form, Action action)
         {
@@ -39,6 +38,36 @@ namespace Tm.Tests
         private static void Click(Form form, string name)
         {
             Later(form, ((Button)AllControls(form).First(c => c.Name == name && c.Visible)).PerformClick);
+        }
+
+        private static string Message(Form box)
+        {
+            return "message: " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        }
+
+        /// <summary>
+        /// Code and Sales of three units, as .csv, or as a workbook written by NPOI (.xlsx, .xls).
+        /// </summary>
+        private static void WriteSales(string file)
+        {
+            string[][] rows = { new[] { "Code", "Sales" }, new[] { "U01", "10" }, new[] { "U02", "20.5" }, new[] { "U03", "30" } };
+            if (file.EndsWith(".csv"))
+            {
+                File.WriteAllLines(file, rows.Select(r => string.Join(",", r)));
+                return;
+            }
+            NPOI.SS.UserModel.IWorkbook book = file.EndsWith(".xlsx") ? (NPOI.SS.UserModel.IWorkbook)new NPOI.XSSF.UserModel.XSSFWorkbook() : new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sheet = book.CreateSheet("Sales");
+            for (int r = 0; r < rows.Length; r++)
+            {
+                sheet.CreateRow(r).CreateCell(0).SetCellValue(rows[r][0]);
+                if (r == 0)
+                    sheet.GetRow(r).CreateCell(1).SetCellValue(rows[r][1]);
+                else
+                    sheet.GetRow(r).CreateCell(1).SetCellValue(double.Parse(rows[r][1], System.Globalization.CultureInfo.InvariantCulture));
+            }
+            using (var stream = File.Create(file))
+                book.Write(stream);
         }
 
         private static string Series()
@@ -97,8 +126,9 @@ namespace Tm.Tests
         private static void LoadFile(DataImportDlg dlg)
         {
             _stage++;
-            ProgramRun.Find(dlg, "edImportFile").Text = _file;
-            Manager(dlg).LoadImportFile(_file);
+            string file = Directory.GetFiles(Dir, "sales.*").Single();
+            ProgramRun.Find(dlg, "edImportFile").Text = file;
+            Manager(dlg).LoadImportFile(file);
             foreach (string method in new[] { "RefreshTableControls", "UpdateControlsStates" })
                 typeof(DataImportDlg).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
         }
@@ -108,11 +138,19 @@ namespace Tm.Tests
             return (DataImportGuiManager)typeof(DataImportDlg).GetField("_diGuiManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
         }
 
-        [Fact]
-        public void AUnitsImportFromCsvMakesANewSeries()
+        /// <summary>
+        /// An empty map position series Visits is added first; the units import then refuses an
+        /// empty name, a sheet without a unit code column and the name of the other kind's series,
+        /// and takes the fourth try.
+        /// </summary>
+        [Theory]
+        [InlineData("sales.csv")]
+        [InlineData("sales.xlsx")]
+        [InlineData("sales.xls")]
+        public void AUnitsImportMakesANewSeriesAndBadChoicesAreRefused(string name)
         {
             Directory.CreateDirectory(Dir);
-            File.WriteAllText(_file, "Code,Sales\nU01,10\nU02,20.5\nU03,30\n");
+            WriteSales(Path.Combine(Dir, name));
             try
             {
                 var log = WithNewProject(form =>
@@ -120,52 +158,53 @@ namespace Tm.Tests
                     if (NewProject(form))
                         return null;
                     var main = form as MainApplicationForm;
+                    bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
                     if (main != null && _stage == 3)
+                        Later(main, () => new DataActionAddEmptySeries().Execute(main));
+                    else if (form.Name == "AddSeriesDlg" && _stage == 4)
+                    {
+                        ProgramRun.Find(form, "txtSeriesName").Text = "Visits";
+                        Click(form, "btnAdd");
+                    }
+                    else if (idle && _stage == 5)
                     {
                         Later(main, () => new DataActionDataImport().Execute(main));
                         return "series: " + Series();
                     }
-                    if (form is ImportWizardDlg && _stage == 4)
-                    {
+                    else if (form is ImportWizardDlg && _stage == 6)
                         Click(form, "btnImportDataToUnits");
-                        return form.Text;
-                    }
-                    if (form is ImportWizardDlg && _stage == 5)
-                    {
+                    else if (form is ImportWizardDlg && _stage == 7)
                         Click(form, "btnNext");
-                        return form.Text;
-                    }
-                    if (form is DataImportDlg && _stage == 6)
+                    else if (form is DataImportDlg && _stage == 8)
                     {
                         LoadFile((DataImportDlg)form);
-                        return form.Text;
+                        return string.Join(",", Manager(form).ColDataArr[0].Select(c => c.ColName));
                     }
-                    if (form is DataImportDlg && _stage == 7)
+                    else if (form is DataImportDlg && _stage >= 9 && _stage <= 15 && _stage % 2 == 1)
                     {
+                        // The tries: no name; no unit code column; the map position series' name; right.
+                        int attempt = (_stage - 9) / 2;
                         var columns = Manager(form).ColDataArr[0];
-                        string note = string.Join(",", columns.Select(c => c.ColName));
-                        columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
+                        columns[1].ComboSel = (int)(attempt == 1 ? Midavik.Framework.Common.Enums.DML_DATA_TYPES.TEXT : Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE);
                         columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
-                        AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                        AllControls(form).First(c => c.Name == "edSeriesName").Text = new[] { "", "Sales", "Visits", "Sales" }[attempt];
                         Click(form, "btnImport");
-                        return note;
                     }
-                    if (_stage == 8 && form.GetType().Name.Contains("MessageBox"))
+                    else if (form.GetType().Name.Contains("MessageBox") && _stage >= 10 && _stage <= 16 && _stage % 2 == 0)
                     {
-                        string note = string.Join(" ", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
                         Later(form, form.Close);
-                        return "message: " + note;
+                        return Message(form);
                     }
-                    if (main != null && _stage == 9 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
+                    else if (idle && _stage == 17)
                     {
                         _stage++;
                         main.BeginInvoke(new Action(main.Close));
-                        return "series: " + Series();
+                        return "series: " + Series() + " " + string.Join("/", DataManager.Instance.DataSeriesManager.Series.Last().DataRows.Select(r => r["Sales"]));
                     }
                     return null;
                 });
-                Assert.Equal(new[] { "series: ", "Data import wizard states wizard step1", "Data import wizard states wizard step2 units",
-                    "Wizard step3 units form", "ID,Code_1,Sales", "message: OK", "series: Sales:3" }, log);
+                Assert.Equal(new[] { "series: Visits:0", "ID,Code_1,Sales", "message: Empty series name", "message: Required fields not selected",
+                    "message: Duplicated series names", "message: Import success", "series: Visits:0,Sales:3 10/20.5/30" }, log);
             }
             finally
             {
