@@ -212,6 +212,70 @@ namespace Tm.Tests
             }
         }
 
+        /// <summary>
+        /// Three units imports into Sales: two rows; three more with Expand; one with Replace. The
+        /// series name comes prefilled with the existing units series.
+        /// </summary>
+        [Fact]
+        public void ASecondImportExpandsOrReplacesTheSeries()
+        {
+            Directory.CreateDirectory(Dir);
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    var main = form as MainApplicationForm;
+                    int import = (_stage - 3) / 6, step = (_stage - 3) % 6;
+                    if (main != null && step == 0 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
+                    {
+                        if (import < 3)
+                            Later(main, () => new DataActionDataImport().Execute(main));
+                        else
+                        {
+                            _stage++;
+                            main.BeginInvoke(new Action(main.Close));
+                        }
+                        return "series: " + Series() + " " + string.Join("/", DataManager.Instance.DataSeriesManager.Series.SelectMany(s => s.DataRows).Select(r => r["Unit_Code"] + "=" + r["Sales"]));
+                    }
+                    if (form is ImportWizardDlg && step == 1)
+                        Click(form, "btnImportDataToUnits");
+                    else if (form is ImportWizardDlg && step == 2)
+                    {
+                        ((DevExpress.XtraEditors.RadioGroup)AllControls(form).First(c => c.Name == "gbReplaceOrExpand")).SelectedIndex = import == 1 ? 1 : 0;
+                        Click(form, "btnNext");
+                    }
+                    else if (form is DataImportDlg && step == 3)
+                    {
+                        File.WriteAllText(Path.Combine(Dir, "sales.csv"), new[] { "Code,Sales\nU01,1\nU02,2\n", "Code,Sales\nU03,3\nU04,4\nU05,5\n", "Code,Sales\nU06,6\n" }[import]);
+                        LoadFile((DataImportDlg)form);
+                    }
+                    else if (form is DataImportDlg && step == 4)
+                    {
+                        var columns = Manager(form).ColDataArr[0];
+                        columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
+                        columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
+                        if (import == 0)
+                            AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                        Click(form, "btnImport");
+                    }
+                    else if (form.GetType().Name.Contains("MessageBox") && step == 5)
+                    {
+                        Later(form, form.Close);
+                        return Message(form);
+                    }
+                    return null;
+                });
+                Assert.Equal(new[] { "series:  ", "message: Import success", "series: Sales:2 U01=1/U02=2", "message: Import success",
+                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: Import success", "series: Sales:1 U06=6" }, log);
+            }
+            finally
+            {
+                Directory.Delete(Dir, true);
+            }
+        }
+
         [Fact]
         public void AnEmptySeriesIsAddedByNameAndAnEmptyNameIsRefused()
         {

@@ -105,6 +105,9 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
             if (dlgChild != null)
             {
                 dlgChild.TopLevel = false;
+                // A cached step left from an earlier wizard is still an open form, which Mono's
+                // modal loop disabled when this wizard was shown.
+                dlgChild.Enabled = true;
                 dlgChild.AutoScroll = true;
                 dlgChild.Dock = DockStyle.Fill;
 
