@@ -190,6 +190,8 @@ namespace Midavik.Plugins.DML.DataImportGuiLib
 		public void End()
 		{
             // False once the form has started closing by any route, so End then does nothing.
+            // A worker that fails before its first Begin gets here before the window exists.
+            initEvent.WaitOne();
             if (requiresClose)
                 base.Invoke(new MethodInvoker(DoEnd));
         }
