@@ -25,20 +25,10 @@ namespace Tm.Tests
     {
         private static int _stage;
 
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
         private static void Click(Form form, string text)
         {
             _stage++;
-            form.BeginInvoke(new Action(AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick));
+            form.BeginInvoke(new Action(ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick));
         }
 
         private static void Later(Form form, Action action)
@@ -93,7 +83,7 @@ namespace Tm.Tests
 
         private static TGIS_ViewerWnd Viewer(Form main)
         {
-            return AllControls(main).OfType<TGIS_ViewerWnd>().First();
+            return ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
         }
 
         private static bool HasRaster()

@@ -94,17 +94,7 @@ namespace Tm.Tests
         private static void Click(Form form, string text)
         {
             _stage++;
-            form.BeginInvoke(new Action(AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick));
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
+            form.BeginInvoke(new Action(ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick));
         }
 
         /// <summary>
@@ -146,7 +136,7 @@ namespace Tm.Tests
 
         private static GeoSeriesGuiControl Panel(Form main)
         {
-            return AllControls(main).OfType<GeoSeriesGuiControl>().First();
+            return ProgramRun.AllControls(main).OfType<GeoSeriesGuiControl>().First();
         }
 
         /// <summary>
@@ -164,7 +154,7 @@ namespace Tm.Tests
 
         private static TGIS_ViewerWnd Viewer(Form main)
         {
-            return AllControls(main).OfType<TGIS_ViewerWnd>().First();
+            return ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
         }
 
         /// <summary>
@@ -191,7 +181,7 @@ namespace Tm.Tests
         {
             TGIS_ViewerWnd viewer = Viewer(main);
             var markers = viewer.Get("Shops") as TGIS_LayerVector;
-            var control = AllControls(main).OfType<AnalystControl>().First();
+            var control = ProgramRun.AllControls(main).OfType<AnalystControl>().First();
             var redraw = (Timer)typeof(AnalystControl).GetField("redrawTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
             string layout = viewer.ClientSize + " " + viewer.VisibleExtent.XMin + " " + viewer.VisibleExtent.YMax + " " + viewer.Zoom;
             bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && !redraw.Enabled && !Field<Timer>(main, "redrawTimer").Enabled;
@@ -204,26 +194,8 @@ namespace Tm.Tests
         /// </summary>
         private static void Choose(object columns, string name)
         {
-            var list = AllControls((Control)columns).OfType<ComboBox>().First();
+            var list = ProgramRun.AllControls((Control)columns).OfType<ComboBox>().First();
             list.SelectedIndex = list.Items.Cast<object>().ToList().FindIndex(c => c.ToString() == name);
-        }
-
-        /// <summary>
-        /// Answers Mono's own file dialog with the given path, once its folder listing is done.
-        /// </summary>
-        private static bool AnswerFile(Form form, string path)
-        {
-            if (form.GetType().Name != "DialogForm")
-                return false;
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
-            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
-            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
-            if (listing != null && listing.IsAlive)
-                return true;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
-            return true;
         }
 
         /// <summary>
@@ -263,7 +235,7 @@ namespace Tm.Tests
         private static string Press(Form form, string text)
         {
             _stage++;
-            Button button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text);
+            Button button = ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text);
             form.BeginInvoke(new Action(button.PerformClick));
             return form.GetType().Name;
         }
@@ -332,10 +304,10 @@ namespace Tm.Tests
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var log = RunOnSeries(form =>
             {
-                if (_stage == 8 && AnswerFile(form, Svg))
+                if (_stage == 8 && ProgramRun.AnswerFile(form, Later, Svg))
                     return null;
                 var main = Ready(form);
-                var definition = AllControls(form).OfType<GeoSerieDefinitionCtrl>().FirstOrDefault();
+                var definition = ProgramRun.AllControls(form).OfType<GeoSerieDefinitionCtrl>().FirstOrDefault();
                 Func<string, object> field = name => typeof(GeoSerieDefinitionCtrl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(definition);
                 if ((_stage == 4 || _stage == 6) && form == main && Settled(main))
                 {
@@ -360,7 +332,7 @@ namespace Tm.Tests
                 if (_stage == 7 && definition != null)
                 {
                     ((DevExpress.XtraEditors.CheckEdit)field("cbLoadMarkerFromFile")).Checked = true;
-                    Later(form, AllControls((Control)field("edImportFile")).OfType<Button>().First().PerformClick);
+                    Later(form, ProgramRun.AllControls((Control)field("edImportFile")).OfType<Button>().First().PerformClick);
                 }
                 if (_stage == 9 && definition != null && field("_markerFileName") != null)
                 {

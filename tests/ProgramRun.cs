@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Tm.Tests
@@ -20,6 +21,13 @@ namespace Tm.Tests
         /// The program's folder: the tests' own, where every part of the program is copied.
         /// </summary>
         public static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
+
+        static ProgramRun()
+        {
+            // Mono's file dialog opens on the desktop folder on a fresh machine, and stops with a
+            // message while that folder does not exist.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+        }
 
         public ProgramRun()
         {
@@ -61,37 +69,46 @@ namespace Tm.Tests
             int idle = 0;
             timer.Tick += (sender, e) =>
             {
-                // A close that meets the end of a modal loop can leave Mono's main loop running
-                // with no window at all: the run is ended once no window has shown for a second.
-                idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
-                if (idle > 3)
+                // Mono's timer ticks no more once a tick has thrown: nothing may leave it.
+                try
                 {
-                    timer.Stop();
-                    Application.ExitThread();
-                    return;
-                }
-                if (DateTime.Now > end)
-                {
-                    _log.Add("timeout");
+                    // A close that meets the end of a modal loop can leave Mono's main loop running
+                    // with no window at all: the run is ended once no window has shown for a second.
+                    idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
+                    if (idle > 3)
+                    {
+                        timer.Stop();
+                        Application.ExitThread();
+                        return;
+                    }
+                    if (DateTime.Now > end)
+                    {
+                        _log.Add("timeout");
+                        foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                            form.Close();
+                        return;
+                    }
                     foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                        form.Close();
-                    return;
+                    {
+                        if (!form.Visible)
+                            continue;
+                        try
+                        {
+                            string note = step(form);
+                            if (note != null)
+                                _log.Add(note);
+                        }
+                        catch (Exception error)
+                        {
+                            _log.Add(error.ToString());
+                            end = DateTime.MinValue;
+                        }
+                    }
                 }
-                foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                catch (Exception error)
                 {
-                    if (!form.Visible)
-                        continue;
-                    try
-                    {
-                        string note = step(form);
-                        if (note != null)
-                            _log.Add(note);
-                    }
-                    catch (Exception error)
-                    {
-                        _log.Add(error.ToString());
-                        end = DateTime.MinValue;
-                    }
+                    _log.Add(error.ToString());
+                    end = DateTime.MinValue;
                 }
             };
             timer.Start();
@@ -100,6 +117,36 @@ namespace Tm.Tests
         public static Control Find(Control parent, string name)
         {
             return parent.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        public static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>
+        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
+        /// dialog's folder listing thread is done (it fails on a closed dialog); later presses its
+        /// button, as the test's steps do.
+        /// </summary>
+        public static bool AnswerFile(Form form, Action<Form, Action> later, string path)
+        {
+            if (form.GetType().Name != "DialogForm")
+                return false;
+            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
+            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
+            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
+            if (listing != null && listing.IsAlive)
+                return true;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
+            later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
+            return true;
         }
     }
 }

@@ -23,8 +23,8 @@ namespace Tm.Tests
     {
         private static int _stage;
         // Both application domains compute the same paths; statics set in one aren't seen in the other.
-        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "tm-series-tests");
-        private static readonly string _file = Path.Combine(Dir, "sales.csv");
+        // The process id keeps runs of other checkouts at the same time out of it.
+        private static readonly string Dir = Path.Combine(Path.GetTempPath(), "tm-series-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id);
 
         private static void Later(Form form, Action action)
         {
@@ -32,19 +32,39 @@ namespace Tm.Tests
             form.BeginInvoke(action);
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
         private static void Click(Form form, string name)
         {
-            Later(form, ((Button)AllControls(form).First(c => c.Name == name && c.Visible)).PerformClick);
+            Later(form, ((Button)ProgramRun.AllControls(form).First(c => c.Name == name && c.Visible)).PerformClick);
+        }
+
+        private static string Message(Form box)
+        {
+            return "message: " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        }
+
+        /// <summary>
+        /// Code and Sales of three units, as .csv, or as a workbook written by NPOI (.xlsx, .xls).
+        /// </summary>
+        private static void WriteSales(string file)
+        {
+            string[][] rows = { new[] { "Code", "Sales" }, new[] { "U01", "10" }, new[] { "U02", "20.5" }, new[] { "U03", "30" } };
+            if (file.EndsWith(".csv"))
+            {
+                File.WriteAllLines(file, rows.Select(r => string.Join(",", r)));
+                return;
+            }
+            NPOI.SS.UserModel.IWorkbook book = file.EndsWith(".xlsx") ? (NPOI.SS.UserModel.IWorkbook)new NPOI.XSSF.UserModel.XSSFWorkbook() : new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sheet = book.CreateSheet("Sales");
+            for (int r = 0; r < rows.Length; r++)
+            {
+                sheet.CreateRow(r).CreateCell(0).SetCellValue(rows[r][0]);
+                if (r == 0)
+                    sheet.GetRow(r).CreateCell(1).SetCellValue(rows[r][1]);
+                else
+                    sheet.GetRow(r).CreateCell(1).SetCellValue(double.Parse(rows[r][1], System.Globalization.CultureInfo.InvariantCulture));
+            }
+            using (var stream = File.Create(file))
+                book.Write(stream);
         }
 
         private static string Series()
@@ -84,15 +104,15 @@ namespace Tm.Tests
             if (form is StartupWizardForm && _stage == 0)
             {
                 ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
             }
             else if (form is StartupWizardForm && _stage == 1)
             {
                 ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
             }
             else if (form is StartupWizardForm && _stage == 2)
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
             return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
         }
 
@@ -103,8 +123,9 @@ namespace Tm.Tests
         private static void LoadFile(DataImportDlg dlg)
         {
             _stage++;
-            ProgramRun.Find(dlg, "edImportFile").Text = _file;
-            Manager(dlg).LoadImportFile(_file);
+            string file = Directory.GetFiles(Dir, "sales.*").Single();
+            ProgramRun.Find(dlg, "edImportFile").Text = file;
+            Manager(dlg).LoadImportFile(file);
             foreach (string method in new[] { "RefreshTableControls", "UpdateControlsStates" })
                 typeof(DataImportDlg).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, null);
         }
@@ -147,13 +168,13 @@ namespace Tm.Tests
                 string note = string.Join(",", columns.Select(c => c.ColName));
                 columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
                 columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
-                AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                ProgramRun.AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
                 Click(form, "btnImport");
                 return note;
             }
             if (_stage == 8 && form.GetType().Name.Contains("MessageBox"))
             {
-                string note = string.Join(" ", AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
+                string note = string.Join(" ", ProgramRun.AllControls(form).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)));
                 Later(form, form.Close);
                 return "message: " + note;
             }
@@ -169,7 +190,7 @@ namespace Tm.Tests
         private static List<string> WithSales(Func<Form, string> step)
         {
             Directory.CreateDirectory(Dir);
-            File.WriteAllText(_file, "Code,Sales\nU01,10\nU02,20.5\nU03,30\n");
+            WriteSales(Path.Combine(Dir, "sales.csv"));
             try
             {
                 return WithNewProject(step);
@@ -179,26 +200,143 @@ namespace Tm.Tests
                 Directory.Delete(Dir, true);
             }
         }
-
-        [Fact]
-        public void AUnitsImportFromCsvMakesANewSeries()
+        /// <summary>
+        /// An empty map position series Visits is added first; the units import then refuses an
+        /// empty name, a sheet without a unit code column and the name of the other kind's series,
+        /// and takes the fourth try.
+        /// </summary>
+        [Theory]
+        [InlineData("sales.csv")]
+        [InlineData("sales.xlsx")]
+        [InlineData("sales.xls")]
+        public void AUnitsImportMakesANewSeriesAndBadChoicesAreRefused(string name)
         {
-            var log = WithSales(form =>
+            Directory.CreateDirectory(Dir);
+            WriteSales(Path.Combine(Dir, name));
+            try
             {
-                if (NewProject(form))
-                    return null;
-                if (Imported(form))
+                var log = WithNewProject(form =>
                 {
-                    _stage++;
-                    form.BeginInvoke(new Action(form.Close));
-                    return "series: " + Series();
-                }
-                return ImportSales(form);
-            });
-            Assert.Equal(new[] { "series: ", "Data import wizard states wizard step1", "Data import wizard states wizard step2 units",
-                "Wizard step3 units form", "ID,Code_1,Sales", "message: OK", "series: Sales:3" }, log);
+                    if (NewProject(form))
+                        return null;
+                    var main = form as MainApplicationForm;
+                    bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+                    if (main != null && _stage == 3)
+                        Later(main, () => new DataActionAddEmptySeries().Execute(main));
+                    else if (form.Name == "AddSeriesDlg" && _stage == 4)
+                    {
+                        ProgramRun.Find(form, "txtSeriesName").Text = "Visits";
+                        Click(form, "btnAdd");
+                    }
+                    else if (idle && _stage == 5)
+                    {
+                        Later(main, () => new DataActionDataImport().Execute(main));
+                        return "series: " + Series();
+                    }
+                    else if (form is ImportWizardDlg && _stage == 6)
+                        Click(form, "btnImportDataToUnits");
+                    else if (form is ImportWizardDlg && _stage == 7)
+                        Click(form, "btnNext");
+                    else if (form is DataImportDlg && _stage == 8)
+                    {
+                        LoadFile((DataImportDlg)form);
+                        return string.Join(",", Manager(form).ColDataArr[0].Select(c => c.ColName));
+                    }
+                    else if (form is DataImportDlg && _stage >= 9 && _stage <= 15 && _stage % 2 == 1)
+                    {
+                        // The tries: no name; no unit code column; the map position series' name; right.
+                        int attempt = (_stage - 9) / 2;
+                        var columns = Manager(form).ColDataArr[0];
+                        columns[1].ComboSel = (int)(attempt == 1 ? Midavik.Framework.Common.Enums.DML_DATA_TYPES.TEXT : Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE);
+                        columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12_05;
+                        ProgramRun.AllControls(form).First(c => c.Name == "edSeriesName").Text = new[] { "", "Sales", "Visits", "Sales" }[attempt];
+                        Click(form, "btnImport");
+                    }
+                    else if (form.GetType().Name.Contains("MessageBox") && _stage >= 10 && _stage <= 16 && _stage % 2 == 0)
+                    {
+                        Later(form, form.Close);
+                        return Message(form);
+                    }
+                    else if (idle && _stage == 17)
+                    {
+                        _stage++;
+                        main.BeginInvoke(new Action(main.Close));
+                        return "series: " + Series() + " " + string.Join("/", DataManager.Instance.DataSeriesManager.Series.Last().DataRows.Select(r => r["Sales"]));
+                    }
+                    return null;
+                });
+                Assert.Equal(new[] { "series: Visits:0", "ID,Code_1,Sales", "message: Empty series name", "message: Required fields not selected",
+                    "message: Duplicated series names", "message: Import success", "series: Visits:0,Sales:3 10/20.5/30" }, log);
+            }
+            finally
+            {
+                Directory.Delete(Dir, true);
+            }
         }
 
+        /// <summary>
+        /// Three units imports into Sales: two rows; three more with Expand; one with Replace. The
+        /// series name comes prefilled with the existing units series.
+        /// </summary>
+        [Fact]
+        public void ASecondImportExpandsOrReplacesTheSeries()
+        {
+            Directory.CreateDirectory(Dir);
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    var main = form as MainApplicationForm;
+                    int import = (_stage - 3) / 6, step = (_stage - 3) % 6;
+                    if (main != null && step == 0 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
+                    {
+                        if (import < 3)
+                            Later(main, () => new DataActionDataImport().Execute(main));
+                        else
+                        {
+                            _stage++;
+                            main.BeginInvoke(new Action(main.Close));
+                        }
+                        return "series: " + Series() + " " + string.Join("/", DataManager.Instance.DataSeriesManager.Series.SelectMany(s => s.DataRows).Select(r => r["Unit_Code"] + "=" + r["Sales"]));
+                    }
+                    if (form is ImportWizardDlg && step == 1)
+                        Click(form, "btnImportDataToUnits");
+                    else if (form is ImportWizardDlg && step == 2)
+                    {
+                        ((DevExpress.XtraEditors.RadioGroup)ProgramRun.AllControls(form).First(c => c.Name == "gbReplaceOrExpand")).SelectedIndex = import == 1 ? 1 : 0;
+                        Click(form, "btnNext");
+                    }
+                    else if (form is DataImportDlg && step == 3)
+                    {
+                        File.WriteAllText(Path.Combine(Dir, "sales.csv"), new[] { "Code,Sales\nU01,1\nU02,2\n", "Code,Sales\nU03,3\nU04,4\nU05,5\n", "Code,Sales\nU06,6\n" }[import]);
+                        LoadFile((DataImportDlg)form);
+                    }
+                    else if (form is DataImportDlg && step == 4)
+                    {
+                        var columns = Manager(form).ColDataArr[0];
+                        columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
+                        columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
+                        if (import == 0)
+                            ProgramRun.AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
+                        Click(form, "btnImport");
+                    }
+                    else if (form.GetType().Name.Contains("MessageBox") && step == 5)
+                    {
+                        Later(form, form.Close);
+                        return Message(form);
+                    }
+                    return null;
+                });
+                Assert.Equal(new[] { "series:  ", "message: Import success", "series: Sales:2 U01=1/U02=2", "message: Import success",
+                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: Import success", "series: Sales:1 U06=6" }, log);
+            }
+            finally
+            {
+                Directory.Delete(Dir, true);
+            }
+        }
         [Fact]
         public void ASavedSeriesComesBackWithItsRowsWhenTheProjectIsOpened()
         {
@@ -255,7 +393,7 @@ namespace Tm.Tests
         /// <summary>The OLAP panel's lines, as its pivot grid shows them, cells joined by "|".</summary>
         private static string Pivot(Form main)
         {
-            var grid = AllControls(AllControls(main).OfType<Midavik.Plugins.OLAP.OLAP>().First()).OfType<DataGridView>().First();
+            var grid = ProgramRun.AllControls(ProgramRun.AllControls(main).OfType<Midavik.Plugins.OLAP.OLAP>().First()).OfType<DataGridView>().First();
             return string.Join(" / ", grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
         }
 
@@ -285,25 +423,6 @@ namespace Tm.Tests
                 + "|Hazel|0.00 / |Ivy|0.00 / |Juniper|0.00 / |Larch|0.00 / |Maple|0.00 / Grand Total||60.50" }, log);
         }
 
-        /// <summary>
-        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
-        /// dialog's folder listing thread is done (it fails on a closed dialog).
-        /// </summary>
-        private static bool AnswerFile(Form form, string path)
-        {
-            if (form.GetType().Name != "DialogForm")
-                return false;
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
-            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
-            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
-            if (listing != null && listing.IsAlive)
-                return true;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
-            return true;
-        }
-
         [Fact]
         public void TheDatabaseAdministratorListsViewsAndDeletesTheProjectSeries()
         {
@@ -327,7 +446,7 @@ namespace Tm.Tests
                 {
                     // The project database is the working copy the program keeps in its working folder.
                     var folder = new DirectoryInfo(ApplicationState.Instance.CurrentWorkingProjectInfo.TemplateTmpFolder);
-                    AnswerFile(form, Path.Combine(folder.FullName, folder.Name + "___tmp.vdb3"));
+                    ProgramRun.AnswerFile(form, Later, Path.Combine(folder.FullName, folder.Name + "___tmp.vdb3"));
                     return null;
                 }
                 if (form is DatabaseAdminDlg && _stage == 12 && Application.OpenForms[Application.OpenForms.Count - 1] == form)
@@ -338,13 +457,13 @@ namespace Tm.Tests
                 }
                 if (form is DatabaseAdminDlg && _stage == 13)
                 {
-                    var view = (GridView)AllControls(form).OfType<GridControl>().First().MainView;
+                    var view = (GridView)ProgramRun.AllControls(form).OfType<GridControl>().First().MainView;
                     Click(form, "btnDelDataSeries");
                     return string.Join(",", view.Columns.Cast<GridColumn>().Select(c => c.Caption)) + " rows:" + view.RowCount;
                 }
                 if (_stage == 14 && form.GetType().Name.Contains("MessageBox"))
                 {
-                    Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Yes").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Yes").PerformClick);
                     return null;
                 }
                 if (form is DatabaseAdminDlg && _stage == 15 && Application.OpenForms[Application.OpenForms.Count - 1] == form)

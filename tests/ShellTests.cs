@@ -180,22 +180,12 @@ namespace Tm.Tests
     
         private static void Click(Form form, string text)
         {
-            Later(form, AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
+            Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
         }
 
         private static string MapNote(MainApplicationForm main)
         {
-            var viewer = AllControls(main).OfType<TGIS_ViewerWnd>().First();
+            var viewer = ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
             return main.Text + "|" + viewer.Items.Count;
         }
 

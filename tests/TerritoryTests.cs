@@ -28,23 +28,6 @@ namespace Tm.Tests
         private static int _stage;
         private static readonly string Csv = Path.Combine(ProgramRun.Folder, "structure.csv");
 
-        static TerritoryTests()
-        {
-            // Mono's file dialog opens on the desktop folder on a fresh machine, and stops with a
-            // message while that folder does not exist.
-            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
         private static void Later(Form form, Action action)
         {
             _stage++;
@@ -53,7 +36,7 @@ namespace Tm.Tests
 
         private static void Click(Form form, string text)
         {
-            Later(form, AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
+            Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick);
         }
 
         /// <summary>
@@ -94,25 +77,6 @@ namespace Tm.Tests
             return null;
         }
 
-        /// <summary>
-        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
-        /// dialog's folder listing thread is done (it fails on a closed dialog).
-        /// </summary>
-        private static bool AnswerFile(Form form, string path)
-        {
-            if (form.GetType().Name != "DialogForm")
-                return false;
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
-            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
-            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
-            if (listing != null && listing.IsAlive)
-                return true;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
-            return true;
-        }
-
         private static string Close(Form main, string note)
         {
             _stage = 100;
@@ -125,9 +89,9 @@ namespace Tm.Tests
         {
             var log = ProgramRun.Run(form => NewProject(form, main =>
             {
-                var search = AllControls(main).OfType<MapSearchControl>().First();
+                var search = ProgramRun.AllControls(main).OfType<MapSearchControl>().First();
                 var text = search.Controls.Find("_txtSearchFilter", true).First();
-                var grid = (GridView)AllControls(search).OfType<GridControl>().First().MainView;
+                var grid = (GridView)ProgramRun.AllControls(search).OfType<GridControl>().First().MainView;
                 var notes = new List<string>();
                 foreach (var filter in new[] { "u1", "IV", "" })
                 {
@@ -155,7 +119,7 @@ namespace Tm.Tests
                     }
                     if (form is ImportCsvStructureWizard && _stage == 7)
                     {
-                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
+                        var columns = ProgramRun.AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
                         ((ComboBox)columns[0].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
                         ((ComboBox)columns[1].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
                         Click(form, "OK");
@@ -174,7 +138,7 @@ namespace Tm.Tests
                         {
                             Later(main, () =>
                             {
-                                using (var wizard = new ImportCsvStructureWizard(mgr, AllControls(main).OfType<IMapAnalystGuiControl>().First()))
+                                using (var wizard = new ImportCsvStructureWizard(mgr, ProgramRun.AllControls(main).OfType<IMapAnalystGuiControl>().First()))
                                 using (var reader = new StreamReader(Csv))
                                 {
                                     wizard.LoadFile(",", reader);
@@ -218,7 +182,7 @@ namespace Tm.Tests
                 {
                     if (form is ImportCsvStructureWizard && _stage == 5)
                     {
-                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
+                        var columns = ProgramRun.AllControls(form).OfType<ImportStructureColumnInfo>().ToList();
                         ((ComboBox)columns[0].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
                         ((ComboBox)columns[1].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
                         Click(form, "OK");
@@ -230,7 +194,7 @@ namespace Tm.Tests
                         if (_stage == 4)
                             Later(main, () =>
                             {
-                                using (var wizard = new ImportCsvStructureWizard(mgr, AllControls(main).OfType<IMapAnalystGuiControl>().First()))
+                                using (var wizard = new ImportCsvStructureWizard(mgr, ProgramRun.AllControls(main).OfType<IMapAnalystGuiControl>().First()))
                                 using (var reader = new StreamReader(Csv))
                                 {
                                     wizard.LoadFile(",", reader);
@@ -240,9 +204,9 @@ namespace Tm.Tests
                         if (_stage != 6)
                             return null;
                         mgr.BoData.IsModified = false;
-                        var panel = AllControls(main).OfType<Midavik.Plugins.TreeControl.TreeGuiControl>().First();
-                        var tree = AllControls(panel).OfType<DevExpress.XtraTreeList.TreeList>().First();
-                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        var panel = ProgramRun.AllControls(main).OfType<Midavik.Plugins.TreeControl.TreeGuiControl>().First();
+                        var tree = ProgramRun.AllControls(panel).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        ((Button)ProgramRun.AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
                         var north = Nodes(tree.Nodes).First(n => "North".Equals(n.GetValue(0)));
                         var cell = Enumerable.Range(0, 50 * tree.Width).Select(i => new System.Drawing.Point(i % (tree.Width / 4) * 4, i / (tree.Width / 4) * 4))
                             .Last(p => { var hit = tree.CalcHitInfo(p); return hit.Node == north && hit.Column == tree.Columns[0]; });
@@ -250,14 +214,14 @@ namespace Tm.Tests
                         // A click selects the territory, a second one opens the name's editor.
                         for (int i = 0; i < 2; i++)
                             mouseDown.Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0) });
-                        AllControls(tree).OfType<DevExpress.XtraEditors.TextEdit>().First().Text = "Nord";
-                        var grid = (GridView)AllControls(panel).OfType<GridControl>().First().MainView;
+                        ProgramRun.AllControls(tree).OfType<DevExpress.XtraEditors.TextEdit>().First().Text = "Nord";
+                        var grid = (GridView)ProgramRun.AllControls(panel).OfType<GridControl>().First().MainView;
                         for (int i = 0; i < grid.RowCount; i++)
                             grid.SelectRow(i);
                         ((ContextMenuStrip)panel.GetType().GetField("cmUnits", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel)).Items[0].PerformClick();
-                        ((Button)AllControls(panel).First(c => c.Name == "btnCollapseAll")).PerformClick();
+                        ((Button)ProgramRun.AllControls(panel).First(c => c.Name == "btnCollapseAll")).PerformClick();
                         bool collapsed = !Nodes(tree.Nodes).Any(n => n.Expanded);
-                        ((Button)AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
+                        ((Button)ProgramRun.AllControls(panel).First(c => c.Name == "btnExpandAll")).PerformClick();
                         return Close(main, mgr.BoData.NodesForLevel(0).First(n => n.Value.AssignedGeoUnitGroups().Count() == 2).Value.NodeName + " " + mgr.BoData.IsModified + " "
                             + collapsed + " " + Nodes(tree.Nodes).All(n => n.Expanded || !n.HasChildren) + " " + Clipboard.GetText().Replace("\t", "|").Replace(Environment.NewLine, ";"));
                     });
@@ -297,9 +261,9 @@ namespace Tm.Tests
                     if (_stage != 4)
                         return null;
                     var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
-                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var viewer = ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
                     var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
-                    var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                    var tree = ProgramRun.AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
                     Action<int> select = i => tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).ElementAt(i)));
                     var codes = new[] { "U01", "U02", "U03", "U04", "U05" };
                     Func<string, TatukGIS.NDK.TGIS_Point> centre = code => units.GetShape(mgr.BoData.GeoUnitByCode(code).UniqueId).Centroid();
@@ -357,7 +321,7 @@ namespace Tm.Tests
 
         private static TatukGIS.NDK.TGIS_Shape Label(Form main)
         {
-            return ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__labelLayer__layer0")).Items.Single();
+            return ((TatukGIS.NDK.TGIS_LayerVector)ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__labelLayer__layer0")).Items.Single();
         }
 
         private static string Where(TatukGIS.NDK.TGIS_Point point)
@@ -373,20 +337,20 @@ namespace Tm.Tests
             {
                 var log = ProgramRun.Run(form => NewProject(form, main =>
                 {
-                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var viewer = ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
                     if (_stage == 4)
                     {
                         var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
                         var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
                         var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
-                        var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                        var tree = ProgramRun.AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
                         tree.SetFocusedNode(Nodes(tree.Nodes).First(n => n.Tag == mgr.BoData.NodesForLevel(0).First()));
                         new MapActionSetViewerModePointSelection().Execute(main);
                         Mouse(viewer, "OnMouseDown", unit);
                         Mouse(viewer, "OnMouseUp", unit);
                         _note = Where(Label(main).Centroid());
                         // Labels show on the Layers tab.
-                        var layers = AllControls(main).OfType<Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl>().First();
+                        var layers = ProgramRun.AllControls(main).OfType<Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl>().First();
                         ((TabControl)layers.Parent.Parent).SelectedTab = (TabPage)layers.Parent;
                         _stage++;
                         return null;
@@ -394,7 +358,7 @@ namespace Tm.Tests
                     if (_stage == 5)
                     {
                         // A click on the territory layer's label box there shows its labels.
-                        var layers = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First(t => t.Parent is Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl);
+                        var layers = ProgramRun.AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First(t => t.Parent is Midavik.Plugins.MapAnalystControl.AnalystLayerGuiControl);
                         var territories = Nodes(layers.Nodes).First(n => ((PribeTia.Framework.LayerDataLib.XsdImpl.AnalystLayerBase)layers.GetDataRecordByNode(n)).LayerKey == "__layer0");
                         var box = Enumerable.Range(0, 50 * layers.Width).Select(i => new System.Drawing.Point(i % (layers.Width / 4) * 4, i / (layers.Width / 4) * 4))
                             .First(p => { var hit = layers.CalcHitInfo(p); return hit.Node == territories && hit.Column != null && hit.Column.FieldName == "ShowLabel"; });
@@ -417,7 +381,7 @@ namespace Tm.Tests
                 {
                     if (form.GetType().Name == "LicenceReminderDlg")
                         ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
-                    else if (form is MainApplicationForm && _stage < 100 && Application.OpenForms.Count == 1 && AllControls(form).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Items.Count > 0)
+                    else if (form is MainApplicationForm && _stage < 100 && Application.OpenForms.Count == 1 && ProgramRun.AllControls(form).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Items.Count > 0)
                         return Close(form, Where(Label(form).Centroid()));
                     return null;
                 }, LabelProject);
@@ -449,13 +413,13 @@ namespace Tm.Tests
             var log = ProgramRun.Run(form => NewProject(form, main =>
             {
                 var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
-                var tree = AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
+                var tree = ProgramRun.AllControls(main).OfType<DevExpress.XtraTreeList.TreeList>().First();
                 Func<string, DevExpress.XtraTreeList.Nodes.TreeListNode> node = name => Nodes(tree.Nodes).First(n => ((GeoTreeNode)n.Tag).Value.NodeName.EndsWith(name));
                 if (_stage == 4)
                 {
                     // The first team takes a unit; then is dragged onto the other team (refused)
                     // and onto the second region.
-                    var viewer = AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
+                    var viewer = ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First();
                     var units = (TatukGIS.NDK.TGIS_LayerVector)viewer.Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName);
                     var unit = viewer.MapToScreen(units.GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid());
                     tree.SetFocusedNode(node("territory 001"));
@@ -473,8 +437,8 @@ namespace Tm.Tests
                     _stage++;
                     return null;
                 }
-                var regions = (TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__layer0");
-                var centre = ((TatukGIS.NDK.TGIS_LayerVector)AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName)).GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid();
+                var regions = (TatukGIS.NDK.TGIS_LayerVector)ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get("__layer0");
+                var centre = ((TatukGIS.NDK.TGIS_LayerVector)ProgramRun.AllControls(main).OfType<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>().First().Get(Midavik.Plugins.MapControl.MapCommonControl.ActiveLayerName)).GetShape(mgr.BoData.GeoUnitByCode("U01").UniqueId).Centroid();
                 return Close(main, (_note + mgr.BoData.IsModified + " " + string.Join(",", mgr.BoData.NodesForLevel(0).Select(n => n.Value.NodeName + "=" + string.Join("+", n.ChildNodes.Cast<GeoTreeNode>().Select(c => c.Value.NodeName))))
                     + " " + string.Join(",", Nodes(tree.Nodes).Where(n => n.ParentNode != null).Select(n => n.ParentNode.GetValue(0) + ">" + n.GetValue(0)))
                     + " " + string.Join(",", regions.Items.Select(r => r.GetField("NAME") + ":" + (r.Distance(centre, 0) == 0)))).Replace("Hierarchy ", ""));
@@ -494,11 +458,11 @@ namespace Tm.Tests
             {
                 var log = ProgramRun.Run(form =>
                 {
-                    if (_stage == 5 && AnswerFile(form, UnitData))
+                    if (_stage == 5 && ProgramRun.AnswerFile(form, Later, UnitData))
                         return null;
                     if (form is Midavik.Plugins.UserActionsSet.Wizard.ImportCsvWizard && _stage == 6)
                     {
-                        var columns = AllControls(form).OfType<Midavik.Plugins.UserActionsSet.Wizard.ImportColumnInfo>().ToList();
+                        var columns = ProgramRun.AllControls(form).OfType<Midavik.Plugins.UserActionsSet.Wizard.ImportColumnInfo>().ToList();
                         ((RadioButton)columns[1].Controls.Find("_rbCodeColumn", true).First()).PerformClick();
                         foreach (var column in columns)
                             column.Import = column != columns[1];
@@ -535,13 +499,13 @@ namespace Tm.Tests
                 {
                     // Stages 4-9: export to each file; 10-17: import the .xlsx then the .xls as a
                     // structure, the unit names as the territories.
-                    if (_stage >= 4 && _stage < 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[(_stage - 4) / 2])))
+                    if (_stage >= 4 && _stage < 10 && ProgramRun.AnswerFile(form, Later, Path.Combine(ProgramRun.Folder, Exports[(_stage - 4) / 2])))
                         return null;
-                    if (_stage >= 10 && AnswerFile(form, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : 2])))
+                    if (_stage >= 10 && ProgramRun.AnswerFile(form, Later, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : 2])))
                         return null;
                     if (form is ImportCsvStructureWizard && (_stage == 12 || _stage == 16))
                     {
-                        var columns = AllControls(form).OfType<ImportStructureColumnInfo>().ToDictionary(c => c.Controls.Find("_txtCoumnName", true).First().Text);
+                        var columns = ProgramRun.AllControls(form).OfType<ImportStructureColumnInfo>().ToDictionary(c => c.Controls.Find("_txtCoumnName", true).First().Text);
                         ((ComboBox)columns["Code"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 1;
                         ((ComboBox)columns["Name"].Controls.Find("_cbHierarchyLevel", true).First()).SelectedIndex = 2;
                         Click(form, "OK");

@@ -49,16 +49,6 @@ namespace Tm.Tests
             form.BeginInvoke(action);
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in AllControls(child))
-                    yield return grandChild;
-            }
-        }
-
         private static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -93,16 +83,16 @@ namespace Tm.Tests
             if (form is StartupWizardForm && _stage == 0)
             {
                 ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
             }
             else if (form is StartupWizardForm && _stage == 1)
             {
                 ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
             }
             else if (form is StartupWizardForm && _stage == 2)
             {
-                Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
             }
             return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
         }
@@ -121,14 +111,14 @@ namespace Tm.Tests
             }
             if (form is CreateThematicMapStepOneForm && _stage == start + 1)
             {
-                var list = AllControls(form).OfType<ListBox>().First();
+                var list = ProgramRun.AllControls(form).OfType<ListBox>().First();
                 list.SelectedIndex = list.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(template);
                 Later(form, ((Button)ProgramRun.Find(form, "_btnNext")).PerformClick);
                 return null;
             }
             if (form is ThematicMapRuleDefinitionStepForm && _stage == start + 2)
             {
-                var combo = AllControls(form).OfType<ComboBoxEdit>().First(c => c.Name == "_cbClassificationField");
+                var combo = ProgramRun.AllControls(form).OfType<ComboBoxEdit>().First(c => c.Name == "_cbClassificationField");
                 var ctrl = combo.Parent;
                 while (!(ctrl is ThematicMapRuleDefMainCtrl))
                     ctrl = ctrl.Parent;
@@ -138,9 +128,9 @@ namespace Tm.Tests
             }
             if (form is ExpressionEditor && _stage == start + 3)
             {
-                var editor = AllControls(form).OfType<ExpressionEditorCtrl>().First();
+                var editor = ProgramRun.AllControls(form).OfType<ExpressionEditorCtrl>().First();
                 editor.Text = _formula;
-                Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                 return null;
             }
             if (form is ExpressionEditor && _stage == start + 4)
@@ -150,7 +140,7 @@ namespace Tm.Tests
             }
             if (form is ThematicMapRuleDefinitionStepForm && _stage == start + 4 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
             {
-                Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                 return "rules";
             }
             return null;
@@ -158,7 +148,7 @@ namespace Tm.Tests
 
         private static TGIS_ViewerWnd Viewer(Form main)
         {
-            return AllControls(main).OfType<TGIS_ViewerWnd>().First();
+            return ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
         }
 
         [Fact]
@@ -196,7 +186,7 @@ namespace Tm.Tests
         /// </summary>
         private static string Build(Form editor, params string[] parts)
         {
-            var grid = AllControls(editor).OfType<DataGridView>().First();
+            var grid = ProgramRun.AllControls(editor).OfType<DataGridView>().First();
             foreach (string part in parts)
             {
                 if (part.StartsWith("["))
@@ -205,9 +195,9 @@ namespace Tm.Tests
                     ((SimpleButton)ProgramRun.Find(editor, "btnInsertIntoFormula")).PerformClick();
                 }
                 else
-                    AllControls(editor).OfType<SimpleButton>().First(b => (string)b.Tag == part).PerformClick();
+                    ProgramRun.AllControls(editor).OfType<SimpleButton>().First(b => (string)b.Tag == part).PerformClick();
             }
-            return AllControls(editor).OfType<ExpressionEditorCtrl>().First().Text;
+            return ProgramRun.AllControls(editor).OfType<ExpressionEditorCtrl>().First().Text;
         }
 
         [Fact]
@@ -221,19 +211,19 @@ namespace Tm.Tests
                     return RangesWizard(form, 3, "Ranges red");
                 if (form is ExpressionEditor && _stage == 6)
                 {
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return Build(form, "avg(", "[Sales].[v]", ")", "*");
                 }
                 if (form is ExpressionEditor && _stage == 7)
                 {
                     string error = Field<ToolStripStatusLabel>(form, "statusLabel").Text;
-                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = "";
+                    ProgramRun.AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = "";
                     Build(form, "sum(", "[Sales].[v]", ")", "/", "count(", "[Sales].[v]", ")", "-", "min(", "[Sales].[v]", ")", "+", "max(", "[Sales].[v]", ")");
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "error: " + error;
                 }
                 if (form is ThematicMapRuleDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                 if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
                     return null;
                 _stage++;
@@ -260,21 +250,21 @@ namespace Tm.Tests
                 }
                 if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 4)
                 {
-                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
-                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    ((SimpleButton)ProgramRun.AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    var fields = ProgramRun.AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
                     var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
                     Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
                     return null;
                 }
                 if (form is ExpressionEditor && _stage == 5)
                 {
-                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    ProgramRun.AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return null;
                 }
                 if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 6 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
                 {
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
                 if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1)
@@ -303,32 +293,32 @@ namespace Tm.Tests
                 }
                 if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 4)
                 {
-                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var fields = ProgramRun.AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
                     var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
                     _formula = "sum([Sales].[v])";
-                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    ((SimpleButton)ProgramRun.AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
                     Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
                     return null;
                 }
                 if (form is ExpressionEditor && (_stage == 5 || _stage == 7))
                 {
-                    AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    ProgramRun.AllControls(form).OfType<ExpressionEditorCtrl>().First().Text = _formula;
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return null;
                 }
                 if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 6 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
                 {
-                    var fields = AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
+                    var fields = ProgramRun.AllControls(form).OfType<ThematicMapVisibleChartFieldsSetCtrl>().First();
                     var handler = typeof(ThematicMapVisibleChartFieldsSetCtrl).GetMethod("_rpItemColumnsDropDown_ButtonClick", BindingFlags.NonPublic | BindingFlags.Instance);
                     _formula = "sum([Sales].[v])*2";
-                    ((SimpleButton)AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
+                    ((SimpleButton)ProgramRun.AllControls(form).First(c => c.Name == "_newRowButton")).PerformClick();
                     Field<DevExpress.XtraGrid.Views.Grid.GridView>(fields, "_mainView").FocusedRowHandle = 1;
                     Later(form, () => handler.Invoke(fields, new object[] { null, new ButtonPressedEventArgs(new EditorButton(ButtonPredefines.Ellipsis)) }));
                     return null;
                 }
                 if (form is ThematicMapVisibleChartFieldsDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
                 {
-                    Later(form, AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
                 if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
@@ -393,7 +383,7 @@ namespace Tm.Tests
                 }
                 if (!(form is MainApplicationForm) && (_stage == 9 || _stage == 11 || _stage == 13))
                 {
-                    var button = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == (_stage == 9 ? "OK" : _stage == 11 ? "No" : "Yes"));
+                    var button = ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == (_stage == 9 ? "OK" : _stage == 11 ? "No" : "Yes"));
                     Later(form, button.PerformClick);
                     return form.Text + ":" + button.Text;
                 }
@@ -430,7 +420,7 @@ namespace Tm.Tests
                 }
                 if (form is LayerPropertiesForm && (_stage == 9 || _stage == 11))
                 {
-                    AllControls(form).OfType<TextBox>().First(t => t.Name == "_txtNumberOfCLasses").Text = _stage == 9 ? "3" : "2";
+                    ProgramRun.AllControls(form).OfType<TextBox>().First(t => t.Name == "_txtNumberOfCLasses").Text = _stage == 9 ? "3" : "2";
                     Later(form, ((Button)ProgramRun.Find(form, _stage == 9 ? "_btnOK" : "_btnCancel")).PerformClick);
                 }
                 return null;
@@ -443,7 +433,7 @@ namespace Tm.Tests
         /// </summary>
         private static void LabelChoice(Form dialog, int layer, string label, int background)
         {
-            AllControls(dialog).OfType<ListBoxControl>().First().SelectedIndex = layer;
+            ProgramRun.AllControls(dialog).OfType<ListBoxControl>().First().SelectedIndex = layer;
             ((RadioButton)ProgramRun.Find(dialog, label)).PerformClick();
             ((RadioGroup)ProgramRun.Find(dialog, "_radioGroupBackground")).SelectedIndex = background;
         }
@@ -489,7 +479,7 @@ namespace Tm.Tests
                     Later(form, ((Button)ProgramRun.Find(form, "_btnFont")).PerformClick);
                 }
                 else if (form.GetType().Name == "DialogForm" && _stage == 5)
-                    Later(form, AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick);
+                    Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick);
                 else if (form.GetType().Name == "GoogleMapsPropertiesForm" && _stage == 6 && Application.OpenForms.Count == 2)
                 {
                     // the territories by name with a halo
@@ -506,25 +496,6 @@ namespace Tm.Tests
                 return null;
             });
             Assert.Equal(new[] { "NAME Clear Transparent ffff0000 4 14 True red:True|NAME Clear White ff000000 16 8.25 False red:True", "CODE Solid White ffff0000 4 14 True red:True|off" }, log);
-        }
-
-        /// <summary>
-        /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
-        /// dialog's folder listing thread is done (it fails on a closed dialog).
-        /// </summary>
-        private static bool AnswerFile(Form form, string path)
-        {
-            if (form.GetType().Name != "DialogForm")
-                return false;
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
-            var dialog = form.GetType().GetField("owner", Any).GetValue(form);
-            var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
-            var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
-            if (listing != null && listing.IsAlive)
-                return true;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
-            Later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);
-            return true;
         }
 
         private static readonly string[] Exports = new[] { "map.png", "map.jpg", "map.tif" }.Select(f => Path.Combine(Path.GetTempPath(), "tm-export", f)).ToArray();
@@ -555,7 +526,7 @@ namespace Tm.Tests
                             Later(form, () => new MapActionDrawToBitmap().Execute(form));
                         return null;
                     }
-                    if ((_stage - 3) % 3 == 1 && AnswerFile(form, Exports[export]))
+                    if ((_stage - 3) % 3 == 1 && ProgramRun.AnswerFile(form, Later, Exports[export]))
                         return null;
                     if (form is GetResolutionForm && (_stage - 3) % 3 == 2)
                     {
