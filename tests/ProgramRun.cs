@@ -16,6 +16,7 @@ namespace Tm.Tests
     internal class ProgramRun : MarshalByRefObject
     {
         private readonly List<string> _log = new List<string>();
+        private Timer _timer;
 
         /// <summary>
         /// The program's folder: the tests' own, where every part of the program is copied.
@@ -49,12 +50,24 @@ namespace Tm.Tests
                 {
                     throw new Exception(string.Join(Environment.NewLine, run.Log), error);
                 }
+                finally
+                {
+                    run.Stop();
+                }
                 return run.Log;
             }
             finally
             {
                 AppDomain.Unload(domain);
             }
+        }
+
+        /// <summary>
+        /// Stops the run's timer once Main has returned, before its domain goes.
+        /// </summary>
+        public void Stop()
+        {
+            _timer.Stop();
         }
 
         public List<string> Log
@@ -64,7 +77,7 @@ namespace Tm.Tests
 
         public void Install(Func<Form, string> step)
         {
-            var timer = new Timer { Interval = 300 };
+            var timer = _timer = new Timer { Interval = 300 };
             DateTime end = DateTime.Now.AddSeconds(60);
             int idle = 0;
             timer.Tick += (sender, e) =>
@@ -73,11 +86,11 @@ namespace Tm.Tests
                 try
                 {
                     // A close that meets the end of a modal loop can leave Mono's main loop running
-                    // with no window at all: the run is ended once no window has shown for a second.
+                    // with no window at all: the run is ended once no window has shown for a second,
+                    // and again at each tick, as the ending modal loop can take the first quit.
                     idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
                     if (idle > 3)
                     {
-                        timer.Stop();
                         Application.ExitThread();
                         return;
                     }

@@ -483,6 +483,121 @@ namespace Tm.Tests
             Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Value 12 05>,Unit_ID <Value 12> rows:3", "left: 0 series: " }, log);
         }
 
+        /// <summary>
+        /// The map position series: each row's map point and unit (a row not found is put at the
+        /// map's top right corner, in no unit).
+        /// </summary>
+        private static string Located()
+        {
+            return string.Join(" ", DataManager.Instance.DataSeriesManager.Series.Select(s => s.Name + ":" + string.Join("/", s.DataRows.Select(r =>
+                r.Coordinates.MapCoordiantes.Latitude + "," + r.Coordinates.MapCoordiantes.Longitude + "@" + r.Coordinates.GeoUnitId))));
+        }
+
+        /// <summary>
+        /// Keeps the last geocoding progress dialog that got a message: it closes itself, between
+        /// two of the run's ticks.
+        /// </summary>
+        private class ProgressWatch : IMessageFilter
+        {
+            public static GeocodingProgressDlg Last;
+
+            public bool PreFilterMessage(ref Message m)
+            {
+                Control control = Control.FromHandle(m.HWnd);
+                Last = (control == null ? null : control.FindForm() as GeocodingProgressDlg) ?? Last;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// What the last geocoding progress dialog counted: successes and failures.
+        /// </summary>
+        private static string Counted()
+        {
+            var dlg = ProgressWatch.Last;
+            return dlg == null ? "no progress dialog" : ProgramRun.Find(dlg, "lblSuccNum").Text + " located, " + ProgramRun.Find(dlg, "lblFailNum").Text + " not";
+        }
+
+        /// <summary>
+        /// Shops geocoded by post code from the template's table (the first try has a text column
+        /// typed as a number, which fails before any row is geocoded), then Stores by address
+        /// through the local stand-in of the Google service; one row of each is not found.
+        /// </summary>
+        [Fact]
+        public void GeocodingByPostCodeOrAddressLocatesTheRowsItFinds()
+        {
+            Directory.CreateDirectory(Dir);
+            string addresses = Path.Combine(Dir, "addresses.txt");
+            File.WriteAllText(addresses, "Praha,Karlova 1;50.75;15.25;Czechia\n");
+            var server = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                "\"" + Path.GetFullPath(Path.Combine(ProgramRun.Folder, "..", "..", "bin", "MapServices.exe")) + "\" 8196 \"" + addresses + "\"")
+            { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
+            server.StandardOutput.ReadLine();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8196");
+            try
+            {
+                var log = WithNewProject(form =>
+                {
+                    if (NewProject(form))
+                        return null;
+                    var main = form as MainApplicationForm;
+                    bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+                    if (idle && (_stage == 3 || _stage == 10))
+                    {
+                        if (_stage == 3)
+                            Application.AddMessageFilter(new ProgressWatch());
+                        string note = _stage == 3 ? null : Counted() + "; " + Located();
+                        Later(main, () => new DataActionDataImport().Execute(main));
+                        return note;
+                    }
+                    if (form is ImportWizardDlg && (_stage == 4 || _stage == 11))
+                        Click(form, "btnGeocodeLocations");
+                    else if (form is ImportWizardDlg && (_stage == 5 || _stage == 12))
+                    {
+                        ((DevExpress.XtraEditors.RadioGroup)ProgramRun.AllControls(form).First(c => c.Name == "gbGeocodeType")).SelectedIndex = _stage == 5 ? 0 : 2;
+                        Click(form, "btnNext");
+                    }
+                    else if (form is DataImportDlg && (_stage == 6 || _stage == 13))
+                    {
+                        File.WriteAllText(Path.Combine(Dir, "sales.csv"), _stage == 6 ? "Shop,Zip\nA,10001\nB,10006\nC,99999\n" : "Store,Street,City\nD,Karlova 1,Praha\nE,Nowhere 5,Praha\n");
+                        LoadFile((DataImportDlg)form);
+                        return form.Text;
+                    }
+                    else if (form is DataImportDlg && (_stage == 7 || _stage == 9 || _stage == 14))
+                    {
+                        var columns = Manager(form).ColDataArr[0];
+                        columns[1].ComboSel = (int)(_stage == 7 ? Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12 : Midavik.Framework.Common.Enums.DML_DATA_TYPES.TEXT);
+                        columns[2].ComboSel = (int)(_stage == 14 ? Midavik.Framework.Common.Enums.DML_DATA_TYPES.STREET : Midavik.Framework.Common.Enums.DML_DATA_TYPES.POST_CODE);
+                        if (_stage == 14)
+                            columns[3].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.CITY;
+                        ProgramRun.AllControls(form).First(c => c.Name == "cbSeriesName").Text = _stage == 14 ? "Stores" : "Shops";
+                        Click(form, "btnImport");
+                    }
+                    else if (form.GetType().Name.Contains("MessageBox") && _stage == 8)
+                    {
+                        Later(form, form.Close);
+                        return Message(form);
+                    }
+                    else if (idle && _stage == 15)
+                    {
+                        _stage++;
+                        main.BeginInvoke(new Action(main.Close));
+                        return Counted() + "; " + Located();
+                    }
+                    return null;
+                });
+                Assert.Equal(new[] { "Wizard step3 geocode by post code form", "message: Import error",
+                    "2 located, 1 not; Shops:50.25,14.25@1/50.75,14.75@6/51.5,16@", "Wizard step3 geocode by address form",
+                    "1 located, 1 not; Shops:50.25,14.25@1/50.75,14.75@6/51.5,16@ Stores:50.75,15.25@7/51.5,16@" }, log);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("http_proxy", null);
+                server.Kill();
+                Directory.Delete(Dir, true);
+            }
+        }
+
         [Fact]
         public void AnEmptySeriesIsAddedByNameAndAnEmptyNameIsRefused()
         {
