@@ -32,24 +32,6 @@ namespace Tm.Tests
         private static DateTime _quiet;
 
         /// <summary>
-        /// Starts tm.exe with the startup wizard on and runs the test's step on every open form;
-        /// the step begins with Ready.
-        /// </summary>
-        private static List<string> RunOnSeries(Func<Form, string> step)
-        {
-            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
-            File.WriteAllText(sstsFile, "");
-            try
-            {
-                return ProgramRun.Run(step);
-            }
-            finally
-            {
-                File.Delete(sstsFile);
-            }
-        }
-
-        /// <summary>
         /// Answers the reminder, makes a new project through the startup wizard, writes the series
         /// and shows the series tab; then gives the main form, which the job goes on with.
         /// </summary>
@@ -257,7 +239,7 @@ namespace Tm.Tests
         [Fact]
         public void TheSeriesPanelListsTheSeriesAndItsPointsAndOpensTheLayerProperties()
         {
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 var main = Ready(form);
                 if (main == null)
@@ -278,7 +260,7 @@ namespace Tm.Tests
         [Fact]
         public void AClickInTheAddModeAddsAPointToTheDatabase()
         {
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 var main = Ready(form);
                 if (main == null)
@@ -302,7 +284,7 @@ namespace Tm.Tests
             // A green square as the marker file.
             File.WriteAllText(Svg, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"10\" height=\"10\"><rect width=\"10\" height=\"10\" fill=\"#00ff00\"/></svg>");
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 if (_stage == 8 && ProgramRun.AnswerFile(form, Later, Svg))
                     return null;
@@ -372,7 +354,7 @@ namespace Tm.Tests
         [Fact]
         public void DraggingAPointSelectsItAndWritesItsNewPlaceToTheDatabase()
         {
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 var main = Ready(form);
                 if (main == null)
@@ -396,7 +378,7 @@ namespace Tm.Tests
         [Fact]
         public void AClickInTheSelectModeSelectsThePointOnTheMapAndInTheDetailsGrid()
         {
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 var main = Ready(form);
                 if (main == null)
@@ -415,7 +397,7 @@ namespace Tm.Tests
         [Fact]
         public void RemovingAPointAsksAndDeletesItFromTheDatabase()
         {
-            var log = RunOnSeries(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 var main = Ready(form);
                 if (main == null)

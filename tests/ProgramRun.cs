@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Midavik.Plugins.DesignerStartup;
 
 namespace Tm.Tests
 {
@@ -68,6 +69,49 @@ namespace Tm.Tests
         public void Stop()
         {
             _timer.Stop();
+        }
+
+        /// <summary>
+        /// Runs the program as Run does, with the startup wizard on (its midavik.ssts file).
+        /// </summary>
+        public static List<string> WithStartupWizard(Func<Form, string> step)
+        {
+            string sstsFile = Path.Combine(Folder, "midavik.ssts");
+            File.WriteAllText(sstsFile, "");
+            try
+            {
+                return Run(step);
+            }
+            finally
+            {
+                File.Delete(sstsFile);
+            }
+        }
+
+        /// <summary>
+        /// Answers the reminder and the startup wizard's steps (stages 0 to 2: a new project of the
+        /// sample template); true while the form is one of the start. Later is the test's own.
+        /// </summary>
+        public static bool NewProject(Form form, int stage, Action<Form, Action> later)
+        {
+            if (form.GetType().Name == "LicenceReminderDlg")
+            {
+                ((Button)Find(form, "btnRegisterLater")).PerformClick();
+                return true;
+            }
+            if (form is StartupWizardForm && stage == 0)
+            {
+                ((RadioButton)Find(form, "_rbCreateNewDocument")).Checked = true;
+                later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && stage == 1)
+            {
+                ((ComboBox)Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
+                later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
+            }
+            else if (form is StartupWizardForm && stage == 2)
+                later(form, AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
+            return stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
         }
 
         public List<string> Log

@@ -72,49 +72,6 @@ namespace Tm.Tests
             return string.Join(",", DataManager.Instance.DataSeriesManager.Series.Select(s => s.Name + ":" + s.DataRows.Count()));
         }
 
-        /// <summary>
-        /// Starts the program with the startup wizard, which makes a new project from the sample
-        /// template; the step answers the wizard through NewProject first.
-        /// </summary>
-        private static List<string> WithNewProject(Func<Form, string> step)
-        {
-            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
-            File.WriteAllText(sstsFile, "");
-            _stage = 0;
-            try
-            {
-                return ProgramRun.Run(step);
-            }
-            finally
-            {
-                File.Delete(sstsFile);
-            }
-        }
-
-        /// <summary>
-        /// True while the form is one of the start: the reminder and the startup wizard's steps.
-        /// </summary>
-        private static bool NewProject(Form form)
-        {
-            if (form.GetType().Name == "LicenceReminderDlg")
-            {
-                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
-                return true;
-            }
-            if (form is StartupWizardForm && _stage == 0)
-            {
-                ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
-            }
-            else if (form is StartupWizardForm && _stage == 1)
-            {
-                ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
-            }
-            else if (form is StartupWizardForm && _stage == 2)
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
-            return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
-        }
 
         /// <summary>
         /// What the import dialog's file box does once its file dialog has returned the file
@@ -193,13 +150,14 @@ namespace Tm.Tests
             WriteSales(Path.Combine(Dir, "sales.csv"));
             try
             {
-                return WithNewProject(step);
+                return ProgramRun.WithStartupWizard(step);
             }
             finally
             {
                 Directory.Delete(Dir, true);
             }
         }
+
         /// <summary>
         /// An empty map position series Visits is added first; the units import then refuses an
         /// empty name, a sheet without a unit code column and the name of the other kind's series,
@@ -215,9 +173,9 @@ namespace Tm.Tests
             WriteSales(Path.Combine(Dir, name));
             try
             {
-                var log = WithNewProject(form =>
+                var log = ProgramRun.WithStartupWizard(form =>
                 {
-                    if (NewProject(form))
+                    if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     var main = form as MainApplicationForm;
                     bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
@@ -284,9 +242,9 @@ namespace Tm.Tests
             Directory.CreateDirectory(Dir);
             try
             {
-                var log = WithNewProject(form =>
+                var log = ProgramRun.WithStartupWizard(form =>
                 {
-                    if (NewProject(form))
+                    if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     var main = form as MainApplicationForm;
                     int import = (_stage - 3) / 6, step = (_stage - 3) % 6;
@@ -337,6 +295,7 @@ namespace Tm.Tests
                 Directory.Delete(Dir, true);
             }
         }
+
         [Fact]
         public void ASavedSeriesComesBackWithItsRowsWhenTheProjectIsOpened()
         {
@@ -348,7 +307,7 @@ namespace Tm.Tests
             {
                 var log = WithSales(form =>
                 {
-                    if (NewProject(form))
+                    if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     if (Imported(form))
                     {
@@ -402,7 +361,7 @@ namespace Tm.Tests
         {
             var log = WithSales(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (Imported(form))
                 {
@@ -430,7 +389,7 @@ namespace Tm.Tests
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var log = WithSales(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (Imported(form))
                 {
@@ -536,9 +495,9 @@ namespace Tm.Tests
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:8196");
             try
             {
-                var log = WithNewProject(form =>
+                var log = ProgramRun.WithStartupWizard(form =>
                 {
-                    if (NewProject(form))
+                    if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     var main = form as MainApplicationForm;
                     bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
@@ -601,9 +560,9 @@ namespace Tm.Tests
         [Fact]
         public void AnEmptySeriesIsAddedByNameAndAnEmptyNameIsRefused()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 var main = form as MainApplicationForm;
                 if (main != null && _stage == 3)

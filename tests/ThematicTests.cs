@@ -54,48 +54,6 @@ namespace Tm.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        /// <summary>
-        /// Runs the program with the startup wizard making a new project from the sample template;
-        /// the step sees the main window from stage 3 on.
-        /// </summary>
-        private static List<string> WithNewProject(Func<Form, string> step)
-        {
-            string sstsFile = Path.Combine(ProgramRun.Folder, "midavik.ssts");
-            File.WriteAllText(sstsFile, "");
-            _stage = 0;
-            try
-            {
-                return ProgramRun.Run(step);
-            }
-            finally
-            {
-                File.Delete(sstsFile);
-            }
-        }
-
-        private static bool NewProject(Form form)
-        {
-            if (form.GetType().Name == "LicenceReminderDlg")
-            {
-                ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
-                return true;
-            }
-            if (form is StartupWizardForm && _stage == 0)
-            {
-                ((RadioButton)ProgramRun.Find(form, "_rbCreateNewDocument")).Checked = true;
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
-            }
-            else if (form is StartupWizardForm && _stage == 1)
-            {
-                ((ComboBox)ProgramRun.Find(form, "_comboTeritoryUnits")).SelectedIndex = 0;
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Next").PerformClick);
-            }
-            else if (form is StartupWizardForm && _stage == 2)
-            {
-                Later(form, ProgramRun.AllControls(form).OfType<Button>().First(b => b.Text == "Finish").PerformClick);
-            }
-            return _stage < 3 || Application.OpenForms.OfType<StartupWizardForm>().Any();
-        }
 
         /// <summary>
         /// The ranges wizard as a user goes through it: the template, then the formula typed in the
@@ -154,10 +112,10 @@ namespace Tm.Tests
         [Fact]
         public void RangesMapColoursEachUnitByTheRangeOfItsFormula()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 _formula = "sum([Sales].[v])";
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 string note = RangesWizard(form, 3, "Ranges red");
                 if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1)
@@ -203,9 +161,9 @@ namespace Tm.Tests
         [Fact]
         public void TheExpressionEditorInsertsColumnsFunctionsAndOperatorsAndShowsTheErrorOfAWrongFormula()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (_stage < 6)
                     return RangesWizard(form, 3, "Ranges red");
@@ -237,9 +195,9 @@ namespace Tm.Tests
         [Fact]
         public void BarChartMapDrawsABarPerUnitFromItsDataRow()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (form is MainApplicationForm && _stage == 3)
                 {
@@ -281,9 +239,9 @@ namespace Tm.Tests
         [Fact]
         public void PieChartMapDrawsAWedgePerDataRowAndUnit()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (form is MainApplicationForm && _stage == 3)
                 {
@@ -338,9 +296,9 @@ namespace Tm.Tests
         [Fact]
         public void ShowAllLayersMakesTheHiddenLayersVisibleOnTheMap()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form) || !(form is MainApplicationForm) || Application.OpenForms.Count > 1 || _stage > 5)
+                if (ProgramRun.NewProject(form, _stage, Later) || !(form is MainApplicationForm) || Application.OpenForms.Count > 1 || _stage > 5)
                     return null;
                 var layers = AllLayersManager.Instance.Layers.Where(l => l is HierarchyLayerType || l is BackgroundLayerType).ToList();
                 string shown = layers.Count + ":" + string.Join(",", layers.Select(l => l.Visible + "/" + Viewer(form).Items.First(g => g.Name == l.LayerKey).Active));
@@ -359,10 +317,10 @@ namespace Tm.Tests
         [Fact]
         public void RemovingTheActiveLayerIsRefusedForTheTerritoriesAndAsksForAThematicLayer()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 _formula = "sum([Sales].[v])";
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 string note = RangesWizard(form, 3, "Ranges red");
                 if (note != null)
@@ -395,10 +353,10 @@ namespace Tm.Tests
         [Fact]
         public void LayerPropertiesApplyTheEditedCopyOnOkAndLeaveTheLayerOnCancel()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
                 _formula = "sum([Sales].[v])";
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 string note = RangesWizard(form, 3, "Ranges red");
                 if (note != null)
@@ -455,9 +413,9 @@ namespace Tm.Tests
         [Fact]
         public void LabelSettingsOfAllLayersReachTheMap()
         {
-            var log = WithNewProject(form =>
+            var log = ProgramRun.WithStartupWizard(form =>
             {
-                if (NewProject(form))
+                if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1)
                 {
@@ -510,9 +468,9 @@ namespace Tm.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                var log = WithNewProject(form =>
+                var log = ProgramRun.WithStartupWizard(form =>
                 {
-                    if (NewProject(form))
+                    if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     int export = (_stage - 3) / 3;
                     if (form is MainApplicationForm && (_stage - 3) % 3 == 0 && Application.OpenForms.Count == 1)
