@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Midavik.Apps.MidavikMain;
 using Midavik.Plugins.DesignerStartup;
 
 namespace Tm.Tests
@@ -18,6 +19,8 @@ namespace Tm.Tests
     {
         private readonly List<string> _log = new List<string>();
         private Timer _timer;
+        private System.Threading.Timer _watchdog;
+        private DateTime _ticked;
 
         /// <summary>
         /// The program's folder: the tests' own, where every part of the program is copied.
@@ -69,6 +72,8 @@ namespace Tm.Tests
         public void Stop()
         {
             _timer.Stop();
+            if (_watchdog != null)
+                _watchdog.Dispose();
         }
 
         /// <summary>
@@ -124,18 +129,24 @@ namespace Tm.Tests
             var timer = _timer = new Timer { Interval = 300 };
             DateTime end = DateTime.Now.AddSeconds(60);
             int idle = 0;
+            MainApplicationForm main = null;
             timer.Tick += (sender, e) =>
             {
+                _ticked = DateTime.Now;
+                if (_watchdog == null)
+                    Watch();
                 // Mono's timer ticks no more once a tick has thrown: nothing may leave it.
                 try
                 {
-                    // A close that meets the end of a modal loop can leave Mono's main loop running
-                    // with no window at all: the run is ended once no window has shown for a second,
-                    // and again at each tick, as the ending modal loop can take the first quit.
+                    // A close that meets the end of a modal loop can leave Mono's main loop running,
+                    // with no window or with one the main window did not close: the run is ended
+                    // once no window has shown for a second or the main window has gone, and again
+                    // at each tick, as the ending modal loop can take the first quit.
                     idle = Application.OpenForms.Cast<Form>().Any(f => f.Visible) ? 0 : idle + 1;
-                    if (idle > 3)
+                    main = main ?? Application.OpenForms.OfType<MainApplicationForm>().FirstOrDefault();
+                    if (idle > 3 || main != null && main.IsDisposed)
                     {
-                        Application.ExitThread();
+                        End();
                         return;
                     }
                     if (DateTime.Now > end)
@@ -169,6 +180,47 @@ namespace Tm.Tests
                 }
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Mono's timer ticks only while the main form is loaded: a run whose ticks stopped with no
+        /// window shown, or for a minute and a half, is ended from a handle of its own.
+        /// </summary>
+        private void Watch()
+        {
+            var wake = new Control();
+            wake.CreateControl();
+            _watchdog = new System.Threading.Timer(state =>
+            {
+                try
+                {
+                    wake.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        TimeSpan still = DateTime.Now - _ticked;
+                        if (still.TotalSeconds > 90)
+                            _log.Add("no ticks");
+                        if (still.TotalSeconds > 90 || still.TotalSeconds > 3 && !Application.OpenForms.Cast<Form>().Any(f => f.Visible))
+                            End();
+                    }));
+                }
+                catch (Exception)
+                {
+                }
+            }, null, 1000, 1000);
+        }
+
+        /// <summary>
+        /// Ends the run's loop. Mono posts its quit to the window of the loop's main form, where it
+        /// is lost once that form has closed: a closed main form is taken from the context first.
+        /// </summary>
+        private static void End()
+        {
+            const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+            var thread = typeof(Application).GetNestedType("MWFThread", All);
+            var context = (ApplicationContext)thread.GetProperty("Context", All).GetValue(thread.GetProperty("Current", All).GetValue(null));
+            if (context != null && context.MainForm != null && !context.MainForm.IsHandleCreated)
+                context.MainForm = null;
+            Application.ExitThread();
         }
 
         public static Control Find(Control parent, string name)
