@@ -140,7 +140,13 @@ namespace Tm.Tests
 
         private static bool Imported(Form form)
         {
-            return form is MainApplicationForm && _stage == 9 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+            return _stage == 9 && Idle(form);
+        }
+
+        /// <summary>The main window, with no import dialog and no other modal one open.</summary>
+        private static bool Idle(Form form)
+        {
+            return form is MainApplicationForm && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
         }
 
         /// <summary>Runs the program on a new project with the .csv file of three units' sales.</summary>
@@ -178,7 +184,7 @@ namespace Tm.Tests
                     if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     var main = form as MainApplicationForm;
-                    bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+                    bool idle = Idle(form);
                     if (main != null && _stage == 3)
                         Later(main, () => new DataActionAddEmptySeries().Execute(main));
                     else if (form.Name == "AddSeriesDlg" && _stage == 4)
@@ -248,7 +254,7 @@ namespace Tm.Tests
                         return null;
                     var main = form as MainApplicationForm;
                     int import = (_stage - 3) / 6, step = (_stage - 3) % 6;
-                    if (main != null && step == 0 && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal))
+                    if (step == 0 && Idle(form))
                     {
                         if (import < 3)
                             Later(main, () => new DataActionDataImport().Execute(main));
@@ -500,7 +506,7 @@ namespace Tm.Tests
                     if (ProgramRun.NewProject(form, _stage, Later))
                         return null;
                     var main = form as MainApplicationForm;
-                    bool idle = main != null && !Application.OpenForms.OfType<Form>().Any(f => f is DataImportDlg || f.Modal);
+                    bool idle = Idle(form);
                     if (idle && (_stage == 3 || _stage == 10))
                     {
                         if (_stage == 3)
