@@ -389,7 +389,7 @@ namespace Tm.Tests
         }
 
         [Fact]
-        public void TheDatabaseAdministratorListsViewsAndDeletesTheProjectSeries()
+        public void TheDatabaseAdministratorListsViewsAndDeletesTheProjectSeriesAndCreatesAnEmptyDatabase()
         {
             // Mono's file dialog stops with a message while the desktop folder does not exist.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
@@ -433,10 +433,19 @@ namespace Tm.Tests
                 }
                 if (form is DatabaseAdminDlg && _stage == 15 && Application.OpenForms[Application.OpenForms.Count - 1] == form)
                 {
-                    Later(form, form.Close);
+                    Click(form, "btnCreateProjDB");
                     return "left: " + ((ComboBox)ProgramRun.Find(form, "cbDataSeriesName")).Items.Count + " series: " + Series();
                 }
-                if (form is MainApplicationForm && _stage == 16 && !Application.OpenForms.OfType<Form>().Any(f => f.Modal))
+                if (_stage == 16 && ProgramRun.AnswerFile(form, Later, Path.Combine(Dir, "new.vdb3")))
+                    return null;
+                if (form is DatabaseAdminDlg && _stage == 17 && Application.OpenForms[Application.OpenForms.Count - 1] == form)
+                {
+                    // A new database holds no series: the dialog stays open on it, with nothing to delete.
+                    Later(form, form.Close);
+                    return "created: " + File.Exists(Path.Combine(Dir, "new.vdb3")) + " " + Path.GetFileName(ProgramRun.Find(form, "edProjectDatabase").Text)
+                        + " " + ((ComboBox)ProgramRun.Find(form, "cbDataSeriesName")).Items.Count + " " + ProgramRun.Find(form, "btnDelAllProjSeries").Enabled;
+                }
+                if (form is MainApplicationForm && _stage == 18 && !Application.OpenForms.OfType<Form>().Any(f => f.Modal))
                 {
                     _stage++;
                     form.BeginInvoke(new Action(form.Close));
@@ -445,7 +454,7 @@ namespace Tm.Tests
                 ImportSales(form);
                 return null;
             });
-            Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Value 12 05>,Unit_ID <Value 12> rows:3", "left: 0 series: " }, log);
+            Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Value 12 05>,Unit_ID <Value 12> rows:3", "left: 0 series: ", "created: True new.vdb3 0 False" }, log);
         }
 
         /// <summary>

@@ -232,6 +232,12 @@ namespace DevExpress.XtraEditors
         }
         public DevExpress.XtraEditors.Repository.RepositoryItemComboBox Properties { get; private set; }
         public object EditValue { get { return SelectedItem ?? Text; } set { SelectedItem = value; } }
+        // As in the DevExpress editor, an index outside the items selects nothing instead of throwing.
+        public new int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { base.SelectedIndex = value >= 0 && value < Items.Count ? value : -1; }
+        }
         // After a choice the whole text is selected, so the selected text is the text.
         public new string SelectedText { get { return Text; } }
         protected override void OnSelectedIndexChanged(EventArgs e)
