@@ -229,8 +229,8 @@ namespace Tm.Tests
                     }
                     return null;
                 });
-                Assert.Equal(new[] { "series: Visits:0", "ID,Code_1,Sales", "message: Empty series name", "message: Required fields not selected",
-                    "message: Duplicated series names", "message: Import success", "series: Visits:0,Sales:3 10/20.5/30" }, log);
+                Assert.Equal(new[] { "series: Visits:0", "ID,Code_1,Sales", "message: Enter a name for the series.", "message: No column is chosen for the obligatory fields.",
+                    "message: The series name is already used.", "message: The data has been imported.", "series: Visits:0,Sales:3 10/20.5/30" }, log);
             }
             finally
             {
@@ -293,8 +293,8 @@ namespace Tm.Tests
                     }
                     return null;
                 });
-                Assert.Equal(new[] { "series:  ", "message: Import success", "series: Sales:2 U01=1/U02=2", "message: Import success",
-                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: Import success", "series: Sales:1 U06=6" }, log);
+                Assert.Equal(new[] { "series:  ", "message: The data has been imported.", "series: Sales:2 U01=1/U02=2", "message: The data has been imported.",
+                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: The data has been imported.", "series: Sales:1 U06=6" }, log);
             }
             finally
             {
@@ -454,7 +454,7 @@ namespace Tm.Tests
                 ImportSales(form);
                 return null;
             });
-            Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Value 12 05>,Unit_ID <Value 12> rows:3", "left: 0 series: ", "created: True new.vdb3 0 False" }, log);
+            Assert.Equal(new[] { "Sales Units", "ID,Unit_Code <Unit code>,Sales <Decimal number>,Unit_ID <Whole number> rows:3", "left: 0 series: ", "created: True new.vdb3 0 False" }, log);
         }
 
         /// <summary>
@@ -560,8 +560,8 @@ namespace Tm.Tests
                     }
                     return null;
                 });
-                Assert.Equal(new[] { "Wizard step3 geocode by post code form", "message: Import error",
-                    "2 located, 1 not; Shops:50.25,14.25@1/50.75,14.75@6/51.5,16@", "Wizard step3 geocode by address form",
+                Assert.Equal(new[] { "Geocode by post code", "message: The data could not be imported.",
+                    "2 located, 1 not; Shops:50.25,14.25@1/50.75,14.75@6/51.5,16@", "Geocode by address",
                     "1 located, 1 not; Shops:50.25,14.25@1/50.75,14.75@6/51.5,16@ Stores:50.75,15.25@7/51.5,16@" }, log);
             }
             finally
