@@ -23,22 +23,33 @@ namespace Tm.Tests
         [Fact]
         public void StartShowsTheReminderThenTheMainWindowWithItsRibbonAndBackstage()
         {
-            var log = ProgramRun.Run(form =>
+            // A DLL in the program folder that is no assembly, as a native library is, is passed by.
+            string native = Path.Combine(ProgramRun.Folder, "native.dll");
+            File.WriteAllText(native, "not an assembly");
+            List<string> log;
+            try
             {
-                if (form.GetType().Name == "LicenceReminderDlg")
+                log = ProgramRun.Run(form =>
                 {
-                    ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
-                    return "reminder";
-                }
-                var main = form as MainApplicationForm;
-                if (main == null)
-                    return null;
-                var backstage = (BackstageViewControl)main.Ribbon.ApplicationButtonDropDownControl;
-                string note = main.Text + "|" + string.Join(",", main.Ribbon.Pages.Cast<RibbonPage>().Select(p => p.Text))
-                    + "|" + string.Join(",", backstage.Items.Cast<BackstageViewItemBase>().Select(i => i.Caption).Where(c => !string.IsNullOrEmpty(c)));
-                main.BeginInvoke(new Action(main.Close));
-                return note;
-            });
+                    if (form.GetType().Name == "LicenceReminderDlg")
+                    {
+                        ((Button)ProgramRun.Find(form, "btnRegisterLater")).PerformClick();
+                        return "reminder";
+                    }
+                    var main = form as MainApplicationForm;
+                    if (main == null)
+                        return null;
+                    var backstage = (BackstageViewControl)main.Ribbon.ApplicationButtonDropDownControl;
+                    string note = main.Text + "|" + string.Join(",", main.Ribbon.Pages.Cast<RibbonPage>().Select(p => p.Text))
+                        + "|" + string.Join(",", backstage.Items.Cast<BackstageViewItemBase>().Select(i => i.Caption).Where(c => !string.IsNullOrEmpty(c)));
+                    main.BeginInvoke(new Action(main.Close));
+                    return note;
+                });
+            }
+            finally
+            {
+                File.Delete(native);
+            }
             Assert.Equal(2, log.Count);
             Assert.Equal("reminder", log[0]);
             Assert.Equal("Territory Manager 5.0.0.0 |Hierarchy map,Layers,Analysis|New,Open,Save,Save As,Save As Graphics,Close,Print,Recent,Settings,Help", log[1]);

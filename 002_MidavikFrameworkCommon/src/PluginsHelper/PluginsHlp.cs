@@ -65,8 +65,20 @@ namespace Midavik.Framework.Common.PluginsHelper
       foreach (String fileName in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll", SearchOption.TopDirectoryOnly))
       {
         // Every DLL in the program folder is loaded, even when it is later skipped; a DLL that
-        // cannot load throws here and stops the constructor.
-        Assembly pluginAssembly = Assembly.LoadFrom("file://" + fileName);
+        // cannot load is skipped.
+        Assembly pluginAssembly;
+        try
+        {
+          pluginAssembly = Assembly.LoadFrom("file://" + fileName);
+        }
+        catch (BadImageFormatException)
+        {
+          continue;
+        }
+        catch (FileLoadException)
+        {
+          continue;
+        }
         object[] attr = pluginAssembly.GetCustomAttributes(typeof(AppTypeAssemblyAttribute), false);
         // Requires exactly one attribute and at least one flag shared with the host; an UNDEFINED
         // host therefore loads no plugins.
