@@ -41,6 +41,14 @@ namespace Midavik.Plugins.DesignerStartup.WizardSteps
             // rebuilding from the data. The body runs at most once because it sets RowCount to 1.
             while (_tablePanel.RowCount > 1)
             {
+                foreach (Control c in _tablePanel.Controls.Cast<Control>().ToList())
+                {
+                    if (_tablePanel.GetRow(c) > 0)
+                    {
+                        _tablePanel.Controls.Remove(c);
+                        c.Dispose();
+                    }
+                }
                 _tablePanel.RowCount = 1;
                 _tablePanel.RowStyles.Clear();
                 RowStyle rs = new RowStyle(SizeType.Absolute, 20);
