@@ -56,11 +56,18 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                     double longitude = Double.Parse(dr["GEO_CoordinatesH"].ToString(), invC.NumberFormat);
                     _completeCoordinatesInfo.DataCoordinates = new CoordinateInfo(latitude, longitude);
 
-                    // Map coordinates are parsed unconditionally here, so an empty map value
-                    // throws from the constructor.
-                    double lat = Double.Parse(dr["MAP_MapCoordinatesW"].ToString(), invC.NumberFormat);
-                    double log = Double.Parse(dr["MAP_MapCoordinatesH"].ToString(), invC.NumberFormat);
-                    _completeCoordinatesInfo.MapCoordiantes = new CoordinateInfo(lat, log);
+                    // Map coordinates are parsed only when W holds a value; otherwise they stay empty.
+                    if (dr.IsNull("MAP_MapCoordinatesW") ||
+                        string.IsNullOrEmpty(dr["MAP_MapCoordinatesW"].ToString()))
+                    {
+                        _completeCoordinatesInfo.MapCoordiantes = new CoordinateInfo();
+                    }
+                    else
+                    {
+                        double lat = Double.Parse(dr["MAP_MapCoordinatesW"].ToString(), invC.NumberFormat);
+                        double log = Double.Parse(dr["MAP_MapCoordinatesH"].ToString(), invC.NumberFormat);
+                        _completeCoordinatesInfo.MapCoordiantes = new CoordinateInfo(lat, log);
+                    }
                 }
 
                 // The "as string" test treats a non-string unit id as empty, leaving GeoUnitId
