@@ -185,7 +185,8 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
 
             foreach (var columnItem in columnsToObject)
             {
-                // Null values become empty strings for string columns and 0 for every other type.
+                // Null values become empty strings for string columns and 0 for numeric columns;
+                // other types stay null.
                 newRow[columnItem.Key.ColumnName] = columnItem.Value ?? System.Convert.DBNull;
                 if (newRow.IsNull(columnItem.Key.ColumnName) == true)
                 {
@@ -193,7 +194,8 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                     {
                         newRow[columnItem.Key.ColumnName] = string.Empty;
                     }
-                    else
+                    else if (Type.GetTypeCode(newTable.Columns[columnItem.Key.ColumnName].DataType) >= TypeCode.SByte &&
+                             Type.GetTypeCode(newTable.Columns[columnItem.Key.ColumnName].DataType) <= TypeCode.Decimal)
                     {
                         newRow[columnItem.Key.ColumnName] = 0;
                     }
