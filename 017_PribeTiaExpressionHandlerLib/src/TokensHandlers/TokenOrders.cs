@@ -153,7 +153,7 @@ namespace PribeTia.ExpressionHandlerLib.TokensHandlers
 								throw new ExpressionExceptions.ExpressionBaseException(tokenInfo);
 							}
 						}
-						if (!TokenOrders.insideTokensOrders[tokenInfo.TokenKind].Contains(current.TokenKind))
+						else if (!TokenOrders.insideTokensOrders[tokenInfo.TokenKind].Contains(current.TokenKind))
 						{
 							// Only the first error found on a token is recorded.
 							if (current.IsValid)
