@@ -281,6 +281,7 @@ namespace PribeTia.GisPresentationFramework
                             }
                         }
                     }
+                    break;
                 }
 
             }
