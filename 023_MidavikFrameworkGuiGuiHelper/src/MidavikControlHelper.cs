@@ -16,6 +16,10 @@ namespace Midavik.Framework.Gui.GuiHelper
             System.Windows.Forms.Control retControl=null;
             foreach (System.Windows.Forms.Control c in parentForm.Controls )
             {
+                if (searchType.IsInstanceOfType(c))
+                {
+                    return c;
+                }
                 retControl = FindControlOfType(searchType,c);
                 if (retControl != null)
                 {
