@@ -58,7 +58,7 @@ namespace PribeTia.Framework.LayerDataLib
         {
             // DeclaredOnly gives each class level its own fields once. Private fields of base
             // types are reached only by the base-type walk in FillTypes.
-            var infos = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
+            var infos = type.GetFields(BindingFlags.DeclaredOnly | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy);
             foreach (var info in infos)
             {
                 // Fields marked DoNotClone are neither copied nor scanned for nested types, so the
