@@ -13,9 +13,11 @@ namespace Midavik.Plugins.LeftPanelCommonControls
         {
             // Drag-over gets one fixed key state and drop another. The data, position and effects
             // pass through unchanged.
-            base.OnDragOver(new DragEventArgs(drgevent.Data,
+            var args = new DragEventArgs(drgevent.Data,
                                                        5, drgevent.X, drgevent.Y,
-                                                       drgevent.AllowedEffect, drgevent.Effect));
+                                                       drgevent.AllowedEffect, drgevent.Effect);
+            base.OnDragOver(args);
+            drgevent.Effect = args.Effect;
         }
 
         protected override void OnDragDrop(DragEventArgs drgevent)
