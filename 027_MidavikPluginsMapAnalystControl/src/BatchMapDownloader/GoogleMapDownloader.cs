@@ -179,6 +179,7 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         public void OnReloadBatchStepData()
         {
             lblTaskStatus.Text = "";
+            progressBar2.Minimum = 0;
             progressBar2.Value = 0;
             lblProgressTaskCurrPos.Text = "0";
             lblProgressTaskPosNum.Text = "0";
