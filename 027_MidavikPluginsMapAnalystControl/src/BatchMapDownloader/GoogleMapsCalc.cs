@@ -36,9 +36,9 @@ namespace Midavik.Plugins.MapAnalystControl.BatchMapDownloader
         /// </summary>
         protected int LToY(double y)
         {
-            return Convert.ToInt32(Math.Round(offset - radius *
+            return Convert.ToInt32(Math.Round(Math.Max(0, Math.Min(2 * offset, offset - radius *
             Math.Log((1 + Math.Sin(y * Math.PI / 180)) /
-            (1 - Math.Sin(y * Math.PI / 180))) / 2));
+            (1 - Math.Sin(y * Math.PI / 180))) / 2))));
         }
 
         protected double XToL(double x)
