@@ -84,7 +84,7 @@ namespace Midavik.Plugins.MapAnalystControl.ExpressionHelper
                     {
                         try
                         {
-                            retval.Add(Convert.ToDouble(row[col]));
+                            retval.Add(row[col] is string ? double.Parse((string)row[col], NumberStyles.Float, CultureInfo.CurrentCulture) : Convert.ToDouble(row[col]));
                         }
                         catch
                         {
