@@ -32,12 +32,12 @@ namespace Midavik.Apps.MidavikMain
             var topMost = int.MaxValue;
             foreach (Control control in Controls)
             {
-                // Example: the tallest child is 100 high and the topmost child sits at Y 8, so the
-                // panel height is 100 + 8 * 2 = 116.
-                bottomMost = Math.Max(bottomMost, control.Height);
+                // Example: the lowest child ends at Y 108 and the topmost child sits at Y 8, so the
+                // panel height is 108 + 8 = 116.
+                bottomMost = Math.Max(bottomMost, control.Bottom);
                 topMost = Math.Min(topMost, control.Location.Y);
             }
-            return bottomMost + (topMost * 2);
+            return bottomMost + topMost;
         }
     }
 }
