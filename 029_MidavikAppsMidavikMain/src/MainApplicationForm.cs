@@ -124,9 +124,9 @@ namespace Midavik.Apps.MidavikMain
             var layerEventArgs = e as LayerEventArgs;
             if (layerEventArgs != null)
             {
-                // Only the raster layer changes which image actions are enabled, so other layers
-                // do not trigger a refresh.
-                if (layerEventArgs.LayerKey == "__rasterLayer")
+                // Only the raster layer and the first layer change which actions are enabled, so
+                // other layers do not trigger a refresh.
+                if (layerEventArgs.LayerKey == "__rasterLayer" || ((IAllLayerManager)AllLayersManager.Instance).LayersCount == 1)
                 {
                     MakeVisible(_ribbon.Items);
                 }
