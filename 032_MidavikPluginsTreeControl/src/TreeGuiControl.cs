@@ -375,7 +375,8 @@ namespace Midavik.Plugins.TreeControl
             // AssignGeoTreeNodeToGridInternal. ReloadData, RecalcTreeData and ExecuteRecalcSync
             // walk the same sources in the same order and must keep doing so. Requires
             // _boDataSetManager to be assigned.
-            activeLayerUnitToValues = (IUnitToValuesCollection)GisViewFactory.Instance.Viewer.GetUnitToValuesCollection(_boDataSetManager.BoData.ActiveLayerName, expressionColumns);
+            if (_boDataSetManager != null)
+                activeLayerUnitToValues = (IUnitToValuesCollection)GisViewFactory.Instance.Viewer.GetUnitToValuesCollection(_boDataSetManager.BoData.ActiveLayerName, expressionColumns);
         }
 
         private void ReloadData()
@@ -1195,7 +1196,7 @@ namespace Midavik.Plugins.TreeControl
                 this.CallRecalcTree();
 
                 // The selection is captured before InitializeTree clears the nodes. It is then
-                // found again by its GeoTreeNode and restored.
+                // found again by its GeoTreeNode and restored when it still exists.
                 GeoTreeNode gtn = null;
                 if (this._treeList.Selection.Count > 0)
                     gtn = this._treeList.Selection[0].Tag as GeoTreeNode;
@@ -1204,14 +1205,17 @@ namespace Midavik.Plugins.TreeControl
                 {
                     SelectNodeOperation fsno = new SelectNodeOperation(gtn);
                     this._treeList.NodesIterator.DoOperation(fsno);
-                    this._treeList.SetFocusedNode(fsno.FoundNode);
-                    this._treeList.Selection.Clear();
-                    this._treeList.Selection.Add(fsno.FoundNode);
+                    if (fsno.FoundNode != null)
+                    {
+                        this._treeList.SetFocusedNode(fsno.FoundNode);
+                        this._treeList.Selection.Clear();
+                        this._treeList.Selection.Add(fsno.FoundNode);
 
-                    // Called directly so the manager holds the restored node before the grid is
-                    // refilled from it.
-                    this.TreeList_SelectionChanged(this._treeList, EventArgs.Empty);
-                    AssignGeoTreeNodeToGrid(_boDataSetManager.SelectedGeoTreeNode);
+                        // Called directly so the manager holds the restored node before the grid is
+                        // refilled from it.
+                        this.TreeList_SelectionChanged(this._treeList, EventArgs.Empty);
+                        AssignGeoTreeNodeToGrid(_boDataSetManager.SelectedGeoTreeNode);
+                    }
                 }
             }
 
