@@ -514,6 +514,9 @@ namespace Tm.Tests
                     return NewProject(form, main =>
                     {
                         var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
+                        // A quote in a unit name is doubled in the CSV.
+                        if (_stage == 4)
+                            mgr.BoData.AllGeoUnitGroups.First()[0].Name = "Al\"der";
                         if (_stage == 4 || _stage == 6 || _stage == 8)
                             Later(main, () => new FileActionExportToCsv().Execute(main));
                         else if (_stage == 10 || _stage == 14)
@@ -528,7 +531,7 @@ namespace Tm.Tests
                         return null;
                     });
                 });
-                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "\"U01\",\"Alder\",\"Unassigned\"," }, log);
+                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "\"U01\",\"Al\"\"der\",\"Unassigned\"," }, log);
             }
             finally
             {

@@ -333,9 +333,9 @@ namespace Midavik.Plugins.UserActionsSet
                             foreach (DataColumn dc in dtEx.Columns)
                             {
                                 sw.Write("\"");
-                                // Quotes and backslashes are escaped with a backslash rather than
-                                // by doubling, so a caption a"b becomes "a\"b".
-                                sw.Write(dc.Caption.Replace("\\", "\\\\").Replace("\"", "\\\""));
+                                // Quotes are escaped by doubling, so a caption a"b becomes
+                                // "a""b".
+                                sw.Write(dc.Caption.Replace("\"", "\"\""));
                                 sw.Write("\"");
                                 // A separator is written after every field, so each line ends with
                                 // a trailing comma.
@@ -359,7 +359,7 @@ namespace Midavik.Plugins.UserActionsSet
                                         if (dc.DataType == typeof(String))
                                         {
                                             sw.Write("\"");
-                                            sw.Write(dr[dc].ToString().Replace("\\", "\\\\").Replace("\"", "\\\""));
+                                            sw.Write(dr[dc].ToString().Replace("\"", "\"\""));
                                             sw.Write("\"");
                                         }
                                         else
