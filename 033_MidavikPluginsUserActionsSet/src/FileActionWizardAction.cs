@@ -87,11 +87,14 @@ namespace Midavik.Plugins.UserActionsSet
 							}
 							break;
 						case WizardData.StartOption.OpenExistingTerritory:
+							string previousPath = FileActionSaveAction.SelectedFilePath;
+							bool wasModified = gFormWithDatasets.GetBoDataSetManager().BoData.IsModified;
 							UserAction openAction = new FileActionOpenAction();
 							openAction.Execute(frm);
 							// Cleared after the open action runs, so a freshly opened project is
 							// not reported as modified.
-							gFormWithDatasets.GetBoDataSetManager().BoData.IsModified = false;
+							if (!wasModified || FileActionSaveAction.SelectedFilePath != previousPath)
+								gFormWithDatasets.GetBoDataSetManager().BoData.IsModified = false;
 							break;
 						case WizardData.StartOption.RestorePreviousSession:
 							// With no recent path chosen, nothing is loaded and the current
