@@ -109,6 +109,7 @@ namespace Midavik.Plugins.UserActionsSet.ImportStructure
             _bsImportData.DataSource = null;
             _dtSource.Clear();
             _dtSource.AcceptChanges();
+            _dtSource.Columns.Clear();
 
             bool isHeader = true;
             while (!source.EndOfStream)
