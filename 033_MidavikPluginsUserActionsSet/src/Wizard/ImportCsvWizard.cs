@@ -68,6 +68,7 @@ namespace Midavik.Plugins.UserActionsSet.Wizard
       _bsImportData.DataSource = null;
       _dtSource.Clear();
       _dtSource.AcceptChanges();
+      _dtSource.Columns.Clear();
       bool first = true;
 
       while (!source.EndOfStream)
