@@ -140,32 +140,32 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                             var rgt = ((j + 1) * barCharChartWidth / nSerieses) - barCharChartWidth / 2.0;
 
                             // Shape must to add from left to right
-                            var tempGisShape1 = gisLayer.CreateGisPolygon();
-                            tempGisShape1.AddPart();
+                            var barShape = gisLayer.CreateGisPolygon();
+                            barShape.AddPart();
                             // Offsets are divided by zoom to turn screen-sized units into map
                             // units, and the ring closes on its first point.
-                            tempGisShape1.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + yLowerPointValue / zoom);
-                            tempGisShape1.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + ysc / zoom);
-                            tempGisShape1.AddPoint(xyPoint.X + rgt / zoom, xyPoint.Y + ysc / zoom);
-                            tempGisShape1.AddPoint(xyPoint.X + rgt / zoom, xyPoint.Y + yLowerPointValue / zoom);
-                            tempGisShape1.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + yLowerPointValue / zoom);
+                            barShape.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + yLowerPointValue / zoom);
+                            barShape.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + ysc / zoom);
+                            barShape.AddPoint(xyPoint.X + rgt / zoom, xyPoint.Y + ysc / zoom);
+                            barShape.AddPoint(xyPoint.X + rgt / zoom, xyPoint.Y + yLowerPointValue / zoom);
+                            barShape.AddPoint(xyPoint.X + lft / zoom, xyPoint.Y + yLowerPointValue / zoom);
 
                             // Set Color For each shape
-                            tempGisShape1.SetColor(barChartLayerType.DataDefinitions[j].DataDefColor.GetColor());
+                            barShape.SetColor(barChartLayerType.DataDefinitions[j].DataDefColor.GetColor());
 
                             if (alb.ShowLabel)
                             {
                                 // Create label for each bar
-                                var label1 = gisLayer.CreateLabel(
+                                var barLabel = gisLayer.CreateLabel(
                                     new PointDouble(xyPoint.X + ((lft + rgt) / 2.0) / zoom, xyPoint.Y + (ysc + (barCharChartHeight / 10.0)) / zoom),
                                     alb.LabelDefinition);
 
-                                label1.LabelText = yUpperPointValue.ToString("N2", CultureInfo.InvariantCulture);
-                                label1.LabelPosition = GisLabelPositions.gisLabelPositionMiddleCenter;
+                                barLabel.LabelText = yUpperPointValue.ToString("N2", CultureInfo.InvariantCulture);
+                                barLabel.LabelPosition = GisLabelPositions.gisLabelPositionMiddleCenter;
                                 // A rotation of 3π/2 radians turns the value labels vertical so
                                 // they fit above narrow bars.
-                                label1.Rotate = 3 * Math.PI / 2;
-                                label1.Visible = alb.ShowLabel;
+                                barLabel.Rotate = 3 * Math.PI / 2;
+                                barLabel.Visible = alb.ShowLabel;
                             }
                         }
                     }
