@@ -190,12 +190,12 @@ namespace PribeTia.Plugins.DML.DataSeriesManagerLib
                 newRow[columnItem.Key.ColumnName] = columnItem.Value ?? System.Convert.DBNull;
                 if (newRow.IsNull(columnItem.Key.ColumnName) == true)
                 {
+                    TypeCode typeCode = Type.GetTypeCode(newTable.Columns[columnItem.Key.ColumnName].DataType);
                     if (columnItem.Key.ColumnType == "System.String")
                     {
                         newRow[columnItem.Key.ColumnName] = string.Empty;
                     }
-                    else if (Type.GetTypeCode(newTable.Columns[columnItem.Key.ColumnName].DataType) >= TypeCode.SByte &&
-                             Type.GetTypeCode(newTable.Columns[columnItem.Key.ColumnName].DataType) <= TypeCode.Decimal)
+                    else if (typeCode >= TypeCode.SByte && typeCode <= TypeCode.Decimal)
                     {
                         newRow[columnItem.Key.ColumnName] = 0;
                     }
