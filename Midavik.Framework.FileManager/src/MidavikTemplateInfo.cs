@@ -67,10 +67,9 @@ namespace Midavik.Framework.FileManager
                 {
                     i = 1024;
                 }
-                // The byte count returned by Read is not checked; each write assumes the full
-                // chunk arrived.
-                ins.Read(buffer, 0, (int)i);
-                outs.Write(buffer, 0, (int)i);
+                // Read may return fewer bytes than asked for, so only those are written.
+                int read = ins.Read(buffer, 0, (int)i);
+                outs.Write(buffer, 0, read);
             }
         }
 
