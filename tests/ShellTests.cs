@@ -10,6 +10,7 @@ using DevExpress.XtraBars.Ribbon.Gallery;
 using Midavik.Apps.MidavikMain;
 using Midavik.Framework.BusinessObjects.Helpers;
 using Midavik.Framework.FileManager;
+using Midavik.Framework.LangTransRes;
 using Midavik.Framework.LicenseLib;
 using Midavik.Plugins.DesignerStartup;
 using TatukGIS.NDK.WinForms;
@@ -170,6 +171,13 @@ namespace Tm.Tests
         {
             string langFile = Path.Combine(ProgramRun.Folder, "midavik.lang");
             File.WriteAllText(langFile, "de-DE");
+            // A German translation of one text only: the others keep their neutral text.
+            string satellite = Path.Combine(ProgramRun.Folder, "de");
+            Directory.CreateDirectory(satellite);
+            var name = new System.Reflection.AssemblyName("Midavik.Framework.LangTransRes.resources") { CultureInfo = new System.Globalization.CultureInfo("de"), Version = typeof(LangTransManager).Assembly.GetName().Version };
+            var builder = AppDomain.CurrentDomain.DefineDynamicAssembly(name, System.Reflection.Emit.AssemblyBuilderAccess.Save, satellite);
+            builder.DefineDynamicModule(name.Name, name.Name + ".dll").DefineResource("Midavik.Framework.LangTransRes.Properties.Resources.de.resources", "", System.Reflection.ResourceAttributes.Public).AddResource("LangTransStr_ButtonOK", "Gut");
+            builder.Save(name.Name + ".dll");
             try
             {
                 var log = ProgramRun.Run(form =>
@@ -177,15 +185,18 @@ namespace Tm.Tests
                     if (!(form is MainApplicationForm))
                         return LaterOnReminder(form);
                     form.BeginInvoke(new Action(form.Close));
-                    return Thread.CurrentThread.CurrentUICulture.Name + " " + TemporaryFolderManager.Instance.CreateSubfolder();
+                    return Thread.CurrentThread.CurrentUICulture.Name + " " + TemporaryFolderManager.Instance.CreateSubfolder()
+                        + " " + LangTransManager.GetLangTrans(LangTransIds.ButtonOK) + " " + LangTransManager.GetLangTrans(LangTransIds.Hierarchy_Unassigned);
                 });
                 string[] note = log.Last().Split(' ');
                 Assert.Equal("de-DE", note[0]);
                 Assert.False(Directory.Exists(note[1]));
+                Assert.Equal(new[] { "Gut", "Unassigned" }, note.Skip(2));
             }
             finally
             {
                 File.Delete(langFile);
+                Directory.Delete(satellite, true);
             }
         }
     

@@ -21,11 +21,16 @@ namespace Midavik.Framework.LangTransRes {
             ResourceManager manager = new ResourceManager("Midavik.Framework.LangTransRes.Properties.Resources", typeof(Properties.Resources).Assembly);
             List<string> list = new List<string>();
 
-            // createIfNotExists and tryParents are true, so entries can come from the parent or
-            // neutral culture when the exact culture has none.
-            ResourceSet resourceSet = manager.GetResourceSet(CultureInfo.CurrentUICulture, true, true);
-            foreach (System.Collections.DictionaryEntry entry in resourceSet) {
-                list.Add((string)entry.Key);
+            // A set lists only its own keys, so the keys of the culture, its parents and the
+            // neutral resources are all collected; GetString then takes the nearest text.
+            for (CultureInfo culture = CultureInfo.CurrentUICulture; ; culture = culture.Parent) {
+                ResourceSet resourceSet = manager.GetResourceSet(culture, true, true);
+                foreach (System.Collections.DictionaryEntry entry in resourceSet) {
+                    list.Add((string)entry.Key);
+                }
+                if (culture.Equals(CultureInfo.InvariantCulture)) {
+                    break;
+                }
             }
 
             // Default text is set first so a matching resource string overwrites it.
