@@ -177,6 +177,7 @@ namespace Tm.Tests
         {
             Directory.CreateDirectory(Dir);
             WriteSales(Path.Combine(Dir, name));
+            byte[] written = File.ReadAllBytes(Path.Combine(Dir, name));
             try
             {
                 var log = ProgramRun.WithStartupWizard(form =>
@@ -231,6 +232,8 @@ namespace Tm.Tests
                 });
                 Assert.Equal(new[] { "series: Visits:0", "ID,Code_1,Sales", "message: Enter a name for the series.", "message: No column is chosen for the obligatory fields.",
                     "message: The series name is already used.", "message: The data has been imported.", "series: Visits:0,Sales:3 10/20.5/30" }, log);
+                // The import only reads the file: a workbook opened for writing is written back on close.
+                Assert.Equal(written, File.ReadAllBytes(Path.Combine(Dir, name)));
             }
             finally
             {

@@ -488,7 +488,45 @@ namespace Tm.Tests
             }
         }
 
-        private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls" };
+        private static readonly string[] Exports = { "table.csv", "table.xlsx", "table.xls", "numbers.xlsx" };
+
+        /// <summary>
+        /// A workbook of two rows of numbers, which has no shared strings part, as a spreadsheet
+        /// program saves one without text.
+        /// </summary>
+        private static void NumbersOnly(string workbook)
+        {
+            var book = new NPOI.XSSF.UserModel.XSSFWorkbook();
+            var sheet = book.CreateSheet("Numbers");
+            for (int r = 0; r < 2; r++)
+            {
+                var row = sheet.CreateRow(r);
+                for (int c = 0; c < 2; c++)
+                    row.CreateCell(c).SetCellValue(r * 100 + c + 1);
+            }
+            using (var stream = File.Create(workbook))
+                book.Write(stream);
+            using (var package = System.IO.Packaging.Package.Open(workbook, FileMode.Open, FileAccess.ReadWrite))
+                package.DeletePart(new Uri("/xl/sharedStrings.xml", UriKind.Relative));
+        }
+
+        /// <summary>
+        /// Makes the workbook's shared string text a rich text of two runs, the second bold, as a
+        /// spreadsheet program saves a partly formatted cell.
+        /// </summary>
+        private static void BoldEnding(string workbook, string text)
+        {
+            using (var package = System.IO.Packaging.Package.Open(workbook, FileMode.Open, FileAccess.ReadWrite))
+            {
+                var part = package.GetPart(new Uri("/xl/sharedStrings.xml", UriKind.Relative));
+                string xml;
+                using (var reader = new StreamReader(part.GetStream(FileMode.Open, FileAccess.Read)))
+                    xml = reader.ReadToEnd();
+                xml = xml.Replace("<t>" + text + "</t>", "<r><t>" + text.Substring(0, 2) + "</t></r><r><rPr><b /></rPr><t>" + text.Substring(2) + "</t></r>");
+                using (var writer = new StreamWriter(part.GetStream(FileMode.Create, FileAccess.Write)))
+                    writer.Write(xml);
+            }
+        }
 
         [Fact]
         public void TableExportsToCsvXlsxAndXlsWhichImportBackAsStructure()
@@ -498,10 +536,11 @@ namespace Tm.Tests
                 var log = ProgramRun.Run(form =>
                 {
                     // Stages 4-9: export to each file; 10-17: import the .xlsx then the .xls as a
-                    // structure, the unit names as the territories.
+                    // structure, the unit names as the territories; 18-20: a workbook of numbers
+                    // only (no shared strings) opens in the structure wizard.
                     if (_stage >= 4 && _stage < 10 && ProgramRun.AnswerFile(form, Later, Path.Combine(ProgramRun.Folder, Exports[(_stage - 4) / 2])))
                         return null;
-                    if (_stage >= 10 && ProgramRun.AnswerFile(form, Later, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : 2])))
+                    if (_stage >= 10 && ProgramRun.AnswerFile(form, Later, Path.Combine(ProgramRun.Folder, Exports[_stage < 14 ? 1 : _stage < 18 ? 2 : 3])))
                         return null;
                     if (form is ImportCsvStructureWizard && (_stage == 12 || _stage == 16))
                     {
@@ -511,27 +550,36 @@ namespace Tm.Tests
                         Click(form, "OK");
                         return string.Join(",", columns.Keys);
                     }
+                    if (form is ImportCsvStructureWizard && _stage == 20)
+                    {
+                        Click(form, "Cancel");
+                        return string.Join(",", ProgramRun.AllControls(form).OfType<ImportStructureColumnInfo>().Select(c => c.Controls.Find("_txtCoumnName", true).First().Text));
+                    }
                     return NewProject(form, main =>
                     {
                         var mgr = ((IBoDataSetManagerOwner)main).GetBoDataSetManager();
                         // A quote in a unit name is doubled in the CSV.
                         if (_stage == 4)
                             mgr.BoData.AllGeoUnitGroups.First()[0].Name = "Al\"der";
+                        if (_stage == 10)
+                            BoldEnding(Path.Combine(ProgramRun.Folder, Exports[1]), "Code");
+                        if (_stage == 18)
+                            NumbersOnly(Path.Combine(ProgramRun.Folder, Exports[3]));
                         if (_stage == 4 || _stage == 6 || _stage == 8)
                             Later(main, () => new FileActionExportToCsv().Execute(main));
-                        else if (_stage == 10 || _stage == 14)
+                        else if (_stage == 10 || _stage == 14 || _stage == 18)
                             Later(main, () => new FileActionImportStructureFromCsv().Execute(main));
                         else if (_stage == 13 || _stage == 17)
                         {
                             _stage++;
                             return mgr.BoData.NodesForLevel(0).Count() + " " + mgr.BoData.IsModified;
                         }
-                        else if (_stage == 18)
+                        else if (_stage == 21)
                             return Close(main, File.ReadAllLines(Path.Combine(ProgramRun.Folder, Exports[0]))[1]);
                         return null;
                     });
                 });
-                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "\"U01\",\"Al\"\"der\",\"Unassigned\"," }, log);
+                Assert.Equal(new[] { "Code,Name,Hierarchy territory", "12 True", "Code,Name,Hierarchy territory", "12 True", "1,2", "\"U01\",\"Al\"\"der\",\"Unassigned\"," }, log);
             }
             finally
             {

@@ -33,8 +33,8 @@ namespace Midavik.Plugins.DML.DataImportLib
 
         public XslxManagerForRead(string filePath)
         {
-            // Opens the file with the default access and sharing of Package.Open.
-            _package = Package.Open(filePath, FileMode.Open);
+            // Opens the file for reading only, so a read-only file can be read too.
+            _package = Package.Open(filePath, FileMode.Open, FileAccess.Read);
         }
 
         /// <summary>
@@ -72,8 +72,9 @@ namespace Midavik.Plugins.DML.DataImportLib
             XmlNamespaceManager packageXmlNsManager = new XmlNamespaceManager(new NameTable());
             packageXmlNsManager.AddNamespace("m", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
 
-            // GetPart throws if the workbook has no shared strings part; the caller then falls
-            // back to NativeExcel.
+            // A workbook without text cells has no shared strings part.
+            if (!_package.PartExists(_sharedStringUri))
+                return res;
             PackagePart sharedStrings = _package.GetPart(_sharedStringUri);
             using (var packageStream = sharedStrings.GetStream(FileMode.Open))
             {

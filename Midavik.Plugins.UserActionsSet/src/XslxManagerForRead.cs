@@ -64,14 +64,16 @@ namespace Midavik.Plugins.UserActionsSet
             XmlNamespaceManager ns = new XmlNamespaceManager(new NameTable());
             ns.AddNamespace("m", @"http://schemas.openxmlformats.org/spreadsheetml/2006/main");
 
+            // A workbook without text cells has no shared strings part.
+            if (!_package.PartExists(_sharedStringUri))
+                return result;
             PackagePart part = _package.GetPart(_sharedStringUri);
             using (Stream input = part.GetStream(FileMode.Open))
             {
                 XmlDocument xdoc = new XmlDocument();
                 xdoc.Load(input);
-                // Only si elements with a direct t child are collected, so an entry made of
-                // rich-text runs adds nothing and shifts every later index by one.
-                foreach (XmlNode node in xdoc.SelectNodes(@"//m:si/m:t", ns))
+                // InnerText of the whole si also joins the runs of a rich-text entry.
+                foreach (XmlNode node in xdoc.SelectNodes(@"//m:si", ns))
                 {
                     result.Add(node.InnerText);
                 }
