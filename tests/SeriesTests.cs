@@ -242,8 +242,9 @@ namespace Tm.Tests
         }
 
         /// <summary>
-        /// Three units imports into Sales: two rows; three more with Expand; one with Replace. The
-        /// series name comes prefilled with the existing units series.
+        /// Units imports into Sales: two rows; three more with Expand; one with Replace; a Replace
+        /// whose table the database refuses keeps the stored series. The series name comes
+        /// prefilled with the existing units series.
         /// </summary>
         [Fact]
         public void ASecondImportExpandsOrReplacesTheSeries()
@@ -257,16 +258,27 @@ namespace Tm.Tests
                         return null;
                     var main = form as MainApplicationForm;
                     int import = (_stage - 3) / 6, step = (_stage - 3) % 6;
-                    if (step == 0 && Idle(form))
+                    if (step == 0 && Idle(form) && import < 4)
                     {
-                        if (import < 3)
-                            Later(main, () => new DataActionDataImport().Execute(main));
-                        else
-                        {
-                            _stage++;
-                            main.BeginInvoke(new Action(main.Close));
-                        }
+                        Later(main, () => new DataActionDataImport().Execute(main));
                         return "series: " + Series() + " " + string.Join("/", DataManager.Instance.DataSeriesManager.Series.SelectMany(s => s.DataRows).Select(r => r["Unit_Code"] + "=" + r["Sales"]));
+                    }
+                    // The fourth import can't create its table (the sheet's Id beside the import's ID):
+                    // the database's error, then the import's, and the dialog is closed; the stored
+                    // series stays.
+                    if (form.GetType().Name.Contains("MessageBox") && (_stage == 26 || _stage == 27))
+                    {
+                        string note = _stage == 27 ? Message(form) : null;
+                        Later(form, form.Close);
+                        return note;
+                    }
+                    if (form is DataImportDlg && _stage == 28)
+                        Later(form, form.Close);
+                    else if (_stage == 29 && Idle(form))
+                    {
+                        _stage++;
+                        main.BeginInvoke(new Action(main.Close));
+                        return "stored: " + string.Join("/", DataMediator.Instance.GetProjDataSeries("Sales").Rows.Cast<System.Data.DataRow>().Select(r => r["Unit_Code"] + "=" + r["Sales"]));
                     }
                     if (form is ImportWizardDlg && step == 1)
                         Click(form, "btnImportDataToUnits");
@@ -277,7 +289,7 @@ namespace Tm.Tests
                     }
                     else if (form is DataImportDlg && step == 3)
                     {
-                        File.WriteAllText(Path.Combine(Dir, "sales.csv"), new[] { "Code,Sales\nU01,1\nU02,2\n", "Code,Sales\nU03,3\nU04,4\nU05,5\n", "Code,Sales\nU06,6\n" }[import]);
+                        File.WriteAllText(Path.Combine(Dir, "sales.csv"), new[] { "Code,Sales\nU01,1\nU02,2\n", "Code,Sales\nU03,3\nU04,4\nU05,5\n", "Code,Sales\nU06,6\n", "Code,Sales,Id\nU07,7,1\n" }[import]);
                         LoadFile((DataImportDlg)form);
                     }
                     else if (form is DataImportDlg && step == 4)
@@ -285,11 +297,13 @@ namespace Tm.Tests
                         var columns = Manager(form).ColDataArr[0];
                         columns[1].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.UNIT_CODE;
                         columns[2].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
+                        if (import == 3)
+                            columns[3].ComboSel = (int)Midavik.Framework.Common.Enums.DML_DATA_TYPES.VALUE_12;
                         if (import == 0)
                             ProgramRun.AllControls(form).First(c => c.Name == "edSeriesName").Text = "Sales";
                         Click(form, "btnImport");
                     }
-                    else if (form.GetType().Name.Contains("MessageBox") && step == 5)
+                    else if (form.GetType().Name.Contains("MessageBox") && step == 5 && import < 3)
                     {
                         Later(form, form.Close);
                         return Message(form);
@@ -297,7 +311,7 @@ namespace Tm.Tests
                     return null;
                 });
                 Assert.Equal(new[] { "series:  ", "message: The data has been imported.", "series: Sales:2 U01=1/U02=2", "message: The data has been imported.",
-                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: The data has been imported.", "series: Sales:1 U06=6" }, log);
+                    "series: Sales:5 U01=1/U02=2/U03=3/U04=4/U05=5", "message: The data has been imported.", "series: Sales:1 U06=6", "message: The data could not be imported.", "stored: U06=6" }, log);
             }
             finally
             {

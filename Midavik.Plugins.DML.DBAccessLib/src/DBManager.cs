@@ -1154,6 +1154,9 @@ namespace Midavik.Plugins.DML.DBAccessLib
                 using (VistaDBConnection conn = new VistaDBConnection("Data Source=" + dbFile))
                 {
                     conn.Open();
+                    // The drop, the create and the inserts are one transaction: a failure in any of
+                    // them rolls back when the connection is disposed, and the old table stays.
+                    VistaDBTransaction transaction = conn.BeginTransaction();
 
                     dmlType = inputTable.GetTableDmlType();
                     dataTableType = DMLDataTable.DataSeriesTypeToString(dmlType);
@@ -1334,6 +1337,10 @@ namespace Midavik.Plugins.DML.DBAccessLib
                     }
 
 
+                    // The attributes are set through DDA on a connection of its own, which waits
+                    // for this one's transaction, so the table is committed first.
+                    transaction.Commit();
+
                     // Table has been created, now set the table extra attributes
                     IVistaDBDatabase bdSource = DDA.OpenDatabase(dbFile, VistaDBDatabaseOpenMode.NonexclusiveReadWrite, "");
                     try
@@ -1386,9 +1393,9 @@ namespace Midavik.Plugins.DML.DBAccessLib
                     }
                 }
 
-                // Only reached after create, insert and attribute steps all succeed; an earlier
-                // failure has already dropped the old table, so a 0 result can leave the type
-                // missing from the file.
+                // Only reached after create, insert and attribute steps all succeed; a failed
+                // create or insert has kept the old table, while a failed attribute step leaves
+                // the new table without its descriptions.
                 return 1;
             }
             catch (Exception ex)

@@ -34,9 +34,33 @@ namespace VistaDB.Provider
             Sqlite.Close();
         }
 
+        /// <summary>
+        /// Commands on this connection run in the transaction; disposing the connection before
+        /// Commit rolls it back.
+        /// </summary>
+        public VistaDBTransaction BeginTransaction()
+        {
+            return new VistaDBTransaction(Sqlite.BeginTransaction());
+        }
+
         public void Dispose()
         {
             Sqlite.Dispose();
+        }
+    }
+
+    public class VistaDBTransaction
+    {
+        private readonly SqliteTransaction _sqlite;
+
+        internal VistaDBTransaction(SqliteTransaction sqlite)
+        {
+            _sqlite = sqlite;
+        }
+
+        public void Commit()
+        {
+            _sqlite.Commit();
         }
     }
 
