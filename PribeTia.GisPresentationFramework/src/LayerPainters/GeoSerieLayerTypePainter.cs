@@ -83,7 +83,7 @@ namespace PribeTia.GisPresentationFramework.LayerPainters
                 gpdList = new List<GeoPointData>();
                 foreach (GruppedObjects go in grupList)
                 {
-                    // With Average the group value is the sum of member values, otherwise it is
+                    // With ByValue the group value is the sum of member values, otherwise it is
                     // the member count; the ids of all members are kept so a marker maps back to
                     // every row it covers.
                     gpdList.Add(new GeoPointData(
