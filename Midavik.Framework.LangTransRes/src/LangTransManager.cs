@@ -19,7 +19,7 @@ namespace Midavik.Framework.LangTransRes {
         /// </summary>
         static LangTransManager() {
             ResourceManager manager = new ResourceManager("Midavik.Framework.LangTransRes.Properties.Resources", typeof(Properties.Resources).Assembly);
-            List<string> list = new List<string>();
+            HashSet<string> list = new HashSet<string>();
 
             // A set lists only its own keys, so the keys of the culture, its parents and the
             // neutral resources are all collected; GetString then takes the nearest text.
