@@ -240,18 +240,25 @@ namespace Tm.Tests
 
         /// <summary>
         /// Answers Mono's own file dialog (the form of a CommonDialog) with the given path, once the
-        /// dialog's folder listing thread is done (it fails on a closed dialog); later presses its
-        /// button, as the test's steps do.
+        /// dialog's folder listing thread is done (it fails on a closed dialog) and the thumbnails of
+        /// the folder's images are made (their thread waits on the dialog's under a lock that closing
+        /// the dialog takes), both at two ticks in a row; later presses its button, as the test's
+        /// steps do.
         /// </summary>
         public static bool AnswerFile(Form form, Action<Form, Action> later, string path)
         {
             if (form.GetType().Name != "DialogForm")
                 return false;
-            const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance;
+            const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             var dialog = form.GetType().GetField("owner", Any).GetValue(form);
             var files = typeof(FileDialog).GetField("vfs", Any).GetValue(dialog);
             var listing = (System.Threading.Thread)files.GetType().GetField("worker", Any).GetValue(files);
-            if (listing != null && listing.IsAlive)
+            var view = (ListView)typeof(FileDialog).GetField("mwfFileView", Any).GetValue(dialog);
+            bool thumbnails = view.Items.Cast<ListViewItem>().Select(i => i.GetType().GetProperty("FSEntry", Any).GetValue(i)).Any(entry =>
+                entry != null && (bool)entry.GetType().GetMethod("IsImageFile", Any).Invoke(entry, null) && entry.GetType().GetProperty("Image", Any).GetValue(entry) == null);
+            bool done = form.Tag != null;
+            form.Tag = listing != null && listing.IsAlive || thumbnails ? null : "done";
+            if (!done || form.Tag == null)
                 return true;
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(dialog)).Text = path;
             later(form, ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(dialog)).PerformClick);

@@ -109,6 +109,14 @@ namespace Tm.Tests
             return ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
         }
 
+        /// <summary>
+        /// The map shows the layers' last change once no redraw of it is pending (its timer).
+        /// </summary>
+        private static bool Redrawn(Form main)
+        {
+            return !Field<Timer>(ProgramRun.AllControls(main).OfType<AnalystControl>().First(), "redrawTimer").Enabled;
+        }
+
         [Fact]
         public void RangesMapColoursEachUnitByTheRangeOfItsFormula()
         {
@@ -118,7 +126,7 @@ namespace Tm.Tests
                 if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 string note = RangesWizard(form, 3, "Ranges red");
-                if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1)
+                if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1 || !Redrawn(form))
                     return note;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
@@ -182,7 +190,7 @@ namespace Tm.Tests
                 }
                 if (form is ThematicMapRuleDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
-                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
@@ -225,7 +233,7 @@ namespace Tm.Tests
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
-                if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1)
+                if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1 || !Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<BarChartLayerType>().Single();
@@ -279,7 +287,7 @@ namespace Tm.Tests
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
-                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1)
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<PieChartLayerType>().Single();
@@ -361,7 +369,7 @@ namespace Tm.Tests
                 string note = RangesWizard(form, 3, "Ranges red");
                 if (note != null)
                     return note;
-                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1)
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1 && Redrawn(form))
                 {
                     var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
                     var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
@@ -417,7 +425,7 @@ namespace Tm.Tests
             {
                 if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
-                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1)
+                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1 && Redrawn(form))
                 {
                     string note = _stage == 3 ? null : Labels(form, "units") + "|" + Labels(form, "__labelLayer__layer0");
                     if (_stage == 9)
