@@ -163,10 +163,8 @@ namespace Tm.Tests
         {
             TGIS_ViewerWnd viewer = Viewer(main);
             var markers = viewer.Get("Shops") as TGIS_LayerVector;
-            var control = ProgramRun.AllControls(main).OfType<AnalystControl>().First();
-            var redraw = (Timer)typeof(AnalystControl).GetField("redrawTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
             string layout = viewer.ClientSize + " " + viewer.VisibleExtent.XMin + " " + viewer.VisibleExtent.YMax + " " + viewer.Zoom;
-            bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && !redraw.Enabled && !Field<Timer>(main, "redrawTimer").Enabled;
+            bool settled = layout == _layout && markers != null && markers.Items.Count > 0 && ProgramRun.Redrawn(main) && !Field<Timer>(main, "redrawTimer").Enabled;
             _layout = layout;
             return settled;
         }

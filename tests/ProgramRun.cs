@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Midavik.Apps.MidavikMain;
 using Midavik.Plugins.DesignerStartup;
+using Midavik.Plugins.MapAnalystControl;
 
 namespace Tm.Tests
 {
@@ -221,6 +222,15 @@ namespace Tm.Tests
             if (context != null && context.MainForm != null && !context.MainForm.IsHandleCreated)
                 context.MainForm = null;
             Application.ExitThread();
+        }
+
+        /// <summary>
+        /// The map shows the layers' last change once no redraw of it is pending (its timer).
+        /// </summary>
+        public static bool Redrawn(Form main)
+        {
+            var map = AllControls(main).OfType<AnalystControl>().First();
+            return !((Timer)typeof(AnalystControl).GetField("redrawTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(map)).Enabled;
         }
 
         public static Control Find(Control parent, string name)

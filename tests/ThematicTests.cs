@@ -109,14 +109,6 @@ namespace Tm.Tests
             return ProgramRun.AllControls(main).OfType<TGIS_ViewerWnd>().First();
         }
 
-        /// <summary>
-        /// The map shows the layers' last change once no redraw of it is pending (its timer).
-        /// </summary>
-        private static bool Redrawn(Form main)
-        {
-            return !Field<Timer>(ProgramRun.AllControls(main).OfType<AnalystControl>().First(), "redrawTimer").Enabled;
-        }
-
         [Fact]
         public void RangesMapColoursEachUnitByTheRangeOfItsFormula()
         {
@@ -126,7 +118,7 @@ namespace Tm.Tests
                 if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
                 string note = RangesWizard(form, 3, "Ranges red");
-                if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1 || !Redrawn(form))
+                if (note != null || !(form is MainApplicationForm) || _stage != 8 || Application.OpenForms.Count > 1 || !ProgramRun.Redrawn(form))
                     return note;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
@@ -190,7 +182,7 @@ namespace Tm.Tests
                 }
                 if (form is ThematicMapRuleDefinitionStepForm && _stage == 8 && !Application.OpenForms.OfType<ExpressionEditor>().Any())
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
-                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !Redrawn(form))
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !ProgramRun.Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
@@ -233,7 +225,7 @@ namespace Tm.Tests
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
-                if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1 || !Redrawn(form))
+                if (!(form is MainApplicationForm) || _stage != 7 || Application.OpenForms.Count > 1 || !ProgramRun.Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<BarChartLayerType>().Single();
@@ -287,7 +279,7 @@ namespace Tm.Tests
                     Later(form, ProgramRun.AllControls(form).OfType<SimpleButton>().First(b => b.Text == "OK").PerformClick);
                     return "chart";
                 }
-                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !Redrawn(form))
+                if (!(form is MainApplicationForm) || _stage != 9 || Application.OpenForms.Count > 1 || !ProgramRun.Redrawn(form))
                     return null;
                 _stage++;
                 var layer = AllLayersManager.Instance.Layers.OfType<PieChartLayerType>().Single();
@@ -369,7 +361,7 @@ namespace Tm.Tests
                 string note = RangesWizard(form, 3, "Ranges red");
                 if (note != null)
                     return note;
-                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1 && Redrawn(form))
+                if (form is MainApplicationForm && (_stage == 8 || _stage == 10 || _stage == 12) && Application.OpenForms.Count == 1 && ProgramRun.Redrawn(form))
                 {
                     var layer = AllLayersManager.Instance.Layers.OfType<RangeLayerType>().Single();
                     var gis = (TGIS_LayerVector)Viewer(form).Items.First(l => l.Name == layer.LayerKey);
@@ -425,7 +417,7 @@ namespace Tm.Tests
             {
                 if (ProgramRun.NewProject(form, _stage, Later))
                     return null;
-                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1 && Redrawn(form))
+                if (form is MainApplicationForm && (_stage == 3 || _stage == 7 || _stage == 9) && Application.OpenForms.Count == 1 && ProgramRun.Redrawn(form))
                 {
                     string note = _stage == 3 ? null : Labels(form, "units") + "|" + Labels(form, "__labelLayer__layer0");
                     if (_stage == 9)
